@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//城市的战斗位置信息类
+public class CSBattleCharacterPosInfo
+{
+}
