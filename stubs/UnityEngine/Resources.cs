@@ -1,0 +1,15 @@
+// Stands in for UnityEngine.Resources: loading assets by path under a Resources folder.
+using System;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        /// <summary>Serves Load(path, type); nothing is there unless a host sets it.</summary>
+        public static Func<string, Type, Object> Loader;
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static Object Load(string path, Type systemTypeInstance) { return Loader?.Invoke(path, systemTypeInstance); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+    }
+}
