@@ -112,15 +112,15 @@ namespace UnityEngine
             foreach (Transform child in go.transform.m_Children.ToArray()) Activate(child.gameObject);
         }
 
-        private static void Deactivate(GameObject go)
+        private static void Deactivate(GameObject go, bool root = true)
         {
-            if (!go.m_ActiveSelf) return;
+            if (!root && !go.m_ActiveSelf) return;
             foreach (Behaviour b in go.m_Components.OfType<Behaviour>().ToArray())
             {
                 if (b.m_Live) Disable(b);
                 StopCoroutines(c => c.m_Owner == b);
             }
-            foreach (Transform child in go.transform.m_Children.ToArray()) Deactivate(child.gameObject);
+            foreach (Transform child in go.transform.m_Children.ToArray()) Deactivate(child.gameObject, false);
         }
 
         /// <summary>Awake the first time, then OnEnable if enabled.</summary>
