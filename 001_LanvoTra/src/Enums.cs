@@ -1,0 +1,44 @@
+public static class Enums
+{
+    public enum DataVarNameGlobal
+    {
+        GUILD_WAR_STATUS = 20731
+    }
+
+    public enum DataVarNameGuild
+    {
+        GUILD_MEMBER_COUNT = 20721
+    }
+
+    public enum DataVarNameGuildMember
+    {
+        GUILD_MEMBER_AID = 20701,
+        GUILD_MEMBER_DUTY = 20702,
+        GUILD_MEMBER_GUILD_WAR_LOSE = 20703,
+        GUILD_MEMBER_GUILD_WAR_POINT = 20704,
+        GUILD_MEMBER_GUILD_WAR_POWER_LEVEL = 20705,
+        GUILD_MEMBER_GUILD_WAR_STATUS = 20706,
+        GUILD_MEMBER_GUILD_WAR_WON = 20707,
+        GUILD_MEMBER_IN_GUILD_CONTRIBUTE = 20708
+    }
+
+    public enum DataVarNameInfoPlayer
+    {
+        USER_INFO_IS_GUILD_WAR_PARTICIPATION = 10290
+    }
+
+    /// <summary>
+    /// Guild duty codes; lower is more senior, WAIT is an applicant.
+    /// </summary>
+    public enum GuildDutyCode
+    {
+        GUILD_DUTY_WAIT = 4,
+        GUILD_DUTY_DISMISSAL = 5
+    }
+
+    public enum GuildWarStatus
+    {
+        GuildWarStatus_Ready = 1,
+        GuildWarStatus_ReadyTime = 2
+    }
+}

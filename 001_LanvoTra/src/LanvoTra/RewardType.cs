@@ -1,0 +1,9 @@
+namespace LanvoTra
+{
+    public enum RewardType
+    {
+        CMD = 1,
+        ITEM = 2,
+        MONEY = 3
+    }
+}

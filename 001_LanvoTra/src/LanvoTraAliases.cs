@@ -1,0 +1,5 @@
+// A few LanvoTra types are written both as LanvoTra.X and, in files that do not import LanvoTra,
+// as plain X; these aliases let both spellings name the same type.
+global using CSEnum = LanvoTra.CSEnum;
+global using DUNGEON_TYPE = LanvoTra.DUNGEON_TYPE;
+global using MoneyType = LanvoTra.MoneyType;

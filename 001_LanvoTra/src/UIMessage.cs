@@ -1,0 +1,10 @@
+public enum UIMessage
+{
+    UI_UPDATE_PAR_GAMEOBJECT = 0,
+    UI_UPDATE_IN_CHILDRENS = 1,
+    MSG_CLOSE = 2,
+    UI_OPEN_END = 3,
+    UI_RELEASE = 4,
+    UI_DISABLEACTIVE_GAMEOBJECT = 5,
+    UI_UPDATE = 6
+}
