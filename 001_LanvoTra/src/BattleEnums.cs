@@ -1,3 +1,7 @@
+public enum SpriteObjectType
+{
+}
+
 public enum BActionObjectState
 {
     BAO_IDLE_DESTROY = 0
@@ -18,15 +22,18 @@ public enum BattleWinType
     NONE = 0
 }
 
+/// <summary>
+/// Team of a dungeon: the player's side is team 1 (left), the enemy team 2 (right).
+/// </summary>
 public enum DungeonTeamType
 {
-    TEAM_PLAYER = 0,
-    TEAM_ENEMY = 1,
-    DT_TEAM_2 = 2,
-    LEFT_TEAM = 3,
-    RIGHT_TEAM = 4,
-    LEFT = 5,
-    RIGHT = 6
+    TEAM_PLAYER = 1,
+    LEFT = 1,
+    LEFT_TEAM = 1,
+    TEAM_ENEMY = 2,
+    RIGHT = 2,
+    RIGHT_TEAM = 2,
+    DT_TEAM_2 = 2
 }
 
 public enum DunTObjBattleState

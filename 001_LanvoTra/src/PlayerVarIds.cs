@@ -1,3 +1,6 @@
+// Var ids of player data. Names that read the same value share its id: player level 10001,
+// player exp 10024; the others each have their own id.
+
 /// <summary>
 /// Player var ids passed straight to GetPlayerData.
 /// </summary>

@@ -6,20 +6,20 @@ namespace LanvoTra
     }
 
     /// <summary>
-    /// Chat channel ids as the server numbers them.
+    /// Chat channel ids as the server numbers them; the guild tab is 1000000.
     /// </summary>
     public enum ChannelNumber
     {
         Normal = 1,
-        Guild = 2,
-        Whisper = 3,
-        System = 4,
-        GM = 5,
-        World = 6,
-        Nation = 7,
-        Area = 8,
-        Dungeon = 9,
-        Account = 10
+        Whisper = 2,
+        System = 3,
+        GM = 4,
+        World = 5,
+        Nation = 6,
+        Area = 7,
+        Dungeon = 8,
+        Account = 9,
+        Guild = 1000000
     }
 
     /// <summary>

@@ -1,3 +1,6 @@
+// Var ids of player and commander data. Names that read the same value share its id: player
+// level 10001, gold 10020, silver 10022, commander level 105, exp 117, exp required 118.
+
 namespace LanvoTra
 {
     public enum Resource
