@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using LanvoTra;
 
 /// <summary>
 /// What this client runs as (server group, language, executable version, store), where the login
@@ -52,8 +53,11 @@ public class GlobalConfig
 	#region Settings
 	private Dictionary<string, string> m_Settings = null;
 
+	private ServerType m_ServerType;
 	private string m_LoginServerIP;
 	private int m_LoginServerPort;
+
+	public LanguageArea MyLanguageArea { get; private set; }
 
 	/// <summary>
 	/// This executable's version: sent at login and compared with AppVersion in AppVersion.json.
@@ -91,6 +95,10 @@ public class GlobalConfig
 			Debug.LogError("GlobalConfig: no settings file " + path);
 		}
 
+		Enum.TryParse(GetSetting("ServerType"), out m_ServerType);
+		LanguageArea languageArea;
+		Enum.TryParse(GetSetting("LanguageArea"), out languageArea);
+		MyLanguageArea = languageArea;
 		m_LoginServerIP = GetSetting("LoginServerIP");
 		m_LoginServerPort = GetIntSetting("LoginServerPort");
 		ExeVer = GetIntSetting("ExeVer");
@@ -102,6 +110,28 @@ public class GlobalConfig
 		guildCreatePer = GetIntSetting("GuildCreatePer");
 		IsSkipLoginWindow = GetIntSetting("SkipLoginWindow") != 0;
 		IsTestSmartUI = GetIntSetting("TestSmartUI") != 0;
+	}
+
+	/// <summary>
+	/// The server group this client is built for; the test groups turn on debug logging.
+	/// </summary>
+	public ServerType GetServerType()
+	{
+		return m_ServerType;
+	}
+
+	/// <summary>
+	/// A new LoginServerInfo each time, since the caller may replace its address with a test IP.
+	/// </summary>
+	public LoginServerInfo GetLoginServerInfo()
+	{
+		LoginServerInfo info = new LoginServerInfo();
+		info.SetIP(m_LoginServerIP);
+		if (m_LoginServerPort > 0)
+		{
+			info.m_port = m_LoginServerPort;
+		}
+		return info;
 	}
 
 	/// <summary>
@@ -182,7 +212,11 @@ public class GlobalConfig
 	/// </summary>
 	public bool ReqChangeServerState;
 	public bool IsPKServer;
+	/// <summary>
+	/// While a guest account is being linked, the login type it is being linked to.
+	/// </summary>
 	public bool IsAccountLinking;
+	public UserLoginType AccountLinkType;
 	/// <summary>
 	/// This client's address and billing ticket, as the login server sent them.
 	/// </summary>

@@ -46,6 +46,14 @@ public class SGGoogleManager : TSingleton<SGGoogleManager>
         Debug.Log("SGGoogleManager: Disconnect");
     }
 
+    /// <summary>
+    /// Reports progress a_Value (a count, or the player level) toward the achievements of a_Event.
+    /// </summary>
+    public void AchivementEventOccur(AchievementEventName a_Event, long a_Value)
+    {
+        Debug.Log("SGGoogleManager: AchivementEventOccur " + a_Event + " " + a_Value);
+    }
+
     public void LogOut()
     {
         Debug.Log("SGGoogleManager: LogOut");
