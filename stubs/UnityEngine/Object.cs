@@ -147,9 +147,12 @@ namespace UnityEngine
                         f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
         }
 
+        /// <summary>Scripts' public and [SerializeField] fields; all fields of the engine's own components.</summary>
         private static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            Type d = f.DeclaringType;
+            bool engine = d.Assembly == typeof(Object).Assembly && d != typeof(Object) && d != typeof(Component) && d != typeof(Behaviour) && d != typeof(MonoBehaviour);
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
         private static bool IsSerializable(Type t, int depth)

@@ -53,6 +53,35 @@ namespace UnityEngine
             return (float)(d < 0 ? d + 360.0 : d);
         }
 
+        /// <summary>Turns +z to <paramref name="forward"/> with +y as close to <paramref name="up"/> as it
+        /// can; identity for a zero direction.</summary>
+        internal static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        {
+            Vector3 z = forward.normalized;
+            if (z == Vector3.zero) return identity;
+            Vector3 x = Vector3.Cross(up, z).normalized;
+            if (x == Vector3.zero) x = Vector3.Cross(Math.Abs(z.x) < 0.9f ? Vector3.right : Vector3.up, z).normalized;
+            Vector3 y = Vector3.Cross(z, x);
+            float trace = x.x + y.y + z.z, s;
+            if (trace > 0f)
+            {
+                s = (float)Math.Sqrt(trace + 1f) * 2f;
+                return new Quaternion((y.z - z.y) / s, (z.x - x.z) / s, (x.y - y.x) / s, 0.25f * s);
+            }
+            if (x.x > y.y && x.x > z.z)
+            {
+                s = (float)Math.Sqrt(1f + x.x - y.y - z.z) * 2f;
+                return new Quaternion(0.25f * s, (y.x + x.y) / s, (z.x + x.z) / s, (y.z - z.y) / s);
+            }
+            if (y.y > z.z)
+            {
+                s = (float)Math.Sqrt(1f + y.y - x.x - z.z) * 2f;
+                return new Quaternion((y.x + x.y) / s, 0.25f * s, (z.y + y.z) / s, (z.x - x.z) / s);
+            }
+            s = (float)Math.Sqrt(1f + z.z - x.x - y.y) * 2f;
+            return new Quaternion((z.x + x.z) / s, (z.y + y.z) / s, 0.25f * s, (x.y - y.x) / s);
+        }
+
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -93,6 +93,12 @@ namespace UnityEngine
             return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
         }
 
+        /// <summary>Moves along the object's own axes.</summary>
+        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+
+        /// <summary>Turns the forward axis toward the point, keeping world up.</summary>
+        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
+
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }

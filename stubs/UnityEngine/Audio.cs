@@ -1,0 +1,17 @@
+// Stands in for Unity's audio types. No sound is played here; clips carry no audio data.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        /// <summary>Seconds of audio: none here.</summary>
+        public float length { get { return 0f; } }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public float volume { get; set; } = 1f;
+    }
+}
