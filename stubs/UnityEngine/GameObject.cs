@@ -123,7 +123,7 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return EngineLoop.s_Objects.Where(g => !g.m_Destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
+            return EngineLoop.s_Objects.Where(g => g.tag == tag && !g.m_Destroyed && g.activeInHierarchy).ToArray();
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
