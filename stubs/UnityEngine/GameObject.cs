@@ -51,14 +51,10 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_Components.FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component[] GetComponents(Type type) { return m_Components.Where(type.IsInstanceOfType).ToArray(); }
-        public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return Tree(includeInactive).SelectMany(g => g.m_Components).FirstOrDefault(type.IsInstanceOfType);
+            return Tree(includeInactive).SelectMany(g => g.m_Components).OfType<T>().FirstOrDefault();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
@@ -69,13 +65,12 @@ namespace UnityEngine
             return Tree(includeInactive).SelectMany(g => g.m_Components).OfType<T>().ToArray();
         }
 
-        public Component GetComponentInParent(Type type)
+        public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(type) is Component c) return c;
-            return null;
+                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is Component c) return (T)(object)c;
+            return default(T);
         }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
         /// <summary>This object and its descendants, depth first; inactive ones only if asked.</summary>
         private IEnumerable<GameObject> Tree(bool includeInactive)
@@ -128,8 +123,6 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         #endregion
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         /// <summary>Calls the method on every MonoBehaviour of this object (with the value, if it takes one).</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        public int GetInstanceID() { return m_InstanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // A destroyed object stays a live reference but compares equal to null, as in Unity.

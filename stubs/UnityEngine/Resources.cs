@@ -8,8 +8,6 @@ namespace UnityEngine
         /// <summary>Serves Load(path, type); nothing is there unless a host sets it.</summary>
         public static Func<string, Type, Object> Loader;
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static Object Load(string path, Type systemTypeInstance) { return Loader?.Invoke(path, systemTypeInstance); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static T Load<T>(string path) where T : Object { return Loader?.Invoke(path, typeof(T)) as T; }
     }
 }

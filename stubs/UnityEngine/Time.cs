@@ -9,8 +9,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -21,16 +19,14 @@ namespace UnityEngine
 
         internal static void Advance(float realDelta)
         {
-            unscaledDeltaTime = realDelta;
             deltaTime = realDelta * s_TimeScale;
             time += deltaTime;
-            realtimeSinceStartup += realDelta;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+            time = deltaTime = 0f;
             frameCount = 0;
             s_TimeScale = 1f;
         }
