@@ -56,6 +56,7 @@ namespace UnityEngine
             for (int pass = 0; pass < 10 && s_Objects.Count > 0; pass++)
                 foreach (GameObject go in s_Objects.ToArray())
                     if (go.transform.m_Parent == null) DestroyNow(go);
+            foreach (GameObject go in s_Objects) go.m_Destroyed = true;
             s_Objects.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();
