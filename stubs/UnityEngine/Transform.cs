@@ -76,7 +76,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
-        public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
+        internal Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -92,6 +92,12 @@ namespace UnityEngine
             q = Quaternion.Inverse(localRotation) * q;
             return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
         }
+
+        /// <summary>Moves along the object's own axes.</summary>
+        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+
+        /// <summary>Turns the forward axis toward the point, keeping world up.</summary>
+        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
