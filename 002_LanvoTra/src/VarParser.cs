@@ -31,7 +31,8 @@ namespace LanvoTra
 
         // Basic info, owner type (1 byte), owner ID (8 bytes).
         private static readonly int OWNER_HEADER_SIZE = CPacketBasicInfo.GetSize() + 1 + 8;
-        // Var as 2 bytes and value as 8, the pair layout of the connector's categorised packets.
+        // Var as 2 bytes (a wider var is refused) and value as 8, the pair layout of the
+        // connector's categorised packets.
         private const int VAR_PAIR_SIZE = 2 + 8;
         private const int COMMAND_SIZE = 4;
         private const int VAR_TYPE_SIZE = 4;
@@ -43,7 +44,7 @@ namespace LanvoTra
             int index = WriteOwnerHeader(buf, DATA_PACKET, outlength, commander1, OwnerType, OwnerID);
             foreach (VarDataPair pair in dataList)
             {
-                Put(buf, ref index, BitConverter.GetBytes((short)pair.Var));
+                Put(buf, ref index, BitConverter.GetBytes(checked((short)pair.Var)));
                 Put(buf, ref index, BitConverter.GetBytes(pair.Value));
             }
         }

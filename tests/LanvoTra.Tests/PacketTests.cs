@@ -145,11 +145,15 @@ public class PacketTests
     }
 
     [Fact]
-    public void PacketLongerThanTheBufferIsRefusedAndAShortOneParsesEmpty()
+    public void PacketThatDoesNotFitIsRefusedAndAShortOneParsesEmpty()
     {
         byte[] big = new byte[VarParser.PACKETSIZE_256];
         Assert.Throws<ArgumentException>(() =>
             VarParser.MakeBinaryPacket(Param(1), big.Length, big, out int _, new byte[VarParser.PACKETSIZE_256], VarOwnerType.EOT_NONE, 0));
+
+        var wideVar = new List<VarDataPair> { new VarDataPair { Var = 40000, Value = 1 } };
+        Assert.Throws<OverflowException>(() =>
+            VarParser.MakeDataPacket(wideVar, out int _, new byte[VarParser.PACKETSIZE_64], VarOwnerType.EOT_NONE, 0, 0));
 
         Assert.Empty(VarParser.ParseCommandPacket(CPacketBasicInfo.GetSize(), out CommandPacketHeaderPart _, new byte[CPacketBasicInfo.GetSize()]));
     }
