@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        public int GetInstanceID() { return m_InstanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // A destroyed object stays a live reference but compares equal to null, as in Unity.
@@ -147,9 +145,12 @@ namespace UnityEngine
                         f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
         }
 
+        /// <summary>Scripts' public and [SerializeField] fields; all fields of the engine's own components.</summary>
         private static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            Type d = f.DeclaringType;
+            bool engine = d.Assembly == typeof(Object).Assembly && d != typeof(Object) && d != typeof(Component) && d != typeof(Behaviour) && d != typeof(MonoBehaviour);
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
         private static bool IsSerializable(Type t, int depth)
