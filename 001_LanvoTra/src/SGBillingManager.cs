@@ -6,15 +6,6 @@ using UnityEngine;
 public class SGBillingManager : TSingleton<SGBillingManager>
 {
     /// <summary>
-    /// Whether the store charged the last purchase. No store is here and nothing sets it, so every
-    /// purchase stays unpaid.
-    /// </summary>
-    public bool IsPurchasePaid
-    {
-        get { return false; }
-    }
-
-    /// <summary>
     /// Only the first copy survives scene loads; later copies destroy their whole GameObject.
     /// </summary>
     protected override void Awake()

@@ -33,15 +33,4 @@ public class StartConfigTests : IDisposable
             File.Delete(path);
         }
     }
-
-    [Fact]
-    public void PurchaseTheGameStartsStaysUnpaid()
-    {
-        SGBillingManager billing = TSingleton<SGBillingManager>.Instance;
-
-        billing.PurchaseStart(105);
-        billing.OnReceivePurchaseStart(7001, "cash_105", "google");
-
-        Assert.False(billing.IsPurchasePaid);
-    }
 }
