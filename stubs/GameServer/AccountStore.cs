@@ -1,0 +1,118 @@
+// Stand-in for the game's login and game server
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using LanvoTra;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public long Usn;
+        public string Id;
+        public string Password;
+        public string DeviceId;
+        // Handed out by the login server; the game login must bring both back.
+        public long PubId;
+        public long AuthCode;
+        // 0 until the character is made on the game server.
+        public long Aid;
+        public string CharacterName;
+        public long LastServerId;
+        // The player's own vars (PlayerDR ids), sent in the USERINFO category.
+        public SortedDictionary<long, long> PlayerVars = new SortedDictionary<long, long>();
+    }
+
+    /// <summary>
+    /// Accounts of this run, in memory, shared by the login and the game port.
+    /// </summary>
+    public class AccountStore
+    {
+        // The var CSUsersInfo.GetPlayerLevel reads.
+        public const long PLAYER_LEVEL_VAR = 10030;
+
+        private readonly object m_lock = new object();
+        private readonly Dictionary<string, Account> m_accounts = new Dictionary<string, Account>();
+        private long m_lastUsn = 0;
+        private long m_lastAid = 0;
+
+        /// <summary>A guest account for a device: a new id and a random password.</summary>
+        public Account Register(string deviceId)
+        {
+            lock (m_lock)
+            {
+                Account account = new Account();
+                account.Usn = ++m_lastUsn;
+                account.Id = "guest" + account.Usn;
+                account.Password = Convert.ToHexString(RandomNumberGenerator.GetBytes(8));
+                account.DeviceId = deviceId;
+                account.PubId = account.Usn;
+                m_accounts.Add(account.Id, account);
+                return account;
+            }
+        }
+
+        /// <summary>The account, with a fresh auth code for the game login; null on a wrong id or password.</summary>
+        public Account Login(string id, string password)
+        {
+            lock (m_lock)
+            {
+                Account account;
+                if (!m_accounts.TryGetValue(id, out account) || account.Password != password)
+                    return null;
+                account.AuthCode = RandomNumberGenerator.GetInt32(1, int.MaxValue);
+                return account;
+            }
+        }
+
+        public Account FindByTicket(long pubId, long authCode)
+        {
+            lock (m_lock)
+            {
+                foreach (Account account in m_accounts.Values)
+                {
+                    if (account.PubId == pubId && account.AuthCode != 0 && account.AuthCode == authCode)
+                        return account;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>A random name is asked for with the client's placeholder name, so the server picks one.</summary>
+        public void MakeCharacter(Account account, string name, bool useRandom)
+        {
+            lock (m_lock)
+            {
+                account.Aid = ++m_lastAid;
+                account.CharacterName = useRandom ? "Lord" + account.Aid : name;
+                account.PlayerVars[PLAYER_LEVEL_VAR] = 1;
+                account.PlayerVars[VAR_NAME.VARNAME_gold] = 0;
+                account.PlayerVars[VAR_NAME.VARNAME_silver] = 0;
+                account.PlayerVars[VAR_NAME.VARNAME_cash] = 0;
+            }
+        }
+
+        /// <summary>A copy of the player's vars, safe to read while another port changes them.</summary>
+        public SortedDictionary<long, long> PlayerVarsOf(Account account)
+        {
+            lock (m_lock)
+            {
+                return new SortedDictionary<long, long>(account.PlayerVars);
+            }
+        }
+
+        public int CharacterCount()
+        {
+            lock (m_lock)
+            {
+                int count = 0;
+                foreach (Account account in m_accounts.Values)
+                {
+                    if (account.Aid != 0)
+                        count++;
+                }
+                return count;
+            }
+        }
+    }
+}
