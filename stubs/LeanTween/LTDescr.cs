@@ -1,0 +1,86 @@
+// Stands in for LeanTween's LTDescr: one tween's settings (delay, ease, repeats, callbacks) and its progress.
+using System;
+using UnityEngine;
+
+public class LTDescr
+{
+    private static readonly AnimationCurve s_Shake = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.25f, 1f), new Keyframe(0.75f, -1f), new Keyframe(1f, 0f));
+
+    internal readonly GameObject m_Target;
+    internal bool m_Cancelled;
+    private readonly float m_Time;
+    private readonly Func<Vector3> m_From;
+    private readonly Action<Vector3> m_Apply;
+    private Vector3 m_Start, m_To;
+    private float m_Delay, m_Passed;
+    private bool m_Started;
+    private int m_LoopCount;
+    private LeanTweenType m_Ease = LeanTweenType.linear;
+    private AnimationCurve m_Curve;
+    private Action m_OnComplete;
+    private Action<float> m_OnUpdate;
+
+    internal LTDescr(GameObject target, float time, Vector3 to, Func<Vector3> from, Action<Vector3> apply)
+    {
+        m_Target = target;
+        m_Time = time;
+        m_To = to;
+        m_From = from;
+        m_Apply = apply;
+    }
+
+    #region Settings
+    public LTDescr setDelay(float delay) { m_Delay = delay; return this; }
+    public LTDescr setEase(LeanTweenType easeType) { m_Ease = easeType; m_Curve = null; return this; }
+    public LTDescr setEase(AnimationCurve easeCurve) { m_Curve = easeCurve; return this; }
+    public LTDescr setOnComplete(Action onComplete) { m_OnComplete = onComplete; return this; }
+    public LTDescr setOnUpdate(Action<float> onUpdate) { m_OnUpdate = onUpdate; return this; }
+    public LTDescr setTo(Vector3 to) { m_To = to; return this; }
+    /// <summary>Each loop starts again from the start value; with no repeat count it loops forever.</summary>
+    public LTDescr setLoopClamp() { if (m_LoopCount == 0) m_LoopCount = -1; return this; }
+    /// <summary>Plays the tween this many times in all; -1 repeats forever.</summary>
+    public LTDescr setRepeat(int repeat) { m_LoopCount = repeat; return this; }
+    #endregion
+
+    #region Frame
+    /// <summary>Moves the tween by one frame; true once it has finished (its onComplete has run).</summary>
+    internal bool Step(float deltaTime)
+    {
+        if (m_Delay > 0f)
+        {
+            m_Delay -= deltaTime;
+            return false;
+        }
+        if (!m_Started)
+        {
+            m_Started = true;
+            m_Start = m_From();
+        }
+        m_Passed += deltaTime;
+        float ratio = m_Time > 0f ? Mathf.Clamp01(m_Passed / m_Time) : 1f;
+        Vector3 val = m_Start + (m_To - m_Start) * Ease(ratio);
+        m_Apply?.Invoke(val);
+        m_OnUpdate?.Invoke(val.x);
+        if (ratio < 1f) return false;
+        if (m_LoopCount < 0 || --m_LoopCount > 0)
+        {
+            m_Passed = 0f;
+            return false;
+        }
+        m_OnComplete?.Invoke();
+        return true;
+    }
+
+    private float Ease(float t)
+    {
+        if (m_Curve != null) return m_Curve.Evaluate(t);
+        switch (m_Ease)
+        {
+            case LeanTweenType.easeOutQuad: return t * (2f - t);
+            case LeanTweenType.easeOutExpo: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
+            case LeanTweenType.easeShake: return s_Shake.Evaluate(t);
+            default: return t;
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,8 @@
+// Stands in for LeanTween's LeanTweenType: the ease curves a tween can follow.
+public enum LeanTweenType
+{
+    linear,
+    easeOutQuad,
+    easeOutExpo,
+    easeShake,
+}

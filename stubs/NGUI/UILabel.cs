@@ -1,0 +1,7 @@
+// Stands in for NGUI's UILabel: the text a label shows.
+using UnityEngine;
+
+public class UILabel : MonoBehaviour
+{
+    public string text { get; set; } = "";
+}

@@ -1,0 +1,30 @@
+// Stands in for NGUI's UIPopupList: a list of choices whose selected value runs the onChange list.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPopupList : MonoBehaviour
+{
+    public static UIPopupList current;
+
+    public List<string> items = new List<string>();
+
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    private string m_Selected;
+
+    public string value
+    {
+        get { return m_Selected; }
+        set
+        {
+            if (m_Selected == value) return;
+            m_Selected = value;
+            UIPopupList prev = current;
+            current = this;
+            EventDelegate.Execute(onChange);
+            current = prev;
+        }
+    }
+
+    public void Clear() { items.Clear(); }
+}

@@ -1,0 +1,7 @@
+// Stands in for NGUI's UISprite: the atlas sprite a widget shows, by name.
+using UnityEngine;
+
+public class UISprite : MonoBehaviour
+{
+    public string spriteName { get; set; }
+}

@@ -1,0 +1,12 @@
+// Stands in for UnityEngine.Collider and BoxCollider: the hit shape of an object, which can be switched off.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class BoxCollider : Collider
+    {
+    }
+}
