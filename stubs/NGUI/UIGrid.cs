@@ -3,4 +3,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
+    /// <summary>Set to have the children laid out again on the next update.</summary>
+    public bool repositionNow;
 }

@@ -6,6 +6,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
+    /// <summary>A unit box around the object's origin, scaled and turned with its transform.</summary>
     public class BoxCollider : Collider
     {
     }

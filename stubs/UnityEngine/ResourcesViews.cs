@@ -1,0 +1,87 @@
+// Stands in for the prefabs under Unity's Resources folders: builds a GameObject from a view file.
+//
+// A view is Resources/<path>.txt beside the program (Resources.Load("a/b") reads Resources/a/b.txt).
+// One line per object: its path under the prefab's root ("." for the root itself), a colon, then the
+// components on it by type name (found in the loaded assemblies):
+//     .: CSMessageWindow_Type_1
+//     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
+// Parents come before their children; '#' starts a comment line. A texture is loaded as its name.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public static class ResourcesViews
+    {
+        private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
+        private static GameObject s_Holder;
+
+        [ModuleInitializer]
+        internal static void Install()
+        {
+            if (Resources.Loader == null) Resources.Loader = Load;
+        }
+
+        private static Object Load(string path, Type type)
+        {
+            if (typeof(Texture).IsAssignableFrom(type)) return new Texture { name = path };
+            if (s_Prefabs.TryGetValue(path, out GameObject prefab) && prefab != null) return prefab;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (!File.Exists(file)) return null;
+            return s_Prefabs[path] = Build(Path.GetFileName(path), File.ReadAllLines(file));
+        }
+
+        /// <summary>The prefab sits under an inactive holder, so it wakes nothing and is found by no
+        /// search; Instantiate copies it out.</summary>
+        private static GameObject Build(string name, string[] lines)
+        {
+            if (s_Holder == null)
+            {
+                s_Holder = new GameObject("Resources");
+                s_Holder.SetActive(false);
+            }
+            var root = new GameObject(name);
+            root.transform.SetParent(s_Holder.transform, false);
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                int colon = line.IndexOf(':');
+                string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                GameObject go = path == "." ? root : Child(root.transform, path);
+                if (colon < 0) continue;
+                foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                    go.AddComponent(FindType(typeName));
+            }
+            return root;
+        }
+
+        private static GameObject Child(Transform root, string path)
+        {
+            Transform t = root;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = t.Find(part);
+                if (next == null)
+                {
+                    next = new GameObject(part).transform;
+                    next.SetParent(t, false);
+                }
+                t = next;
+            }
+            return t.gameObject;
+        }
+
+        private static Type FindType(string name)
+        {
+            Type type = AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+            if (type == null) throw new InvalidOperationException("No component type " + name);
+            return type;
+        }
+    }
+}
