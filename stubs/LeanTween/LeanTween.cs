@@ -47,6 +47,22 @@ public class LeanTween : MonoBehaviour
         return Add(gameObject, time, new Vector3(to, 0f, 0f), () => new Vector3(from, 0f, 0f), null);
     }
 
+    /// <summary>Fades the object's NGUI widget to the alpha.</summary>
+    public static LTDescr alpha(GameObject gameObject, float to, float time)
+    {
+        UIWidget w = gameObject.GetComponent<UIWidget>();
+        return Add(gameObject, time, new Vector3(to, 0f, 0f), () => new Vector3(w != null ? w.alpha : 1f, 0f, 0f),
+            v => { if (w != null) w.alpha = v.x; });
+    }
+
+    /// <summary>Turns the object about its z axis to the angle (degrees).</summary>
+    public static LTDescr rotateZ(GameObject gameObject, float to, float time)
+    {
+        Transform t = gameObject.transform;
+        return Add(gameObject, time, new Vector3(to, 0f, 0f), () => new Vector3(t.localEulerAngles.z, 0f, 0f),
+            v => t.localEulerAngles = new Vector3(t.localEulerAngles.x, t.localEulerAngles.y, v.x));
+    }
+
     public static void cancel(GameObject gameObject)
     {
         foreach (LTDescr d in s_Tweens) if (d.m_Target == gameObject) d.m_Cancelled = true;
