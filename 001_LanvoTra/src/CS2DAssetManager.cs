@@ -71,8 +71,7 @@ public class CS2DAssetManager : TSingleton<CS2DAssetManager>
     /// <summary>A new instance of the view, not yet under any root; null if there is no such view.</summary>
     public GameObject OpenGO(string a_Name)
     {
-        GameObject prefab = Resources.Load<GameObject>(GetUIPath(a_Name));
-        return prefab == null ? null : (GameObject)Object.Instantiate(prefab);
+        return TSingleton<ResourceMgr>.Instance.OnInstantiate<GameObject>(GetUIPath(a_Name));
     }
 
     public void DestroyGO(GameObject a_GO)

@@ -62,7 +62,7 @@ public class NGUIGridBuilder : MonoBehaviour
                 contents.SetKey(data.VarName, data.KeyValue);
             }
             a_Manager.BindControls(row);
-            a_Manager.RefreshControl(row);
+            a_Manager.RefreshChildren(row);
         }
 
         if (a_IsReposition)

@@ -182,20 +182,20 @@ public class UIManager2 : MonoBehaviour
         {
             case UIMessage.UI_UPDATE:
                 SetKey(a_KeyName, a_KeyValue);
-                RefreshControl(gameObject);
+                RefreshChildren(gameObject);
                 break;
             case UIMessage.UI_UPDATE_IN_CHILDRENS:
                 SetKey(a_KeyName, a_KeyValue);
                 foreach (Transform t in FindAll(transform, a_Par))
                 {
-                    RefreshControl(t.gameObject);
+                    RefreshChildren(t.gameObject);
                 }
                 break;
             case UIMessage.UI_UPDATE_PAR_GAMEOBJECT:
                 SetKey(a_KeyName, a_KeyValue);
                 foreach (Transform t in FindAll(transform, a_Par))
                 {
-                    UpdateContents(t.gameObject.GetComponent<UIContents>());
+                    RefreshControl(t.gameObject);
                 }
                 break;
             case UIMessage.UI_DISABLEACTIVE_GAMEOBJECT:
@@ -219,8 +219,17 @@ public class UIManager2 : MonoBehaviour
         }
     }
 
-    /// <summary>Refreshes the active controls of a subtree (its root included).</summary>
-    public void RefreshControl(GameObject a_Root)
+    /// <summary>Refreshes the one control.</summary>
+    protected void RefreshControl(GameObject a_GO)
+    {
+        if (a_GO != null)
+        {
+            UpdateContents(a_GO.GetComponent<UIContents>(), null);
+        }
+    }
+
+    /// <summary>Refreshes the shown controls of a subtree (its root included), each with its key.</summary>
+    public void RefreshChildren(GameObject a_Root)
     {
         if (a_Root == null)
         {
@@ -228,12 +237,26 @@ public class UIManager2 : MonoBehaviour
         }
         foreach (UIContents contents in a_Root.GetComponentsInChildren<UIContents>())
         {
-            UpdateContents(contents);
+            UpdateContents(contents, null);
         }
     }
 
-    /// <summary>Runs the control's handler and shows its result; a list control rebuilds its rows.</summary>
-    private void UpdateContents(UIContents a_Contents)
+    /// <summary>Refreshes the shown controls of a subtree with the given key, whatever their own.</summary>
+    protected void UpdateContentsOnOneObject(GameObject a_Root, long a_KeyName, long a_KeyValue, List<long> a_Par)
+    {
+        if (a_Root == null)
+        {
+            return;
+        }
+        foreach (UIContents contents in a_Root.GetComponentsInChildren<UIContents>())
+        {
+            UpdateContents(contents, new long[] { a_KeyName, a_KeyValue }, a_Par);
+        }
+    }
+
+    /// <summary>Runs the control's handler with its key (or the one given) and shows its result; a list
+    /// control then makes its rows.</summary>
+    private void UpdateContents(UIContents a_Contents, long[] a_Key, List<long> a_Par = null)
     {
         if (a_Contents == null)
         {
@@ -241,14 +264,14 @@ public class UIManager2 : MonoBehaviour
         }
         GameObject go = a_Contents.gameObject;
         bool own = a_Contents.HasKey() && go != gameObject;
-        long keyName = own ? a_Contents.GetKeyname() : m_KeyName;
-        long keyValue = own ? a_Contents.GetKeyValue() : m_KeyValue;
+        long keyName = a_Key != null ? a_Key[0] : own ? a_Contents.GetKeyname() : m_KeyName;
+        long keyValue = a_Key != null ? a_Key[1] : own ? a_Contents.GetKeyValue() : m_KeyValue;
 
         ProcessSpecialControlFn handler;
         if (SpecialControlHandler.TryGetValue(go.name, out handler))
         {
             ScriptNameType resultType;
-            string result = handler(go, keyName, keyValue, out resultType, new List<long>());
+            string result = handler(go, keyName, keyValue, out resultType, a_Par ?? new List<long>());
             ShowResult(go, result, resultType);
         }
 
@@ -298,6 +321,11 @@ public class UIManager2 : MonoBehaviour
     #endregion
 
     #region Controls
+    protected GameObject FindGameObject(string a_Name)
+    {
+        return GetGameObject(a_Name);
+    }
+
     protected GameObject GetGameObject(string a_Name)
     {
         Transform t = GetUIGameObject(a_Name);
@@ -316,6 +344,13 @@ public class UIManager2 : MonoBehaviour
     {
         a_Transform = GetUIGameObject(a_Name);
         return a_Transform != null;
+    }
+
+    /// <summary>The named control's UIContents (the window's own for its name).</summary>
+    protected UIContents GetUIContents(string a_Name)
+    {
+        Transform t = GetUIGameObject(a_Name);
+        return t == null ? null : t.GetComponent<UIContents>();
     }
 
     private static List<Transform> FindAll(Transform a_Root, string a_Name)

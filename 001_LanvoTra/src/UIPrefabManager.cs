@@ -224,7 +224,7 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         {
             for (int i = 0; i < builder.GetChildCount(); i++)
             {
-                GetUIManager(a_Name).RefreshControl(builder.GetChild(i));
+                GetUIManager(a_Name).RefreshChildren(builder.GetChild(i));
             }
         }
     }
