@@ -19,7 +19,9 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         private static GameObject s_Holder;
 
+#pragma warning disable CA2255 // installs the loader before any Resources.Load
         [ModuleInitializer]
+#pragma warning restore CA2255
         internal static void Install()
         {
             if (Resources.Loader == null) Resources.Loader = Load;

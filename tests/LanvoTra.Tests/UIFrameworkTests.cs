@@ -122,4 +122,39 @@ public class UIFrameworkTests
         UI.UpdateGrid("test_grid", "list");
         Assert.Equal(3, grid.GetChildCount());
     }
+
+    [Fact]
+    public void LoadingViewShowsTheTurningIconUntilItEnds()
+    {
+        TSingleton<CSLoadingEffect>.Instance.LoadingViewStart(CSLoadingEffect.LoadingViewType.General);
+        var window = UI.GetUIManager("s2_1");
+        Assert.Equal(1f, window.GetUIGameObject("s2_1_1_1_Type").GetComponent<UIWidget>().alpha);
+        Assert.Equal(0f, window.GetUIGameObject("s2_1_1_2_Type").GetComponent<UIWidget>().alpha);
+
+        TSingleton<CSLoadingEffect>.Instance.LoadingViewEnd();
+        Assert.False(UI.IsUIManger("s2_1"));
+    }
+
+    public class TooltipWindow : MonoBehaviour
+    {
+        public readonly List<string> m_Calls = new List<string>();
+        private void OnPressSelectUI(GameObject a_GO, long a_Key) { m_Calls.Add("press " + a_Key); }
+        private void OnReleaseSelectUI(GameObject a_GO, long a_Key) { m_Calls.Add("release " + a_Key); }
+    }
+
+    [Fact]
+    public void TooltipEventsCallTheWindowWithTheKeyUntilRemoved()
+    {
+        var window = new GameObject("w").AddComponent<TooltipWindow>();
+        var icon = new GameObject("icon");
+        var tips = TSingleton<CSTooltipManager>.Instance;
+        tips.OnAddEvent(7, icon, "OnPressSelectUI", CSEnum.INPUT.EVENT_TYPE.PRESS, window);
+        tips.OnAddEvent(7, icon, "OnReleaseSelectUI", CSEnum.INPUT.EVENT_TYPE.RELEASE, window);
+
+        icon.SendMessage("OnPress", true);
+        icon.SendMessage("OnPress", false);
+        tips.OnDelEvent(icon);
+        icon.SendMessage("OnPress", true);
+        Assert.Equal(new[] { "press 7", "release 7" }, window.m_Calls);
+    }
 }

@@ -1,0 +1,62 @@
+using System.Reflection;
+using LanvoTra;
+using UnityEngine;
+
+/// <summary>
+/// Hooks a window's method to a control's click, press or release (to open and close a tooltip):
+/// the method (GameObject a_GO, long a_Key) gets the control and the key given here.
+/// </summary>
+public class CSTooltipManager : TSingleton<CSTooltipManager>
+{
+    protected override void Awake()
+    {
+        if (FindObjectsOfType(GetType()).Length > 1)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+
+    /// <summary>Adds the event; adding again stacks another call (OnDelEvent first to replace).</summary>
+    public void OnAddEvent(long a_Key, GameObject a_GO, string a_Method, CSEnum.INPUT.EVENT_TYPE a_Type, MonoBehaviour a_Target)
+    {
+        if (a_GO == null || a_Target == null)
+        {
+            return;
+        }
+        MethodInfo method = a_Target.GetType().GetMethod(a_Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (method == null)
+        {
+            Debug.LogError(a_Target.GetType().Name + " has no method " + a_Method);
+            return;
+        }
+
+        UIEventListener listener = UIEventListener.Get(a_GO);
+        switch (a_Type)
+        {
+            case CSEnum.INPUT.EVENT_TYPE.CLICK:
+                listener.onClick += go => method.Invoke(a_Target, new object[] { go, a_Key });
+                break;
+            case CSEnum.INPUT.EVENT_TYPE.PRESS:
+                listener.onPress += (go, pressed) => { if (pressed) method.Invoke(a_Target, new object[] { go, a_Key }); };
+                break;
+            case CSEnum.INPUT.EVENT_TYPE.RELEASE:
+                listener.onPress += (go, pressed) => { if (!pressed) method.Invoke(a_Target, new object[] { go, a_Key }); };
+                break;
+        }
+    }
+
+    /// <summary>Removes every event added to the control.</summary>
+    public void OnDelEvent(GameObject a_GO)
+    {
+        UIEventListener listener = a_GO == null ? null : a_GO.GetComponent<UIEventListener>();
+        if (listener != null)
+        {
+            listener.onClick = null;
+            listener.onPress = null;
+        }
+    }
+}
