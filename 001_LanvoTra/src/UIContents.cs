@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,12 +10,26 @@ public class UIContents : MonoBehaviour
     private bool m_HasKey;
     private long m_KeyName;
     private long m_KeyValue;
+    private List<long> m_Param = new List<long>();
 
     public bool HasKey() { return m_HasKey; }
 
     public long GetKeyname() { return m_KeyName; }
 
     public long GetKeyValue() { return m_KeyValue; }
+
+    /// <summary>A parameter of a reuse grid's cell; an unset one reads as DEF_INIT_VALUE.</summary>
+    public long GetParam(int a_Index)
+    {
+        return (a_Index >= 0 && a_Index < m_Param.Count) ? m_Param[a_Index] : CSReadOnly.DEF_INIT_VALUE;
+    }
+
+    public List<long> GetParamList() { return m_Param; }
+
+    public void SetParam(List<long> a_Param)
+    {
+        m_Param = new List<long>(a_Param);
+    }
 
     public void SetKey(long a_KeyName, long a_KeyValue)
     {

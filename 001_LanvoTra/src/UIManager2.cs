@@ -254,8 +254,8 @@ public class UIManager2 : MonoBehaviour
         }
     }
 
-    /// <summary>Runs the control's handler with its key (or the one given) and shows its result; a list
-    /// control then makes its rows.</summary>
+    /// <summary>Runs the control's handler with its key (or the one given) and parameters, and shows its
+    /// result; a list control then makes its rows.</summary>
     private void UpdateContents(UIContents a_Contents, long[] a_Key, List<long> a_Par = null)
     {
         if (a_Contents == null)
@@ -271,7 +271,7 @@ public class UIManager2 : MonoBehaviour
         if (SpecialControlHandler.TryGetValue(go.name, out handler))
         {
             ScriptNameType resultType;
-            string result = handler(go, keyName, keyValue, out resultType, a_Par ?? new List<long>());
+            string result = handler(go, keyName, keyValue, out resultType, a_Par ?? new List<long>(a_Contents.GetParamList()));
             ShowResult(go, result, resultType);
         }
 

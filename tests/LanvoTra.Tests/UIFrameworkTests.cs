@@ -157,4 +157,44 @@ public class UIFrameworkTests
         icon.SendMessage("OnPress", true);
         Assert.Equal(new[] { "press 7", "release 7" }, window.m_Calls);
     }
+
+    public class ReuseWindow : UIManager2
+    {
+        protected override void InitUIManager() { SpecialControlHandler.Add("cell_Name", OnCellName); }
+
+        public void Fill(params long[] aids)
+        {
+            UIReuseGrid grid = GetGameObject("cells").GetComponent<UIReuseGrid>();
+            if (!grid.IsInit()) grid.InitData(null);
+            grid.ClearItem(false);
+            for (int i = 0; i < aids.Length; i++)
+            {
+                var data = new UIReuseContentsData();
+                data.SetKeyValue(i);
+                data.SetParam(aids[i], 0);
+                grid.AddItem(data, false);
+            }
+            grid.UpdateAllCellData();
+        }
+
+        private string OnCellName(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
+        {
+            a_ResultType = ScriptNameType.StringName;
+            return a_Par.Count > 0 ? a_KeyValue + ":" + a_Par[0] : "";
+        }
+    }
+
+    [Fact]
+    public void ReuseGridShowsACellPerDataAndHidesTheCellsLeftOver()
+    {
+        string view = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Internal", "UI", "2D", "test_reuse.txt");
+        File.WriteAllText(view, ".: ReuseWindow\ncells: UIReuseGrid\ncells/cell/cell_Name: UILabel UIContents\n");
+        var window = (ReuseWindow)UI.UIOpen("test_reuse");
+
+        window.Fill(500, 600, 700);
+        window.Fill(800, 900);
+        UILabel[] shown = window.GetUIGameObject("cells").GetComponentsInChildren<UILabel>();
+        Assert.Equal(new[] { "0:800", "1:900" }, System.Array.ConvertAll(shown, l => l.text));
+        Assert.Equal(900, shown[1].GetComponent<UIContents>().GetParam(0));
+    }
 }
