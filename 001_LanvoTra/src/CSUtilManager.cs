@@ -34,4 +34,24 @@ public class CSUtilManager : TSingleton<CSUtilManager>
             widget.alpha = a_Alpha;
         }
     }
+
+    /// <summary>Sets the alpha of the object's sprite; 0 hides it, 1 shows it.</summary>
+    public void SetSpriteAlpha(GameObject a_GO, float a_Alpha)
+    {
+        UISprite sprite = a_GO == null ? null : a_GO.GetComponent<UISprite>();
+        if (sprite != null)
+        {
+            sprite.alpha = a_Alpha;
+        }
+    }
+
+    /// <summary>Turns the object's box collider (what takes its touches) on or off.</summary>
+    public void SetBoxColliderState(GameObject a_GO, bool a_IsEnable)
+    {
+        BoxCollider box = a_GO == null ? null : a_GO.GetComponent<BoxCollider>();
+        if (box != null)
+        {
+            box.enabled = a_IsEnable;
+        }
+    }
 }
