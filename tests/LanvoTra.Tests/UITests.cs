@@ -1,10 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
 public class UITests
 {
-    public UITests() { EngineLoop.Reset(); }
+    public UITests() { EngineLoop.Reset(); Resources.Loader = null; }
 
     [Fact]
     public void ActiveTrueTimerLocksTheClickedButtonForItsDelay()
@@ -65,5 +66,41 @@ public class UITests
         ui.SetDelegate(box.gameObject, false, new DelegateActive(ui.SetActive_Collider<BoxCollider>));
         Assert.Equal("12", label.text);
         Assert.False(box.enabled);
+    }
+
+    [Fact]
+    public void ChildListOpensOneNamedClonePerIdAndRemovesThem()
+    {
+        var prefab = new GameObject("Row");
+        prefab.AddComponent<CSChildItem>();
+        Resources.Loader = (path, type) => path == "g_row" ? prefab : null;
+        var root = new GameObject("Grid").transform;
+        var list = new GameObject("List").AddComponent<CSChildManagement>();
+
+        list.InitSettings(root, "g_row", new List<long> { 7, 9 });
+        Assert.NotNull(root.Find("7"));
+        list.RemovePrefab(7);
+        EngineLoop.Step(0.1f);
+        Assert.Null(root.Find("7"));
+        Assert.NotNull(root.Find("9"));
+
+        list.InitSettings(root, "g_row", new List<long> { 3 });
+        EngineLoop.Step(0.1f);
+        Assert.Equal(1, root.childCount);
+        Assert.NotNull(root.Find("3"));
+    }
+
+    [Fact]
+    public void IntroPicksABackgroundAmongTheNumberedOnes()
+    {
+        var bgs = new Dictionary<string, Texture>();
+        for (int i = 1; i <= 3; i++) bgs["Internal/UI/Image/LoginBG/LoginBG_0" + i] = new Texture { name = "bg" + i };
+        Resources.Loader = (path, type) => bgs.TryGetValue(path, out Texture t) ? t : null;
+        var intro = new GameObject("Intro");
+        var bg = new GameObject("0001_0_BG").AddComponent<UITexture>();
+        bg.transform.SetParent(intro.transform, false);
+
+        intro.AddComponent<CSIntroUIManager>();
+        Assert.Contains(bg.mainTexture, bgs.Values);
     }
 }

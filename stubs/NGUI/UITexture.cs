@@ -1,0 +1,7 @@
+// Stands in for NGUI's UITexture: a widget showing a whole texture.
+using UnityEngine;
+
+public class UITexture : MonoBehaviour
+{
+    public Texture mainTexture { get; set; }
+}
