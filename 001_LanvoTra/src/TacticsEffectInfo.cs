@@ -1,5 +1,4 @@
 using UnityEngine;
-using CSEnum;
 using LanvoTra.PlayerData;
 
 /// <summary>

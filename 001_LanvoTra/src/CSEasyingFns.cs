@@ -1,0 +1,10 @@
+/// <summary>
+/// Easing curves for moving objects.
+/// </summary>
+public static class CSEasyingFns
+{
+    public enum EasingType
+    {
+        linear,
+    }
+}

@@ -1,0 +1,9 @@
+namespace LanvoTra.PlayerData
+{
+    /// <summary>
+    /// A tactic slotted for a battle side; CSBattleObjectMgr keeps one per slot.
+    /// </summary>
+    public class CSTactObject
+    {
+    }
+}
