@@ -1,5 +1,4 @@
 using UnityEngine;
-using SGSharedWrapperDll;
 
 [System.Serializable]
 public class CSBattleSceneContoller : TSingleton<CSBattleSceneContoller>

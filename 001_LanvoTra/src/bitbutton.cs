@@ -223,7 +223,7 @@ public class BitButton : BitControl
             // button. Shadow draws right and down copies; Border draws left, right, up and down.
             // The background is drawn only by the first label, at Position, and then cleared so
             // the offset copies show text only.
-            if (textEffect != BitLabel.TextEffect.None)
+            if (textEffect != BitLabel.TextEffect.Normal)
             {
                 Style.normal.textColor = EffectColor;
 

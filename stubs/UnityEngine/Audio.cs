@@ -13,5 +13,7 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1f;
+
+        public void Play() { }
     }
 }

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales lengths laid out for the design screen to the current screen.
+/// </summary>
+public class MainScreenController : MonoBehaviour
+{
+    public static MainScreenController Instance { get; private set; }
+
+    /// <summary>Current screen width and height over the design screen's.</summary>
+    public static float CurScaleFactorX = 1f;
+    public static float CurScaleFactorY = 1f;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// The length scaled by the smaller of the two factors, so it fits both ways (e.g. font sizes).
+    /// </summary>
+    public float GetMinLengthBetweenXAndY(float a_Length)
+    {
+        return a_Length * Mathf.Min(CurScaleFactorX, CurScaleFactorY);
+    }
+}
