@@ -13,7 +13,7 @@ public class LTDescr
     private readonly Action<Vector3> m_Apply;
     private Vector3 m_Start, m_To;
     private float m_Delay, m_Passed;
-    private bool m_Started;
+    private bool m_Started, m_DestroyOnComplete;
     private int m_LoopCount;
     private LeanTweenType m_Ease = LeanTweenType.linear;
     private AnimationCurve m_Curve;
@@ -36,6 +36,8 @@ public class LTDescr
     public LTDescr setOnComplete(Action onComplete) { m_OnComplete = onComplete; return this; }
     public LTDescr setOnUpdate(Action<float> onUpdate) { m_OnUpdate = onUpdate; return this; }
     public LTDescr setTo(Vector3 to) { m_To = to; return this; }
+    /// <summary>Destroys the tweened object once the tween has finished.</summary>
+    public LTDescr setDestroyOnComplete(bool doesDestroy) { m_DestroyOnComplete = doesDestroy; return this; }
     /// <summary>Each loop starts again from the start value; with no repeat count it loops forever.</summary>
     public LTDescr setLoopClamp() { if (m_LoopCount == 0) m_LoopCount = -1; return this; }
     /// <summary>Plays the tween this many times in all; -1 repeats forever.</summary>
@@ -68,6 +70,7 @@ public class LTDescr
             return false;
         }
         m_OnComplete?.Invoke();
+        if (m_DestroyOnComplete) UnityEngine.Object.Destroy(m_Target);
         return true;
     }
 
@@ -79,6 +82,8 @@ public class LTDescr
             case LeanTweenType.easeOutQuad: return t * (2f - t);
             case LeanTweenType.easeOutExpo: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
             case LeanTweenType.easeShake: return s_Shake.Evaluate(t);
+            case LeanTweenType.easeSpring:
+                return ((float)Math.Sin(t * Math.PI * (0.2f + 2.5f * t * t * t)) * (float)Math.Pow(1f - t, 2.2f) + t) * (1f + 1.2f * (1f - t));
             default: return t;
         }
     }

@@ -5,4 +5,5 @@ public enum LeanTweenType
     easeOutQuad,
     easeOutExpo,
     easeShake,
+    easeSpring,
 }

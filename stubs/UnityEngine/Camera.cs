@@ -11,9 +11,20 @@ namespace UnityEngine
         /// <summary>The ray from the camera through a screen pixel (origin bottom-left).</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
+            return new Ray(transform.position, transform.rotation * ViewDirection(position));
+        }
+
+        /// <summary>The world point at depth position.z in front of the camera under a screen pixel.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return transform.position + transform.rotation * (ViewDirection(position) * position.z);
+        }
+
+        /// <summary>In camera space, the direction through a screen pixel, one unit forward.</summary>
+        private Vector3 ViewDirection(Vector3 position)
+        {
             float h = (float)Math.Tan(fieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
-            var local = new Vector3((2f * position.x / Screen.width - 1f) * h * aspect, (2f * position.y / Screen.height - 1f) * h, 1f);
-            return new Ray(transform.position, transform.rotation * local);
+            return new Vector3((2f * position.x / Screen.width - 1f) * h * aspect, (2f * position.y / Screen.height - 1f) * h, 1f);
         }
     }
 

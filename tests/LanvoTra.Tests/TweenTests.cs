@@ -50,4 +50,17 @@ public class TweenTests
         Assert.True(toggle.value);
         Assert.Equal(40f, toggle.transform.localPosition.y);
     }
+
+    [Fact]
+    public void SeaObjectLeavingTheCameraBoundsIsPushedBackTowardIt()
+    {
+        var bounds = new GameObject("Bounds").AddComponent<CSCameraBounding>();
+        bounds.transform.position = new Vector3(100f, 0f, 0f);
+        var fish = new GameObject("Fish").AddComponent<BoxCollider>();
+        fish.transform.position = new Vector3(0f, 5f, 0f);
+
+        bounds.OnTriggerExit(fish);
+        Run(0.6f);
+        Assert.Equal(new Vector3(50f, 5f, 0f), fish.transform.position);
+    }
 }
