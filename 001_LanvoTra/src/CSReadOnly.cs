@@ -29,7 +29,7 @@ public static class CSReadOnly
     public const long DEF_CMD_SYNTHESIS_SLOT_COUNT_MAX = 2;
     public const long DEF_FIRST_PRIVATE_DUNGEON_TID = 1;
     public const long DEF_GUILDBATTLE_AURORA_FORCE = 100000;
-    public const long DEF_INIT_VALUE = -1;
+    public const long DEF_INIT_VALUE = 0;
     public const long DEF_ITEM_HIGH_GRADE = 4;
     public const long DEF_ITEM_REINFORCE_GRADE_MAX = 10;
     public const long DEF_ITEM_SLOT_COUNT_MAX = 200;

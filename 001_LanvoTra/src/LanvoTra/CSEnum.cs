@@ -64,6 +64,9 @@ namespace LanvoTra
                 ALL = 10
             }
 
+            /// <summary>
+            /// Chat input channels; each shares its number with the OUTPUT_TYPE of the same name.
+            /// </summary>
             public enum INPUT_TYPE
             {
                 DEFAULT = 0,
@@ -72,7 +75,7 @@ namespace LanvoTra
                 WHISPER = 3,
                 SYSTEM = 4,
                 GM = 5,
-                ALL = 6
+                ALL = 7
             }
 
             /// <summary>
@@ -93,12 +96,15 @@ namespace LanvoTra
 
         public static class COMMANDER
         {
+            /// <summary>
+            /// Commander info tabs; the tab buttons pass 1 to 4.
+            /// </summary>
             public enum INFO_TYPE
             {
                 NONE = 0,
-                EQUIP = 1,
-                SKILL = 2,
-                ABILITY = 3,
+                SKILL = 1,
+                ABILITY = 2,
+                EQUIP = 3,
                 JEWEL = 4
             }
 
@@ -144,15 +150,15 @@ namespace LanvoTra
         }
 
         /// <summary>
-        /// Column names of the chance tables (the reward columns take a 1-based index appended).
+        /// Column names of the chance tables. The reward columns are numbered: the code appends the slot (1..6).
         /// </summary>
         public static class CSV_C
         {
             public const string CHANCE_TITLE = "CHANCE_TITLE";
             public const string CHANCE_STRING = "CHANCE_STRING";
-            public const string CHANCE_REWARD_TYPE = "CHANCE_REWARD_TYPE";
-            public const string CHANCE_REWARD_ITEM = "CHANCE_REWARD_ITEM";
-            public const string CHANCE_REWARD_NUM = "CHANCE_REWARD_NUM";
+            public const string CHANCE_REWARD_TYPE = "CHANCE_REWARD_TYPE_";
+            public const string CHANCE_REWARD_ITEM = "CHANCE_REWARD_ITEM_";
+            public const string CHANCE_REWARD_NUM = "CHANCE_REWARD_NUM_";
             public const string CHANCE_GROUP = "CHANCE_GROUP";
         }
 

@@ -32,12 +32,6 @@ namespace LanvoTra
         EnCotractAnimal = 0
     }
 
-    public enum PlayerCommander
-    {
-        enGradeHorzCount = 0,
-        enGradeVertCount = 1
-    }
-
     public static class Constant
     {
         public enum NationType

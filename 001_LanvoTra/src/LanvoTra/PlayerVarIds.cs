@@ -67,4 +67,10 @@ namespace LanvoTra
     {
         COST = 20821
     }
+
+    public enum PlayerCommander
+    {
+        enGradeHorzCount = 20911,
+        enGradeVertCount = 20912
+    }
 }
