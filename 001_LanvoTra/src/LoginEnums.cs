@@ -55,3 +55,19 @@ public enum UserLoginType
     GAMECENTER = 5,
     TWITTER = 6
 }
+
+/// <summary>
+/// Command ids of the connection itself; their values share the PacketCommandID space.
+/// </summary>
+public enum CSIPCommand
+{
+    REQ_FORCEDISCONNECT = 901
+}
+
+/// <summary>
+/// Default server ports (a setting may point elsewhere).
+/// </summary>
+public enum ServerPort
+{
+    LOGIN_PORT = 7000
+}

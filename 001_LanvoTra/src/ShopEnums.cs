@@ -59,3 +59,12 @@ public enum TRADE_TYPE
     TRADE_TYPE_ITEM = 1,
     TRADE_TYPE_COMMANDER = 2
 }
+
+/// <summary>
+/// Kinds of nation buff the server reports.
+/// </summary>
+public enum BuffType
+{
+    RES_PLUS = 1,
+    ITEM_SELL = 2
+}
