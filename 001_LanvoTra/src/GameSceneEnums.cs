@@ -23,20 +23,23 @@ public enum eGameScene
     TEMP = 15
 }
 
+/// <summary>
+/// Where a scene opens; the default (0) is the lobby city.
+/// </summary>
 public enum GameSceneSub
 {
-    GSS_BATTLE_END_DAILYDUNGEON = 0,
-    GSS_BATTLE_END_DUEL = 1,
-    GSS_BATTLE_END_FREEWAR = 2,
-    GSS_BATTLE_END_MANTOMAN = 3,
-    GSS_BATTLE_END_PDUNGEON = 4,
-    GSS_BATTLE_LOSE_COMBAT_COMMANDER = 5,
-    GSS_BATTLE_LOSE_INVENTORY = 6,
-    GSS_BATTLE_LOSE_NORMAL_COMMANDER = 7,
-    GSS_BATTLE_LOSE_PROPERTY = 8,
-    GSS_BATTLE_LOSE_SHOP = 9,
-    GSS_BATTLE_LOSE_SPECIAL_COMMANDER = 10,
-    GSS_Lobby_City = 11,
+    GSS_Lobby_City = 0,
+    GSS_BATTLE_END_DAILYDUNGEON = 1,
+    GSS_BATTLE_END_DUEL = 2,
+    GSS_BATTLE_END_FREEWAR = 3,
+    GSS_BATTLE_END_MANTOMAN = 4,
+    GSS_BATTLE_END_PDUNGEON = 5,
+    GSS_BATTLE_LOSE_COMBAT_COMMANDER = 6,
+    GSS_BATTLE_LOSE_INVENTORY = 7,
+    GSS_BATTLE_LOSE_NORMAL_COMMANDER = 8,
+    GSS_BATTLE_LOSE_PROPERTY = 9,
+    GSS_BATTLE_LOSE_SHOP = 10,
+    GSS_BATTLE_LOSE_SPECIAL_COMMANDER = 11,
     GSS_Lobby_Squard_Curr_Lose = 12,
     GSS_Lobby_Squard_Curr_Win = 13,
     GSS_Lobby_Squard_Next_Win = 14,

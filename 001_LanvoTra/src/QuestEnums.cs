@@ -14,13 +14,19 @@ public enum MissionRepeatType
     Type_Free = 5
 }
 
+/// <summary>
+/// Quest event ids; they share the 15xx space of the QuestDialogManager events.
+/// </summary>
 public enum QuestEvents
 {
-    QuestCompleted = 1,
-    BuildingFirstUpgrade = 2
+    QuestCompleted = 1509,
+    BuildingFirstUpgrade = 1510
 }
 
+/// <summary>
+/// Quest event id sent when a battle starts (15xx space).
+/// </summary>
 public enum eQuestEvent
 {
-    QUEST_EVENT_BATTLE = 1
+    QUEST_EVENT_BATTLE = 1501
 }
