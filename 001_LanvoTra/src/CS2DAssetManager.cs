@@ -88,13 +88,28 @@ public class CS2DAssetManager : TSingleton<CS2DAssetManager>
     /// <summary>A new clone of the view under the main root, named as its group.</summary>
     public GameObject OpenClone(string a_Group)
     {
+        return OpenClone(a_Group, UIMainRoot.transform, null);
+    }
+
+    /// <summary>A new clone of the view under a_Parent at the local position, named as its group.</summary>
+    public GameObject OpenClone(string a_Group, Transform a_Parent, Vector3 a_LocalPos)
+    {
+        return OpenClone(a_Group, a_Parent, (Vector3?)a_LocalPos);
+    }
+
+    private GameObject OpenClone(string a_Group, Transform a_Parent, Vector3? a_LocalPos)
+    {
         GameObject go = OpenGO(a_Group);
         if (go == null)
         {
             return null;
         }
         go.name = a_Group;
-        go.transform.SetParent(UIMainRoot.transform, false);
+        go.transform.SetParent(a_Parent, false);
+        if (a_LocalPos.HasValue)
+        {
+            go.transform.localPosition = a_LocalPos.Value;
+        }
 
         List<GameObject> list;
         if (!m_DicClone.TryGetValue(a_Group, out list))

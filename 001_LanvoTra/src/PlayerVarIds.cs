@@ -1,3 +1,6 @@
+// Var ids of player data. Names that read the same value share its id: player level 10001,
+// player exp 10024; the others each have their own id.
+
 /// <summary>
 /// Player var ids passed straight to GetPlayerData.
 /// </summary>
@@ -35,12 +38,12 @@ public enum PLAYER_INT
 public enum PlayerAttributes
 {
     LEVEL = 10001,
-    ADVLANDPOINT = 10002,
-    PKLANDPOINT = 10003,
-    GROWTHLANDPOINT = 10004,
-    ADVLAND_ENDTIME = 10005,
-    PKLAND_ENDTIME = 10006,
-    GROWTHLAND_ENDTIME = 10007
+    ADVLANDPOINT = 10240,
+    PKLANDPOINT = 10241,
+    GROWTHLANDPOINT = 10242,
+    ADVLAND_ENDTIME = 10243,
+    PKLAND_ENDTIME = 10244,
+    GROWTHLAND_ENDTIME = 10245
 }
 
 public enum enPlayerInfoEx

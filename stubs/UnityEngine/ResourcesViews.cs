@@ -6,6 +6,7 @@
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name.
+// The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,9 +23,9 @@ namespace UnityEngine
 #pragma warning disable CA2255 // installs the loader before any Resources.Load
         [ModuleInitializer]
 #pragma warning restore CA2255
-        internal static void Install()
+        public static void Install()
         {
-            if (Resources.Loader == null) Resources.Loader = Load;
+            Resources.Loader = Load;
         }
 
         private static Object Load(string path, Type type)
