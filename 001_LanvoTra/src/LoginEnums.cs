@@ -63,11 +63,3 @@ public enum CSIPCommand
 {
     REQ_FORCEDISCONNECT = 901
 }
-
-/// <summary>
-/// Default server ports (a setting may point elsewhere).
-/// </summary>
-public enum ServerPort
-{
-    LOGIN_PORT = 7000
-}
