@@ -1,7 +1,8 @@
 public partial class CSPlayer
 {
     /// <summary>
-    /// Commander var ids read through GetPlayerData with the commander UID as key (123 is the current force).
+    /// Commander var ids read through GetPlayerData with the commander UID as key (123
+    /// is the current force).
     /// </summary>
     public static class eParameter
     {

@@ -25,7 +25,8 @@ public enum GWarDun_Order
 }
 
 /// <summary>
-/// Guild war troop ids: attackers first, then supply troops, in one contiguous range.
+/// Guild war troop ids: attackers first, then supply troops, in one contiguous
+/// range.
 /// </summary>
 public enum GWTSATFORM
 {

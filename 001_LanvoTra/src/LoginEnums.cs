@@ -57,7 +57,8 @@ public enum UserLoginType
 }
 
 /// <summary>
-/// Command ids of the connection itself; their values share the PacketCommandID space.
+/// Command ids of the connection itself; their values share the PacketCommandID
+/// space.
 /// </summary>
 public enum CSIPCommand
 {

@@ -1,5 +1,6 @@
 /// <summary>
-/// Command ids sent on the raw connection; their values share the PacketCommandID space.
+/// Command ids sent on the raw connection; their values share the PacketCommandID
+/// space.
 /// </summary>
 public enum TCPCommandID
 {

@@ -1,7 +1,8 @@
 namespace BTLBuff
 {
     /// <summary>
-    /// Buff fields; the value is the field's AEProperty table id. CAE_END closes the range.
+    /// Buff fields; the value is the field's AEProperty table id. CAE_END closes the
+    /// range.
     /// </summary>
     public enum AE_Field
     {

@@ -65,7 +65,8 @@ namespace LanvoTra
             }
 
             /// <summary>
-            /// Chat input channels; each shares its number with the OUTPUT_TYPE of the same name.
+            /// Chat input channels; each shares its number with the OUTPUT_TYPE of the same
+            /// name.
             /// </summary>
             public enum INPUT_TYPE
             {
@@ -79,7 +80,8 @@ namespace LanvoTra
             }
 
             /// <summary>
-            /// Chat output tabs; DEFAULT is the first and ALL the last (the code loops from one to the other).
+            /// Chat output tabs; DEFAULT is the first and ALL the last (the code loops from one
+            /// to the other).
             /// </summary>
             public enum OUTPUT_TYPE
             {
@@ -150,7 +152,8 @@ namespace LanvoTra
         }
 
         /// <summary>
-        /// Column names of the chance tables. The reward columns are numbered: the code appends the slot (1..6).
+        /// Column names of the chance tables. The reward columns are numbered: the code
+        /// appends the slot (1..6).
         /// </summary>
         public static class CSV_C
         {
@@ -343,7 +346,8 @@ namespace LanvoTra
         public static class SPECIAL_MISSION
         {
             /// <summary>
-            /// 1-based reward column of a special mission; the three spellings name the same columns.
+            /// 1-based reward column of a special mission; the three spellings name the same
+            /// columns.
             /// </summary>
             public enum COLUMN_NUMBER
             {

@@ -1,7 +1,9 @@
 namespace LanvoTra
 {
     /// <summary>
-    /// Var ids of commanders, items and players. The code also uses ids without a name here: 10020 gold, 10022 silver, 10029 food, 10030, 10031 order; id + 40000 keeps a previous value.
+    /// Var ids of commanders, items and players. The code also uses ids without a name
+    /// here: 10020 gold, 10022 silver, 10029 food, 10030, 10031 order; id + 40000 keeps
+    /// a previous value.
     /// </summary>
     public enum ENUMLIST
     {

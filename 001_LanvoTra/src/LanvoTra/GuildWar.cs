@@ -1,7 +1,8 @@
 namespace LanvoTra
 {
     /// <summary>
-    /// Guild war application state of a member: 0 none, 1 applied, 2 joined; MAX marks an unknown stored value.
+    /// Guild war application state of a member: 0 none, 1 applied, 2 joined; MAX marks
+    /// an unknown stored value.
     /// </summary>
     public enum GWAR_APPLY_STATE
     {

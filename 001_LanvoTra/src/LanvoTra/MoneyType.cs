@@ -1,8 +1,9 @@
 namespace LanvoTra
 {
     /// <summary>
-    /// Currency ids as the tables store them. The top bars pass gold as 100, silver (MP) as 20 and order (TP) as 40;
-    /// the other ids start at 200, clear of the raw 10, 20, 40 and 80 the code also uses.
+    /// Currency ids as the tables store them. The top bars pass gold as 100, silver
+    /// (MP) as 20 and order (TP) as 40; the other ids start at 200, clear of the raw
+    /// 10, 20, 40 and 80 the code also uses.
     /// </summary>
     public enum MoneyType
     {

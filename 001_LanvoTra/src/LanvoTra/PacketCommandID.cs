@@ -1,7 +1,8 @@
 namespace LanvoTra
 {
     /// <summary>
-    /// Command ids of the game protocol. 504 is taken by a command the code only sends by number.
+    /// Command ids of the game protocol. 504 is taken by a command the code only sends
+    /// by number.
     /// </summary>
     public enum PacketCommandID
     {
