@@ -2,29 +2,29 @@ public static class Enums
 {
     public enum DataVarNameGlobal
     {
-        GUILD_WAR_STATUS = 20731
+        GUILD_WAR_STATUS = 22731
     }
 
     public enum DataVarNameGuild
     {
-        GUILD_MEMBER_COUNT = 20721
+        GUILD_MEMBER_COUNT = 22721
     }
 
     public enum DataVarNameGuildMember
     {
-        GUILD_MEMBER_AID = 20701,
-        GUILD_MEMBER_DUTY = 20702,
-        GUILD_MEMBER_GUILD_WAR_LOSE = 20703,
-        GUILD_MEMBER_GUILD_WAR_POINT = 20704,
-        GUILD_MEMBER_GUILD_WAR_POWER_LEVEL = 20705,
-        GUILD_MEMBER_GUILD_WAR_STATUS = 20706,
-        GUILD_MEMBER_GUILD_WAR_WON = 20707,
-        GUILD_MEMBER_IN_GUILD_CONTRIBUTE = 20708
+        GUILD_MEMBER_AID = 22701,
+        GUILD_MEMBER_DUTY = 22702,
+        GUILD_MEMBER_GUILD_WAR_LOSE = 22703,
+        GUILD_MEMBER_GUILD_WAR_POINT = 22704,
+        GUILD_MEMBER_GUILD_WAR_POWER_LEVEL = 22705,
+        GUILD_MEMBER_GUILD_WAR_STATUS = 22706,
+        GUILD_MEMBER_GUILD_WAR_WON = 22707,
+        GUILD_MEMBER_IN_GUILD_CONTRIBUTE = 22708
     }
 
     public enum DataVarNameInfoPlayer
     {
-        USER_INFO_IS_GUILD_WAR_PARTICIPATION = 10290
+        USER_INFO_IS_GUILD_WAR_PARTICIPATION = 11290
     }
 
     /// <summary>

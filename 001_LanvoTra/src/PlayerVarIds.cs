@@ -1,4 +1,4 @@
-// Var ids of player data. Names that read the same value share its id: player level 10001,
+// Var ids of player data. Names that read the same value share its id: player level 10030,
 // player exp 10024; the others each have their own id.
 
 /// <summary>
@@ -6,49 +6,49 @@
 /// </summary>
 public static class ePlayer
 {
-    public const long Guild = 10200;
+    public const long Guild = 11200;
 }
 
 public enum ePlayerState
 {
-    OFFICE_POINT = 10210,
-    CHANCE_TIME = 10211,
-    USER_STEP = 10212,
-    PRIVATEDUNGEON_CHANCE = 10213
+    OFFICE_POINT = 11210,
+    CHANCE_TIME = 11211,
+    USER_STEP = 11212,
+    PRIVATEDUNGEON_CHANCE = 11213
 }
 
 public enum ePlayerData
 {
-    PLAYER_POSID_TID = 10220,
-    PLAYER_TROOP_POSID_TID = 10221
+    PLAYER_POSID_TID = 11220,
+    PLAYER_TROOP_POSID_TID = 11221
 }
 
 public enum PLAYER_DATA
 {
-    CONTRIBUTOR_WORLD_BATTLE_EVENT_APPLY_DATE_TIME = 10230,
-    CONTRIBUTOR_WORLD_BATTLE_ATTACK_GUILD_TIMER = 10231,
-    CONTRIBUTOR_WORLD_GROWTH_EVENT_REMAIN_DATE_TIME = 10232
+    CONTRIBUTOR_WORLD_BATTLE_EVENT_APPLY_DATE_TIME = 11230,
+    CONTRIBUTOR_WORLD_BATTLE_ATTACK_GUILD_TIMER = 11231,
+    CONTRIBUTOR_WORLD_GROWTH_EVENT_REMAIN_DATE_TIME = 11232
 }
 
 public enum PLAYER_INT
 {
-    LEVEL = 10001
+    LEVEL = 10030
 }
 
 public enum PlayerAttributes
 {
-    LEVEL = 10001,
-    ADVLANDPOINT = 10240,
-    PKLANDPOINT = 10241,
-    GROWTHLANDPOINT = 10242,
-    ADVLAND_ENDTIME = 10243,
-    PKLAND_ENDTIME = 10244,
-    GROWTHLAND_ENDTIME = 10245
+    LEVEL = 10030,
+    ADVLANDPOINT = 11240,
+    PKLANDPOINT = 11241,
+    GROWTHLANDPOINT = 11242,
+    ADVLAND_ENDTIME = 11243,
+    PKLAND_ENDTIME = 11244,
+    GROWTHLAND_ENDTIME = 11245
 }
 
 public enum enPlayerInfoEx
 {
-    Gender = 10260
+    Gender = 11260
 }
 
 public enum USER_INHERIT_INFO
@@ -58,17 +58,17 @@ public enum USER_INHERIT_INFO
 
 public enum AID_KEY
 {
-    SUM_FORCE_POINT = 10270
+    SUM_FORCE_POINT = 11270
 }
 
 public enum CSPlayerOption
 {
-    ITEM_SLOT_COUNT = 10280
+    ITEM_SLOT_COUNT = 11280
 }
 
 public enum ePlayerInfoData
 {
-    TROOP_LEADER = 10310
+    TROOP_LEADER = 11310
 }
 
 /// <summary>

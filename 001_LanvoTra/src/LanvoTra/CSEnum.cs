@@ -37,8 +37,8 @@ namespace LanvoTra
         /// </summary>
         public enum CHANCE_KEY
         {
-            CHANCE_TID = 30001,
-            CHANCE_TYPE = 30002
+            CHANCE_TID = 23001,
+            CHANCE_TYPE = 23002
         }
 
         public enum CHANCE_TYPE
