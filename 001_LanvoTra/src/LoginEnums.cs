@@ -57,17 +57,10 @@ public enum UserLoginType
 }
 
 /// <summary>
-/// Command ids of the connection itself; their values share the PacketCommandID space.
+/// Command ids of the connection itself; their values share the PacketCommandID
+/// space.
 /// </summary>
 public enum CSIPCommand
 {
     REQ_FORCEDISCONNECT = 901
-}
-
-/// <summary>
-/// Default server ports (a setting may point elsewhere).
-/// </summary>
-public enum ServerPort
-{
-    LOGIN_PORT = 7000
 }
