@@ -3,7 +3,13 @@ using UnityEngine;
 /// <summary>UI helpers shared by the windows.</summary>
 public class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
 {
+    // The tooltip pop-ups a press on an icon opens (text, commander, item...).
+    private static readonly string[] TOOLTIP_UI = { "s4_1", "s4_3", "s4_4", "s4_5", "s4_6" };
+
     private GameObject m_InputBlocker;
+
+    /// <summary>Set once a list the UI waits for has come from the server.</summary>
+    public bool IsNetworkReceived { get; set; }
 
     protected override void Awake()
     {
@@ -29,5 +35,17 @@ public class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
             m_InputBlocker.transform.SetParent(TSingleton<CS2DAssetManager>.Instance.UIBaseRoot.transform, false);
         }
         m_InputBlocker.SetActive(a_IsPrevent);
+    }
+
+    /// <summary>Closes every tooltip pop-up (as when the battle ends under a held press).</summary>
+    public void OnCloseTooltipWindow()
+    {
+        foreach (string name in TOOLTIP_UI)
+        {
+            if (TSingleton<UIPrefabManager>.Instance.IsUIManger(name))
+            {
+                TSingleton<UIPrefabManager>.Instance.UIClose(name);
+            }
+        }
     }
 }

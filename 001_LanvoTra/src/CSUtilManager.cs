@@ -54,4 +54,22 @@ public class CSUtilManager : TSingleton<CSUtilManager>
             box.enabled = a_IsEnable;
         }
     }
+
+    /// <summary>Checks the toggle (its change handlers run if it was off); a null toggle is skipped.</summary>
+    public void ToggleOn(UIToggle a_Toggle)
+    {
+        if (a_Toggle != null)
+        {
+            a_Toggle.value = true;
+        }
+    }
+
+    /// <summary>Unchecks the toggle (its change handlers run if it was on); a null toggle is skipped.</summary>
+    public void ToggleOff(UIToggle a_Toggle)
+    {
+        if (a_Toggle != null)
+        {
+            a_Toggle.value = false;
+        }
+    }
 }
