@@ -48,6 +48,16 @@ public class GlobalConfig
 	{
 		return IsSmartPhone();
 	}
+
+	public static int GetFontSize(GUIStyle a_Style)
+	{
+		return a_Style.fontSize;
+	}
+
+	public static void SetFontSize(GUIStyle a_Style, int a_Size)
+	{
+		a_Style.fontSize = a_Size;
+	}
 	#endregion
 
 	#region Settings

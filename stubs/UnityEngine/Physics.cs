@@ -19,7 +19,10 @@ namespace UnityEngine
         public Transform transform { get { return m_Collider?.transform; } }
     }
 
-    public class Collider : Component { }
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
 
     /// <summary>A unit box around the object's origin, scaled and turned with its transform.</summary>
     public sealed class BoxCollider : Collider { }

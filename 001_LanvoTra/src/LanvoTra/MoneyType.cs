@@ -1,37 +1,42 @@
 namespace LanvoTra
 {
+    /// <summary>
+    /// Currency ids as the tables store them. The top bars pass gold as 100, silver
+    /// (MP) as 20 and order (TP) as 40; the other ids start at 200, clear of the raw
+    /// 10, 20, 40 and 80 the code also uses.
+    /// </summary>
     public enum MoneyType
     {
-        DEFAULT_MONEY = 1,
-        SILVER = 2,
-        GOLD = 3,
-        SILVER_CHECK = 4,
-        GOLD_MIX = 5,
-        HEART = 6,
-        STAMINA = 7,
-        Portion = 8,
-        Gold = 9,
-        MONEY_TYPE_PROP = 10,
-        MONEY_TYPE_COMMANDER = 11,
-        MONEY_TYPE_SILVER = 12,
-        MONEY_TYPE_GOLD = 13,
-        MONEY_TYPE_BOND = 14,
-        BRONZE = 15,
-        HONOR = 16,
-        MP = 17,
-        TP = 18,
-        IRON = 19,
-        REWARD_GOLD2 = 20,
-        CHAOS_POINT = 21,
-        PT_COIN_ID = 22,
-        MoneyType_Banana = 23,
-        MoneyType_SE = 24,
-        MoneyType_Set = 25,
-        MoneyType_StarCandy = 26,
-        MoneyType_CannedBean = 27,
-        MoneyType_CoconutGrove = 28,
-        MoneyType_Star = 29,
-        MoneyType_ShootingStar = 30,
-        MT_GOLD = 31
+        GOLD = 100,
+        MP = 20,
+        TP = 40,
+        DEFAULT_MONEY = 200,
+        SILVER = 201,
+        SILVER_CHECK = 202,
+        GOLD_MIX = 203,
+        HEART = 204,
+        STAMINA = 205,
+        Portion = 206,
+        Gold = 207,
+        MONEY_TYPE_PROP = 208,
+        MONEY_TYPE_COMMANDER = 209,
+        MONEY_TYPE_SILVER = 210,
+        MONEY_TYPE_GOLD = 211,
+        MONEY_TYPE_BOND = 212,
+        BRONZE = 213,
+        HONOR = 214,
+        IRON = 215,
+        REWARD_GOLD2 = 216,
+        CHAOS_POINT = 217,
+        PT_COIN_ID = 218,
+        MoneyType_Banana = 219,
+        MoneyType_SE = 220,
+        MoneyType_Set = 221,
+        MoneyType_StarCandy = 222,
+        MoneyType_CannedBean = 223,
+        MoneyType_CoconutGrove = 224,
+        MoneyType_Star = 225,
+        MoneyType_ShootingStar = 226,
+        MT_GOLD = 227
     }
 }
