@@ -7,6 +7,6 @@ public partial class CSPlayer
     public static class eParameter
     {
         public const long CUR_FORCE = 123;
-        public const long BT_SPEED = 22921;
+        public const long BT_SPEED = 166;
     }
 }

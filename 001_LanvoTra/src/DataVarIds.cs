@@ -1,6 +1,8 @@
-// Var ids of the data the game server sends (categories, and the vars inside them). Each holder
-// has its own range, so ids never collide where the code dispatches on several holders at once.
-// Names that read the same value share its id (commander level 105, exp 117, exp required 118).
+// Var ids of the data the game server sends. Ids read through the player data sit in the ranges
+// PlayerInfoManager routes by (items 1-22, commanders 101-184, nation 301-306, quests 801-813,
+// player 10001-10158, global 12201-12230, battle 14001-14019) and miss every id the code reads by
+// number; category ids (22xxx) are distinct, as the code dispatches on several holders at once.
+// Names that read the same value share its id.
 
 public enum ENUM_COMMANDERINFO
 {
@@ -11,7 +13,7 @@ public enum ENUM_COMMANDERINFO
 
 public enum CMDDataType
 {
-    CMD_CUR_TMOS = 22861
+    CMD_CUR_TMOS = 107
 }
 
 /// <summary>
@@ -81,7 +83,7 @@ public static class TradeCommanderVar
 
 public enum ItemComponentVar
 {
-    ITEM_TID = 22331
+    ITEM_TID = 2
 }
 
 public enum GM_BUFF_PAR
@@ -130,7 +132,7 @@ public static class VarConstInt64
 
 public enum LobbyInfoTypes
 {
-    CUR_BATTLE_CASTLE_ID = 22501
+    CUR_BATTLE_CASTLE_ID = 12202
 }
 
 public enum TROOP_KEY
@@ -138,6 +140,9 @@ public enum TROOP_KEY
     TEAM = 22601
 }
 
+/// <summary>
+/// Var ids of a dungeon troop object.
+/// </summary>
 public enum TROOPOBJECT_KEY
 {
     AID = 22611,
@@ -160,7 +165,7 @@ public enum eDunTroopObjectVar
 {
     IsNPCTroops = 22641,
     NPCSupplyPosition = 22642,
-    UserUID = 22643
+    UserUID = 22611
 }
 
 public enum VAR_NAME_CODE
@@ -169,13 +174,13 @@ public enum VAR_NAME_CODE
     DUN_AGGRO_TABLE_NO = 22652,
     DUN_AGGRO_TPOSID = 22653,
     DUN_OBJ_STATE = 22654,
-    CUR_HP = 22655
+    CUR_HP = 22619
 }
 
 public enum UNITDEF
 {
     UNIT_TYPE = 22661,
-    C_VAR_HP = 22662
+    C_VAR_HP = 22619
 }
 
 public enum MonsterDBData
@@ -191,38 +196,38 @@ public enum GuildInfoIntType
 
 public enum ItemEnum
 {
-    ItemComponent_UID = 22751,
-    ItemComponent_TID = 22752,
-    ItemComponent_PackingSort = 22753
+    ItemComponent_UID = 1,
+    ItemComponent_TID = 2,
+    ItemComponent_PackingSort = 4
 }
 
 public static class GameDefine
 {
     public static class ItemAttributes
     {
-        public const long ITEM_UID = 22751;
+        public const long ITEM_UID = 1;
     }
 }
 
 public enum ePlayerQuest
 {
-    PLAYERQUEST_DIALOGTYPE = 22771,
-    PLAYERQUEST_RESULT_MSG_CONTROL = 22772,
-    PLAYERQUEST_START_MSG = 22773
+    PLAYERQUEST_DIALOGTYPE = 801,
+    PLAYERQUEST_RESULT_MSG_CONTROL = 803,
+    PLAYERQUEST_START_MSG = 804
 }
 
 public static class QuestData
 {
     public enum ENUM_VAR_TYPE
     {
-        VAR_QUEST_SUCESSTYPE = 22781
+        VAR_QUEST_SUCESSTYPE = 805
     }
 }
 
 public enum NationVAR
 {
-    QST209_REWARD_CHECK = 22791,
-    NAT_VAR_PLAY_TODAY = 22792
+    QST209_REWARD_CHECK = 806,
+    NAT_VAR_PLAY_TODAY = 301
 }
 
 public enum eCastleVAR
@@ -237,42 +242,43 @@ public static class eTBLBuff
 }
 
 /// <summary>
-/// Var ids of commanders, items and shop entries.
+/// Var ids of commanders (101-184), of their equipped items (1-22) and of shop
+/// entries.
 /// </summary>
 public enum COMMAND_ID
 {
-    COMMAND_ID_CMD_NUMBER_OF = 22871,
-    COMMAND_ID_CMD_PACKING = 22872,
-    COMMAND_ID_CMD_PRV_MASTER = 22873,
-    COMMAND_ID_CMD_PRV_MTRP_SKILL_INFO = 22874,
-    COMMAND_ID_CMD_TALENTS = 22875,
-    COMMAND_ID_CMD_TALENT_POINTS = 22876,
-    COMMAND_ID_CMD_TID = 22877,
-    COMMAND_ID_CMD_UID = 22878,
-    COMMAND_ID_CMD_USES = 22879,
-    COMMAND_ID_GACHA_ITEM_AMOUNT = 22880,
-    COMMAND_ID_GACHA_ITEM_POSSIBLE_PERCENTAGE = 22881,
-    COMMAND_ID_GACHA_ITEM_PRODUCT_ID = 22882,
-    COMMAND_ID_GACHA_ITEM_TYPE = 22883,
-    COMMAND_ID_ITEM_SLOT = 22884,
-    COMMAND_ID_ITEM_TID = 22885,
-    COMMAND_ID_ITEM_UID = 22886,
-    COMMAND_ID_NIKE_SHOP_BUY_POSSIBLE = 22887,
-    COMMAND_ID_NIKE_SHOP_DISCOUNT_RATE = 22888,
-    COMMAND_ID_NIKE_SHOP_ITEM_AMOUNT = 22889,
-    COMMAND_ID_NIKE_SHOP_ITEM_COST = 22890,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE1 = 22891,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE2 = 22892,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE3 = 22893,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE4 = 22894,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE1 = 22895,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE2 = 22896,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE3 = 22897,
-    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE4 = 22898,
-    COMMAND_ID_NIKE_SHOP_ITEM_PAYMENT_TYPE = 22899,
-    COMMAND_ID_NIKE_SHOP_ITEM_PRODUCT_ID = 22900,
-    COMMAND_ID_NIKE_SHOP_ITEM_TYPE = 22901,
-    COMMAND_ID_SPIRIT_SHOP_ITEM_COST = 22902,
-    COMMAND_ID_SPIRIT_SHOP_ITEM_ID = 22903,
-    COMMAND_ID_SPIRIT_SHOP_ITEM_SOLD_OUT = 22904
+    COMMAND_ID_ITEM_UID = 1,
+    COMMAND_ID_ITEM_TID = 2,
+    COMMAND_ID_ITEM_SLOT = 3,
+    COMMAND_ID_CMD_NUMBER_OF = 169,
+    COMMAND_ID_CMD_PACKING = 170,
+    COMMAND_ID_CMD_PRV_MASTER = 171,
+    COMMAND_ID_CMD_PRV_MTRP_SKILL_INFO = 172,
+    COMMAND_ID_CMD_TALENTS = 173,
+    COMMAND_ID_CMD_TALENT_POINTS = 174,
+    COMMAND_ID_CMD_TID = 175,
+    COMMAND_ID_CMD_UID = 177,
+    COMMAND_ID_CMD_USES = 178,
+    COMMAND_ID_GACHA_ITEM_AMOUNT = 22871,
+    COMMAND_ID_GACHA_ITEM_POSSIBLE_PERCENTAGE = 22872,
+    COMMAND_ID_GACHA_ITEM_PRODUCT_ID = 22873,
+    COMMAND_ID_GACHA_ITEM_TYPE = 22874,
+    COMMAND_ID_NIKE_SHOP_BUY_POSSIBLE = 22875,
+    COMMAND_ID_NIKE_SHOP_DISCOUNT_RATE = 22876,
+    COMMAND_ID_NIKE_SHOP_ITEM_AMOUNT = 22877,
+    COMMAND_ID_NIKE_SHOP_ITEM_COST = 22878,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE1 = 22879,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE2 = 22880,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE3 = 22881,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_TYPE4 = 22882,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE1 = 22883,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE2 = 22884,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE3 = 22885,
+    COMMAND_ID_NIKE_SHOP_ITEM_OPTION_VALUE4 = 22886,
+    COMMAND_ID_NIKE_SHOP_ITEM_PAYMENT_TYPE = 22887,
+    COMMAND_ID_NIKE_SHOP_ITEM_PRODUCT_ID = 22888,
+    COMMAND_ID_NIKE_SHOP_ITEM_TYPE = 22889,
+    COMMAND_ID_SPIRIT_SHOP_ITEM_COST = 22890,
+    COMMAND_ID_SPIRIT_SHOP_ITEM_ID = 22891,
+    COMMAND_ID_SPIRIT_SHOP_ITEM_SOLD_OUT = 22892
 }

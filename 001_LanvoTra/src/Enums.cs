@@ -2,7 +2,7 @@ public static class Enums
 {
     public enum DataVarNameGlobal
     {
-        GUILD_WAR_STATUS = 22731
+        GUILD_WAR_STATUS = 12203
     }
 
     public enum DataVarNameGuild
@@ -24,7 +24,7 @@ public static class Enums
 
     public enum DataVarNameInfoPlayer
     {
-        USER_INFO_IS_GUILD_WAR_PARTICIPATION = 11290
+        USER_INFO_IS_GUILD_WAR_PARTICIPATION = 10053
     }
 
     /// <summary>

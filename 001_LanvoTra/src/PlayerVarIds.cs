@@ -1,33 +1,33 @@
-// Var ids of player data. Names that read the same value share its id: player level 10030,
-// player exp 10024; the others each have their own id.
+// Var ids of player data (10001-10158, the range the player data routes by). Names that read the
+// same value share its id: level 10030, exp 10024, guild 10018, item slots 10005.
 
 /// <summary>
 /// Player var ids passed straight to GetPlayerData.
 /// </summary>
 public static class ePlayer
 {
-    public const long Guild = 11200;
+    public const long Guild = 10018;
 }
 
 public enum ePlayerState
 {
-    OFFICE_POINT = 11210,
-    CHANCE_TIME = 11211,
-    USER_STEP = 11212,
-    PRIVATEDUNGEON_CHANCE = 11213
+    OFFICE_POINT = 10033,
+    CHANCE_TIME = 10034,
+    USER_STEP = 10035,
+    PRIVATEDUNGEON_CHANCE = 10049
 }
 
 public enum ePlayerData
 {
-    PLAYER_POSID_TID = 11220,
-    PLAYER_TROOP_POSID_TID = 11221
+    PLAYER_POSID_TID = 10036,
+    PLAYER_TROOP_POSID_TID = 10037
 }
 
 public enum PLAYER_DATA
 {
-    CONTRIBUTOR_WORLD_BATTLE_EVENT_APPLY_DATE_TIME = 11230,
-    CONTRIBUTOR_WORLD_BATTLE_ATTACK_GUILD_TIMER = 11231,
-    CONTRIBUTOR_WORLD_GROWTH_EVENT_REMAIN_DATE_TIME = 11232
+    CONTRIBUTOR_WORLD_BATTLE_EVENT_APPLY_DATE_TIME = 10038,
+    CONTRIBUTOR_WORLD_BATTLE_ATTACK_GUILD_TIMER = 10039,
+    CONTRIBUTOR_WORLD_GROWTH_EVENT_REMAIN_DATE_TIME = 10040
 }
 
 public enum PLAYER_INT
@@ -38,17 +38,17 @@ public enum PLAYER_INT
 public enum PlayerAttributes
 {
     LEVEL = 10030,
-    ADVLANDPOINT = 11240,
-    PKLANDPOINT = 11241,
-    GROWTHLANDPOINT = 11242,
-    ADVLAND_ENDTIME = 11243,
-    PKLAND_ENDTIME = 11244,
-    GROWTHLAND_ENDTIME = 11245
+    ADVLANDPOINT = 10041,
+    PKLANDPOINT = 10042,
+    GROWTHLANDPOINT = 10043,
+    ADVLAND_ENDTIME = 10044,
+    PKLAND_ENDTIME = 10045,
+    GROWTHLAND_ENDTIME = 10046
 }
 
 public enum enPlayerInfoEx
 {
-    Gender = 11260
+    Gender = 10047
 }
 
 public enum USER_INHERIT_INFO
@@ -58,17 +58,17 @@ public enum USER_INHERIT_INFO
 
 public enum AID_KEY
 {
-    SUM_FORCE_POINT = 11270
+    SUM_FORCE_POINT = 10048
 }
 
 public enum CSPlayerOption
 {
-    ITEM_SLOT_COUNT = 11280
+    ITEM_SLOT_COUNT = 10005
 }
 
 public enum ePlayerInfoData
 {
-    TROOP_LEADER = 11310
+    TROOP_LEADER = 10050
 }
 
 /// <summary>

@@ -1,17 +1,17 @@
-// Var ids of player and commander data. Names that read the same value share its id: player
-// level 10030, gold 10020, silver 10022, commander level 105, exp 117, exp required 118.
+// Var ids of player data (10001-10158) and commander data (101-184). Names that read the same
+// value share its id: level 10030, guild 10018, commander slots 10006, commander level 105.
 
 namespace LanvoTra
 {
     public enum Resource
     {
-        COMMANDER_SLOT_COUNT = 11320
+        COMMANDER_SLOT_COUNT = 10006
     }
 
     public static class PlayerDataControlRevision
     {
-        public const long BANCHAT = 11300;
-        public const long ChatChannel = 11301;
+        public const long BANCHAT = 10051;
+        public const long ChatChannel = 10052;
     }
 
     public static class CSCommanderData
@@ -32,25 +32,25 @@ namespace LanvoTra
         public enum ENUM_PLAYER
         {
             LEVEL = 10030,
-            GUILD_ID = 11200,
-            WAR_COMMAND_ID = 11250
+            GUILD_ID = 10018,
+            WAR_COMMAND_ID = 10003
         }
 
         public enum ENUM_COMMANDER
         {
             LEVEL = 105,
-            CMD_ENCHANT = 22851,
-            CMD_MOS = 22852
+            CMD_ENCHANT = 140,
+            CMD_MOS = 162
         }
     }
 
     public enum CommanderVarType
     {
         LEVEL = 105,
-        GRADE = 22841,
-        EQUIP_COUNT = 22842,
-        DEPLOYED = 22843,
-        BATTLE_PARAM = 22844
+        GRADE = 112,
+        EQUIP_COUNT = 163,
+        DEPLOYED = 164,
+        BATTLE_PARAM = 165
     }
 
     public enum ProtocolEnum
@@ -70,7 +70,7 @@ namespace LanvoTra
 
     public enum PlayerCommander
     {
-        enGradeHorzCount = 22911,
-        enGradeVertCount = 22912
+        enGradeHorzCount = 167,
+        enGradeVertCount = 168
     }
 }
