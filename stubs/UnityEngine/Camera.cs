@@ -5,12 +5,13 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        private const float FieldOfView = 60f;
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
 
         /// <summary>The ray from the camera through a screen pixel (origin bottom-left).</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
-            float h = (float)Math.Tan(FieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
+            float h = (float)Math.Tan(fieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
             var local = new Vector3((2f * position.x / Screen.width - 1f) * h * aspect, (2f * position.y / Screen.height - 1f) * h, 1f);
             return new Ray(transform.position, transform.rotation * local);
         }

@@ -19,11 +19,6 @@ namespace UnityEngine
         public Transform transform { get { return m_Collider?.transform; } }
     }
 
-    public class Collider : Component { }
-
-    /// <summary>A unit box around the object's origin, scaled and turned with its transform.</summary>
-    public sealed class BoxCollider : Collider { }
-
     public static class LayerMask
     {
         private static readonly string[] s_BuiltIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
