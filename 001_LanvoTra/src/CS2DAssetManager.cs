@@ -105,6 +105,18 @@ public class CS2DAssetManager : TSingleton<CS2DAssetManager>
         return go;
     }
 
+    /// <summary>A new clone of the view under a_Parent at the local position.</summary>
+    public GameObject OpenClone(string a_Group, Transform a_Parent, Vector3 a_LocalPos)
+    {
+        GameObject go = OpenClone(a_Group);
+        if (go != null)
+        {
+            go.transform.SetParent(a_Parent, false);
+            go.transform.localPosition = a_LocalPos;
+        }
+        return go;
+    }
+
     public GameObject GetClone(string a_Group, string a_Name)
     {
         List<GameObject> list;
