@@ -122,4 +122,79 @@ public class UIFrameworkTests
         UI.UpdateGrid("test_grid", "list");
         Assert.Equal(3, grid.GetChildCount());
     }
+
+    [Fact]
+    public void LoadingViewShowsTheTurningIconUntilItEnds()
+    {
+        TSingleton<CSLoadingEffect>.Instance.LoadingViewStart(CSLoadingEffect.LoadingViewType.General);
+        var window = UI.GetUIManager("s2_1");
+        Assert.Equal(1f, window.GetUIGameObject("s2_1_1_1_Type").GetComponent<UIWidget>().alpha);
+        Assert.Equal(0f, window.GetUIGameObject("s2_1_1_2_Type").GetComponent<UIWidget>().alpha);
+
+        TSingleton<CSLoadingEffect>.Instance.LoadingViewEnd();
+        Assert.False(UI.IsUIManger("s2_1"));
+    }
+
+    public class TooltipWindow : MonoBehaviour
+    {
+        public readonly List<string> m_Calls = new List<string>();
+        private void OnPressSelectUI(GameObject a_GO, long a_Key) { m_Calls.Add("press " + a_Key); }
+        private void OnReleaseSelectUI(GameObject a_GO, long a_Key) { m_Calls.Add("release " + a_Key); }
+    }
+
+    [Fact]
+    public void TooltipEventsCallTheWindowWithTheKeyUntilRemoved()
+    {
+        var window = new GameObject("w").AddComponent<TooltipWindow>();
+        var icon = new GameObject("icon");
+        var tips = TSingleton<CSTooltipManager>.Instance;
+        tips.OnAddEvent(7, icon, "OnPressSelectUI", CSEnum.INPUT.EVENT_TYPE.PRESS, window);
+        tips.OnAddEvent(7, icon, "OnReleaseSelectUI", CSEnum.INPUT.EVENT_TYPE.RELEASE, window);
+
+        icon.SendMessage("OnPress", true);
+        icon.SendMessage("OnPress", false);
+        tips.OnDelEvent(icon);
+        icon.SendMessage("OnPress", true);
+        Assert.Equal(new[] { "press 7", "release 7" }, window.m_Calls);
+    }
+
+    public class ReuseWindow : UIManager2
+    {
+        protected override void InitUIManager() { SpecialControlHandler.Add("cell_Name", OnCellName); }
+
+        public void Fill(params long[] aids)
+        {
+            UIReuseGrid grid = GetGameObject("cells").GetComponent<UIReuseGrid>();
+            if (!grid.IsInit()) grid.InitData(null);
+            grid.ClearItem(false);
+            for (int i = 0; i < aids.Length; i++)
+            {
+                var data = new UIReuseContentsData();
+                data.SetKeyValue(i);
+                data.SetParam(aids[i], 0);
+                grid.AddItem(data, false);
+            }
+            grid.UpdateAllCellData();
+        }
+
+        private string OnCellName(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
+        {
+            a_ResultType = ScriptNameType.StringName;
+            return a_Par.Count > 0 ? a_KeyValue + ":" + a_Par[0] : "";
+        }
+    }
+
+    [Fact]
+    public void ReuseGridShowsACellPerDataAndHidesTheCellsLeftOver()
+    {
+        string view = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Internal", "UI", "2D", "test_reuse.txt");
+        File.WriteAllText(view, ".: ReuseWindow\ncells: UIReuseGrid\ncells/cell/cell_Name: UILabel UIContents\n");
+        var window = (ReuseWindow)UI.UIOpen("test_reuse");
+
+        window.Fill(500, 600, 700);
+        window.Fill(800, 900);
+        UILabel[] shown = window.GetUIGameObject("cells").GetComponentsInChildren<UILabel>();
+        Assert.Equal(new[] { "0:800", "1:900" }, System.Array.ConvertAll(shown, l => l.text));
+        Assert.Equal(900, shown[1].GetComponent<UIContents>().GetParam(0));
+    }
 }
