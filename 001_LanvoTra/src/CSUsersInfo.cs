@@ -7,7 +7,7 @@ using NrTSingleton;
 /// Lazily created cache of USER_INFO per AID. The Hashtable compares boxed keys, so a key must be
 /// passed as long: a boxed int never equals a boxed long key.
 /// </summary>
-public class CSUsersInfo
+public partial class CSUsersInfo
 {
     public class USER_INFO : LanvoTra.PlayerData.InventoryBase
     {

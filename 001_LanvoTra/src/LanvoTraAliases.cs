@@ -3,3 +3,5 @@
 global using CSEnum = LanvoTra.CSEnum;
 global using DUNGEON_TYPE = LanvoTra.DUNGEON_TYPE;
 global using MoneyType = LanvoTra.MoneyType;
+// CSG10_17 names the user info cache CSUserInfo.
+global using CSUserInfo = CSUsersInfo;

@@ -79,7 +79,8 @@ public enum ePlayerVar
     NO_AGGRI = 0
 }
 
-public static class CSUserInfo
+/// <summary>The player var ids that CSG10_17 reads as CSUserInfo.ENUMLIST (an alias of CSUsersInfo).</summary>
+public partial class CSUsersInfo
 {
     public enum ENUMLIST
     {

@@ -465,10 +465,10 @@ public class QuestDialogManager : TSingleton<QuestDialogManager>
 		UIManager2 newDialog = TSingleton<UIPrefabManager>.Instance.UIValOpen("c7_1", (long)CSUIDepthManager.eUIDepth.TopDepthUI, a_questMsgID);
 		if (newDialog != null)
 		{
-			DialogBasicInfo pDialogParamData = new DialogBasicInfo();
-			pDialogParamData.QuestID = a_questID;					//QuestDialogManager에서  DB에서 받아온 정보를 처리 할때 불린경우는 -1로
-			pDialogParamData.sourceEventID = a_eventID;				//현재는 놔둔다. 좀더 변하는 정보를 여기에 넣어둘 예정.
-			pDialogParamData.Par1 = a_par1;
+			DialogInfo pDialogParamData = new DialogInfo();
+			pDialogParamData.m_questID = a_questID;					//QuestDialogManager에서  DB에서 받아온 정보를 처리 할때 불린경우는 -1로
+			pDialogParamData.m_eventID = a_eventID;				//현재는 놔둔다. 좀더 변하는 정보를 여기에 넣어둘 예정.
+			pDialogParamData.m_par1 = a_par1;
 			newDialog.InitParameter(pDialogParamData);
 		}
 	}//void TurnOnQuestMessageDirect(long a_questMsgID, long a_eventID, long a_questID, long a_par1)
