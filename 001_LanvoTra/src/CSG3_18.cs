@@ -1,0 +1,6 @@
+/// <summary>
+/// Commander evolution panel for the target commander (key value); it slides in beside the commander list.
+/// </summary>
+public class CSG3_18 : CSSlideWindow
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Commander composition panel for the target commander (key value); it slides in beside the commander list.
+/// </summary>
+public class CSG3_24 : CSSlideWindow
+{
+}
