@@ -55,3 +55,12 @@ public enum UserLoginType
     GAMECENTER = 5,
     TWITTER = 6
 }
+
+/// <summary>
+/// Command ids of the connection itself; their values share the PacketCommandID
+/// space.
+/// </summary>
+public enum CSIPCommand
+{
+    REQ_FORCEDISCONNECT = 901
+}

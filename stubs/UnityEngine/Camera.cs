@@ -1,12 +1,12 @@
-// Stands in for UnityEngine.Camera: a perspective view (60 degrees high) over the Screen; nothing is rendered.
+// Stands in for UnityEngine.Camera: a perspective view (60 degrees high unless set) over the Screen; nothing is rendered.
 using System;
 
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
+        public float orthographicSize { get; set; } = 5f;
 
         /// <summary>The ray from the camera through a screen pixel (origin bottom-left).</summary>
         public Ray ScreenPointToRay(Vector3 position)

@@ -11,7 +11,7 @@ public class UIFrameworkTests
     private const string Popup3 = "Internal/UI/2D/9999_3_popup";
     private const string Popup4 = "Internal/UI/2D/9999_4_popup";
 
-    public UIFrameworkTests() { EngineLoop.Reset(); }
+    public UIFrameworkTests() { EngineLoop.Reset(); ResourcesViews.Install(); }
 
     private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }
 

@@ -3,13 +3,9 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class UITests : System.IDisposable
+public class UITests
 {
-    private readonly System.Func<string, System.Type, Object> m_Loader = Resources.Loader;
-
-    public UITests() { EngineLoop.Reset(); }
-
-    public void Dispose() { Resources.Loader = m_Loader; }
+    public UITests() { EngineLoop.Reset(); Resources.Loader = null; }
 
     [Fact]
     public void ActiveTrueTimerLocksTheClickedButtonForItsDelay()
@@ -77,7 +73,7 @@ public class UITests : System.IDisposable
     {
         var prefab = new GameObject("Row");
         prefab.AddComponent<CSChildItem>();
-        Resources.Loader = (path, type) => path.EndsWith("/g_row") ? prefab : null;
+        Resources.Loader = (path, type) => path == "Internal/UI/2D/g_row" ? prefab : null;
         var root = new GameObject("Grid").transform;
         var list = new GameObject("List").AddComponent<CSChildManagement>();
 
