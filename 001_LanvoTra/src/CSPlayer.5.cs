@@ -283,10 +283,10 @@ public partial class CSPlayer
 			// at once lets the reads below skip their own bounds checks.
 			if( !HasBytes(end, index, 25) ) break;
 
-			gameServerData.ServerPort = (long)BitConverter.ToInt32(inputBuf, index);
+			gameServerData.ServerPort = BitConverter.ToInt32(inputBuf, index);
 			index +=4;
 			
-			gameServerData.ServerUserCount = (long)BitConverter.ToInt32(inputBuf, index);  
+			gameServerData.ServerUserCount = BitConverter.ToInt32(inputBuf, index);  
 			index +=4;
 
 			if(CSUtils.IsDebug())Debug.Log("ServerID " + gameServerData.ServerID + " ServerUserCount " + gameServerData.ServerUserCount);

@@ -617,6 +617,8 @@ namespace DralaTec
             Send(outlength, SharedOutBuf);
         }
 
+        public void SendSerialPacket(int PacketHeader, int datalength, byte[] Data) { SendSerialPacket((PacketCommandID)PacketHeader, datalength, Data); }
+
         public void SendCommandOne(PacketCommandID commandID, VarOwnerType OwnerType, Int64 OwnerID)
         {
             Int32 outlength;
