@@ -81,19 +81,16 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	// Target commander, then the material commanders.
 	public void OnReq_PCCOMMAND_CG_REQ_CMDEVO_BIN_7(long cmdUID, List<long> materialUIDs)
 	{
-		TSingleton<CSUIManagerUtils>.Instance.PreventInput(true);
 		SendList(PacketCommandID.PCCOMMAND_CG_REQ_CMDEVO_BIN_7, cmdUID, true, materialUIDs);
 	}
 
 	public void OnReq_PCCOMMAND_CG_REQ_CMDREINFORCE_BIN_7(long cmdUID, List<long> materialUIDs)
 	{
-		TSingleton<CSUIManagerUtils>.Instance.PreventInput(true);
 		SendList(PacketCommandID.PCCOMMAND_CG_REQ_CMDREINFORCE_BIN_7, cmdUID, true, materialUIDs);
 	}
 
 	public void OnReq_PCCOMMAND_CG_REQ_CMD_COMPOSE_BIN_2(long cmdUID, long materialUID)
 	{
-		TSingleton<CSUIManagerUtils>.Instance.PreventInput(true);
 		SendVars(PacketCommandID.PCCOMMAND_CG_REQ_CMD_COMPOSE_BIN_2, cmdUID, materialUID);
 	}
 
