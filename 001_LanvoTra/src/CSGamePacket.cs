@@ -383,10 +383,14 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0()
 	{
 		CSG49_1 g49_1 = GetWindow<CSG49_1>("g49_1");
-		if (g49_1 == null)
-			g49_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g49_1") as CSG49_1;
 		if (g49_1 != null)
+		{
 			g49_1.RefreshGrid();
+			return;
+		}
+		g49_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g49_1", true, false) as CSG49_1;
+		if (g49_1 != null)
+			g49_1.InitUI();
 	}
 
 	public void OnRcv_PCCOMMAND_GC_FREEWARINFO_BIN(int dataLength, byte[] DataBuf) { }
@@ -409,7 +413,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		if (TSingleton<UIPrefabManager>.Instance.IsUIManger("g44_1"))
 			Refresh("g44_1");
 		else
-			TSingleton<UIPrefabManager>.Instance.UIOpen("g44_1");
+			TSingleton<UIPrefabManager>.Instance.UIOpen("g44_1", true, false);
 	}
 	#endregion
 
@@ -449,7 +453,8 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	}
 
 	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { Refresh("g3_7"); }
-	public void OnRcv_ResultMileage(int dataLength, byte[] DataBuf) { Refresh("g9_1"); }
+	// No window of the first commit shows mileage; the wait ends.
+	public void OnRcv_ResultMileage(int dataLength, byte[] DataBuf) { TSingleton<CSUIManagerUtils>.Instance.PreventInput(false); }
 
 	// Chances show as the ChanceBtn alarms (g1_16, g2_3, g10_1, g46_4).
 	public void ReceiveOpenChanceUI() { TSingleton<CSAlarmManager>.Instance.OnUpdateAlarms(); }
