@@ -74,6 +74,19 @@ public class CS2DAssetManager : TSingleton<CS2DAssetManager>
         return TSingleton<ResourceMgr>.Instance.OnInstantiate<GameObject>(GetUIPath(a_Name));
     }
 
+    /// <summary>Shows or hides the object of that name under the UI roots (a hidden one too).</summary>
+    public void SetActiveGO(string a_Name, bool a_IsActive)
+    {
+        foreach (Transform t in UIBaseRoot.GetComponentsInChildren<Transform>(true))
+        {
+            if (t.name == a_Name)
+            {
+                t.gameObject.SetActive(a_IsActive);
+                return;
+            }
+        }
+    }
+
     public void DestroyGO(GameObject a_GO)
     {
         if (a_GO != null)

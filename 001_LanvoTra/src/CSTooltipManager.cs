@@ -49,6 +49,18 @@ public class CSTooltipManager : TSingleton<CSTooltipManager>
         }
     }
 
+    /// <summary>Adds a press event to the control a_Control of the grid's a_Index-th row: the method of
+    /// the window a_UIName gets the control and the row's index (its data is the grid's a_Index key).</summary>
+    public void OnAddEventGrid(int a_Index, NGUIGridBuilder a_Grid, string a_UIName, string a_Control, string a_Method)
+    {
+        GameObject row = a_Grid == null ? null : a_Grid.GetChild(a_Index);
+        GameObject control = UIHelper.GetGameObjectInChilds(row, a_Control);
+        if (control != null)
+        {
+            OnAddEvent(a_Index, control, a_Method, CSEnum.INPUT.EVENT_TYPE.PRESS, TSingleton<UIPrefabManager>.Instance.GetUIManager(a_UIName));
+        }
+    }
+
     /// <summary>Removes every event added to the control.</summary>
     public void OnDelEvent(GameObject a_GO)
     {

@@ -9,6 +9,12 @@ using LanvoTra;
 /// </summary>
 public class NGUIGridBuilder : MonoBehaviour
 {
+    /// <summary>Rows per column of the list (set on the view): the rows fill a column, then the next.</summary>
+    public int ColumnLimit = 1;
+
+    /// <summary>The width of one row (set on the view), to centre a short list.</summary>
+    public float _OneWidth;
+
     private GameObject m_Template;
     private readonly List<int> m_KeyList = new List<int>();
     private readonly Dictionary<int, SortingData2> m_DicData = new Dictionary<int, SortingData2>();
@@ -28,6 +34,19 @@ public class NGUIGridBuilder : MonoBehaviour
     public bool GetSortData(int a_Key, out SortingData2 a_Data)
     {
         return m_DicData.TryGetValue(a_Key, out a_Data);
+    }
+
+    /// <summary>The keys in the order they were added (the rows' order).</summary>
+    public List<long> GetKeyList()
+    {
+        return m_KeyList.ConvertAll(key => (long)key);
+    }
+
+    /// <summary>The row's key value, or DEF_INIT_VALUE for an unknown key.</summary>
+    public long GetSortData_KeyValue(int a_Key)
+    {
+        SortingData2 data;
+        return GetSortData(a_Key, out data) ? data.KeyValue : CSReadOnly.DEF_INIT_VALUE;
     }
 
     /// <summary>The row's par1, or DEF_INIT_VALUE for an unknown key.</summary>
@@ -72,10 +91,18 @@ public class NGUIGridBuilder : MonoBehaviour
     }
 
     /// <summary>Destroys the rows and builds them again from the data.</summary>
-    public void ReMakeTable(UIManager2 a_Manager)
+    public void ReMakeTable(UIManager2 a_Manager, bool a_IsReposition = true)
     {
         DestroyRows();
-        AddMakeTable(a_Manager);
+        AddMakeTable(a_Manager, a_IsReposition);
+    }
+
+    /// <summary>The column and row of the a_Index-th row of the list (ColumnLimit rows a column).</summary>
+    public void IndexToPoint(int a_Index, out int a_Col, out int a_Row)
+    {
+        int limit = ColumnLimit > 0 ? ColumnLimit : 1;
+        a_Col = a_Index / limit;
+        a_Row = a_Index % limit;
     }
 
     /// <summary>Drops the data and destroys the rows.</summary>

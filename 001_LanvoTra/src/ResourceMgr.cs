@@ -5,8 +5,10 @@ using UnityEngine;
 /// Loads assets by resource path; an asset handed over from a bundle (SetCachingAsset) is served
 /// from the cache before the Resources folders are searched.
 /// </summary>
-public class ResourceMgr : TSingleton<ResourceMgr>
+public partial class ResourceMgr : TSingleton<ResourceMgr>
 {
+    private const string ATLAS_PATH = "Internal/UI/Atlas/";
+
     private readonly Dictionary<string, Object> m_DicCache = new Dictionary<string, Object>();
 
     protected override void Awake()
@@ -38,6 +40,18 @@ public class ResourceMgr : TSingleton<ResourceMgr>
             return (T)asset;
         }
         return Resources.Load<T>(a_Path);
+    }
+
+    /// <summary>The atlas at the resource path, or null.</summary>
+    public UIAtlas GetAtlasByName(string a_Path)
+    {
+        return OnLoad<UIAtlas>(a_Path);
+    }
+
+    /// <summary>Logs where the caller is (a packet that can't be read).</summary>
+    public static void WriteStack()
+    {
+        Debug.LogError(new System.Diagnostics.StackTrace(1, true).ToString());
     }
 
     /// <summary>A new instance of the asset, or null if there is none.</summary>

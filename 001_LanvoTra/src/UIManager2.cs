@@ -14,9 +14,9 @@ public delegate string ProcessSpecialControlFn(GameObject a_GO, long a_KeyName, 
 /// InitUIManager registers a handler per control name and binds buttons, toggles and popup lists to
 /// the window's methods by name. OnMsg2 refreshes the controls through their handlers.
 /// </summary>
-public class UIManager2 : MonoBehaviour
+public partial class UIManager2 : MonoBehaviour
 {
-    private enum BindType { Button, ButtonParamGameObject, Toggle, PopupList }
+    private enum BindType { Button, ButtonParam, ButtonParamGameObject, Toggle, PopupList }
 
     private struct Binding
     {
@@ -73,6 +73,13 @@ public class UIManager2 : MonoBehaviour
         AddBinding(a_Control, BindType.Button, a_Method, 0);
     }
 
+    /// <summary>The method gets a_Param (and the button's GameObject if it takes two parameters),
+    /// so several buttons can share one method.</summary>
+    protected void EventButtonAdder(string a_Control, string a_Method, int a_Param)
+    {
+        AddBinding(a_Control, BindType.ButtonParam, a_Method, a_Param);
+    }
+
     /// <summary>The method gets the clicked button's GameObject (a grid row's own button).</summary>
     protected void EventButtonAdder_ParamGameObject(string a_Control, string a_Method)
     {
@@ -124,12 +131,16 @@ public class UIManager2 : MonoBehaviour
         switch (a_Binding.Type)
         {
             case BindType.Button:
+            case BindType.ButtonParam:
             case BindType.ButtonParamGameObject:
                 UIButton button = a_GO.GetComponent<UIButton>();
                 if (button != null)
                 {
+                    object[] args = a_Binding.Type == BindType.Button ? null
+                        : a_Binding.Type == BindType.ButtonParam ? new object[] { a_Binding.Param, a_GO }
+                        : new object[] { a_GO };
                     button.onClick.Clear();
-                    EventDelegate.Add(button.onClick, () => CallMethod(a_Binding.Method, a_Binding.Type == BindType.Button ? null : new object[] { a_GO }));
+                    EventDelegate.Add(button.onClick, () => CallMethod(a_Binding.Method, args));
                 }
                 break;
             case BindType.Toggle:
@@ -151,18 +162,30 @@ public class UIManager2 : MonoBehaviour
         }
     }
 
-    /// <summary>Calls the window's method (private or public, here or in a base class) by name.</summary>
+    /// <summary>Calls the window's method (private or public, here or in a base class) by name. A
+    /// method taking fewer parameters gets the first ones; a numeric parameter is converted.</summary>
     private void CallMethod(string a_Method, object[] a_Args)
     {
         int count = a_Args == null ? 0 : a_Args.Length;
-        for (Type type = GetType(); type != null; type = type.BaseType)
+        for (int take = count; take >= 0; take--)
         {
-            foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            for (Type type = GetType(); type != null; type = type.BaseType)
             {
-                if (method.Name == a_Method && method.GetParameters().Length == count)
+                foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    method.Invoke(this, a_Args);
-                    return;
+                    ParameterInfo[] pars = method.GetParameters();
+                    if (method.Name == a_Method && pars.Length == take)
+                    {
+                        object[] args = new object[take];
+                        for (int i = 0; i < take; i++)
+                        {
+                            Type parType = pars[i].ParameterType;
+                            args[i] = parType.IsEnum && a_Args[i] is IConvertible ? Enum.ToObject(parType, a_Args[i])
+                                : parType.IsPrimitive && a_Args[i] is IConvertible ? Convert.ChangeType(a_Args[i], parType) : a_Args[i];
+                        }
+                        method.Invoke(this, args);
+                        return;
+                    }
                 }
             }
         }
@@ -364,6 +387,50 @@ public class UIManager2 : MonoBehaviour
             }
         }
         return found;
+    }
+    #endregion
+
+    #region Title and parameters
+    /// <summary>The window's title, shown on the top HUD it opens (CSOpenUIManager.OnOpenUI_TopHUD).</summary>
+    public string Title { get; private set; }
+
+    protected void SetTitle(string a_Title)
+    {
+        Title = a_Title;
+    }
+
+    /// <summary>Hands the window what it shows beyond its key (a quest dialog's quest and event).</summary>
+    public virtual void InitParameter(object a_Param)
+    {
+    }
+    #endregion
+
+    #region Progress
+    /// <summary>Counts the label's number from a_From to a_To over a_Duration seconds, after a_Delay.</summary>
+    protected void UpdateProgressNumberLabel(GameObject a_GO, float a_From, float a_To, float a_Duration, float a_Delay)
+    {
+        UILabel label = a_GO == null ? null : a_GO.GetComponent<UILabel>();
+        if (label != null)
+        {
+            StartCoroutine(Animate(a_From, a_To, a_Duration, a_Delay, value => label.text = ((long)value).ToString()));
+        }
+    }
+
+    /// <summary>Runs a_Set with the value going from a_From to a_To over a_Duration seconds, after
+    /// a_Delay; it ends on a_To.</summary>
+    private static System.Collections.IEnumerator Animate(float a_From, float a_To, float a_Duration, float a_Delay, Action<float> a_Set)
+    {
+        a_Set(a_From);
+        if (a_Delay > 0f)
+        {
+            yield return new WaitForSeconds(a_Delay);
+        }
+        for (float time = 0f; time < a_Duration; time += Time.deltaTime)
+        {
+            a_Set(Mathf.Lerp(a_From, a_To, time / a_Duration));
+            yield return null;
+        }
+        a_Set(a_To);
     }
     #endregion
 
