@@ -5,7 +5,7 @@ using UnityEngine;
 /// type). Each window reports its key (the message's number in the MessageSystem table) and the
 /// touched button here.
 /// </summary>
-public class MsgSystem2 : TSingleton<MsgSystem2>
+public partial class MsgSystem2 : TSingleton<MsgSystem2>
 {
     private const string POPUP_PATH = "Internal/UI/2D/";
 
