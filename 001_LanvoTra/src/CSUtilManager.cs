@@ -12,6 +12,11 @@ public partial class CSUtilManager : TSingleton<CSUtilManager>
 
     private float m_GameSpeed = 1f;
 
+    /// <summary>Set when the player picked the next troop to fight (the squad screen opens on it).</summary>
+    public bool IsSelectNextTroop;
+
+    public long SelectedNextTroopTID;
+
     protected override void Awake()
     {
         if (FindObjectsOfType(GetType()).Length > 1)
@@ -174,6 +179,21 @@ public partial class CSUtilManager : TSingleton<CSUtilManager>
         toggle.onChange = new System.Collections.Generic.List<EventDelegate>();
         toggle.value = a_Value;
         toggle.onChange = handlers;
+    }
+
+    /// <summary>Removes the sprites (grade stars) made under the grid, before new ones are made.</summary>
+    public void RemoveUIGridSprite(Transform a_Grid)
+    {
+        if (a_Grid == null)
+        {
+            return;
+        }
+        for (int i = a_Grid.childCount - 1; i >= 0; i--)
+        {
+            GameObject child = a_Grid.GetChild(i).gameObject;
+            child.transform.SetParent(null, false);
+            Destroy(child);
+        }
     }
 
     #region Strings
