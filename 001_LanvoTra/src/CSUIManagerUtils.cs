@@ -1,8 +1,15 @@
 using UnityEngine;
 
 /// <summary>UI helpers shared by the windows.</summary>
-public class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
+public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
 {
+    // A request that blocks the UI gives it back after this long if no answer comes.
+    private const float REQUEST_TIMEOUT = 5f;
+
+    // The grade stars' sprites: a star, and an awakened one.
+    private const string STAR_SPRITE = "Common_1033";
+    private const string AWAKE_STAR_SPRITE = "Common_1034";
+
     // The tooltip pop-ups a press on an icon opens (text, commander, item...).
     private static readonly string[] TOOLTIP_UI = { "s4_1", "s4_3", "s4_4", "s4_5", "s4_6" };
 
@@ -46,6 +53,61 @@ public class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
             {
                 TSingleton<UIPrefabManager>.Instance.UIClose(name);
             }
+        }
+    }
+
+    #region Requests
+    /// <summary>After asking for another player's info (input blocked): input comes back if no answer
+    /// arrives in time.</summary>
+    public void ResetUserRequestDelayed()
+    {
+        CancelInvoke("ResetUserRequest");
+        Invoke("ResetUserRequest", REQUEST_TIMEOUT);
+    }
+
+    private void ResetUserRequest()
+    {
+        PreventInput(false);
+    }
+
+    /// <summary>The player's info has come: the timeout is dropped.</summary>
+    public void CancelResetUserRequest()
+    {
+        CancelInvoke("ResetUserRequest");
+    }
+
+    /// <summary>The guild's member list has come: its request's timeout is dropped.</summary>
+    public void CancelResetGuildRequest()
+    {
+        CancelInvoke("ResetGuildRequest");
+    }
+    #endregion
+
+    /// <summary>
+    /// Shows a_Grade of the grid's star sprites (the others hidden), the first a_Awake of them
+    /// awakened; an empty sprite name takes the common star (or awakened star).
+    /// </summary>
+    public void UpdateStarGrid(GameObject a_GO, long a_Grade, long a_Awake, string a_StarSprite, string a_AwakeSprite)
+    {
+        if (a_GO == null)
+        {
+            return;
+        }
+        string star = string.IsNullOrEmpty(a_StarSprite) ? STAR_SPRITE : a_StarSprite;
+        string awakeStar = string.IsNullOrEmpty(a_AwakeSprite) ? AWAKE_STAR_SPRITE : a_AwakeSprite;
+        UISprite[] stars = a_GO.GetComponentsInChildren<UISprite>(true);
+        for (int i = 0; i < stars.Length; i++)
+        {
+            stars[i].gameObject.SetActive(i < a_Grade);
+            if (i < a_Grade)
+            {
+                TSingleton<CSUtilManager>.Instance.SetUISprite(stars[i].gameObject, i < a_Awake ? awakeStar : star);
+            }
+        }
+        UIGrid grid = a_GO.GetComponent<UIGrid>();
+        if (grid != null)
+        {
+            grid.repositionNow = true;
         }
     }
 }

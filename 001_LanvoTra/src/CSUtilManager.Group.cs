@@ -40,6 +40,23 @@ public partial class CSUtilManager
         }
     }
 
+    // The grade stars SetGradeSprite makes: a star, the same for the rest, an awakened star; their
+    // size and depth unless given (as most windows give them).
+    private static readonly string[] GRADE_SPRITES = { "Common_1033", "Common_1033", "Common_1034" };
+    private static readonly Vector2 GRADE_SPRITE_SIZE = new Vector2(14f, 14f);
+    private const int GRADE_SPRITE_DEPTH = 7;
+
+    /// <summary>The grade stars under the grid (SetUIGridSprite with the common stars).</summary>
+    public void SetGradeSprite(Transform a_Grid, long a_Count, long a_Fill)
+    {
+        SetGradeSprite(a_Grid, a_Count, a_Fill, 0, GRADE_SPRITE_SIZE, GRADE_SPRITE_DEPTH, -1f);
+    }
+
+    public void SetGradeSprite(Transform a_Grid, long a_Count, long a_Fill, long a_Awakening, Vector2 a_Size, int a_Depth = GRADE_SPRITE_DEPTH, float a_CellWidth = -1f)
+    {
+        SetUIGridSprite(a_Grid, a_Count, a_Fill, a_Awakening, GRADE_SPRITES, a_Size, a_Depth, a_CellWidth);
+    }
+
     /// <summary>Greys the widget out (a locked entry) or gives it back its colours.</summary>
     public void SetSpriteGrayscale(GameObject a_GO, bool a_IsGray)
     {
