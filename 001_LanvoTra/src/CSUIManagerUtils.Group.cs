@@ -5,9 +5,6 @@ using UnityEngine;
 /// interlocked group.</summary>
 public partial class CSUIManagerUtils
 {
-    // A squad's formation holds its commanders at these positions.
-    private const int FORMATION_POS_COUNT = 12;
-
     /// <summary>The commander's grade stars, awakened ones first.</summary>
     public void UpdateCMDGradeGrid(GameObject a_GO, long a_CmdUID)
     {
@@ -28,34 +25,52 @@ public partial class CSUIManagerUtils
         return CSBattleObjectMgr.Instance.IsMyTeamTargetType(targetType);
     }
 
-    /// <summary>How many commanders the player's squad has placed (a_AID 0: the player).</summary>
-    public long GetCurFormationCount(long a_SquadTID, long a_AID)
+    /// <summary>How many commanders the squad sends to battle, on the troop's valid positions
+    /// (a_TroopsTID 0: the squad's own).</summary>
+    public long GetCurFormationCount(long a_SquadTID, long a_TroopsTID)
     {
-        LanvoTra.PlayerData.FormationPos formPos = CSPlayer.Instance.GetPlayerInfo(a_AID).GetMyNation().GetFormationPosBySquad_ID(a_SquadTID);
-        if (formPos == null)
-        {
-            return 0;
-        }
-        long count = 0;
-        for (int i = 0; i < FORMATION_POS_COUNT; i++)
-        {
-            if (formPos.GetVarValue(CSVDataParser.Instance.GetEnum_Fin_Pos_Cmd(i)) > 0)
-            {
-                count++;
-            }
-        }
-        return count;
+        return CSPlayer.Instance.GetPlayerNation().GetResultFormationCount(a_SquadTID, a_TroopsTID);
     }
 
-    /// <summary>Whether the squad can go to battle: it has a commander placed.</summary>
-    public bool OnCheckSquadFormationState(long a_SquadTID, long a_AID)
+    /// <summary>How many commanders a squad may send: the player's level allows GetMaxSquadCount, a
+    /// troop (a_TroopsTID above 0) no more than its valid positions.</summary>
+    public long GetMaxFormationCount(long a_TroopsTID)
     {
-        return GetCurFormationCount(a_SquadTID, a_AID) > 0;
+        long max = CSPlayer.Instance.GetMaxSquadCount();
+        return a_TroopsTID > 0 ? System.Math.Min(max, CSPlayer.Instance.GetPlayerNation().GetValidCommanderCount_Formation(a_TroopsTID)) : max;
+    }
+
+    /// <summary>Whether the squad can go to battle against the troop: it has a commander placed.</summary>
+    public bool OnCheckSquadFormationState(long a_SquadTID, long a_TroopsTID)
+    {
+        return GetCurFormationCount(a_SquadTID, a_TroopsTID) > 0;
     }
 
     /// <summary>A quest of the player's has changed: the alarm marks are brought up to date.</summary>
     public void OnUpdateAlarm()
     {
         TSingleton<CSAlarmManager>.Instance.OnUpdateAlarms();
+    }
+
+    /// <summary>The squad group's name (the Squad table's row for the group, its squads being the
+    /// rows after it).</summary>
+    public string GetSquadGroupName(long a_SquadGID)
+    {
+        return CSVDataParser.Instance.GetKoreanName("Squad", "SQUAD_NAME", a_SquadGID);
+    }
+
+    /// <summary>The chat channel's name (this class's own local strings); empty for the others.</summary>
+    public string GetChattingInputTypeName(CSEnum.CHAT.INPUT_TYPE a_Type)
+    {
+        switch (a_Type)
+        {
+            case CSEnum.CHAT.INPUT_TYPE.NORMAL:
+                return CSUtils.GetLocalString("CSUIManagerUtils__1");
+            case CSEnum.CHAT.INPUT_TYPE.GUILD:
+                return CSUtils.GetLocalString("CSUIManagerUtils__2");
+            case CSEnum.CHAT.INPUT_TYPE.WHISPER:
+                return CSUtils.GetLocalString("CSUIManagerUtils__3");
+        }
+        return string.Empty;
     }
 }
