@@ -4,18 +4,18 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// Fills one control: returns what the control shows, and how (a label's text, a sprite's name, a
-/// texture, or nothing).
-/// </summary>
-public delegate string ProcessSpecialControlFn(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par);
-
-/// <summary>
 /// A window built from its view. Its controls are the objects carrying UIContents, known by name;
 /// InitUIManager registers a handler per control name and binds buttons, toggles and popup lists to
 /// the window's methods by name. OnMsg2 refreshes the controls through their handlers.
 /// </summary>
 public partial class UIManager2 : MonoBehaviour
 {
+    /// <summary>
+    /// Fills one control: returns what the control shows, and how (a label's text, a sprite's name,
+    /// a texture, or nothing).
+    /// </summary>
+    public delegate string ProcessSpecialControlFn(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par);
+
     private enum BindType { Button, ButtonParam, ButtonParamGameObject, Toggle, PopupList }
 
     private struct Binding
