@@ -75,23 +75,23 @@ public class CSBuffBasicManager
         return "Buff_Icon_" + (int)type;
     }
 
-    /// <summary>"+12%" for rate fields (per, correction, probability), "+12" for the others; negatives keep their sign.</summary>
+    // Fields kept as plain numbers, and fields kept in permille; every other field is a percent.
+    private static readonly AE_Field[] AbsoluteFields = { AE_Field.CAE_PATK, AE_Field.CAE_PDEF, AE_Field.CAE_TATK, AE_Field.CAE_TDEF, AE_Field.CAE_SPD, AE_Field.CAE_GRD, AE_Field.CAE_TBTL_ASPE, AE_Field.CAE_TBTL_LEN };
+    private static readonly AE_Field[] PermillageFields = { AE_Field.CAE_CRI, AE_Field.CAE_CATK, AE_Field.CAE_PDOD, AE_Field.CAE_TDOD, AE_Field.CAE_HIT, AE_Field.CAE_CURE };
+
+    /// <summary>A field's value as shown: "125" for plain fields, "12.5%" for permille ones, "12%" for the rest.</summary>
     public string GetStringOfSupprotBuffValue(AE_Field field, long value)
     {
-        string name = field.ToString();
-        bool isRate = name.Contains("_PER_") || name.EndsWith("_COR") || name.EndsWith("_PRO");
-        return (value >= 0 ? "+" : string.Empty) + value + (isRate ? "%" : string.Empty);
+        if (System.Array.IndexOf(AbsoluteFields, field) >= 0)
+            return value.ToString();
+        if (System.Array.IndexOf(PermillageFields, field) >= 0)
+            return (value / 1000.0f * 100).ToString() + "%";
+        return value.ToString() + "%";
     }
 
-    /// <summary>
-    /// The two buffs a supporting commander at a support position (10 to 12) gives. The client
-    /// holds no table of them, so none is given (both values 0).
-    /// </summary>
+    /// <summary>The two buffs a supporting commander at a support position (10 to 12) gives, as CSCMDBasicInfo works them out.</summary>
     public void GetSupportorBuf(int position, LanvoTra.PlayerData.Commander cmd, out long support1_type, out long support1_val, out long support2_type, out long support2_val)
     {
-        support1_type = 0;
-        support1_val = 0;
-        support2_type = 0;
-        support2_val = 0;
+        CSCMDBasicInfo.Instance.GetSupporterBuf(position, cmd, out support1_type, out support1_val, out support2_type, out support2_val);
     }
 }
