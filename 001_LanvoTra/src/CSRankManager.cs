@@ -49,13 +49,6 @@ public class CSRankManager
         private List<long> m_AIDList = new List<long>();
         private Dictionary<long, FreeWarOneUserInfo> m_UserH = new Dictionary<long, FreeWarOneUserInfo>();
 
-        public void Add(long AID, FreeWarOneUserInfo info)
-        {
-            if (!m_UserH.ContainsKey(AID))
-                m_AIDList.Add(AID);
-            m_UserH[AID] = info;
-        }
-
         /// <summary>The first maxCount players by rank.</summary>
         public List<long> GetFreeWarOneUserAIDList(int maxCount)
         {
@@ -256,27 +249,6 @@ public class CSRankManager
         return last;
     }
 
-    /// <summary>A free-war season (the shared one across servers when isShare): its number, then (AID, order, wins, losses, points) per player.</summary>
-    public void OnArrivedFreeWarBasicInfo(bool isShare, int strLength, byte[] strContents)
-    {
-        CInputBuffer buf = new CInputBuffer(strContents, 0);
-        if (strLength <= 0)
-            return;
-        long seasonNum = buf.ReadVarint64();
-        FreeWarBasicInfo info = new FreeWarBasicInfo();
-        while (buf.Length() < strLength)
-        {
-            long AID = buf.ReadVarint64();
-            FreeWarOneUserInfo user = new FreeWarOneUserInfo();
-            user.order = buf.ReadVarint64();
-            user.wincount = buf.ReadVarint64();
-            user.losecount = buf.ReadVarint64();
-            user.gainpoint = buf.ReadVarint64();
-            info.Add(AID, user);
-        }
-        (isShare ? m_ShareFreeWarH : m_FreeWarH)[seasonNum] = info;
-    }
-
     public FreeWarOneUserInfo GetFreeWarOneUserInfo(long seasonNum, long AID)
     {
         FreeWarBasicInfo info = GetFreeWarBasicInfo(seasonNum);
@@ -285,51 +257,6 @@ public class CSRankManager
     #endregion
 
     #region Man to man
-    public void ResetManToMan()
-    {
-        m_ManToManRankList.Clear();
-        m_ManToManRankH.Clear();
-        m_ManToManAttackList.Clear();
-        m_ManToManAttackH.Clear();
-        m_ManToManDefenseList.Clear();
-        m_ManToManDefenseH.Clear();
-    }
-
-    /// <summary>(AID, order, point) per ranked player.</summary>
-    public void OnArrivedManToManRank(int strLength, byte[] strContents)
-    {
-        CInputBuffer buf = new CInputBuffer(strContents, 0);
-        while (buf.Length() < strLength)
-        {
-            long AID = buf.ReadVarint64();
-            ManToManRank_INFO info = new ManToManRank_INFO();
-            info.Order = buf.ReadVarint64();
-            info.Point = buf.ReadVarint64();
-            if (!m_ManToManRankH.ContainsKey(AID))
-                m_ManToManRankList.Add(AID);
-            m_ManToManRankH[AID] = info;
-        }
-    }
-
-    /// <summary>(opponent AID, won, points gained, time in ticks) per fight the player made (isAttack) or took.</summary>
-    public void OnArrivedManToManHistory(bool isAttack, int strLength, byte[] strContents)
-    {
-        List<long> list = isAttack ? m_ManToManAttackList : m_ManToManDefenseList;
-        Dictionary<long, ManToManHistory_INFO> infoH = isAttack ? m_ManToManAttackH : m_ManToManDefenseH;
-        CInputBuffer buf = new CInputBuffer(strContents, 0);
-        while (buf.Length() < strLength)
-        {
-            long key = buf.ReadVarint64();
-            ManToManHistory_INFO info = new ManToManHistory_INFO();
-            info.Win = buf.ReadVarint64();
-            info.GainPoint = buf.ReadVarint64();
-            info.Time = buf.ReadVarint64();
-            if (!infoH.ContainsKey(key))
-                list.Add(key);
-            infoH[key] = info;
-        }
-    }
-
     public List<long> GetManToManRankList() { return m_ManToManRankList; }
     public List<long> GetManToManAttackList() { return m_ManToManAttackList; }
     public List<long> GetManToManDefenseList() { return m_ManToManDefenseList; }
