@@ -1,18 +1,30 @@
-// Stands in for UnityEngine.Camera: a perspective view (60 degrees high) over the Screen; nothing is rendered.
+// Stands in for UnityEngine.Camera: a perspective view (60 degrees high unless set) over the Screen; nothing is rendered.
 using System;
 
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        private const float FieldOfView = 60f;
+        public float fieldOfView { get; set; } = 60f;
+        public float orthographicSize { get; set; } = 5f;
 
         /// <summary>The ray from the camera through a screen pixel (origin bottom-left).</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
-            float h = (float)Math.Tan(FieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
-            var local = new Vector3((2f * position.x / Screen.width - 1f) * h * aspect, (2f * position.y / Screen.height - 1f) * h, 1f);
-            return new Ray(transform.position, transform.rotation * local);
+            return new Ray(transform.position, transform.rotation * ViewDirection(position));
+        }
+
+        /// <summary>The world point at depth position.z in front of the camera under a screen pixel.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return transform.position + transform.rotation * (ViewDirection(position) * position.z);
+        }
+
+        /// <summary>In camera space, the direction through a screen pixel, one unit forward.</summary>
+        private Vector3 ViewDirection(Vector3 position)
+        {
+            float h = (float)Math.Tan(fieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
+            return new Vector3((2f * position.x / Screen.width - 1f) * h * aspect, (2f * position.y / Screen.height - 1f) * h, 1f);
         }
     }
 
