@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BTLBuff;
+using LanvoTra;
 using LanvoTra.PlayerData;
 
 /// <summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// Base of the full-screen windows that show the top HUD bar (they open it through
+/// CSOpenUIManager.OnOpenUI_TopHUD); everything else is the plain window's.
+/// </summary>
+public class CSHUDController : UIManager2
+{
+}
