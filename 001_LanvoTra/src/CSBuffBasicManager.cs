@@ -28,10 +28,10 @@ public class CSBuffBasicManager
             if (m_AllFields == null)
             {
                 m_AllFields = new List<AE_Field>();
-                foreach (AE_Field field in System.Enum.GetValues(typeof(AE_Field)))
+                foreach (AE_Field each in System.Enum.GetValues(typeof(AE_Field)))
                 {
-                    if (field != AE_Field.CAE_END)
-                        m_AllFields.Add(field);
+                    if (each != AE_Field.CAE_END)
+                        m_AllFields.Add(each);
                 }
             }
             return m_AllFields;

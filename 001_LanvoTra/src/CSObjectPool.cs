@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A fixed set of copies of one prefab under a parent. PopObject hands out an inactive copy
-/// (activated); a copy goes back to the pool by deactivating itself.
+/// (activated); PushObject (or the copy deactivating itself) puts it back.
 /// </summary>
 public class CSObjectPool
 {
@@ -38,6 +38,12 @@ public class CSObjectPool
         }
         go.SetActive(true);
         return go;
+    }
+
+    public void PushObject(GameObject go)
+    {
+        if (go != null)
+            go.SetActive(false);
     }
 
     public int GetActiveCount()

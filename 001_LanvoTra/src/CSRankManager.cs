@@ -37,6 +37,8 @@ public class CSRankManager
 
     public class FreeWarOneUserInfo
     {
+        public string name;
+        public long serverID;
         public long order;
         public long wincount;
         public long losecount;

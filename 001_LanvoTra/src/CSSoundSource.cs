@@ -39,6 +39,14 @@ public class CSSoundSource : ISound
         return CreateSound(SoundPath + prefab, isLoop);
     }
 
+    /// <summary>Removes the sound's object; the source plays nothing after.</summary>
+    public void DestroySound()
+    {
+        if (m_Source != null)
+            Object.Destroy(m_Source.gameObject);
+        m_Source = null;
+    }
+
     public void Play() { if (m_Source != null) m_Source.Play(); }
     public void Pause() { if (m_Source != null) m_Source.Pause(); }
     public void Resume() { if (m_Source != null) m_Source.UnPause(); }

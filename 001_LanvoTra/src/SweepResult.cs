@@ -17,7 +17,7 @@ public class SweepResult
         resultDic.Clear();
     }
 
-    /// <summary>The run count, then per run its drop count and each drop's type, TID and amount, all varints.</summary>
+    /// <summary>The run count, then per run its drop count and each drop's type, TID, amount and UID, all varints.</summary>
     public void SetData(byte[] buffer, int length)
     {
         Reset();
@@ -35,6 +35,7 @@ public class SweepResult
                 drop.type = buf.ReadVarint64();
                 drop.tid = buf.ReadVarint64();
                 drop.amount = buf.ReadVarint64();
+                drop.uid = buf.ReadVarint64();
                 drops.Add(drop);
             }
             resultDic[run] = drops;
