@@ -81,6 +81,9 @@ namespace UnityEngine
             return new Quaternion((z.x + x.z) / s, (z.y + y.z) / s, 0.25f * s, (x.y - y.x) / s);
         }
 
+        /// <summary>This rotation becomes one looking along view, with up as up.</summary>
+        public void SetLookRotation(Vector3 view) { this = LookRotation(view, Vector3.up); }
+
         internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
