@@ -49,6 +49,24 @@ namespace UnityEngine
         public Vector3[] normals { get; set; }
         public Bounds bounds { get; private set; }
 
+        /// <summary>Each vertex's normal: the normalized sum of its triangles' face normals.</summary>
+        public void RecalculateNormals()
+        {
+            var sums = new Vector3[m_Vertices.Length];
+            for (int i = 0; i + 2 < m_Triangles.Length; i += 3)
+            {
+                int a = m_Triangles[i], b = m_Triangles[i + 1], c = m_Triangles[i + 2];
+                Vector3 face = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]).normalized;
+                sums[a] += face; sums[b] += face; sums[c] += face;
+            }
+            normals = sums.Select(n => n.normalized).ToArray();
+        }
+
+        public void RecalculateBounds() { bounds = Bounds.Around(m_Vertices); }
+
+        /// <summary>Reorders the data for the GPU's cache in Unity; nothing to reorder here.</summary>
+        public void Optimize() { }
+
         /// <summary>Refused (with an error) when an index points past the vertices.</summary>
         public int[] triangles
         {
@@ -75,6 +93,7 @@ namespace UnityEngine
     public sealed class Material : Object
     {
         public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
         /// <summary>Draw order; 2000 is the default shaders' (geometry) queue.</summary>
         public int renderQueue { get; set; } = 2000;
     }
@@ -95,11 +114,18 @@ namespace UnityEngine
             {
                 if (!m_OwnMaterials)
                 {
-                    m_Materials = m_Materials.Select(m => m == null ? null : new Material { name = m.name + " (Instance)", color = m.color, renderQueue = m.renderQueue }).ToArray();
+                    m_Materials = m_Materials.Select(m => m == null ? null : new Material { name = m.name + " (Instance)", color = m.color, mainTexture = m.mainTexture, renderQueue = m.renderQueue }).ToArray();
                     m_OwnMaterials = true;
                 }
                 return sharedMaterials;
             }
+        }
+
+        /// <summary>The first of this renderer's own materials; one set here is copied on the next read.</summary>
+        public Material material
+        {
+            get { Material[] own = materials; return own.Length > 0 ? own[0] : null; }
+            set { m_Materials = new[] { value }; m_OwnMaterials = false; }
         }
 
         /// <summary>World-space box around the object's mesh (a point at its position without one).</summary>
