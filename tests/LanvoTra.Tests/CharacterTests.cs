@@ -2,9 +2,11 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class CharacterTests
+public class CharacterTests : System.IDisposable
 {
-    public CharacterTests() { EngineLoop.Reset(); Resources.Loader = null; }
+    public CharacterTests() { EngineLoop.Reset(); }
+
+    public void Dispose() { ResourcesViews.Install(); }
 
     [Fact]
     public void CharacterLoadsOnceIntoThePoolAndPlaysTheMappedClipOnItsParts()

@@ -2,9 +2,11 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class MeshTests
+public class MeshTests : System.IDisposable
 {
-    public MeshTests() { EngineLoop.Reset(); Resources.Loader = null; }
+    public MeshTests() { EngineLoop.Reset(); }
+
+    public void Dispose() { ResourcesViews.Install(); }
 
     [Fact]
     public void TextureQuadFacesTheCameraAndTakesItsTextureOnItsOwnMaterial()

@@ -3,9 +3,11 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class SpawnerTests
+public class SpawnerTests : System.IDisposable
 {
-    public SpawnerTests() { EngineLoop.Reset(); Resources.Loader = null; }
+    public SpawnerTests() { EngineLoop.Reset(); }
+
+    public void Dispose() { ResourcesViews.Install(); }
 
     private static void Run(float seconds)
     {

@@ -3,9 +3,11 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class UITests
+public class UITests : System.IDisposable
 {
-    public UITests() { EngineLoop.Reset(); Resources.Loader = null; }
+    public UITests() { EngineLoop.Reset(); }
+
+    public void Dispose() { ResourcesViews.Install(); }
 
     [Fact]
     public void ActiveTrueTimerLocksTheClickedButtonForItsDelay()
