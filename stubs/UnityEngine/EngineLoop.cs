@@ -22,11 +22,15 @@ namespace UnityEngine
         internal static readonly List<Invocation> s_Invokes = new List<Invocation>();
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
+        /// <summary>Unity's default fixed timestep, and the clock of the fixed steps taken so far.</summary>
+        private const float FixedDeltaTime = 0.02f;
+        private static float s_FixedTime;
 
         #region Frame
         /// <summary>One frame: the clock moves by <paramref name="deltaTime"/> real seconds (scaled by
-        /// Time.timeScale), then Start for new behaviours, Update, coroutines and invokes, LateUpdate,
-        /// end-of-frame coroutines, and the destroys that fell due.</summary>
+        /// Time.timeScale), then Start for new behaviours, the fixed steps that fell due (FixedUpdate, then
+        /// rigidbodies move by their velocity), Update, coroutines and invokes, LateUpdate, end-of-frame
+        /// coroutines, and the destroys that fell due.</summary>
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -37,6 +41,13 @@ namespace UnityEngine
                     b.m_Started = true;
                     Call(b, "Start");
                 }
+            for (; s_FixedTime + FixedDeltaTime <= Time.time + 1e-4f; s_FixedTime += FixedDeltaTime)
+            {
+                foreach (Behaviour b in Live()) if (b.m_Started) Call(b, "FixedUpdate");
+                foreach (GameObject go in s_Objects.ToArray())
+                    if (go.activeInHierarchy && go.GetComponent<Rigidbody>() is Rigidbody body)
+                        go.transform.position += body.velocity * FixedDeltaTime;
+            }
             foreach (Behaviour b in Live()) if (b.m_Started) Call(b, "Update");
             ResumeCoroutines(false);
             RunInvokes();
@@ -61,6 +72,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
+            s_FixedTime = 0f;
             Time.Reset();
         }
 

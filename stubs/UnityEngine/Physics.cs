@@ -27,6 +27,12 @@ namespace UnityEngine
     /// <summary>A unit box around the object's origin, scaled and turned with its transform.</summary>
     public sealed class BoxCollider : Collider { }
 
+    /// <summary>A body the fixed steps of EngineLoop move by its velocity (no forces or collisions).</summary>
+    public sealed class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+    }
+
     public static class LayerMask
     {
         private static readonly string[] s_BuiltIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
@@ -34,6 +40,9 @@ namespace UnityEngine
         /// <summary>Only Unity's built-in layers are known here (the project's layer settings are not part of
         /// the sources): other names give -1, as an unknown name does in Unity.</summary>
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_BuiltIn, layerName); }
+
+        /// <summary>A built-in layer's name; "" for the others, as for an unnamed layer in Unity.</summary>
+        public static string LayerToName(int layer) { return layer >= 0 && layer < s_BuiltIn.Length ? s_BuiltIn[layer] ?? "" : ""; }
     }
 
     public static class Physics

@@ -141,6 +141,8 @@ namespace UnityEngine
 
     public sealed class MeshRenderer : Renderer { }
 
+    public sealed class SkinnedMeshRenderer : Renderer { }
+
     /// <summary>Line drawing settings; nothing is drawn here.</summary>
     public sealed class LineRenderer : Renderer
     {

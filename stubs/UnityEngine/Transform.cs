@@ -98,6 +98,7 @@ namespace UnityEngine
 
         /// <summary>Turns the forward axis toward the point, keeping world up.</summary>
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
+        public void LookAt(Transform target) { LookAt(target.position); }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 

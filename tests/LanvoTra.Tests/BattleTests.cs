@@ -36,4 +36,24 @@ public class BattleTests
         Assert.InRange(leftmost, -10f, -9f);
         Assert.True(bullet == null);
     }
+
+    [Fact]
+    public void LinearProjectileChasesItsTargetAtItsSpeed()
+    {
+        var target = new GameObject("Enemy");
+        target.transform.position = new Vector3(10f, 0f, 0f);
+        var shot = new GameObject("Arrow");
+        shot.AddComponent<Rigidbody>();
+        var projectile = shot.AddComponent<CSProjectile>();
+        projectile.Target = target;
+        projectile.MoveState = Projectile_Motion.LINEAR;
+        projectile.Velocity = 5f;
+
+        EngineLoop.Step(0.5f);
+        Assert.Equal(2.5f, shot.transform.position.x, 1);
+        target.transform.position = new Vector3(2.5f, 10f, 0f);
+        EngineLoop.Step(1f);
+        Assert.Equal(2.5f, shot.transform.position.x, 1);
+        Assert.Equal(5f, shot.transform.position.y, 1);
+    }
 }
