@@ -24,7 +24,7 @@ namespace UnityEngine
     {
     }
 
-    public enum EventType { MouseDown, MouseUp, Used }
+    public enum EventType { MouseUp, Used }
 
     /// <summary>The input event being handled; a host sets current before drawing the controls.</summary>
     public class Event
