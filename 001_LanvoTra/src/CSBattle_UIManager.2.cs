@@ -3,7 +3,6 @@ using System.Collections;
 using System.Text;
 
 using System.Collections.Generic;
-using Hashtable = SGShared.ClientHashtable;
 
 
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using LanvoTra;
 using UnityEngine;
-using SGGameObjectPool;
 
 
 public partial class CSBattle_UIManager : UIManager2

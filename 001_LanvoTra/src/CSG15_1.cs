@@ -2,11 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EnumDefinition;
 using LanvoTra;
 using LanvoTra.PlayerData;
-using SGSharedWrapper;
-using SGSharedUnityWrapper;
 
 /// <summary>
 /// 행운의 신전 메뉴

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using PacketDefine;
 
 /// <summary>
 /// Tooltip that compares the current level of a guild skill with the next one. The next level is

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using SGSharedData;
 // Nation 별 던전에 관한 클래스 private dungeon
 public class CSG22_1 : CSHUDController
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using ClientCommon;
 using LanvoTra;
 using LanvoTra.PlayerData;
-using SGSharedData = SGShared.Data;
 
 public class CSG23_2 : UIManager2
 {

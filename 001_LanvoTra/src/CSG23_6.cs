@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LanvoTra;
-using ClientCommon;
 
 /// <summary>
 /// Shows the latest shared free-war ranking. Each row's key value is a player AID, and each

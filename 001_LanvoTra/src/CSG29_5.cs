@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SGS;
 using LanvoTra;
 using LanvoTra.PlayerData;
 public class CSG29_5 : UIManager2

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using LanvoTra;
-using SGSharedWrapperDll;
 using System.Text;
 
 /// <summary>

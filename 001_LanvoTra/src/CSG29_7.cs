@@ -4,9 +4,6 @@ using System.Text;
 
 using UnityEngine;
 
-using SGF.Network;
-using SGF.Res;
-using SGF.Str;
 
 //===========================================================
 // <T>특수임무 상세 팝업 스크립트</T>

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PENet;
-using ClientCommon;
-using SGLib;
 
 /// <summary>
 /// Coupon entry screen: the player types a code and the redeem button sends it to the game server.

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using GameMessage;
-using SGameZlibSharp;
 
 /// <summary>
 /// 편지관련 팝업 보내기

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GameMessage;
-using SGameZlibSharp;
 
 
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.Purchasing;
-using UnityEngine.UI;
 
 
 public class CSG33_2 : UIManager2

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
-using SGLib;
 
 /// <summary>
 /// Support screen: the player picks a problem category and confirm opens the device mail client

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ClientCommon;
 using UnityEngine;
 
 public class CSG3_1 : CSHUDController

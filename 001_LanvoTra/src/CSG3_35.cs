@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SGCircularDef;
-using ClientCommon;
 
 public class CSG3_35 : UIManager2
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CSCommon;
-using CSCommonEnum;
 using LanvoTra;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using LanvoTra;
 using LanvoTra.PlayerData;
-using SGShared.Utils;
 
 /// <summary>
 /// Popup for one chance event of the player's nation. Every control reads the chance UID from its

@@ -1,4 +1,3 @@
-using ClientCommonLib;
 using LanvoTra.PlayerData;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using ClientCommon;
-using CSGame;
-using LanraLinNetLib;
-using SGCClient;
-using SGVClientAppStub.StubModel;
-using App.Stub;
 
 public class CSG46_10 : UIManager2
 {

@@ -3,8 +3,6 @@
 //
 using System.Collections.Generic;
 using UnityEngine;
-using CSProtocol;
-using CSItem;
 
 /// <summary>
 /// 인벤토리 판매 창 

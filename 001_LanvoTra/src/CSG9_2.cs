@@ -2,7 +2,6 @@ using DralaTec;
 using LanvoTra;
 using LanvoTra.PlayerData;
 using System.Collections.Generic;
-using TsLibs;
 using UnityEngine;
 using System;
 

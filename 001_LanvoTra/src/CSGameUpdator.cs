@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 
 using LanvoTra;
-using SGShared.CMD;
 
 /// <summary>
 /// Persistent singleton. It advances the client's server clock once per second outside the title

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SGSharedWrapperDll;
 
 public class CSInputCamera : MonoBehaviour{
     private Camera _camera;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LanvoTra;
-using Common.Util;
-using Soltavo.Data;
 using UnityEngine;
 /// <summary>
 /// Read-only helpers over the Item, ItemPlusProperty, ItemPlusType, ItemManagement and ItemDrop

@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System;
 using DralaTec;
 using LanvoTra;
-using DDSKit;
-using SMGUIUniversal;
 using SMGUIManager;
-using LitJson;
-using GPSTracker;
-using Nettention.Proud;
-using Igaworks;
 using LanvoTra.PlayerData;
 
 public partial class CSPlayer

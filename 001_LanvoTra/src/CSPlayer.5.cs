@@ -5,7 +5,6 @@ using UnityEngine;
 using LanvoTra;
 using LanvoTra.PlayerData;
 using DralaTec;
-using SGShared.GameData.CSItems;
 
 public partial class CSPlayer
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LanvoTra;
-using SGShared.DataEum;
 
 public class CSTacticsManager : TSingleton<CSTacticsManager> {
 

@@ -5,7 +5,6 @@ using System.Timers;
 using UnityEngine;
 
 using LanvoTra;
-using SGShared.CMD;
 
 /// <summary>
 ///  목적별 TimeSpan 클래스    

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using LanvoTra.PlayerData;
-using NrTSingleton;
 
 /// <summary>
 /// Lazily created cache of USER_INFO per AID. The Hashtable compares boxed keys, so a key must be

@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LanvoTra;
 using LanvoTra.PlayerData;
-using PROTOCOL.GAME.GUILD.REQ;
-using PROTOCOL.GAME.ACTIVITY.REQ;
-using PROTOCOL;
 
 /// <summary>
 /// Private dungeon scene: loads the dungeon map, builds the enemy team and opens the result panel

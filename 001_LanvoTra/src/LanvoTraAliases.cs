@@ -5,3 +5,5 @@ global using DUNGEON_TYPE = LanvoTra.DUNGEON_TYPE;
 global using MoneyType = LanvoTra.MoneyType;
 // CSG10_17 names the user info cache CSUserInfo.
 global using CSUserInfo = CSUsersInfo;
+// The files that import LanvoTra name player data as PlayerData.X.
+global using PlayerData = LanvoTra.PlayerData;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LanvoTra;
-using NKC;
 using UnityEngine;
 using LanvoTra.PlayerData;
 

@@ -1,4 +1,3 @@
-using NKM;
 
 using System;
 using System.Collections.Generic;
@@ -8,8 +7,6 @@ using LanvoTra;
 using UnityEngine;
 
 using LanvoTra.PlayerData;
-using Net;
-using LanvoTraWrapper;
 
 
 namespace LanvoTra.PlayerData

@@ -3,7 +3,6 @@ namespace LanvoTra.PlayerData
     using System.Collections.Generic;
     using System.Collections;
     using LanvoTra.Network.Guild;
-    using LanvoTra.Network.Gwar;
     using UnityEngine;
 
     /// <summary>

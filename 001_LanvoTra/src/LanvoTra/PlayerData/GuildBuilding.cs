@@ -1,6 +1,5 @@
 namespace LanvoTra.PlayerData
 {
-    using LanvoTra.Network.Global;
 
     /// <summary>
     /// Adds nothing to InventoryBase; the override only forwards to the base Update.

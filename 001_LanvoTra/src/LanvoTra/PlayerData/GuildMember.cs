@@ -1,7 +1,3 @@
-using ZalnezoLib;
-using Network;
-using Utility;
-using SGShared.PData;
 using LanvoTra;
 
 namespace LanvoTra.PlayerData
