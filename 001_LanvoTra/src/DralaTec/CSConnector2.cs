@@ -6,6 +6,7 @@ using System.Threading;
 using System.IO;
 using LanvoTra;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace DralaTec
 {
