@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Text;
 using Debug = UnityEngine.Debug;
 using Stopwatch = System.Diagnostics.Stopwatch;
+using LitJson;
 using System.Xml;
 using System.IO;
 
