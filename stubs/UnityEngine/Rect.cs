@@ -1,7 +1,7 @@
 // Stands in for UnityEngine.Rect: a 2D rectangle by position and size.
 namespace UnityEngine
 {
-    public struct Rect
+    public partial struct Rect
     {
         public float x, y, width, height;
 

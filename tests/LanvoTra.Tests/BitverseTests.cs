@@ -1,3 +1,4 @@
+using Bitverse.Unity.Gui;
 using UnityEngine;
 using Xunit;
 
@@ -61,6 +62,36 @@ public class BitverseTests
             System.Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
             GlobalConfig.Instance.InitConfig();
             System.IO.File.Delete(settings);
+        }
+    }
+
+    [Fact]
+    public void ButtonClickReachesItsHandlersOnlyWhenTheWindowLetsIt()
+    {
+        var window = new GameObject("Window").AddComponent<BitWindow>();
+        var button = new GameObject("OK").AddComponent<BitButton>();
+        button.ParentWindow = window;
+        button.Position = new Rect(10, 10, 50, 20);
+        button.Init();
+        int clicks = 0;
+        button.ButtonClick += (sender, e) => clicks++;
+        try
+        {
+            Event.current = new Event { type = EventType.MouseUp, mousePosition = new Vector2(20, 15) };
+            button.DoDraw();
+            Assert.Equal(1, clicks);
+            Assert.Equal(EventType.Used, Event.current.type);
+
+            window.FormMode = WindowMode.Modal;
+            window.WindowDepth = WindowDepth.Top;
+            Event.current = new Event { type = EventType.MouseUp, mousePosition = new Vector2(20, 15) };
+            button.DoDraw();
+            Assert.Equal(1, clicks);
+            Assert.Equal(EventType.Used, Event.current.type);
+        }
+        finally
+        {
+            Event.current = null;
         }
     }
 }
