@@ -162,11 +162,11 @@ public class CSBattleController : CSBattleControllerBase
 
         if (CSBattleObjectMgr.Instance.IsPVP() == false)
         {
-            CSGameConnector.Instance.SendSerialPacket(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, (uint)packet.Length(), buff);
+            CSGameConnector.Instance.SendSerialPacket(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, packet.Length(), buff);
         }
         else
         {
-            CSGameConnector.Instance.SendSerialPacket(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, (uint)packet.Length(), buff);
+            CSGameConnector.Instance.SendSerialPacket(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, packet.Length(), buff);
         }
     }
 

@@ -9,6 +9,16 @@ public class CSBattleControllerBase
     /// <summary>Set when the battle scene is loaded; the first drawn turn starts the battle.</summary>
     protected bool m_isFirstTurn;
 
+    /// <summary>
+    /// Battle positions: 1 to 9 are the field, above EndOfPosition the helpers (CSFormInfo SUP_1 to
+    /// SUP_3); a revived commander comes back from no position.
+    /// </summary>
+    protected enum PositionType
+    {
+        Revival = 0,
+        EndOfPosition = 9
+    }
+
     #region Battle
     public virtual void OnBattleSceneLoaded()
     {

@@ -384,7 +384,7 @@ public class CSBattleLogManager : TSingleton<CSBattleLogManager>
 
         PlayQueue();
 
-        CSChatManager.Instance.OnUpdateChat(CSEnum.CHAT.OUTPUT_TYPE.BATTLE, builder.ToString());
+        CSChatManager.Instance.OnUpdateChat(CSEnum.CHAT.OUTPUT_TYPE.BATTLE, builder.ToString(), LanvoTra.AccountUserGrade.Com_None, false, true);
     }
 
     /// <summary>
@@ -520,7 +520,7 @@ public class CSBattleLogManager : TSingleton<CSBattleLogManager>
 
         if (!string.IsNullOrEmpty(logStr)) 
         {
-            CSChatManager.Instance.OnUpdateChat(CSEnum.CHAT.OUTPUT_TYPE.BATTLE, logStr);
+            CSChatManager.Instance.OnUpdateChat(CSEnum.CHAT.OUTPUT_TYPE.BATTLE, logStr, LanvoTra.AccountUserGrade.Com_None, false, true);
         }
     }
 

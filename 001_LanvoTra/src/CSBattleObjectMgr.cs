@@ -150,7 +150,7 @@ public class CSBattleObjectMgr : MonoBehaviour
 	{
 		for (int i = 0; i < _dic_BuffGUI[direction].Count; i++)
 		{
-			GUIManager.Instance.DeleteGUIObject(_dic_BuffGUI[direction][i]);
+			GUIManager.Instance.DeleteGUIObject(_dic_BuffGUI[direction][i], 0.0f);
 		}
 		_dic_BuffGUI[direction].Clear();
 	}
@@ -2205,7 +2205,7 @@ public class CSBattleObjectMgr : MonoBehaviour
 				Debug.LogError("Tutorial Battle 1. First Turn");
 			}
 			long arrayIndex = 0L;
-			TSingleton<QuestDialogManager>.Instance.EnqueMsg(101L, 0.0, 0L, arrayIndex);
+			TSingleton<QuestDialogManager>.Instance.EnqueMsg(101L, 0.0, 0L, arrayIndex, 0L);
 			TSingleton<QuestDialogManager>.Instance.CheckQuestDialogSystemQueue();
 			UICamera.SetUIInputOnOff(true);
 		}
@@ -2216,7 +2216,7 @@ public class CSBattleObjectMgr : MonoBehaviour
 				Debug.LogError("Tutorial Battle2.  first Turn");
 			}
 			long arrayIndex2 = 0L;
-			TSingleton<QuestDialogManager>.Instance.EnqueMsg(401L, 0.0, 0L, arrayIndex2);
+			TSingleton<QuestDialogManager>.Instance.EnqueMsg(401L, 0.0, 0L, arrayIndex2, 0L);
 			TSingleton<QuestDialogManager>.Instance.CheckQuestDialogSystemQueue();
 			UICamera.SetUIInputOnOff(true);
 		}

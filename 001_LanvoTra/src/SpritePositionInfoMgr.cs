@@ -69,7 +69,7 @@ public class SpritePositionInfoMgr : TSingleton<SpritePositionInfoMgr>
 	/// than the three named ones gets the 1004 value.
 	/// </summary>
 	public float GetStartXPos(CSBattleObjectMgr.PositionType positionType , int index){
-		if(positionType == CSBattleObjectMgr.PositionType.LeftTop){
+		if(positionType == CSBattleObjectMgr.PositionType.Left_1){
 			return GetXLength(-205);
 		}
 		else if( positionType == CSBattleObjectMgr.PositionType.RightBuf_3){
@@ -88,11 +88,11 @@ public class SpritePositionInfoMgr : TSingleton<SpritePositionInfoMgr>
 	}
 
 	/// <summary>
-	/// Index order is LeftTop, LeftBuf_2, RightBuf_3, then everything else, matching the order used
+	/// Index order is Left_1, LeftBuf_2, RightBuf_3, then everything else, matching the order used
 	/// in Init.
 	/// </summary>
 	public Vector3 GetAttackEffectPos(CSBattleObjectMgr.PositionType positionType){
-		if(positionType == CSBattleObjectMgr.PositionType.LeftTop){
+		if(positionType == CSBattleObjectMgr.PositionType.Left_1){
 			return attackEffectPos[0];
 		}
 		else if( positionType == CSBattleObjectMgr.PositionType.LeftBuf_2){
@@ -107,7 +107,7 @@ public class SpritePositionInfoMgr : TSingleton<SpritePositionInfoMgr>
 	}
 	
 	public Vector3 GetDamageEffectPos(CSBattleObjectMgr.PositionType positionType){
-		if(positionType == CSBattleObjectMgr.PositionType.LeftTop){
+		if(positionType == CSBattleObjectMgr.PositionType.Left_1){
 			return damageEffectPos[0];
 		}
 		else if( positionType == CSBattleObjectMgr.PositionType.LeftBuf_2){
@@ -136,7 +136,7 @@ public class SpritePositionInfoMgr : TSingleton<SpritePositionInfoMgr>
 		}
 		SpritePositionInfoMgr.SpritePositionInfo infoPositionInfo = null;
 		
-		if(positionType == CSBattleObjectMgr.PositionType.LeftTop){
+		if(positionType == CSBattleObjectMgr.PositionType.Left_1){
 			if(m_LeftSpritePositionMgr.Count > index){
 				infoPositionInfo = m_LeftSpritePositionMgr[index];
 			}

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class LeanTween : MonoBehaviour
+public partial class LeanTween : MonoBehaviour
 {
     private static readonly List<LTDescr> s_Tweens = new List<LTDescr>();
     private static LeanTween s_Runner;
