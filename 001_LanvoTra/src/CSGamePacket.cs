@@ -449,7 +449,8 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		if (g41_1 != null)
 			g41_1.RefreshUI();
 		Refresh("g29_2", "g29_3", "g29_4", "g29_5", "g29_6", "g29_7");
-		TSingleton<CSUIManagerUtils>.Instance.UpdateMissionUI();
+		// No particular quest: 0 as the quest TID.
+		TSingleton<CSUIManagerUtils>.Instance.UpdateMissionUI(0L);
 	}
 
 	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { Refresh("g3_7"); }
