@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> s_Invokes = new List<Invocation>();
+        internal static readonly List<AsyncOperation> s_SceneLoads = new List<AsyncOperation>();
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         /// <summary>Unity's default fixed timestep, and the clock of the fixed steps taken so far.</summary>
@@ -30,7 +31,7 @@ namespace UnityEngine
         /// <summary>One frame: the clock moves by <paramref name="deltaTime"/> real seconds (scaled by
         /// Time.timeScale), then Start for new behaviours, the fixed steps that fell due (FixedUpdate, then
         /// rigidbodies move by their velocity), Update, coroutines and invokes, LateUpdate, end-of-frame
-        /// coroutines, and the destroys that fell due.</summary>
+        /// coroutines, the destroys that fell due, and a scene switch that is allowed.</summary>
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -59,6 +60,8 @@ namespace UnityEngine
                     s_PendingDestroys.Remove(pending);
                     DestroyNow(pending.Key);
                 }
+            s_SceneLoads.RemoveAll(load => load.TryActivate());
+            Input.EndFrame();
         }
 
         /// <summary>Destroys every object (OnDisable/OnDestroy run) and sets the clock back to zero.</summary>
@@ -72,6 +75,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
+            s_SceneLoads.Clear();
             s_FixedTime = 0f;
             Time.Reset();
         }

@@ -1,4 +1,6 @@
 // Stands in for Unity's immediate-mode GUI (GUI, GUIContent, GUIStyle, Font, Event): buttons answer the current mouse event; nothing is drawn.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class GUIContent
@@ -13,15 +15,51 @@ namespace UnityEngine
         public Texture2D background;
     }
 
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public class RectOffset
+    {
+        public int left, right, top, bottom;
+    }
+
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState();
+        public GUIStyleState hover = new GUIStyleState();
+        public GUIStyleState active = new GUIStyleState();
+        public GUIStyleState focused = new GUIStyleState();
+        public GUIStyleState onNormal = new GUIStyleState();
+        public RectOffset margin = new RectOffset();
         public Font font;
         public int fontSize;
+        public FontStyle fontStyle;
     }
 
+    public struct CharacterInfo
+    {
+        /// <summary>Pixels the pen moves on after the glyph.</summary>
+        public int advance;
+    }
+
+    /// <summary>A dynamic font without glyph data: a glyph is known once requested, half the size wide
+    /// (a full size for Hangul, kana and CJK ideographs).</summary>
     public class Font : Object
     {
+        private readonly HashSet<(char, int, FontStyle)> m_Requested = new HashSet<(char, int, FontStyle)>();
+
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+        {
+            foreach (char ch in characters) m_Requested.Add((ch, size, style));
+        }
+
+        /// <summary>False for a glyph not yet requested at this size and style.</summary>
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            info = new CharacterInfo();
+            if (!m_Requested.Contains((ch, size, style))) return false;
+            info.advance = ch >= '\u1100' ? size : (size + 1) / 2;
+            return true;
+        }
     }
 
     public enum EventType { MouseUp, Used }
@@ -41,6 +79,31 @@ namespace UnityEngine
 
     public static class GUI
     {
+        /// <summary>The origin of the open groups and scroll views, in screen coordinates.</summary>
+        private static readonly Stack<Vector2> s_Origins = new Stack<Vector2>();
+
+        private static Vector2 Origin { get { return s_Origins.Count > 0 ? s_Origins.Peek() : Vector2.zero; } }
+
+        /// <summary>Controls inside are placed relative to the group's corner.</summary>
+        public static void BeginGroup(Rect position, GUIContent content) { s_Origins.Push(Origin + new Vector2(position.x, position.y)); }
+        public static void BeginGroup(Rect position, GUIContent content, GUIStyle style) { BeginGroup(position, content); }
+        public static void EndGroup() { s_Origins.Pop(); }
+
+        /// <summary>Controls inside are placed relative to the view's corner, moved by the scroll position;
+        /// nothing scrolls here, so the position comes back unchanged.</summary>
+        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
+        {
+            s_Origins.Push(Origin + new Vector2(position.x, position.y) - scrollPosition);
+            return scrollPosition;
+        }
+
+        public static void EndScrollView() { s_Origins.Pop(); }
+
+        /// <summary>Keyboard focus: no keyboard is attached, so naming and focusing change nothing.</summary>
+        public static void SetNextControlName(string name) { }
+        public static void FocusControl(string name) { }
+
+        public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Label(Rect position, Texture image, GUIStyle style) { }
         public static void Label(Rect position, GUIContent content) { }
@@ -48,6 +111,7 @@ namespace UnityEngine
         public static void Box(Rect position, GUIContent content) { }
         public static void Box(Rect position, GUIContent content, GUIStyle style) { }
 
+        public static bool Button(Rect position, string text) { return Clicked(position); }
         public static bool Button(Rect position, GUIContent content) { return Clicked(position); }
         public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position); }
 
@@ -55,6 +119,7 @@ namespace UnityEngine
         private static bool Clicked(Rect r)
         {
             Event e = Event.current;
+            r = new Rect(r.x + Origin.x, r.y + Origin.y, r.width, r.height);
             return e != null && e.type == EventType.MouseUp && e.mousePosition.x >= r.x && e.mousePosition.x < r.x + r.width
                 && e.mousePosition.y >= r.y && e.mousePosition.y < r.y + r.height;
         }

@@ -17,6 +17,7 @@ namespace UnityEngine
     {
         internal Collider m_Collider;
         public Transform transform { get { return m_Collider?.transform; } }
+        public Collider collider { get { return m_Collider; } }
     }
 
     public class Collider : Component
@@ -24,8 +25,11 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
-    /// <summary>A unit box around the object's origin, scaled and turned with its transform.</summary>
-    public sealed class BoxCollider : Collider { }
+    /// <summary>A unit box around its center (in the object's space), scaled and turned with the transform.</summary>
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+    }
 
     /// <summary>A body the fixed steps of EngineLoop move by its velocity (no forces or collisions).</summary>
     public sealed class Rigidbody : Component
@@ -64,7 +68,7 @@ namespace UnityEngine
             {
                 var box = (BoxCollider)o;
                 if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
-                Bounds b = new Bounds(Vector3.zero, Vector3.one).ToWorld(box.transform);
+                Bounds b = new Bounds(box.center, Vector3.one).ToWorld(box.transform);
                 if (Enter(ray, b, out float distance) && distance <= nearest)
                 {
                     nearest = distance;

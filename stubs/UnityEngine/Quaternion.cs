@@ -84,6 +84,15 @@ namespace UnityEngine
         /// <summary>This rotation becomes one looking along view, with up as up.</summary>
         public void SetLookRotation(Vector3 view) { this = LookRotation(view, Vector3.up); }
 
+        /// <summary>A turn by degrees about the axis.</summary>
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            double half = angle * Math.PI / 360.0;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+
         internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

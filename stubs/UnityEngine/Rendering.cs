@@ -10,6 +10,8 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
+        public Vector3 size { get { return extents * 2f; } }
+
         internal static Bounds Around(Vector3[] points)
         {
             if (points == null || points.Length == 0) return new Bounds();

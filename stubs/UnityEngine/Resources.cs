@@ -9,5 +9,8 @@ namespace UnityEngine
         public static Func<string, Type, Object> Loader;
 
         public static T Load<T>(string path) where T : Object { return Loader?.Invoke(path, typeof(T)) as T; }
+
+        /// <summary>Nothing here holds memory an unused asset could give back: done at once.</summary>
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
     }
 }

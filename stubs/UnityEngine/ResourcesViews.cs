@@ -5,7 +5,8 @@
 // components on it by type name (found in the loaded assemblies):
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
-// Parents come before their children; '#' starts a comment line. A texture is loaded as its name.
+// Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
+// TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
 using System;
 using System.Collections.Generic;
@@ -31,8 +32,9 @@ namespace UnityEngine
         private static Object Load(string path, Type type)
         {
             if (typeof(Texture).IsAssignableFrom(type)) return new Texture { name = path };
-            if (s_Prefabs.TryGetValue(path, out GameObject prefab) && prefab != null) return prefab;
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (type == typeof(TextAsset)) return File.Exists(file) ? new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) } : null;
+            if (s_Prefabs.TryGetValue(path, out GameObject prefab) && prefab != null) return prefab;
             if (!File.Exists(file)) return null;
             return s_Prefabs[path] = Build(Path.GetFileName(path), File.ReadAllLines(file));
         }
@@ -45,6 +47,7 @@ namespace UnityEngine
             {
                 s_Holder = new GameObject("Resources");
                 s_Holder.SetActive(false);
+                Object.DontDestroyOnLoad(s_Holder);
             }
             var root = new GameObject(name);
             root.transform.SetParent(s_Holder.transform, false);

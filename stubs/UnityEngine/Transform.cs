@@ -102,6 +102,14 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
+        /// <summary>Turns about the world axis through the point, by degrees: both place and facing.</summary>
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion turn = Quaternion.AngleAxis(angle, axis);
+            position = point + turn * (position - point);
+            rotation = turn * rotation;
+        }
+
         private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
         #endregion
     }

@@ -13,6 +13,9 @@ namespace UnityEngine
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
+        /// <summary>Made one unit long; a vector too short to have a direction becomes zero.</summary>
+        public void Normalize() { float m = magnitude; this = m > 1e-5f ? this * (1f / m) : zero; }
+
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
         /// <summary>Unsigned angle in degrees.</summary>
@@ -50,6 +53,8 @@ namespace UnityEngine
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+
+        public void Normalize() { this = normalized; }
 
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }

@@ -1,0 +1,55 @@
+// Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: no device is attached, so nothing is touched or pressed unless a host says so.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    /// <summary>The keys the game reads, with Unity's values.</summary>
+    public enum KeyCode
+    {
+        Tab = 9, Plus = 43, Minus = 45, KeypadMinus = 269, KeypadPlus = 270, F1 = 282, ScrollLock = 302
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        private static Touch[] s_Touches = new Touch[0];
+        private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+
+        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+        public static int touchCount { get { return s_Touches.Length; } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_Touches.Length) throw new ArgumentException("Index out of bounds.");
+            return s_Touches[index];
+        }
+
+        /// <summary>True in the frame the key went down.</summary>
+        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+
+        #region Host
+        /// <summary>A host sets the fingers on the screen; they stay until set again.</summary>
+        public static void SetTouches(params Touch[] touches) { s_Touches = (Touch[])touches.Clone(); }
+
+        /// <summary>A host presses keys for the next frame; EngineLoop releases them when it ends.</summary>
+        public static void PressKeys(params KeyCode[] keys) { s_KeysDown.UnionWith(keys); }
+
+        internal static void EndFrame() { s_KeysDown.Clear(); }
+        #endregion
+    }
+}
