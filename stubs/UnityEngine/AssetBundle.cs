@@ -12,7 +12,8 @@ namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
-        private readonly Dictionary<string, byte[]> m_Assets = new Dictionary<string, byte[]>();
+        /// <summary>By project path, in any case.</summary>
+        private readonly Dictionary<string, byte[]> m_Assets = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
 
         private AssetBundle() { }
 
@@ -38,7 +39,7 @@ namespace UnityEngine
                         {
                             var data = new MemoryStream();
                             s.CopyTo(data);
-                            bundle.m_Assets[entry.FullName.ToLowerInvariant()] = data.ToArray();
+                            bundle.m_Assets[entry.FullName] = data.ToArray();
                         }
                 return bundle;
             }
@@ -49,7 +50,8 @@ namespace UnityEngine
             }
         }
 
-        public string[] GetAllAssetNames() { return m_Assets.Keys.ToArray(); }
+        /// <summary>The assets' paths in lower case, as Unity lists them.</summary>
+        public string[] GetAllAssetNames() { return m_Assets.Keys.Select(name => name.ToLowerInvariant()).ToArray(); }
 
         public T[] LoadAllAssets<T>() where T : Object
         {
@@ -58,7 +60,7 @@ namespace UnityEngine
 
         public AssetBundleRequest LoadAssetWithSubAssetsAsync(string name, Type type)
         {
-            return new AssetBundleRequest(Load(name.ToLowerInvariant(), type));
+            return new AssetBundleRequest(Load(name, type));
         }
 
         /// <summary>The asset, named by its file name as Unity names assets; null when absent or of another type.</summary>
