@@ -2,7 +2,7 @@
 // the animation knows the clip last played, which plays on.
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1 }
+    public enum WrapMode { Once = 1 }
 
     public class AnimationClip : Object { }
 

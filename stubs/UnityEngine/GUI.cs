@@ -1,4 +1,4 @@
-// Stands in for Unity's immediate-mode GUI (GUI, GUIContent, GUIStyle, Font, Event): buttons answer the current mouse event; nothing is drawn.
+// Stands in for Unity's immediate-mode GUI (GUI, GUIContent, GUIStyle, Font, Event): buttons (placed within the open groups and scroll views) answer the current mouse event; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,7 +15,7 @@ namespace UnityEngine
         public Texture2D background;
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
 
     public class RectOffset
     {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began = 0, Moved = 1, Ended = 3 }
 
     /// <summary>The keys the game reads, with Unity's values.</summary>
     public enum KeyCode
