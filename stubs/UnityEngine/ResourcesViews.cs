@@ -31,7 +31,7 @@ namespace UnityEngine
 
         private static Object Load(string path, Type type)
         {
-            if (typeof(Texture).IsAssignableFrom(type)) return new Texture { name = path };
+            if (typeof(Texture).IsAssignableFrom(type)) return type == typeof(Texture2D) ? new Texture2D { name = path } : new Texture { name = path };
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             if (type == typeof(TextAsset)) return File.Exists(file) ? new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) } : null;
             if (s_Prefabs.TryGetValue(path, out GameObject prefab) && prefab != null) return prefab;
