@@ -19,6 +19,14 @@ public class LeanTween : MonoBehaviour
         return Add(gameObject, time, to, () => gameObject.transform.localPosition, v => gameObject.transform.localPosition = v);
     }
 
+    /// <summary>Moves the object's world y to the value.</summary>
+    public static LTDescr moveY(GameObject gameObject, float to, float time)
+    {
+        Transform t = gameObject.transform;
+        return Add(gameObject, time, new Vector3(to, 0f, 0f), () => new Vector3(t.position.y, 0f, 0f),
+            v => t.position = new Vector3(t.position.x, v.x, t.position.z));
+    }
+
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;
@@ -63,6 +71,47 @@ public class LeanTween : MonoBehaviour
             v => t.localEulerAngles = new Vector3(t.localEulerAngles.x, t.localEulerAngles.y, v.x));
     }
 
+    /// <summary>Changes the value, passing it to the callback each frame.</summary>
+    public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
+    {
+        return value(gameObject, from, to, time).setOnUpdate(callOnUpdate);
+    }
+
+    /// <summary>Turns the object about its x axis to the angle (degrees).</summary>
+    public static LTDescr rotateX(GameObject gameObject, float to, float time)
+    {
+        Transform t = gameObject.transform;
+        return Add(gameObject, time, new Vector3(to, 0f, 0f), () => new Vector3(t.localEulerAngles.x, 0f, 0f),
+            v => t.localEulerAngles = new Vector3(v.x, t.localEulerAngles.y, t.localEulerAngles.z));
+    }
+
+    public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
+    {
+        return Add(gameObject, time, to, () => gameObject.transform.localScale, v => gameObject.transform.localScale = v);
+    }
+
+    /// <summary>Runs the callback once the delay has passed.</summary>
+    public static LTDescr delayedCall(float delayTime, Action callback)
+    {
+        return delayedCall(null, delayTime, callback);
+    }
+
+    /// <summary>Runs the callback once the delay has passed; cancelled with the object.</summary>
+    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+    {
+        return Add(gameObject, delayTime, Vector3.zero, () => Vector3.zero, null).setOnComplete(callback);
+    }
+
+    public static bool isTweening(int uniqueId)
+    {
+        return s_Tweens.Exists(d => d.uniqueId == uniqueId && !d.m_Cancelled);
+    }
+
+    public static void cancel(int uniqueId)
+    {
+        s_Tweens.RemoveAll(d => d.uniqueId == uniqueId);
+    }
+
     public static void cancel(GameObject gameObject)
     {
         foreach (LTDescr d in s_Tweens) if (d.m_Target == gameObject) d.m_Cancelled = true;
@@ -88,7 +137,7 @@ public class LeanTween : MonoBehaviour
     private void Update()
     {
         foreach (LTDescr d in s_Tweens.ToArray())
-            if (d.m_Cancelled || d.m_Target == null || d.Step(Time.deltaTime)) s_Tweens.Remove(d);
+            if (d.m_Cancelled || (d.m_HasTarget && d.m_Target == null) || d.Step(Time.deltaTime)) s_Tweens.Remove(d);
     }
 
     private void OnDestroy()

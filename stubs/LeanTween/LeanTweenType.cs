@@ -3,6 +3,11 @@ public enum LeanTweenType
 {
     linear,
     easeOutQuad,
+    easeInOutQuad,
+    easeOutCubic,
+    easeInOutQuart,
+    easeInExpo,
+    easeOutBounce,
     easeOutExpo,
     easeShake,
     easeSpring,

@@ -8,6 +8,17 @@ public class UIButton : MonoBehaviour
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
+    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
+    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+    public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+
+    /// <summary>The colour of the button's widget at rest; setting it colours the widget.</summary>
+    public Color defaultColor
+    {
+        get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.color : Color.white; }
+        set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; }
+    }
+
     /// <summary>As in NGUI, a button with a collider is switched through the collider.</summary>
     public bool isEnabled
     {

@@ -5,4 +5,6 @@ public class UIGrid : MonoBehaviour
 {
     /// <summary>Set to have the children laid out again on the next update.</summary>
     public bool repositionNow;
+
+    public float cellWidth = 200f;
 }

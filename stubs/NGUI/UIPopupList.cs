@@ -15,16 +15,22 @@ public class UIPopupList : MonoBehaviour
     public string value
     {
         get { return m_Selected; }
-        set
-        {
-            if (m_Selected == value) return;
-            m_Selected = value;
-            UIPopupList prev = current;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = prev;
-        }
+        set { Set(value, true); }
     }
 
     public void Clear() { items.Clear(); }
+
+    public void AddItem(string text) { items.Add(text); }
+
+    /// <summary>Selects the value; onChange runs only when it changed and notify is set.</summary>
+    public void Set(string value, bool notify)
+    {
+        if (m_Selected == value) return;
+        m_Selected = value;
+        if (!notify) return;
+        UIPopupList prev = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = prev;
+    }
 }

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIToggle: a checked state whose change runs the onChange list.
+// Stands in for NGUI's UIToggle: a checked state whose change runs the onChange list; of a group only one is on.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,7 +6,12 @@ public class UIToggle : MonoBehaviour
 {
     public static UIToggle current;
 
+    private static readonly List<UIToggle> s_List = new List<UIToggle>();
+
     public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    /// <summary>Toggles sharing a group number above 0 switch each other off.</summary>
+    public int group;
 
     private bool m_Value;
 
@@ -17,10 +22,23 @@ public class UIToggle : MonoBehaviour
         {
             if (m_Value == value) return;
             m_Value = value;
+            if (value && group != 0)
+                foreach (UIToggle other in s_List.ToArray())
+                    if (other != this && other.group == group) other.value = false;
             UIToggle prev = current;
             current = this;
             EventDelegate.Execute(onChange);
             current = prev;
         }
     }
+
+    /// <summary>The enabled toggle of the group that is on, or null.</summary>
+    public static UIToggle GetActiveToggle(int group)
+    {
+        return s_List.Find(t => t.group == group && t.value);
+    }
+
+    private void OnEnable() { s_List.Add(this); }
+
+    private void OnDisable() { s_List.Remove(this); }
 }

@@ -1,0 +1,65 @@
+// Stands in for NGUI's UICamera: the event system that finds the NGUI object under a touch through its camera's colliders.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    /// <summary>A touch (or the mouse) and the object it is over.</summary>
+    public class MouseOrTouch
+    {
+        public GameObject current;
+    }
+
+    private static readonly List<UICamera> s_All = new List<UICamera>();
+
+    /// <summary>The touch being handled, while an event is sent.</summary>
+    public static MouseOrTouch currentTouch;
+    /// <summary>The camera of the last event.</summary>
+    public static Camera currentCamera;
+    /// <summary>Where the last hit of a UI raycast was.</summary>
+    public static RaycastHit lastHit;
+    /// <summary>The screen position of the last event.</summary>
+    public static Vector2 lastEventPosition;
+
+    /// <summary>Whether the touch being handled is over an NGUI object.</summary>
+    public static bool isOverUI
+    {
+        get { return currentTouch != null && currentTouch.current != null; }
+    }
+
+    /// <summary>Turns the UI's touch handling on or off: every UI camera is enabled or disabled.</summary>
+    public static void SetUIInputOnOff(bool on)
+    {
+        foreach (UICamera cam in s_All) cam.enabled = on;
+    }
+
+    /// <summary>Whether a UI collider (on the UI camera's layer) is under the screen point; the hit is kept in lastHit.</summary>
+    public static bool Raycast(Vector3 inPos)
+    {
+        foreach (UICamera ui in s_All)
+        {
+            Camera cam = ui.GetComponent<Camera>();
+            if (!ui.enabled || cam == null) continue;
+            RaycastHit hit;
+            if (Physics.Raycast(cam.ScreenPointToRay(inPos), out hit, float.PositiveInfinity, 1 << ui.gameObject.layer))
+            {
+                lastHit = hit;
+                currentCamera = cam;
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>The camera of the UI camera that sees the layer.</summary>
+    internal static Camera FindCameraForLayer(int layer)
+    {
+        foreach (UICamera ui in s_All)
+            if (ui.gameObject.layer == layer) return ui.GetComponent<Camera>();
+        return null;
+    }
+
+    private void Awake() { s_All.Add(this); }
+
+    private void OnDestroy() { s_All.Remove(this); }
+}
