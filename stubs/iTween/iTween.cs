@@ -44,7 +44,6 @@ public class iTween : MonoBehaviour
         tween.m_Args = lower;
         tween.m_Move = true;
         tween.m_Local = true.Equals(lower["islocal"]);
-        tween.m_To = 1f;
         tween.m_Delay = Number(lower["delay"]);
         tween.m_Time = lower.ContainsKey("time") ? Number(lower["time"]) : 1f;
     }
