@@ -368,7 +368,7 @@ public class CSG29_4 : UIManager2
 			{
 				// Commander and resource rewards share one background. Items take the background
 				// for their grade. Any other type leaves it empty.
-				long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
+				var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
 				switch (lType)
 				{
 					case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -406,14 +406,14 @@ public class CSG29_4 : UIManager2
 			long lTID = m_GridBuilder.GetSortData_Par1((int)a_KeyValue);
 			if (lTID > CSReadOnly.DEF_INIT_VALUE)
 			{
-				long lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1;
+				var lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1;
 				long lRewardTID = CSPlayer.Instance.GetPlayerNation().GetRewardTID(lTID, lIndex);
 				// Tooltips are registered and an icon is set only when column 1 has a reward TID.
 				// Each known type adds both a press event and a release event on the cell. For
 				// resources, the reward TID is cast to MoneyType.
 				if (lRewardTID > CSReadOnly.DEF_INIT_VALUE)
 				{
-					long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -457,7 +457,7 @@ public class CSG29_4 : UIManager2
 			long lTID = m_GridBuilder.GetSortData_Par1((int)a_KeyValue);
 			if (lTID > CSReadOnly.DEF_INIT_VALUE)
 			{
-				long lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1;
+				var lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1;
 				
 				long lAmount = CSPlayer.Instance.GetPlayerNation().GetRewardAmount(lTID, lIndex);
 				// Amounts of 0 or 1 are hidden. Larger amounts use N0 grouping, so 12000 shows as
@@ -467,7 +467,7 @@ public class CSG29_4 : UIManager2
 				{
 					string strText = string.Format("{0:N0}", lAmount);
 
-					long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -510,7 +510,7 @@ public class CSG29_4 : UIManager2
 			if (lTID > CSReadOnly.DEF_INIT_VALUE)
 			{
 				// Same as the column 1 background, but it reads reward column 2.
-				long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
+				var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
 				switch (lType)
 				{
 					case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -548,13 +548,13 @@ public class CSG29_4 : UIManager2
 			long lTID = m_GridBuilder.GetSortData_Par1((int)a_KeyValue);
 			if (lTID > CSReadOnly.DEF_INIT_VALUE)
 			{
-				long lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2;
+				var lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2;
 				long lRewardTID = CSPlayer.Instance.GetPlayerNation().GetRewardTID(lTID, lIndex);
 				// Same as the column 1 icon, but it reads column 2. The press handler still
 				// resolves the type from column 1.
 				if (lRewardTID > CSReadOnly.DEF_INIT_VALUE)
 				{
-					long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -598,7 +598,7 @@ public class CSG29_4 : UIManager2
 			long lTID = m_GridBuilder.GetSortData_Par1((int)a_KeyValue);
 			if (lTID > CSReadOnly.DEF_INIT_VALUE)
 			{
-				long lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2;
+				var lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2;
 				
 				long lAmount = CSPlayer.Instance.GetPlayerNation().GetRewardAmount(lTID, lIndex);
 				// Same rule as column 1: an amount of 1 or less shows no number.
@@ -606,7 +606,7 @@ public class CSG29_4 : UIManager2
 				{
 					string strText = string.Format("{0:N0}", lAmount);
 
-					long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
@@ -710,7 +710,7 @@ public class CSG29_4 : UIManager2
 					// The type is always read from reward column 1, even when the press comes from
 					// the column 2 icon, so a column 2 reward whose type differs from column 1
 					// opens the popup for column 1's type with column 2's TID.
-					long lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lRewardGID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lRewardGID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:

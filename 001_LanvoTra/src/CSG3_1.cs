@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-public class CSG3_1 : CSHUDController
+public partial class CSG3_1 : CSHUDController
 {
     private bool _IsInit;
 

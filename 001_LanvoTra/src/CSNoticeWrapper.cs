@@ -45,7 +45,7 @@ public class CSNoticeWrapper : TSingleton<CSNoticeWrapper>
 	/// <param name="a_TitleList">제목문자열인수</param>
 	/// <param name="a_ContentList">내용문자열인수</param>
 	/// <param name="a_ControlList">[N/A,OK,NET,ITEM,MESG]</param>
-	public void OnMessage(string a_UI, string a_Key, string a_ID, long a_KeyVar, long a_KeyValue, List<long> a_TitleList, List<long> a_ContentList, List<long> a_ControlList)
+	public void OnMessage(string a_UI, string a_Key, string a_ID, long a_KeyVar, long a_KeyValue, List<long> a_TitleList = null, List<long> a_ContentList = null, List<long> a_ControlList = null)
 	{
 		// When the notice is turned off, the pop-up is skipped and its button press is simulated
 		// instead, so the flow continues as if the player had tapped it.

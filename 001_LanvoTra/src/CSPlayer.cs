@@ -267,7 +267,7 @@ public partial class CSPlayer
 	/// yields 0 before an ID is set, so both cases meet there. Any other unseen AID gets a new
 	/// empty manager stored under that AID, so a plain lookup also grows OtherPlayerInfoManager.
 	/// </summary>
-	public LanvoTra.PlayerData.PlayerInfoManager GetPlayerInfo(long AID)
+	public LanvoTra.PlayerData.PlayerInfoManager GetPlayerInfo(long AID = 0)
 	{
 		if(AID == 0 || AID == Instance.GetMyAID())
 		{
@@ -285,7 +285,7 @@ public partial class CSPlayer
 		return infoManager;
 	}
 	
-	CSPlayer.RequestOtherPlayerInfoType _isRequestingOtherPlayerInfo = CSPlayer.RequestOtherPlayerInfoType.NONE;
+	CSPlayer.RequestOtherPlayerInfoType _isRequestingOtherPlayerInfo = CSPlayer.RequestOtherPlayerInfoType.RequestOtherPlayerInfoType_NONE;
 	public CSPlayer.RequestOtherPlayerInfoType IsRequestingOtherPlayerInfo
 	{
 		get {return _isRequestingOtherPlayerInfo;}

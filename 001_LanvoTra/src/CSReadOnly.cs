@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Fixed values of the client: limits, ids, sprite names and colours.
 /// COLOR_HEX_* are bare hex colours (callers add the "[...]" or "#"), LBL_COLOR_HEX_* are
@@ -132,6 +134,12 @@ public static class CSReadOnly
     public const string LBL_COLOR_HEX_GOLD_BRIGHT = "[ffd24d]";
     public const string LBL_COLOR_HEX_GREEN_BRIGHT = "[64ff64]";
     public const string LBL_COLOR_HEX_QUIT = "[-]";
+
+    // The bright colours as label colours, the same shades as the hex ones above.
+    public static readonly Color COLOR_RGBA_GREEN_BRIGHT = new Color(100f / 255f, 1f, 100f / 255f, 1f);
+    public static readonly Color COLOR_RGBA_RED_BRIGHT = new Color(1f, 80f / 255f, 80f / 255f, 1f);
+    public static readonly Color COLOR_RGBA_SKYBLUE_BRIGHT = new Color(100f / 255f, 180f / 255f, 1f, 1f);
+    public static readonly Color COLOR_RGBA_YELLOW_BRIGHT = new Color(1f, 210f / 255f, 77f / 255f, 1f);
     #endregion
 
     /// <summary>

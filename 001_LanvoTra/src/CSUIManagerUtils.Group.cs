@@ -41,7 +41,7 @@ public partial class CSUIManagerUtils
     }
 
     /// <summary>Whether the squad can go to battle against the troop: it has a commander placed.</summary>
-    public bool OnCheckSquadFormationState(long a_SquadTID, long a_TroopsTID)
+    public bool OnCheckSquadFormationState(long a_SquadTID, long a_TroopsTID = 0)
     {
         return GetCurFormationCount(a_SquadTID, a_TroopsTID) > 0;
     }
@@ -73,4 +73,41 @@ public partial class CSUIManagerUtils
         }
         return string.Empty;
     }
+
+    /// <summary>Opens the shop window on the list (kept as the player's last shop list).</summary>
+    public void OpenStore(BillingShopType a_ShopType, ShopListType a_ListType, bool a_IsStack)
+    {
+        CSPlayer.Instance.PrevShopListType = a_ListType;
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g9_1", a_IsStack);
+    }
+
+    #region Money
+    // A money's name and description are this class's local strings by its id; its icons are
+    // sprites named by its id.
+    public string GetMoneyName(MoneyType a_Type)
+    {
+        return CSUtils.GetLocalString("CSUIManagerUtils__Money_" + (long)a_Type);
+    }
+
+    public string GetMoneyDesc(MoneyType a_Type)
+    {
+        return CSUtils.GetLocalString("CSUIManagerUtils__MoneyDesc_" + (long)a_Type);
+    }
+
+    /// <summary>The resource's tooltip text: its money description.</summary>
+    public string GetResourceDesc(MoneyType a_Type)
+    {
+        return GetMoneyDesc(a_Type);
+    }
+
+    public string GetMoneyIconString(MoneyType a_Type)
+    {
+        return "Money_" + (long)a_Type;
+    }
+
+    public string GetMoneyBigIconString(MoneyType a_Type)
+    {
+        return "Money_Big_" + (long)a_Type;
+    }
+    #endregion
 }

@@ -13,6 +13,11 @@ public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
     // The tooltip pop-ups a press on an icon opens (text, commander, item...).
     private static readonly string[] TOOLTIP_UI = { "s4_1", "s4_3", "s4_4", "s4_5", "s4_6" };
 
+    // The lobby's base windows (the HUD, its quest guide and buff marks) and the mission and mailbox windows.
+    private static readonly string[] LOBBY_UI = { "g2_1", "g2_2", "g2_3", "g2_4", "g2_5" };
+    private static readonly string[] MISSION_UI = { "g29_2", "g29_3", "g29_4", "g29_5", "g29_6", "g29_7" };
+    private const string MAILBOX_UI = "g2_9";
+
     private GameObject m_InputBlocker;
 
     /// <summary>Set once a list the UI waits for has come from the server.</summary>
@@ -55,6 +60,62 @@ public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
             }
         }
     }
+
+    #region Refresh
+    // Redraws each of the windows that is open.
+    private bool RefreshWindows(params string[] a_Names)
+    {
+        bool refreshed = false;
+        foreach (string name in a_Names)
+        {
+            if (TSingleton<UIPrefabManager>.Instance.IsUIActivate(name))
+            {
+                TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", name, UIMessage.UI_UPDATE, 0, 0, name);
+                refreshed = true;
+            }
+        }
+        return refreshed;
+    }
+
+    public void UpdateHUD()
+    {
+        RefreshWindows(LOBBY_UI);
+    }
+
+    public void UpdateQuestGuideUI()
+    {
+        RefreshWindows(LOBBY_UI);
+    }
+
+    public void UpdateHotTimeIcon()
+    {
+        RefreshWindows(LOBBY_UI);
+    }
+
+    public void UpdatePriBuffIcon()
+    {
+        RefreshWindows(LOBBY_UI);
+    }
+
+    /// <summary>A mission quest has changed (a_QuestTID, 0 for any): the mission windows and the lobby's marks redraw.</summary>
+    public void UpdateMissionUI(long a_QuestTID = 0)
+    {
+        RefreshWindows(MISSION_UI);
+        RefreshWindows(LOBBY_UI);
+    }
+
+    /// <summary>The mailbox's list redraws (a mail's attachment was taken).</summary>
+    public void RefreshList()
+    {
+        RefreshWindows(MAILBOX_UI);
+    }
+
+    /// <summary>Redraws the lobby once play has started; whether a lobby window was open.</summary>
+    public bool IsForceRefresh()
+    {
+        return RefreshWindows(LOBBY_UI);
+    }
+    #endregion
 
     #region Requests
     /// <summary>After asking for another player's info (input blocked): input comes back if no answer

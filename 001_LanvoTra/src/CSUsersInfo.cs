@@ -163,7 +163,7 @@ public partial class CSUsersInfo
     /// Reads the level from CSPlayer's player data, not from the cached PlayerLevel. A negative
     /// value is clamped to 0.
     /// </summary>
-    public long GetPlayerLevel(long AID)
+    public long GetPlayerLevel(long AID = 0)
     {
         LanvoTra.PlayerData.PlayerInfoManager playerManager = CSPlayer.Instance.GetPlayerInfo(AID);
         if (playerManager != null)

@@ -274,4 +274,16 @@ public partial class CSUtilManager : TSingleton<CSUtilManager>
         SetGameSpeed(1f);
     }
     #endregion
+
+    #region Power
+    // The power emblems: one a digit of power (Power_1 below 10 ... Power_7 from a million up).
+    private const int POWER_EMBLEM_MAX = 7;
+
+    /// <summary>The power emblem's sprite for the power (its animation frames are this name plus "_" and the frame).</summary>
+    public string GetPowerSpriteName(long a_Power)
+    {
+        int digits = a_Power > 0 ? a_Power.ToString().Length : 1;
+        return "Power_" + Mathf.Min(digits, POWER_EMBLEM_MAX);
+    }
+    #endregion
 }

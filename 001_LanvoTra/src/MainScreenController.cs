@@ -11,6 +11,12 @@ public class MainScreenController : MonoBehaviour
     public static float CurScaleFactorX = 1f;
     public static float CurScaleFactorY = 1f;
 
+    /// <summary>The current screen's width in pixels.</summary>
+    public static float CurScreen_Width
+    {
+        get { return Screen.width; }
+    }
+
     void Awake()
     {
         Instance = this;

@@ -74,4 +74,26 @@ public partial class MsgSystem2
         ScriptNameType resultType;
         return StringManager.Instance.MakeString(text, a_Par, a_KeyVar, a_KeyValue, out resultType);
     }
+
+    /// <summary>Shows what the player gained (a commander, item or money by its table id, and how
+    /// many) as a passing text.</summary>
+    public void ShowGainTextBoxMsg(long a_Type, long a_ID, long a_Amount)
+    {
+        string name;
+        switch (a_Type)
+        {
+            case (long)RewardType.CMD:
+                name = CSCMDBasicInfo.Instance.GetCMDName_BYTID(a_ID);
+                break;
+            case (long)RewardType.ITEM:
+                name = CSItemBasicInfo.Instance.GetItemName_TID(a_ID);
+                break;
+            case (long)RewardType.MONEY:
+                name = TSingleton<CSUIManagerUtils>.Instance.GetMoneyName((MoneyType)a_ID);
+                break;
+            default:
+                return;
+        }
+        TSingleton<CSTextQueue>.Instance.AddQueue(name + " +" + a_Amount, Vector3.zero, Color.white, 4f, 0f, 170f, 24, 0);
+    }
 }

@@ -31,6 +31,12 @@ public class NGUIGridBuilder : MonoBehaviour
         m_DicData[a_Key] = a_Data;
     }
 
+    /// <summary>The same, the key given as a long (a row index).</summary>
+    public void AddData(long a_Key, SortingData2 a_Data)
+    {
+        AddData((int)a_Key, a_Data);
+    }
+
     public bool GetSortData(int a_Key, out SortingData2 a_Data)
     {
         return m_DicData.TryGetValue(a_Key, out a_Data);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-public class PlayerPrefsInfo
+public partial class PlayerPrefsInfo
 {
 	private static PlayerPrefsInfo _instance = null;
 

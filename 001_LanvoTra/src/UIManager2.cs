@@ -251,6 +251,12 @@ public partial class UIManager2 : MonoBehaviour
         }
     }
 
+    /// <summary>Refreshes all of the window's shown controls.</summary>
+    protected void Refresh()
+    {
+        RefreshChildren(gameObject);
+    }
+
     /// <summary>Refreshes the shown controls of a subtree (its root included), each with its key.</summary>
     public void RefreshChildren(GameObject a_Root)
     {

@@ -204,6 +204,12 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         }
     }
 
+    /// <summary>The same, the parameter given as a list (its first entry, a control's name, is passed on).</summary>
+    public void SendMsg(string a_Root, string a_Name, UIMessage a_MessageID, long a_KeyName, long a_KeyValue, params object[] a_Pars)
+    {
+        SendMsg(a_Root, a_Name, a_MessageID, a_KeyName, a_KeyValue, a_Pars.Length > 0 ? a_Pars[0] as string : null);
+    }
+
     /// <summary>Has the window rebuild the rows of its list control.</summary>
     public void UpdateGrid(string a_Name, string a_Grid, long a_KeyValue = 0)
     {

@@ -27,3 +27,12 @@ namespace Framework
         }
     }
 }
+
+/// <summary>UtilHelper.Find as a call on the transform (transform.Find&lt;UISprite&gt;("a/b")).</summary>
+public static class UtilHelperExtensions
+{
+    public static T Find<T>(this Transform a_Root, string a_Path) where T : Component
+    {
+        return UtilHelper.Find<T>(a_Root, a_Path);
+    }
+}

@@ -3,7 +3,7 @@ namespace LanvoTra.PlayerData
     /// <summary>
     /// A tactic slotted for a battle side; CSBattleObjectMgr keeps one per slot.
     /// </summary>
-    public class CSTactObject
+    public partial class CSTactObject
     {
     }
 }
