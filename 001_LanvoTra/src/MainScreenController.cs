@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Scales lengths laid out for the design screen to the current screen.
 /// </summary>
-public class MainScreenController : MonoBehaviour
+public partial class MainScreenController : MonoBehaviour
 {
     public static MainScreenController Instance { get; private set; }
 

@@ -164,7 +164,7 @@ public partial class UIManager2 : MonoBehaviour
 
     /// <summary>Calls the window's method (private or public, here or in a base class) by name. A
     /// method taking fewer parameters gets the first ones; a numeric parameter is converted.</summary>
-    private void CallMethod(string a_Method, object[] a_Args)
+    internal void CallMethod(string a_Method, object[] a_Args)
     {
         int count = a_Args == null ? 0 : a_Args.Length;
         for (int take = count; take >= 0; take--)

@@ -16,6 +16,12 @@ public class UIReuseGrid : MonoBehaviour
 
     public bool IsInit() { return m_Template != null; }
 
+    /// <summary>The cells built so far, each with the index of its data.</summary>
+    public UIReuseScrollViewCell[] CellListData
+    {
+        get { return GetComponentsInChildren<UIReuseScrollViewCell>(); }
+    }
+
     /// <summary>Takes the template cell; the cells are filled by a_Manager, or else by the window the grid is in.</summary>
     public void InitData(UIManager2 a_Manager = null)
     {
@@ -103,6 +109,8 @@ public class UIReuseGrid : MonoBehaviour
 
         GameObject target = m_Cells[a_Index];
         target.SetActive(true);
+        UIReuseScrollViewCell cellInfo = target.GetComponent<UIReuseScrollViewCell>();
+        (cellInfo != null ? cellInfo : target.AddComponent<UIReuseScrollViewCell>()).Index = a_Index;
         foreach (UIContents contents in target.GetComponentsInChildren<UIContents>(true))
         {
             contents.SetKey(data.GetKeyName(), data.GetKeyValue());
@@ -111,6 +119,20 @@ public class UIReuseGrid : MonoBehaviour
         if (m_Manager != null)
         {
             m_Manager.RefreshChildren(target);
+        }
+    }
+
+    /// <summary>Scrolls the list so the cell of the data at the index is at its start.</summary>
+    public void SetPostion(int a_Index)
+    {
+        if (a_Index < 0 || a_Index >= m_Cells.Count)
+        {
+            return;
+        }
+        UIReuseScrollView view = GetComponentInParent<UIReuseScrollView>();
+        if (view != null)
+        {
+            view.MoveTo(-m_Cells[a_Index].transform.localPosition);
         }
     }
 }

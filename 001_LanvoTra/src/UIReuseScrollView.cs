@@ -15,4 +15,10 @@ public class UIReuseScrollView : MonoBehaviour
     {
         transform.localPosition = m_StartPos;
     }
+
+    /// <summary>The content moved by the offset from the top of the list.</summary>
+    public void MoveTo(Vector3 a_Offset)
+    {
+        transform.localPosition = m_StartPos + a_Offset;
+    }
 }
