@@ -309,6 +309,19 @@ public class CSBattleObjectMgr : MonoBehaviour
 		BattleViewForDesign.Instance.OnViewSpriteEnter(cmd_id, Position, enterType);
 	}
 
+	// Puts a commander's level from its exp result into its battle vars.
+	public void SetCommanderLevel(long a_CMDUID, SGDefine.VAR_TYPE a_VarType, long a_Level)
+	{
+		CSBattleObject battleObject = GetBattleObject(a_CMDUID);
+		if (battleObject != null)
+		{
+			VarDataPair pair = new VarDataPair();
+			pair.Var = (long)ENUMLIST.CMD_VAR_LEVEL;
+			pair.Value = a_Level;
+			battleObject.UpdateDataPair(a_CMDUID, new List<VarDataPair> { pair });
+		}
+	}
+
 	public void SetSwitchSPExp(long cmdid, long timeOption)
 	{
 		CSBattleObject battleObject = GetBattleObject(cmdid);

@@ -1140,6 +1140,14 @@ public class CSGameConnector : CSConnector2
 	{
 	}
 
+	// Asks the server to start the battle again from the lobby state.
+	public void RequestBattleCurLobbyStart()
+	{
+		byte[] buf = new byte[VarParser.PACKETSIZE_64];
+		COutputBuffer cbuf = new COutputBuffer(buf);
+		Instance.SendSerialPacket((int)PacketCommandID.PCCOMMAND_CG_REQ_BATTLE_CURLOBBY_START, cbuf.Length(), buf);
+	}
+
 	//toid:아이템/ toid2:장수
 	//아이템을 장수에 끼워주기..  서버 프로젝트 이름이 낙성제
 	public void RequestEquipItem(long itemID, long commanderID, long ItemIndex)

@@ -23,6 +23,15 @@ public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
     /// <summary>Set once a list the UI waits for has come from the server.</summary>
     public bool IsNetworkReceived { get; set; }
 
+    /// <summary>
+    /// Whether the extra helper slot a_Slot (1 = the first after the free ones) is bought. The client
+    /// keeps no record of bought slots (the server's cheer-up slot answer is not read), so none is.
+    /// </summary>
+    public bool IsOpenHelperSlotBuy(long a_Slot)
+    {
+        return false;
+    }
+
     protected override void Awake()
     {
         if (FindObjectsOfType(GetType()).Length > 1)

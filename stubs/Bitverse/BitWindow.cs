@@ -2,7 +2,7 @@
 using UnityEngine;
 using Bitverse.Unity.Gui;
 
-public class BitWindow : BitControl
+public class BitWindow : BitContainerControl
 {
     public WindowMode FormMode { get; set; }
     public WindowDepth WindowDepth { get; set; }

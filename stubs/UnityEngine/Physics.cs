@@ -16,6 +16,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
+        public Vector3 point { get; internal set; }
         public Transform transform { get { return m_Collider?.transform; } }
         public Collider collider { get { return m_Collider; } }
     }
@@ -73,6 +74,7 @@ namespace UnityEngine
                 {
                     nearest = distance;
                     hitInfo.m_Collider = box;
+                    hitInfo.point = ray.origin + ray.direction.normalized * distance;
                 }
             }
             return hitInfo.m_Collider != null;
