@@ -129,6 +129,42 @@ public class UIWindowTests
         Assert.Equal(30, message.GetComponent<UIContents>().GetKeyValue());
     }
 
+    private sealed class Shop { public int m_Bought; private void Buy() { m_Bought++; } }
+
+    [Fact]
+    public void ChosenCountRunsTheCallerOncePerItemBehindTheLoadingView()
+    {
+        Shop shop = new Shop();
+        TSingleton<CSAmountController>.Instance.OnOpenUI(5, CSEnum.MONEY_TYPE.NONE, 30, 10, shop, "Buy");
+        CSAmountUI window = (CSAmountUI)UI.GetUIManager("AmountUI");
+        window.GetUIGameObject("AmountUI_3_2_2_2_Slider").GetComponent<UISlider>().value = 1f;
+
+        window.OnUpdateConfirm();
+        EngineLoop.Step(0.1f);
+        Assert.Equal(1, shop.m_Bought);
+        Assert.False(UI.IsUIManger("AmountUI"));
+        Assert.True(UI.IsUIManger("s2_1"));
+        for (int i = 0; i < 12; i++) EngineLoop.Step(0.1f);
+        Assert.Equal(3, shop.m_Bought);
+        Assert.False(UI.IsUIManger("s2_1"));
+    }
+
+    [Fact]
+    public void ConfirmingANoticeTurnsItOffSoItIsAnsweredWithoutShowing()
+    {
+        const string popup = "Internal/UI/2D/9999_2_popup";
+        CSNoticeWrapper notices = TSingleton<CSNoticeWrapper>.Instance;
+        notices.ResetData();
+        notices.OnMessage("g3_1", "sell", "SYS_UI_TEST", 0, 0);
+        Click(UI.GetUIManager(popup), "9999_2_1_4_Btn");
+        Assert.False(UI.IsUIManger(popup));
+        Assert.False(notices.IsNotice("g3_1", "sell"));
+
+        notices.OnMessage("g3_1", "sell", "SYS_UI_TEST", 0, 0);
+        Assert.False(UI.IsUIManger(popup));
+        Assert.True(notices.IsNotice("g3_1", "buy"));
+    }
+
     [Fact]
     public void TwoButtonMessageTakesTheBackButtonAsCancelOnlyForTheBattleExitWarning()
     {
