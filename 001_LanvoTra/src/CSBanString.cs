@@ -30,7 +30,7 @@ public class CSBanString
 
     public CSBanString()
     {
-
+        Init();
     }
 
     public static CSBanString Instance

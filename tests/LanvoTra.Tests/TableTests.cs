@@ -1,6 +1,44 @@
 using System;
+using System.IO;
+using System.IO.Compression;
+using LanvoTra;
+using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// The text tables of the tests, loaded once as the program loads them: a text bundle handed to
+/// CSVDataParser.SetTextAssetBundle (as CSBundleManager.AddBundleDic does), then CSVDataParser.Init.
+/// Tab-separated, header first, the row key in the first cell. Init makes engine singletons, so
+/// users are in the "engine" collection.
+/// </summary>
+public static class GameTables
+{
+    static GameTables()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "lanvotra-tests-txtdata-" + Environment.ProcessId + ".unity3d");
+        using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+        {
+            Add(zip, "BanChat", "BANCHAT_ID\tBANCHAT_NAME\n1\tdarn\n2\n");
+            // 40120 is 120's legacy enum (InventoryBase._OLD_VAR_DIFF apart).
+            Add(zip, "EnumList", "ENUM_NAME\tENUM_CID\nVARNAME_GOLD\t120\nVARNAME_GOLD_OLD\t40120\n");
+            // Level 3 repeats level 2's key; level 4 leaves its food cell empty.
+            Add(zip, "BldBreadbasket", "BLD_LEVEL\tBLD_BRED_MAX_FOOD\tBLD_BRED_TIME\r\n1\t500\t1.5\r\n2\t900\t2.5\r\n2\t7\t7\r\n4\t\t4.5\r\n");
+        }
+        CSVDataParser.Instance.SetTextAssetBundle(AssetBundle.LoadFromFile(path));
+        File.Delete(path);
+        CSVDataParser.Instance.Init();
+    }
+
+    private static void Add(ZipArchive zip, string table, string text)
+    {
+        using (StreamWriter writer = new StreamWriter(zip.CreateEntry("assets/resources/external/etc/txtdata/" + table + ".txt").Open()))
+            writer.Write(text);
+    }
+
+    public static void Load() { }
+}
+
+[Collection("engine")]
 public class TableTests
 {
     [Fact]
@@ -27,5 +65,30 @@ public class TableTests
         Assert.True(table.GetAttachNodeData(1, out AttachNode_Data row));
         Assert.Equal("Head", row.NodeName);
         Assert.False(table.GetAttachNodeData(2, out _));
+    }
+
+    [Fact]
+    public void TextTableFromTheBundleAnswersByKeyAndColumn()
+    {
+        GameTables.Load();
+        CSVDataParser tables = CSVDataParser.Instance;
+
+        Assert.Equal(900, tables.GetCSVIntData("BldBreadbasket", "BLD_BRED_MAX_FOOD", 2));
+        Assert.Equal(1.5f, tables.GetfloatData("BldBreadbasket", "BLD_BRED_TIME", 1));
+        Assert.Equal(3, tables.GetCSVTable("BldBreadbasket").GetCount());
+    }
+
+    [Fact]
+    public void MissingTableKeyOrColumnAndAShiftedRowAnswerTheirMarkers()
+    {
+        GameTables.Load();
+        CSVDataParser tables = CSVDataParser.Instance;
+
+        Assert.Equal(GlobalVar.ErrorValue, tables.GetCSVIntData("NoSuchTable", "BLD_BRED_MAX_FOOD", 1));
+        Assert.Equal(-1, tables.GetCSVIntData("BldBreadbasket", "BLD_BRED_MAX_FOOD", 9));
+        Assert.Equal(-1, tables.GetCSVIntData("BldBreadbasket", "NO_COLUMN", 1));
+        // The empty cell is dropped, so the time moves into the food column.
+        Assert.Equal(4.5f, tables.GetfloatData("BldBreadbasket", "BLD_BRED_MAX_FOOD", 4));
+        Assert.Null(tables.GetStringData("BldBreadbasket", "BLD_BRED_TIME", 4));
     }
 }
