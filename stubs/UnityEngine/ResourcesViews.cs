@@ -5,6 +5,9 @@
 // components on it by type name (found in the loaded assemblies):
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
+// A name=path item sets the public field of that name on the line's components to the object at
+// path (or its component of the field's type), as a prefab keeps its references:
+//     s1_1_1/s1_1_1_1_ScrollView: UIScrollView verticalScrollBar=s1_1_1/s1_1_1_2_ScrollBar
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
@@ -51,6 +54,7 @@ namespace UnityEngine
             }
             var root = new GameObject(name);
             root.transform.SetParent(s_Holder.transform, false);
+            var links = new List<(GameObject, string, string)>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -59,10 +63,27 @@ namespace UnityEngine
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
                 GameObject go = path == "." ? root : Child(root.transform, path);
                 if (colon < 0) continue;
-                foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
-                    go.AddComponent(FindType(typeName));
+                foreach (string item in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int eq = item.IndexOf('=');
+                    if (eq > 0) links.Add((go, item.Substring(0, eq), item.Substring(eq + 1)));
+                    else go.AddComponent(FindType(item));
+                }
             }
+            foreach ((GameObject go, string field, string path) in links)
+                Link(go, field, Child(root.transform, path));
             return root;
+        }
+
+        private static void Link(GameObject go, string field, GameObject target)
+        {
+            foreach (Component c in go.m_Components)
+                if (c.GetType().GetField(field) is System.Reflection.FieldInfo f)
+                {
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
+                    return;
+                }
+            throw new InvalidOperationException("No field " + field + " on " + go.name);
         }
 
         private static GameObject Child(Transform root, string path)
