@@ -16,8 +16,10 @@ public static class GameTables
     static GameTables()
     {
         string path = Path.Combine(Path.GetTempPath(), "lanvotra-tests-txtdata-" + Environment.ProcessId + ".unity3d");
+        File.Delete(path);
         using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
         {
+            // Entry 2 has no word.
             Add(zip, "BanChat", "BANCHAT_ID\tBANCHAT_NAME\n1\tdarn\n2\n");
             // 40120 is 120's legacy enum (InventoryBase._OLD_VAR_DIFF apart).
             Add(zip, "EnumList", "ENUM_NAME\tENUM_CID\nVARNAME_GOLD\t120\nVARNAME_GOLD_OLD\t40120\n");
