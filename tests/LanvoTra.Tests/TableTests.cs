@@ -24,6 +24,10 @@ public static class GameTables
             // 40120 is 120's legacy enum (InventoryBase._OLD_VAR_DIFF apart).
             Add(zip, "EnumList", "ENUM_NAME\tENUM_CID\nVARNAME_GOLD\t120\nVARNAME_GOLD_OLD\t40120\n");
             // Level 3 repeats level 2's key; level 4 leaves its food cell empty.
+            // The building popup's texts (String with Windows line ends) and the messages the windows open.
+            Add(zip, "BuildingBasic", "BLD_BASIC_ID\tBLD_BASIC_STRING\tBLD_BASIC_ICON\tBLD_BASIC_FUNCTION_STRING\tBLD_BASIC_NARRATION_STRING\n7\t101\tIcon_Castle\t102\t103\n");
+            Add(zip, "String", "STR_ID\tSTR_STRING_KR\r\n101\tCastle\r\n102\t-\r\n103\tHolds the lord\r\n");
+            Add(zip, "MessageSystem", "MESGS_ID\tMESGS_NUMBER\tMESGS_PREFAB_NAME\nSYS_BATTLE_EXIT_WARNING\t40\t9999_2_popup\nSYS_UI_TEST\t41\t9999_2_popup\nSYS_CONSUM_GOLD\t42\t9999_4_popup\n");
             Add(zip, "BldBreadbasket", "BLD_LEVEL\tBLD_BRED_MAX_FOOD\tBLD_BRED_TIME\r\n1\t500\t1.5\r\n2\t900\t2.5\r\n2\t7\t7\r\n4\t\t4.5\r\n");
         }
         CSVDataParser.Instance.SetTextAssetBundle(AssetBundle.LoadFromFile(path));

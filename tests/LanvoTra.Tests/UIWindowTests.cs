@@ -11,33 +11,9 @@ using Xunit;
 [Collection("engine")]
 public class UIWindowTests
 {
-    public UIWindowTests() { EngineLoop.Reset(); ResourcesViews.Install(); LoadTables(); }
+    public UIWindowTests() { EngineLoop.Reset(); ResourcesViews.Install(); GameTables.Load(); }
 
     private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }
-
-    /// <summary>The tables as the program gets them (String with Windows line ends): a text-data
-    /// bundle handed to the parser, then its Init (which parses only once a run, so the bundle is
-    /// parsed here too).</summary>
-    private static void LoadTables()
-    {
-        string path = Path.Combine(AppContext.BaseDirectory, "ui-txtdata.bundle");
-        File.Delete(path);
-        using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
-        {
-            Table(zip, "BuildingBasic", "BLD_BASIC_ID\tBLD_BASIC_STRING\tBLD_BASIC_ICON\tBLD_BASIC_FUNCTION_STRING\tBLD_BASIC_NARRATION_STRING\n7\t101\tIcon_Castle\t102\t103\n");
-            Table(zip, "String", "STR_ID\tSTR_STRING_KR\r\n101\tCastle\r\n102\t-\r\n103\tHolds the lord\r\n");
-            Table(zip, "MessageSystem", "MESGS_ID\tMESGS_NUMBER\tMESGS_PREFAB_NAME\nSYS_BATTLE_EXIT_WARNING\t40\t9999_2_popup\nSYS_UI_TEST\t41\t9999_2_popup\nSYS_CONSUM_GOLD\t42\t9999_4_popup\n");
-        }
-        CSVDataParser.Instance.SetTextAssetBundle(AssetBundle.LoadFromFile(path));
-        CSVDataParser.Instance.Init();
-        CSVDataParser.Instance.OnLoadDataParser();
-    }
-
-    private static void Table(ZipArchive zip, string name, string text)
-    {
-        using (StreamWriter w = new StreamWriter(zip.CreateEntry("assets/resources/external/etc/txtdata/" + name + ".txt").Open()))
-            w.Write(text);
-    }
 
     private static void Click(UIManager2 window, string button)
     {
