@@ -105,7 +105,7 @@ public class CSBundleManager : TSingleton<CSBundleManager>
 
 	#region FUNCTION
 	#region READ VERSION.XML
-	/// <summary> 클라이언트 시작 후, CSConfigManager.Awake 에서 초기화 => 웹서버에 Version.xml 존재 시 해당 파일을 다운받아 bundle 을 체크한다 </summary>
+	/// <summary> 클라이언트 시작 후, CSGameBeginning.Start 에서 초기화 => 웹서버에 Version.xml 존재 시 해당 파일을 다운받아 bundle 을 체크한다 </summary>
 	public void InitTextBundle()
 	{
 		StartCoroutine("LoadTextBundle");

@@ -8,6 +8,7 @@ public class CSGameBeginning : MonoBehaviour
 	void Start()
 	{
         GlobalConfig.Instance.InitConfig();
+        TSingleton<CSBundleManager>.Instance.InitTextBundle();
 
         TSingleton<CSSceneManager>.Instance.GameBeginning();
         TSingleton<CSGameUpdator>.Instance.OnInitialize();		// 게임 업데이트 시작

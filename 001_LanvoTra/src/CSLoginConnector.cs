@@ -459,8 +459,8 @@ public class CSLoginConnector : CSConnector2
     }
 
     /// <summary>
-    /// Resumes login from the saved type; GOOGLE_SIGNIN and NONE start nothing here, yet the
-    /// loading effect always starts.
+    /// Resumes login from the saved type; NONE (a first run) registers a guest id, GOOGLE_SIGNIN
+    /// starts nothing here, yet the loading effect always starts.
     /// </summary>
     public void RequestGameLogin()
     {
@@ -487,6 +487,10 @@ public class CSLoginConnector : CSConnector2
         else if (accountLinkType == UserLoginType.GUEST)
         {
             RequestGuestLogin();
+        }
+        else if (accountLinkType == UserLoginType.NONE)
+        {
+            RequestGuestID();
         }
 
         TSingleton<CSLoadingEffect>.Instance.PreLoaderStart();

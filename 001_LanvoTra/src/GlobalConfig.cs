@@ -120,6 +120,7 @@ public class GlobalConfig
 		guildCreatePer = GetIntSetting("GuildCreatePer");
 		IsSkipLoginWindow = GetIntSetting("SkipLoginWindow") != 0;
 		IsTestSmartUI = GetIntSetting("TestSmartUI") != 0;
+		QuickLoginServerID = GetIntSetting("QuickLoginServerID");
 	}
 
 	/// <summary>

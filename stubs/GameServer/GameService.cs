@@ -86,7 +86,7 @@ namespace GameServer
 
         /// <summary>
         /// The player's AID first (GetMyAID, and OnCatagorieData tells own data by it), then the
-        /// player's vars in the USERINFO category, then GC_LOAD, on which the client goes to the
+        /// player's vars in the USERINFO category and the player's nation, then GC_LOAD, on which the client goes to the
         /// lobby.
         /// </summary>
         private void Load(PacketConnection connection, Account account)
@@ -99,6 +99,13 @@ namespace GameServer
             // The client reads only the first key of this category.
             VarDataPair key = new VarDataPair { Var = (long)PlayerInfoVar.USERINFO_PAR4, Value = account.Aid };
             connection.SendCategorized(account.Aid, key, key, m_accounts.PlayerVarsOf(account));
+
+            // The player's nation (PlayerInfoManager.GetMyNation is nation 1), which the lobby
+            // reads its quests and buildings from; none are held yet. The client drops a category
+            // without data, so it carries the nation's imperial commander type (none).
+            VarDataPair nation = new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = 1 };
+            VarDataPair nationOnly = new VarDataPair { Var = (long)NationVar.IMPERIAL_COMMANDER_TYPE, Value = 0 };
+            connection.SendCategorized(account.Aid, nation, nationOnly, new SortedDictionary<long, long> { { (long)NationVar.IMPERIAL_COMMANDER_TYPE, 0 } });
 
             connection.SendCommand(PacketCommandID.PCCOMMANDID_GC_LOAD, VarOwnerType.VAROWNER_USER, account.Aid);
         }

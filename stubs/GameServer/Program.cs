@@ -22,6 +22,7 @@
 //         -> the character is made, then the load below
 //     else -> data packet GlobalVar.MyVarName ID (the AID) and GM_MODE
 //          -> categorised packet (kind 6) USERINFO_PAR4: level, gold, silver, cash
+//          -> categorised packet NATION_PAR1 1 / IMPERIAL_COMMANDER_TYPE: the player's nation
 //          -> command PCCOMMANDID_GC_LOAD (the client goes to the lobby)
 //   PCCOMMAND_CG_REQ_CHC_LOGIN (sent on GC_LOAD): varint AID, varint auth code -> checked, no answer
 //   The lobby's other requests (loading complete, login mail) are logged; the client waits for

@@ -69,6 +69,8 @@ namespace UnityEngine
 
         private static async Task<byte[]> Fetch(string url)
         {
+            // A file: URL without "//" names a path beside the program (the shipped content folder).
+            if (url.StartsWith("file:") && !url.StartsWith("file://")) return await File.ReadAllBytesAsync(Path.Combine(AppContext.BaseDirectory, url.Substring(5)));
             var uri = new Uri(url);
             if (uri.IsFile) return await File.ReadAllBytesAsync(uri.LocalPath);
             if ((uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps) || !uri.IsLoopback)

@@ -149,6 +149,7 @@ public class GameServerTests : IDisposable
         Assert.Equal((long)GlobalVar.MyVarName.ID, aid.Var);
         byte[] userInfo = game.Receive(6);
         Assert.Equal(aid.Value, BitConverter.ToInt64(userInfo, 7));
+        game.Receive(6); // the nation
         Assert.Equal(PacketCommandID.PCCOMMANDID_GC_LOAD, game.ReceiveCommand());
     }
 

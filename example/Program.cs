@@ -1,0 +1,43 @@
+// The host's part: the first scene's object, the frame loop, and the user's input.
+// Input lines: "click NAME" (OnClick to the named control, as NGUI sends it), "type NAME TEXT"
+// (the named input's text), "screen" (what the screen shows), "quit".
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        var lines = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.Add("quit"); }) { IsBackground = true }.Start();
+
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        Stopwatch clock = Stopwatch.StartNew();
+        double last = 0;
+        while (true)
+        {
+            double now = clock.Elapsed.TotalSeconds;
+            EngineLoop.Step((float)(now - last));
+            last = now;
+            while (lines.TryTake(out string line))
+            {
+                string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) continue;
+                GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+                switch (words[0])
+                {
+                    case "quit": return;
+                    case "screen": Console.Write(ScreenView.Describe()); break;
+                    case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
+                    case "type" when target != null && target.GetComponent<UIInput>() != null:
+                        target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
+                    default: Console.WriteLine("? " + line); break;
+                }
+            }
+            Thread.Sleep(16);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stands in for the renderer drawing NGUI's widgets: tells what the screen shows, in text.
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class ScreenView
+{
+    /// <summary>Each open window (the topmost active object with a component of its own, beside
+    /// the UI roots, that holds active widgets), then the text of each active label and the sprite
+    /// name of each active sprite in it.</summary>
+    public static string Describe()
+    {
+        var text = new StringBuilder();
+        foreach (GameObject root in EngineLoop.s_Objects.ToArray())
+            if (!root.m_Destroyed && root.transform.parent == null && root.activeInHierarchy)
+                Describe(root, text);
+        return text.ToString();
+    }
+
+    private static void Describe(GameObject go, StringBuilder text)
+    {
+        UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
+        if (widgets.Length == 0) return;
+        if (go.m_Components.Skip(1).All(c => c is UIRoot))
+        {
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeInHierarchy) Describe(child.gameObject, text);
+            return;
+        }
+        text.AppendLine("[" + go.name + "]");
+        foreach (UIWidget w in widgets)
+        {
+            if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
+            else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
+        }
+    }
+}
