@@ -303,6 +303,14 @@ public partial class UIManager2 : MonoBehaviour
             string result = handler(go, keyName, keyValue, out resultType, a_Par ?? new List<long>(a_Contents.GetParamList()));
             ShowResult(go, result, resultType);
         }
+        else if (go.GetComponent<UILabel>() != null)
+        {
+            // A label without a handler shows its text from the UI string table, its @GLO[...]@
+            // tokens filled from the player's data.
+            ScriptNameType resultType;
+            string result = LanvoTra.StringManager.Instance.GetStringFromUITable(go.name, a_Par ?? new List<long>(a_Contents.GetParamList()), keyName, keyValue, out resultType, null, false);
+            ShowResult(go, result, resultType);
+        }
 
         NGUIGridBuilder builder = go.GetComponent<NGUIGridBuilder>();
         if (builder != null)
