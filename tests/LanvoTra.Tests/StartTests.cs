@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The program started as Unity starts it (CSGameBeginning on the first scene's object), on the
+/// engine stand-in, against the game server stand-in on free loopback ports.
+/// </summary>
+[Collection("engine")]
+public class StartTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+    private readonly string m_prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+
+    public StartTests()
+    {
+        EngineLoop.Reset();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = m_prefs;
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    /// <summary>Creates the first scene's object and plays frames until the screen shows the text.</summary>
+    private static string RunUntilScreenShows(string text)
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        string screen = "";
+        for (int frame = 0; frame < 1500 && !screen.Contains(text); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    [Fact]
+    public void GuestFirstRunRegistersAndReachesTheLobbyWithTheAccountsData()
+    {
+        string screen = RunUntilScreenShows("[g2_1]");
+
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Contains("label g2_1_1_1_Level: 레벨 1", screen);
+        Assert.Contains("label g2_1_1_2_Gold: 골드 0", screen);
+        Assert.False(string.IsNullOrEmpty(PlayerPrefsInfo.Instance.GetGuestId()));
+    }
+
+    [Fact]
+    public void StoredGuestWithAWrongPasswordIsRefusedWithTheGamesMessage()
+    {
+        Account account = m_accounts.Register("device");
+        PlayerPrefsInfo.Instance.SetGuestId(account.Id);
+        PlayerPrefsInfo.Instance.SetGuestPw(account.Password + "x");
+        PlayerPrefsInfo.Instance.SetUserLoginType(UserLoginType.GUEST);
+
+        string screen = RunUntilScreenShows("아이디 또는 비밀번호가 맞지 않습니다.");
+
+        Assert.Contains("아이디 또는 비밀번호가 맞지 않습니다.", screen);
+        Assert.NotEqual(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.DoesNotContain("[g2_1]", screen);
+    }
+}
