@@ -1,7 +1,9 @@
 // Stand-in for the game's login and game server
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
+using System.Text.Json;
 using LanvoTra;
 
 namespace GameServer
@@ -35,6 +37,30 @@ namespace GameServer
         private readonly Dictionary<string, Account> m_accounts = new Dictionary<string, Account>();
         private long m_lastUsn = 0;
         private long m_lastAid = 0;
+        private readonly string m_path;
+
+        public AccountStore() { }
+
+        /// <summary>Accounts kept in a file between runs (read now, written on each change).</summary>
+        public AccountStore(string path)
+        {
+            m_path = path;
+            if (File.Exists(path))
+                foreach (Account account in JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(path), s_json))
+                {
+                    m_accounts[account.Id] = account;
+                    m_lastUsn = Math.Max(m_lastUsn, account.Usn);
+                    m_lastAid = Math.Max(m_lastAid, account.Aid);
+                }
+        }
+
+        private static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { IncludeFields = true };
+
+        private void Save()
+        {
+            if (m_path != null)
+                File.WriteAllText(m_path, JsonSerializer.Serialize(new List<Account>(m_accounts.Values), s_json));
+        }
 
         /// <summary>A guest account for a device: a new id and a random password.</summary>
         public Account Register(string deviceId)
@@ -48,6 +74,7 @@ namespace GameServer
                 account.DeviceId = deviceId;
                 account.PubId = account.Usn;
                 m_accounts.Add(account.Id, account);
+                Save();
                 return account;
             }
         }
@@ -89,6 +116,7 @@ namespace GameServer
                 account.PlayerVars[VAR_NAME.VARNAME_gold] = 0;
                 account.PlayerVars[VAR_NAME.VARNAME_silver] = 0;
                 account.PlayerVars[VAR_NAME.VARNAME_cash] = 0;
+                Save();
             }
         }
 

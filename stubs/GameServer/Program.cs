@@ -27,7 +27,7 @@
 //   PCCOMMAND_CG_REQ_CHC_LOGIN (sent on GC_LOAD): varint AID, varint auth code -> checked, no answer
 //   The lobby's other requests (loading complete, login mail) are logged; the client waits for
 //   no answer to them.
-// Accounts and the characters made live in memory for the run.
+// Accounts and the characters made live in memory for the run, or in the --accounts file.
 using System;
 using System.Threading;
 
@@ -36,7 +36,7 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// GameServer [settings file] [--port N] [--game-port N]: the settings file is the client's
+        /// GameServer [settings file] [--port N] [--game-port N] [--accounts FILE]: the settings file is the client's
         /// (else LANVOTRA_SETTINGS); a port option overrides the settings, 0 takes a free port.
         /// </summary>
         public static int Main(string[] args)
@@ -44,23 +44,26 @@ namespace GameServer
             string path = Environment.GetEnvironmentVariable("LANVOTRA_SETTINGS");
             int? loginPort = null;
             int? gamePort = null;
+            string accounts = null;
             for (int i = 0; i < args.Length; ++i)
             {
                 if (args[i] == "--port" && i + 1 < args.Length)
                     loginPort = int.Parse(args[++i]);
                 else if (args[i] == "--game-port" && i + 1 < args.Length)
                     gamePort = int.Parse(args[++i]);
+                else if (args[i] == "--accounts" && i + 1 < args.Length)
+                    accounts = args[++i];
                 else
                     path = args[i];
             }
             if (string.IsNullOrEmpty(path))
             {
-                Console.Error.WriteLine("usage: GameServer <settings file> [--port N] [--game-port N] (or LANVOTRA_SETTINGS)");
+                Console.Error.WriteLine("usage: GameServer <settings file> [--port N] [--game-port N] [--accounts FILE] (or LANVOTRA_SETTINGS)");
                 return 2;
             }
 
             ServerSettings settings = ServerSettings.Load(path);
-            using (LocalServer server = new LocalServer(settings, new AccountStore()))
+            using (LocalServer server = new LocalServer(settings, accounts == null ? new AccountStore() : new AccountStore(accounts)))
             {
                 server.Start(loginPort ?? settings.LoginServerPort, gamePort ?? settings.GameServerPort);
                 Console.WriteLine("login port " + server.LoginPort);
