@@ -5,6 +5,8 @@
 // components on it by type name (found in the loaded assemblies):
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
+// After a component, "field=path" links its reference field to the object at that path (or the
+// object's component of the field's type); "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
@@ -51,6 +53,7 @@ namespace UnityEngine
             }
             var root = new GameObject(name);
             root.transform.SetParent(s_Holder.transform, false);
+            var links = new List<(Component, string, string)>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -59,10 +62,27 @@ namespace UnityEngine
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
                 GameObject go = path == "." ? root : Child(root.transform, path);
                 if (colon < 0) continue;
-                foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
-                    go.AddComponent(FindType(typeName));
+                Component last = null;
+                foreach (string word in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int equal = word.IndexOf('=');
+                    if (word == "inactive") go.SetActive(false);
+                    else if (equal > 0) links.Add((last, word.Substring(0, equal), word.Substring(equal + 1)));
+                    else last = go.AddComponent(FindType(word));
+                }
             }
+            foreach (var (component, member, target) in links)
+                Link(component, member, Child(root.transform, target));
             return root;
+        }
+
+        /// <summary>Sets a component's reference field to the object at a path of the view (or its
+        /// component of the field's type), as the prefab's inspector links do.</summary>
+        private static void Link(Component component, string member, GameObject target)
+        {
+            System.Reflection.FieldInfo field = component.GetType().GetField(member);
+            if (field == null) throw new InvalidOperationException("No field " + member + " on " + component.GetType().Name);
+            field.SetValue(component, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
         }
 
         private static GameObject Child(Transform root, string path)
