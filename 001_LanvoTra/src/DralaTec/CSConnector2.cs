@@ -253,7 +253,9 @@ namespace DralaTec
                 if (CSUtils.IsDebug())
                     Debug.Log("_ConnectCallback Exception :" + e.ToString());
                 m_connectException = e;
-                m_socket.Shutdown(SocketShutdown.Both);
+                // A socket that never connected can't be shut down (that throws); it is only closed.
+                if (m_socket.Connected)
+                    m_socket.Shutdown(SocketShutdown.Both);
                 m_socket.Close();
             }
 
