@@ -5,9 +5,8 @@
 // components on it by type name (found in the loaded assemblies):
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
-// A name=path item sets the public field of that name on the line's components to the object at
-// path (or its component of the field's type), as a prefab keeps its references:
-//     s1_1_1/s1_1_1_1_ScrollView: UIScrollView verticalScrollBar=s1_1_1/s1_1_1_2_ScrollBar
+// After a component, "field=path" links its reference field to the object at that path (or the
+// object's component of the field's type); "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
@@ -54,7 +53,7 @@ namespace UnityEngine
             }
             var root = new GameObject(name);
             root.transform.SetParent(s_Holder.transform, false);
-            var links = new List<(GameObject, string, string)>();
+            var links = new List<(Component, string, string)>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -63,27 +62,27 @@ namespace UnityEngine
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
                 GameObject go = path == "." ? root : Child(root.transform, path);
                 if (colon < 0) continue;
-                foreach (string item in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                Component last = null;
+                foreach (string word in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    int eq = item.IndexOf('=');
-                    if (eq > 0) links.Add((go, item.Substring(0, eq), item.Substring(eq + 1)));
-                    else go.AddComponent(FindType(item));
+                    int equal = word.IndexOf('=');
+                    if (word == "inactive") go.SetActive(false);
+                    else if (equal > 0) links.Add((last, word.Substring(0, equal), word.Substring(equal + 1)));
+                    else last = go.AddComponent(FindType(word));
                 }
             }
-            foreach ((GameObject go, string field, string path) in links)
-                Link(go, field, Child(root.transform, path));
+            foreach (var (component, member, target) in links)
+                Link(component, member, Child(root.transform, target));
             return root;
         }
 
-        private static void Link(GameObject go, string field, GameObject target)
+        /// <summary>Sets a component's reference field to the object at a path of the view (or its
+        /// component of the field's type), as the prefab's inspector links do.</summary>
+        private static void Link(Component component, string member, GameObject target)
         {
-            foreach (Component c in go.m_Components)
-                if (c.GetType().GetField(field) is System.Reflection.FieldInfo f)
-                {
-                    f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
-                    return;
-                }
-            throw new InvalidOperationException("No field " + field + " on " + go.name);
+            System.Reflection.FieldInfo field = component.GetType().GetField(member);
+            if (field == null) throw new InvalidOperationException("No field " + member + " on " + component.GetType().Name);
+            field.SetValue(component, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
         }
 
         private static GameObject Child(Transform root, string path)

@@ -13,6 +13,7 @@ public class PlayerTests
     [Fact]
     public void LoadCommandMarksTheAccountLoadedSoGmModeIsReadFromThePlayerData()
     {
+        CSPlayer.Instance.IsDBDataDownLoaded = false;
         GlobalVar.Instance.UpdateMyVarOne((long)GlobalVar.MyVarName.GM_MODE, 1);
         bool gmBefore = CSPlayer.Instance.IsGM();
         // The server sends the player's nation before the load command (CSGameConnector adds it).
