@@ -21,9 +21,4 @@ public class CSResourceManager : TSingleton<CSResourceManager>
     {
         return Path.Combine(Application.dataPath, StreamingAssetsFolder, bundleName);
     }
-
-    public bool GetStreamAssetExist(string bundleName)
-    {
-        return !string.IsNullOrEmpty(bundleName) && File.Exists(GetStreamingAssetPath(bundleName));
-    }
 }

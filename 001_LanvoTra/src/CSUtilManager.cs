@@ -110,13 +110,6 @@ public partial class CSUtilManager : TSingleton<CSUtilManager>
         }
     }
 
-    /// <summary>Checks the toggle after a_Delay seconds; the check shows at once (a_Duration is the
-    /// check's fade, which the stand-in toggle doesn't draw).</summary>
-    public void ToggleOn(UIToggle a_Toggle, float a_Delay, float a_Duration)
-    {
-        SetToggle(a_Toggle, true, a_Delay);
-    }
-
     public void ToggleOn(GameObject a_GO, float a_Delay, float a_Duration)
     {
         SetToggle(a_GO == null ? null : a_GO.GetComponent<UIToggle>(), true, a_Delay);

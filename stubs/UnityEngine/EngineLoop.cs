@@ -61,7 +61,6 @@ namespace UnityEngine
                     DestroyNow(pending.Key);
                 }
             s_SceneLoads.RemoveAll(load => load.TryActivate());
-            Input.EndFrame();
         }
 
         /// <summary>Destroys every object (OnDisable/OnDestroy run) and sets the clock back to zero.</summary>

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: no device is attached, so nothing is touched or pressed unless a host says so.
+// Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: no device is attached, so nothing is touched or pressed.
 using System;
 using System.Collections.Generic;
 
@@ -41,15 +41,5 @@ namespace UnityEngine
 
         /// <summary>True in the frame the key went down.</summary>
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-
-        #region Host
-        /// <summary>A host sets the fingers on the screen; they stay until set again.</summary>
-        public static void SetTouches(params Touch[] touches) { s_Touches = (Touch[])touches.Clone(); }
-
-        /// <summary>A host presses keys for the next frame; EngineLoop releases them when it ends.</summary>
-        public static void PressKeys(params KeyCode[] keys) { s_KeysDown.UnionWith(keys); }
-
-        internal static void EndFrame() { s_KeysDown.Clear(); }
-        #endregion
     }
 }

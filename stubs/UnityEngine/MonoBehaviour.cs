@@ -32,7 +32,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(c => c.m_Owner == this && c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(c => c.m_Owner == this && c.m_Routine == routine); }
         public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(c => c == routine); }
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(c => c.m_Owner == this); }
         #endregion
@@ -46,7 +45,6 @@ namespace UnityEngine
             EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_MethodName = methodName, m_Due = Time.time + time, m_Rate = repeatRate });
         }
 
-        public void CancelInvoke() { EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this); }
         public void CancelInvoke(string methodName) { EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this && i.m_MethodName == methodName); }
 
         public bool IsInvoking(string methodName) { return EngineLoop.s_Invokes.Any(i => i.m_Owner == this && i.m_MethodName == methodName); }

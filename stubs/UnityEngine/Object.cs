@@ -79,8 +79,6 @@ namespace UnityEngine
         #endregion
 
         #region Instantiate
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Clone(original, t => { t.position = position; t.rotation = rotation; });

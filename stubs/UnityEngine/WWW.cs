@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -52,7 +51,6 @@ namespace UnityEngine
         public string error { get { return m_Fetch.IsFaulted ? m_Fetch.Exception.GetBaseException().Message : null; } }
 
         public byte[] bytes { get { return m_Fetch.IsCompletedSuccessfully ? m_Fetch.Result : new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         /// <summary>The fetched bundle; null until done, or when the data is not one.</summary>
         public AssetBundle assetBundle
