@@ -1,11 +1,8 @@
-using System.IO;
 using UnityEngine;
 
-/// <summary>Loads assets from the Resources folders and finds asset bundles shipped beside the game data.</summary>
+/// <summary>Loads assets from the Resources folders.</summary>
 public class CSResourceManager : TSingleton<CSResourceManager>
 {
-    private const string StreamingAssetsFolder = "StreamingAssets";
-
     protected override void Awake()
     {
         DontDestroyOnLoad(gameObject);
@@ -15,10 +12,5 @@ public class CSResourceManager : TSingleton<CSResourceManager>
     public T OnLoad<T>(string path) where T : Object
     {
         return string.IsNullOrEmpty(path) ? null : Resources.Load<T>(path);
-    }
-
-    public string GetStreamingAssetPath(string bundleName)
-    {
-        return Path.Combine(Application.dataPath, StreamingAssetsFolder, bundleName);
     }
 }
