@@ -26,7 +26,7 @@ public abstract class BitControl : MonoBehaviour
     public bool Visible { get; set; } = true;
     public bool IsFocus { get; set; }
     /// <summary>False lets clicks pass through to the controls under this one.</summary>
-    public bool IsClickDetecting { get; set; } = true;
+    public bool IsClickDetecting { get; } = true;
     public Texture2D InitialImage { get; set; }
     /// <summary>1 once the control was disabled by an option that may enable it again.</summary>
     public int LastDisableOption { get; set; }

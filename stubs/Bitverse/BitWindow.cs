@@ -8,11 +8,11 @@ public class BitWindow : BitContainerControl
     public WindowDepth WindowDepth { get; set; }
 
     /// <summary>The window's own scale, folded into its containers' scales.</summary>
-    public float XWindowScale { get; set; } = 1f;
-    public float YWindowScale { get; set; } = 1f;
+    public float XWindowScale { get; } = 1f;
+    public float YWindowScale { get; } = 1f;
 
     /// <summary>The value the window's '@' placeholders are filled from.</summary>
-    public long VarkeyValue { get; set; }
+    public long VarkeyValue { get; }
 
     /// <summary>A static window stays where it is put; the place it started from is kept.</summary>
     public bool IsStatic { get; set; }

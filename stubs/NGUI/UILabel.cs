@@ -11,7 +11,7 @@ public class UILabel : UIWidget
 
     public string text { get; set; } = "";
     public int fontSize { get; set; } = 16;
-    public int spacingY { get; set; }
+    public int spacingY { get; }
     public Effect effectStyle { get; set; }
     public bool applyGradient { get; set; }
     public Color gradientTop { get; set; } = Color.white;

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
+        public bool orthographic { get; }
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object, or null.</summary>
         public static Camera main

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>A box of the given size around the object's origin (x and y), scaled with its transform.</summary>
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = new Vector2(1f, 1f);
+        public Vector2 size { get; } = new Vector2(1f, 1f);
     }
 
     public struct RaycastHit2D

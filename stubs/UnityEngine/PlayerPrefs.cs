@@ -19,7 +19,7 @@ namespace UnityEngine
         }
 
         /// <summary>The file the settings live in: LANVOTRA_PREFS if set, else prefs.xml in the user's
-        /// application-data folder. Setting it drops what was read from the old file unsaved.</summary>
+        /// application-data folder.</summary>
         public static string FilePath
         {
             get
@@ -28,7 +28,6 @@ namespace UnityEngine
                     ? env
                     : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanvoTra", "prefs.xml"));
             }
-            set { s_Path = value; s_Values = null; }
         }
 
         private static Dictionary<string, object> Values
