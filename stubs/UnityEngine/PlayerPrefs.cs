@@ -19,7 +19,8 @@ namespace UnityEngine
         }
 
         /// <summary>The file the settings live in: LANVOTRA_PREFS if set, else prefs.xml in the user's
-        /// application-data folder.</summary>
+        /// application-data folder; tests point it at a folder of their own. Setting it drops what was
+        /// read from the old file unsaved.</summary>
         public static string FilePath
         {
             get
@@ -28,6 +29,7 @@ namespace UnityEngine
                     ? env
                     : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanvoTra", "prefs.xml"));
             }
+            set { s_Path = value; s_Values = null; }
         }
 
         private static Dictionary<string, object> Values
