@@ -2,13 +2,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text.Json;
 using LanvoTra;
 
 namespace GameServer
 {
-    public class Account
+    /// <summary>An account and its character; each job's GameService file adds the state it keeps in Account.*.cs.</summary>
+    public partial class Account
     {
         public long Usn;
         public string Id;
@@ -28,7 +30,7 @@ namespace GameServer
     /// <summary>
     /// Accounts of this run, in memory, shared by the login and the game port.
     /// </summary>
-    public class AccountStore
+    public partial class AccountStore
     {
         // The var CSUsersInfo.GetPlayerLevel reads.
         public const long PLAYER_LEVEL_VAR = 10030;
@@ -117,6 +119,47 @@ namespace GameServer
                 account.PlayerVars[VAR_NAME.VARNAME_silver] = 0;
                 account.PlayerVars[VAR_NAME.VARNAME_cash] = 0;
                 Save();
+            }
+        }
+
+        /// <summary>Runs a change of accounts' state under the store's lock, then writes the file.</summary>
+        public void Update(Action change)
+        {
+            lock (m_lock)
+            {
+                change();
+                Save();
+            }
+        }
+
+        /// <summary>Reads accounts' state under the store's lock.</summary>
+        public T Read<T>(Func<T> read)
+        {
+            lock (m_lock)
+            {
+                return read();
+            }
+        }
+
+        /// <summary>The account whose character has this AID or name, or null.</summary>
+        public Account FindCharacter(long aid, string name = null)
+        {
+            lock (m_lock)
+            {
+                foreach (Account account in m_accounts.Values)
+                {
+                    if (account.Aid != 0 && (account.Aid == aid || (name != null && account.CharacterName == name)))
+                        return account;
+                }
+                return null;
+            }
+        }
+
+        public List<Account> Characters()
+        {
+            lock (m_lock)
+            {
+                return m_accounts.Values.Where(account => account.Aid != 0).ToList();
             }
         }
 

@@ -1,6 +1,8 @@
 // Stand-in for the game's login and game server
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Reflection;
 using DralaTec;
 using LanvoTra;
 
@@ -10,21 +12,67 @@ namespace GameServer
     /// The game port: the login with the login server's ticket, the first character, the account
     /// and player data and GC_LOAD, and the chat login that follows, as CSGameConnector asks and
     /// CSPlayer.OnCommand / CSGameConnector.OnCatagorieData read the answers.
+    /// The jobs' requests are answered by methods marked [Answers] in the other GameService.*.cs
+    /// files; [OnLoad] methods add their part of the player's data before GC_LOAD, and
+    /// [OnNewCharacter] methods give a new character its start.
     /// </summary>
-    public class GameService
+    public partial class GameService
     {
         private readonly AccountStore m_accounts;
         private readonly long m_serverId;
+        private readonly ServerSettings m_settings;
+        private readonly Dictionary<PacketCommandID, MethodInfo> m_handlers = new Dictionary<PacketCommandID, MethodInfo>();
+        private readonly List<MethodInfo> m_onLoad = new List<MethodInfo>();
+        private readonly List<MethodInfo> m_onNewCharacter = new List<MethodInfo>();
+        // The characters connected now, by AID.
+        private readonly ConcurrentDictionary<long, Session> m_online = new ConcurrentDictionary<long, Session>();
 
-        public GameService(AccountStore accounts, long serverId)
+        public GameService(AccountStore accounts, long serverId, ServerSettings settings = null)
         {
             m_accounts = accounts;
             m_serverId = serverId;
+            m_settings = settings ?? new ServerSettings();
+            foreach (MethodInfo method in typeof(GameService).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                foreach (AnswersAttribute answers in method.GetCustomAttributes<AnswersAttribute>())
+                    m_handlers.Add(answers.Command, method);
+                if (method.GetCustomAttribute<OnLoadAttribute>() != null)
+                    m_onLoad.Add(method);
+                if (method.GetCustomAttribute<OnNewCharacterAttribute>() != null)
+                    m_onNewCharacter.Add(method);
+            }
+            m_onLoad.Sort((a, b) => a.GetCustomAttribute<OnLoadAttribute>().Order.CompareTo(b.GetCustomAttribute<OnLoadAttribute>().Order));
+        }
+
+        /// <summary>The session of a character connected now, or null.</summary>
+        public Session Online(long aid)
+        {
+            Session session;
+            return m_online.TryGetValue(aid, out session) ? session : null;
+        }
+
+        public IEnumerable<Session> AllOnline()
+        {
+            return m_online.Values;
         }
 
         public void Serve(PacketConnection connection)
         {
             Account account = null;
+            Session session = null;
+            try
+            {
+                Serve(connection, ref account, ref session);
+            }
+            finally
+            {
+                if (session != null)
+                    m_online.TryRemove(new KeyValuePair<long, Session>(session.Account.Aid, session));
+            }
+        }
+
+        private void Serve(PacketConnection connection, ref Account account, ref Session session)
+        {
             byte[] packet;
             while ((packet = connection.Receive()) != null)
             {
@@ -32,7 +80,7 @@ namespace GameServer
                 CInputBuffer request = PacketConnection.SerialData(packet);
                 if (command == PacketCommandID.PCCOMMAND_CG_REQUEST_LOGIN)
                 {
-                    account = Login(connection, request);
+                    account = Login(connection, request, ref session);
                     if (account == null)
                         return;
                 }
@@ -45,8 +93,12 @@ namespace GameServer
                 {
                     bool useRandom = request.ReadVarint64() != 0;
                     m_accounts.MakeCharacter(account, request.ReadUnicodeString(), useRandom);
+                    object[] made = { account };
+                    foreach (MethodInfo start in m_onNewCharacter)
+                        m_accounts.Update(() => start.Invoke(this, made));
                     Console.WriteLine("game: " + account.Id + " made " + account.CharacterName);
-                    Load(connection, account);
+                    session = new Session(account, connection);
+                    Load(session);
                 }
                 else if (command == PacketCommandID.PCCOMMAND_CG_REQ_CHC_LOGIN)
                 {
@@ -55,6 +107,17 @@ namespace GameServer
                     bool known = aid == account.Aid && request.ReadVarint64() == account.AuthCode;
                     Console.WriteLine("game: chat login of " + aid + (known ? "" : " refused"));
                 }
+                else if (command != null && session != null && m_handlers.TryGetValue(command.Value, out MethodInfo handler))
+                {
+                    try
+                    {
+                        handler.Invoke(this, new object[] { session, request });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Console.WriteLine("game: " + command + " failed: " + e.InnerException);
+                    }
+                }
                 else
                 {
                     Console.WriteLine("game: no answer to packet kind " + packet[0] + " command " + command);
@@ -62,7 +125,7 @@ namespace GameServer
             }
         }
 
-        private Account Login(PacketConnection connection, CInputBuffer request)
+        private Account Login(PacketConnection connection, CInputBuffer request, ref Session session)
         {
             long pubId = request.ReadVarint64();
             long authCode = request.ReadVarint64();
@@ -80,7 +143,10 @@ namespace GameServer
             if (account.Aid == 0)
                 connection.SendCommand(PacketCommandID.PCCOMMANDID_GC_INSERT_NEWCHARRACTER_NAME, VarOwnerType.VAROWNER_USER, 0);
             else
-                Load(connection, account);
+            {
+                session = new Session(account, connection);
+                Load(session);
+            }
             return account;
         }
 
@@ -89,8 +155,11 @@ namespace GameServer
         /// player's vars in the USERINFO category and the player's nation, then GC_LOAD, on which the client goes to the
         /// lobby.
         /// </summary>
-        private void Load(PacketConnection connection, Account account)
+        private void Load(Session session)
         {
+            Account account = session.Account;
+            PacketConnection connection = session.Connection;
+            m_online[account.Aid] = session;
             List<VarDataPair> myVars = new List<VarDataPair>();
             myVars.Add(new VarDataPair { Var = (long)GlobalVar.MyVarName.ID, Value = account.Aid });
             myVars.Add(new VarDataPair { Var = (long)GlobalVar.MyVarName.GM_MODE, Value = 0 });
@@ -106,6 +175,9 @@ namespace GameServer
             VarDataPair nation = new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = 1 };
             VarDataPair nationOnly = new VarDataPair { Var = (long)NationVar.IMPERIAL_COMMANDER_TYPE, Value = 0 };
             connection.SendCategorized(account.Aid, nation, nationOnly, new SortedDictionary<long, long> { { (long)NationVar.IMPERIAL_COMMANDER_TYPE, 0 } });
+
+            foreach (MethodInfo load in m_onLoad)
+                load.Invoke(this, new object[] { session });
 
             connection.SendCommand(PacketCommandID.PCCOMMANDID_GC_LOAD, VarOwnerType.VAROWNER_USER, account.Aid);
         }

@@ -39,7 +39,7 @@ namespace GameServer
             // The client is told the game server's address from the settings, with the port
             // actually bound.
             LoginService login = new LoginService(m_accounts, SERVER_ID, m_settings.GameServerIP, GamePort);
-            GameService game = new GameService(m_accounts, SERVER_ID);
+            GameService game = new GameService(m_accounts, SERVER_ID, m_settings);
             StartAccepting(m_loginListener, login.Serve);
             StartAccepting(m_gameListener, game.Serve);
         }

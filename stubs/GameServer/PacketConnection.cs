@@ -150,9 +150,20 @@ namespace GameServer
             m_client.Dispose();
         }
 
+        // Another character's session may push to this socket too.
         private void Write(byte[] buf, int length)
         {
-            m_stream.Write(buf, 0, length);
+            lock (m_stream)
+                m_stream.Write(buf, 0, length);
+        }
+
+        /// <summary>A command with its parameters and a body (kind 4), as CSPlayer.OnCommandWithVariableLengthString reads it.</summary>
+        public void SendCommandWithBody(VariableStringPacket_Parameter param, byte[] body, long ownerId)
+        {
+            int outlength;
+            byte[] buf = new byte[VarParser.MAX_PACKETSIZE];
+            VarParser.MakeCommandPacketWithVariableLenString(param, body.Length, body, out outlength, buf, VarOwnerType.VAROWNER_USER, ownerId);
+            Write(buf, outlength);
         }
 
         private bool Fill(byte[] buf, int offset, int count)

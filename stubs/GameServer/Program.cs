@@ -27,6 +27,7 @@
 //   PCCOMMAND_CG_REQ_CHC_LOGIN (sent on GC_LOAD): varint AID, varint auth code -> checked, no answer
 //   The lobby's other requests (loading complete, login mail) are logged; the client waits for
 //   no answer to them.
+// The jobs' requests: each GameService.*.cs file lists at its top the requests it answers.
 // Accounts and the characters made live in memory for the run, or in the --accounts file.
 using System;
 using System.Threading;

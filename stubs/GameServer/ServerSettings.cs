@@ -14,6 +14,15 @@ namespace GameServer
         public int LoginServerPort;
         public string GameServerIP;
         public int GameServerPort;
+        // Every key of the file, for the stand-in's own settings (a new character's start...).
+        public Dictionary<string, string> Values = new Dictionary<string, string>();
+
+        /// <summary>A setting of the stand-in's, or the default when the file has none.</summary>
+        public string Get(string key, string fallback = "")
+        {
+            string value;
+            return Values.TryGetValue(key, out value) && value.Length > 0 ? value : fallback;
+        }
 
         public static ServerSettings Load(string path)
         {
@@ -32,6 +41,7 @@ namespace GameServer
             }
 
             ServerSettings settings = new ServerSettings();
+            settings.Values = values;
             settings.LoginServerPort = int.Parse(Get(values, "LoginServerPort"));
             settings.GameServerIP = Get(values, "GameServerIP");
             settings.GameServerPort = int.Parse(Get(values, "GameServerPort"));
