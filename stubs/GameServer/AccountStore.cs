@@ -25,6 +25,27 @@ namespace GameServer
         public long LastServerId;
         // The player's own vars (PlayerDR ids), sent in the USERINFO category.
         public SortedDictionary<long, long> PlayerVars = new SortedDictionary<long, long>();
+        // The objects of the player's nation (NATION_PAR1 1), by their key var (22004 commander,
+        // 22012 item, 22016 quest...) and object id, each with its vars; all are sent at load.
+        public SortedDictionary<long, SortedDictionary<long, SortedDictionary<long, long>>> NationObjects = new SortedDictionary<long, SortedDictionary<long, SortedDictionary<long, long>>>();
+        public long LastObjectId;
+
+        /// <summary>The objects of one key var, made empty the first time.</summary>
+        public SortedDictionary<long, SortedDictionary<long, long>> Objects(long keyVar)
+        {
+            SortedDictionary<long, SortedDictionary<long, long>> objects;
+            if (!NationObjects.TryGetValue(keyVar, out objects))
+                NationObjects[keyVar] = objects = new SortedDictionary<long, SortedDictionary<long, long>>();
+            return objects;
+        }
+
+        /// <summary>Adds an object with a new id of this account's; returns the id.</summary>
+        public long AddObject(long keyVar, SortedDictionary<long, long> vars)
+        {
+            long id = Aid * 100000 + ++LastObjectId;
+            Objects(keyVar)[id] = vars;
+            return id;
+        }
     }
 
     /// <summary>

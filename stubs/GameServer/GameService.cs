@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using DralaTec;
 using LanvoTra;
@@ -42,6 +43,13 @@ namespace GameServer
                     m_onNewCharacter.Add(method);
             }
             m_onLoad.Sort((a, b) => a.GetCustomAttribute<OnLoadAttribute>().Order.CompareTo(b.GetCustomAttribute<OnLoadAttribute>().Order));
+        }
+
+        /// <summary>The player's vars again (USERINFO), after money or level changed.</summary>
+        public void SendPlayerVars(Session session)
+        {
+            VarDataPair key = new VarDataPair { Var = (long)PlayerInfoVar.USERINFO_PAR4, Value = session.Account.Aid };
+            session.Connection.SendCategorized(session.Account.Aid, key, key, m_accounts.PlayerVarsOf(session.Account));
         }
 
         /// <summary>The session of a character connected now, or null.</summary>
@@ -166,8 +174,7 @@ namespace GameServer
             connection.SendData(myVars, VarOwnerType.VAROWNER_USER, account.Aid);
 
             // The client reads only the first key of this category.
-            VarDataPair key = new VarDataPair { Var = (long)PlayerInfoVar.USERINFO_PAR4, Value = account.Aid };
-            connection.SendCategorized(account.Aid, key, key, m_accounts.PlayerVarsOf(account));
+            SendPlayerVars(session);
 
             // The player's nation (PlayerInfoManager.GetMyNation is nation 1), which the lobby
             // reads its quests and buildings from; none are held yet. The client drops a category
@@ -175,6 +182,12 @@ namespace GameServer
             VarDataPair nation = new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = 1 };
             VarDataPair nationOnly = new VarDataPair { Var = (long)NationVar.IMPERIAL_COMMANDER_TYPE, Value = 0 };
             connection.SendCategorized(account.Aid, nation, nationOnly, new SortedDictionary<long, long> { { (long)NationVar.IMPERIAL_COMMANDER_TYPE, 0 } });
+
+            List<KeyValuePair<long, KeyValuePair<long, SortedDictionary<long, long>>>> objects = m_accounts.Read(() =>
+                account.NationObjects.SelectMany(kind => kind.Value.Select(o => new KeyValuePair<long, KeyValuePair<long, SortedDictionary<long, long>>>(kind.Key,
+                    new KeyValuePair<long, SortedDictionary<long, long>>(o.Key, new SortedDictionary<long, long>(o.Value))))).ToList());
+            foreach (var o in objects)
+                session.SendNationObject(o.Key, o.Value.Key, o.Value.Value);
 
             foreach (MethodInfo load in m_onLoad)
                 load.Invoke(this, new object[] { session });
