@@ -4,4 +4,9 @@
 /// </summary>
 public class CSHUDController : UIManager2
 {
+    /// <summary>The HUD's message button: asks for the mail list; its answer opens the mailbox g2_7.</summary>
+    protected void OnClickMail()
+    {
+        CSGameConnector.Instance.RequestLoadMail();
+    }
 }

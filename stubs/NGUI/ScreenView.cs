@@ -6,8 +6,8 @@ using UnityEngine;
 public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
-    /// the UI roots, that holds active widgets), then the text of each active label and the sprite
-    /// name of each active sprite in it.</summary>
+    /// the UI roots, that holds active widgets), then the text of each active, enabled label and the
+    /// sprite name of each such sprite in it.</summary>
     public static string Describe()
     {
         var text = new StringBuilder();
@@ -28,7 +28,7 @@ public static class ScreenView
             return;
         }
         text.AppendLine("[" + go.name + "]");
-        foreach (UIWidget w in widgets)
+        foreach (UIWidget w in widgets.Where(w => w.enabled))
         {
             if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
             else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
