@@ -113,6 +113,12 @@ public class CSMailManager
         m_MailInven = mails.ConvertAll(m => m.GMB_EID);
     }
 
+    /// <summary>The mail IDs newest first, as InitMailInven last built them.</summary>
+    public List<long> GetMailInven()
+    {
+        return m_MailInven;
+    }
+
     public void DeleteMail(long mailID)
     {
         IsUpdateAlarm = m_MailH.Remove(mailID);

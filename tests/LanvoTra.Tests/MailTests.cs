@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Mail through the client's own windows (g2_7 mailbox, g2_9 one mail, g2_8 writing) against the
+/// game server stand-in: the welcome mail's gold taken, a mail written to another character.
+/// </summary>
+[Collection("engine")]
+public class MailTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+
+    public MailTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
+            "WelcomeMailText=Welcome", "WelcomeMailGold=1000" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static string RunUntil(Func<string, bool> done)
+    {
+        string screen = "";
+        for (int frame = 0; frame < 1500 && !done(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static void Click(string name) { GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
+
+    private static void Type(string name, string text) { GameObject.Find(name).GetComponent<UIInput>().value = text; }
+
+    [Fact]
+    public void WelcomeMailGoldIsTakenAndAMailReachesAnotherCharacter()
+    {
+        Account other = m_accounts.Register("other");
+        m_accounts.MakeCharacter(other, "Bob", false);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+
+        // The mailbox button's request: the welcome mail is listed from the system.
+        CSGameConnector.Instance.RequestLoadMail();
+        string screen = RunUntil(s => s.Contains("label g2_7_1_0_1_Text: Welcome"));
+        Assert.Contains("label g2_7_1_0_0_Sender: 시스템", screen);
+        Assert.Contains("label g2_7_1_0_3_Attached: 첨부", screen);
+
+        // Read it, take its gold: the mail is deleted after the move.
+        Click("g2_7_1_0_Mail");
+        screen = RunUntil(s => s.Contains("[g2_9]"));
+        Assert.Contains("label g2_9_1_4_0_Label: 받기", screen);
+        Click("g2_9_1_4_DeleteBtn");
+        screen = RunUntil(s => s.Contains("골드 1000") && !s.Contains("[g2_9]"));
+        Assert.Contains("label g2_1_1_2_Gold: 골드 1000", screen);
+        Assert.DoesNotContain("g2_7_1_0_1_Text: Welcome", screen);
+        Account me = m_accounts.Characters().First(a => a != other);
+        Assert.Empty(me.Mails);
+
+        // Writing: an empty receiver is warned of, then a mail to Bob is stored for him, filtered.
+        Click("g2_7_2_WriteBtn");
+        RunUntil(s => s.Contains("[g2_8]"));
+        Click("g2_8_1_4_SendMailBtn");
+        screen = RunUntil(s => s.Contains("받는 사람을 입력해 주세요."));
+        Assert.Contains("받는 사람을 입력해 주세요.", screen);
+        // Oneself (known from the own user info sent at load) is warned of too.
+        Type("g2_8_1_2_Receiver", me.CharacterName.ToUpper());
+        Click("g2_8_1_4_SendMailBtn");
+        Assert.Contains("자신에게는 편지를 보낼 수 없습니다.", RunUntil(s => s.Contains("자신에게는")));
+        Type("g2_8_1_2_Receiver", "Bob");
+        Type("g2_8_1_1_Input", "hello you darn fool");
+        Click("g2_8_1_4_SendMailBtn");
+        RunUntil(s => other.Mails.Count > 0);
+        Assert.Equal("hello you ??? fool", Assert.Single(other.Mails).Text.TrimEnd());
+    }
+}
