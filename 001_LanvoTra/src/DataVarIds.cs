@@ -1,8 +1,9 @@
 // Var ids of the data the game server sends. Ids read through the player data sit in the ranges
 // PlayerInfoManager routes by (items 1-22, commanders 101-184, nation 301-306, quests 801-813,
 // player 10001-10158, global 12201-12230, battle 14001-14019) and miss every id the code reads by
-// number; category ids (22xxx) are distinct, as the code dispatches on several holders at once.
-// Names that read the same value share its id.
+// number, except where a name reads the value the code reads by that number (item UID 2, TID 3,
+// slot 16; commander TID 132, troop type 125, reinforce 114); category ids (22xxx) are distinct,
+// as the code dispatches on several holders at once. Names that read the same value share its id.
 
 public enum ENUM_COMMANDERINFO
 {
@@ -13,7 +14,7 @@ public enum ENUM_COMMANDERINFO
 
 public enum CMDDataType
 {
-    CMD_CUR_TMOS = 107
+    CMD_CUR_TMOS = 125
 }
 
 /// <summary>
@@ -196,8 +197,8 @@ public enum GuildInfoIntType
 
 public enum ItemEnum
 {
-    ItemComponent_UID = 1,
-    ItemComponent_TID = 2,
+    ItemComponent_UID = 2,
+    ItemComponent_TID = 3,
     ItemComponent_PackingSort = 4
 }
 
@@ -247,16 +248,16 @@ public static class eTBLBuff
 /// </summary>
 public enum COMMAND_ID
 {
-    COMMAND_ID_ITEM_UID = 1,
-    COMMAND_ID_ITEM_TID = 2,
-    COMMAND_ID_ITEM_SLOT = 3,
+    COMMAND_ID_ITEM_UID = 2,
+    COMMAND_ID_ITEM_TID = 3,
+    COMMAND_ID_ITEM_SLOT = 16,
     COMMAND_ID_CMD_NUMBER_OF = 169,
     COMMAND_ID_CMD_PACKING = 170,
     COMMAND_ID_CMD_PRV_MASTER = 171,
     COMMAND_ID_CMD_PRV_MTRP_SKILL_INFO = 172,
     COMMAND_ID_CMD_TALENTS = 173,
     COMMAND_ID_CMD_TALENT_POINTS = 174,
-    COMMAND_ID_CMD_TID = 175,
+    COMMAND_ID_CMD_TID = 132,
     COMMAND_ID_CMD_UID = 177,
     COMMAND_ID_CMD_USES = 178,
     COMMAND_ID_GACHA_ITEM_AMOUNT = 22871,

@@ -39,8 +39,8 @@ namespace LanvoTra
         public enum ENUM_COMMANDER
         {
             LEVEL = 105,
-            CMD_ENCHANT = 140,
-            CMD_MOS = 162
+            CMD_ENCHANT = 114,
+            CMD_MOS = 125
         }
     }
 

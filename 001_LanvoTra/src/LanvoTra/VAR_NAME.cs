@@ -10,7 +10,7 @@ namespace LanvoTra
         public const long VARNAME_achievement = 10011;
         public const long VARNAME_cash = 10012;
         public const long VARNAME_chance_flag = 10013;
-        public const long VARNAME_cmd_tid = 10014;
+        public const long VARNAME_cmd_tid = 132;
         public const long VARNAME_curLeaderCmdBasic = 10084;
         public const long VARNAME_curLeaderCmdUID = 10003;
         public const long VARNAME_curOrder = 10015;
