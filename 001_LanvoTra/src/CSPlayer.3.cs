@@ -448,6 +448,17 @@ public partial class CSPlayer
             if (!GlobalVar.Instance.PopMyVar(GlobalVar.KeyType.first, out tPlayerID)) { return ; }
             if (!GlobalVar.Instance.PopMyVar(GlobalVar.KeyType.second, out tdungeonID)) { return ; }
             if (!GlobalVar.Instance.PopMyVar(GlobalVar.KeyType.third, out tplayerMaxHp)) { return ; }
+            // The dungeon's data came before this; a private dungeon and a guild area are
+            // played in their own scenes.
+            LanvoTra.PlayerData.Dungeon tMadeDungeon = LanvoTra.PlayerData.DungeonManager.Instance.GetDungeon(tdungeonID);
+            if (tMadeDungeon != null && tMadeDungeon.GetMode() == DUNGEON_TYPE.DT_PRIVATE)
+            {
+                TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.DUNGEON);
+            }
+            else if (tMadeDungeon != null && tMadeDungeon.GetMode() == DUNGEON_TYPE.Guild_Agit)
+            {
+                TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.GUILDAREA);
+            }
         }
             break;
         case PacketCommandID.PCCOMMANDID_GC_USER_ENTER_INSDUN_PAR2 :
@@ -559,6 +570,8 @@ public partial class CSPlayer
                     {
                         Debug.Log("Dungeon Clear");
                     }
+                    // The five reward choices (DELETE_INFO_RETURN_PDUN) fill empty slots.
+                    tDefaultDungeon.InitDunReturnType();
                     GuildManager.Instance.PDunClearTime = tdungeonEndTime;
                     // The delay is in milliseconds from the time of receipt. A delay of 5000 sets
                     // the deadline 5 seconds after now.

@@ -141,12 +141,12 @@ public enum TROOP_KEY
 }
 
 /// <summary>
-/// Var ids of a dungeon troop object.
+/// Var ids of a dungeon troop object (AID and CO_TPOS_ID as Dungeon.cs and CSG31_2.cs read them).
 /// </summary>
 public enum TROOPOBJECT_KEY
 {
-    AID = 22611,
-    CO_TPOS_ID = 22612,
+    AID = 16304,
+    CO_TPOS_ID = 16305,
     CO_TPOS_TYPE = 22613,
     DEAD_TIME = 22614,
     DEFENCE_STATE = 22615,
@@ -165,7 +165,7 @@ public enum eDunTroopObjectVar
 {
     IsNPCTroops = 22641,
     NPCSupplyPosition = 22642,
-    UserUID = 22611
+    UserUID = 16304
 }
 
 public enum VAR_NAME_CODE

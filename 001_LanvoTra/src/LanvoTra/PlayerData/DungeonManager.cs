@@ -144,11 +144,12 @@ namespace LanvoTra.PlayerData
             return CSPlayer.Instance.GetPlayerInfo(0).IsClearTroopsPos(reqNation, reqFormation);
         }
 
-        /// <summary>Redraws the private dungeon list from the table and the player's progress.</summary>
+        /// <summary>Asks for the private dungeon records; their SENDCOMPLETE_PDUN_RANK opens g22_1.</summary>
         public void RequestPrivateDunAllInfoList()
         {
-            if (TSingleton<UIPrefabManager>.Instance.IsUIManger("g22_1"))
-                TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", "g22_1", UIMessage.UI_UPDATE_PAR_GAMEOBJECT, 0, 0, "g22_1");
+            byte[] buf = new byte[VarParser.PACKETSIZE_64];
+            COutputBuffer cbuf = new COutputBuffer(buf);
+            CSGameConnector.Instance.SendSerialPacket((int)PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0, cbuf.Length(), buf);
         }
 
         public void RequestExitDungeon()

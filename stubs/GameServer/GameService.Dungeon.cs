@@ -1,0 +1,231 @@
+// Private dungeons (issue 17): the list, the dungeon channel entered on a clear, the reward
+// choice, and leaving a dungeon channel (also the guild area's exit).
+//   PCCOMMAND_CG_REQ_PDUN_RANK_VAR0 (g24_1's private dungeon tile), empty
+//     -> binary PCCOMMAND_GC_PDUNORDER_BIN: per dungeon the character cleared, varints dungeon
+//        TID, level, last time, best time, week best (ms)
+//     -> binary PCCOMMAND_GC_WEEK_PDUNORDER_BIN per dungeon anyone cleared: dungeon TID, then per
+//        character AID, level, last, best, week best, fastest first
+//     -> command PCCOMMANDID_GC_SENDCOMPLETE_PDUN_RANK (opens g22_1)
+//   A won battle started with a private dungeon's TID (DG_MODE 0): ClearPrivateDungeon
+//     -> the record, one entry of the day (player var 10049) used
+//     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
+//        DG_NAT_ID), 16103 the channel id; teams 1 and 2 (22201/22202, TROOP_KEY.TEAM); troop
+//        objects (22202 team / 22203 id): the player's, and one per formation of the nation
+//     -> args(AID, channel id, max HP) + PCCOMMANDID_GC_DUNGEON_MAKE (the DUNGEON scene)
+//     -> args(1, choice time ms, clear time ms) + PCCOMMANDID_GC_ONEND_DUNGEON_PAR3 (g22_4)
+//   PLAYERDUN_SELECT_RETURN: varint slot 0..4
+//     -> the slot's reward and the fixed returns (DG_RETURN_SILVER, DG_RETURN_ITEM x
+//        DG_RETURN_ITEM_COUNT) into the account: USERINFO, item objects
+//     -> per slot args(type, troop object of its taker, amount or item TID, slot, count) +
+//        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
+//   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
+//     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
+// Settings: PDunDailyEntries (entries a day, default 5), PDunChoiceMs (default 10000).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DralaTec;
+using LanvoTra;
+
+namespace GameServer
+{
+    public partial class GameService
+    {
+        private const long DUNGEON_OID_VAR = 16102;
+        private const long DUNGEON_ID_VAR = 16103;
+        private const long ITEM_TID_VAR = 2;
+
+        [OnNewCharacter]
+        void GivePDunEntries(Account account)
+        {
+            account.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = long.Parse(m_settings.Get("PDunDailyEntries", "5"));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0)]
+        void PDunRank(Session session, CInputBuffer request)
+        {
+            List<Account> characters = m_accounts.Characters();
+            byte[] mine = m_accounts.Read(() => Varints(session.Account.PDunRecords.SelectMany(r => RecordVarints(r.Key, r.Value))));
+            session.Connection.SendBinary(new VariableStringPacket_Parameter { commandID = (long)PacketCommandID.PCCOMMAND_GC_PDUNORDER_BIN }, mine);
+            List<long> cleared = m_accounts.Read(() => characters.SelectMany(c => c.PDunRecords.Keys).Distinct().OrderBy(k => k).ToList());
+            foreach (long tid in cleared)
+            {
+                byte[] week = m_accounts.Read(() => Varints(new[] { tid }.Concat(characters
+                    .Where(c => c.PDunRecords.ContainsKey(tid)).OrderBy(c => c.PDunRecords[tid].WeekBest)
+                    .SelectMany(c => RecordVarints(c.Aid, c.PDunRecords[tid])))));
+                session.Connection.SendBinary(new VariableStringPacket_Parameter { commandID = (long)PacketCommandID.PCCOMMAND_GC_WEEK_PDUNORDER_BIN }, week);
+            }
+            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_SENDCOMPLETE_PDUN_RANK);
+        }
+
+        private static IEnumerable<long> RecordVarints(long key, Account.PDunRecord record)
+        {
+            return new[] { key, record.Level, record.Time, record.Best, record.WeekBest };
+        }
+
+        private static byte[] Varints(IEnumerable<long> values)
+        {
+            List<long> list = values.ToList();
+            byte[] buf = new byte[list.Count * 10];
+            COutputBuffer output = new COutputBuffer(buf);
+            foreach (long value in list)
+                output.WriteVariant64(value);
+            return buf.Take(output.Length()).ToArray();
+        }
+
+        /// <summary>
+        /// A private dungeon cleared in clearMs: the record, then the dungeon channel (its teams
+        /// and troops from TroopsPosition), the scene and the clear. False when the TID is no
+        /// private dungeon, none of the nation's channel rows exists or no entry is left today.
+        /// </summary>
+        public bool ClearPrivateDungeon(Session session, long dungeonTID, long clearMs)
+        {
+            Dictionary<string, string> dungeon = ServerTables.Row("Dungeon", dungeonTID);
+            if (dungeon == null || ServerTables.Long(dungeon, "DG_MODE") != (long)DUNGEON_TYPE.PERSONAL)
+                return false;
+            long nation = ServerTables.Long(dungeon, "DG_NAT_ID");
+            Dictionary<string, string> channel = ServerTables.Rows("Dungeon").FirstOrDefault(row =>
+                ServerTables.Long(row, "DG_MODE") == (long)DUNGEON_TYPE.DT_PRIVATE && ServerTables.Long(row, "DG_NAT_ID") == nation);
+            if (channel == null)
+                return false;
+            long channelTID = long.Parse(channel.Values.First());
+            List<long> formations = ServerTables.Rows("TroopsPosition").Where(row => ServerTables.Long(row, "TPOS_NAT") == nation)
+                .Select(row => long.Parse(row.Values.First())).ToList();
+
+            Account account = session.Account;
+            bool entered = false;
+            m_accounts.Update(() =>
+            {
+                long entryVar = (long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT;
+                long left;
+                account.PlayerVars.TryGetValue(entryVar, out left);
+                if (left <= 0)
+                    return;
+                account.PlayerVars[entryVar] = left - 1;
+                Account.PDunRecord record;
+                if (!account.PDunRecords.TryGetValue(dungeonTID, out record))
+                    account.PDunRecords[dungeonTID] = record = new Account.PDunRecord { Best = long.MaxValue, WeekBest = long.MaxValue };
+                record.Level = account.PlayerVars.TryGetValue(AccountStore.PLAYER_LEVEL_VAR, out long level) ? level : 1;
+                record.Time = clearMs;
+                record.Best = Math.Min(record.Best, clearMs);
+                record.WeekBest = Math.Min(record.WeekBest, clearMs);
+                record.Clears++;
+                account.InDungeonTID = dungeonTID;
+                account.InDungeonId = account.Aid * 1000 + record.Clears % 1000;
+                account.InDungeonTroopId = account.InDungeonId * 100;
+                account.PDunChoices = RewardChoices(dungeon);
+                account.PDunChosen = -1;
+                entered = true;
+            });
+            if (!entered)
+                return false;
+            SendPlayerVars(session);
+
+            long dungeonId = account.InDungeonId;
+            long maxHp = 1000;
+            VarDataPair channelKey = new VarDataPair { Var = (long)DungeonVar.VAR_PLAY_CHANNEL__DUNGEONID_PAR1, Value = dungeonId };
+            session.Connection.SendCategorized(dungeonId, channelKey, channelKey,
+                new SortedDictionary<long, long> { { DUNGEON_OID_VAR, channelTID }, { DUNGEON_ID_VAR, dungeonId } });
+            foreach (DungeonTeamType team in new[] { DungeonTeamType.TEAM_PLAYER, DungeonTeamType.TEAM_ENEMY })
+                session.Connection.SendCategorized(dungeonId, channelKey, new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team },
+                    new SortedDictionary<long, long> { { (long)TROOP_KEY.TEAM, (long)team } });
+            SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_PLAYER, account.InDungeonTroopId, account.Aid, 0, maxHp);
+            for (int i = 0; i < formations.Count; i++)
+                SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_ENEMY, account.InDungeonTroopId + 1 + i, 0, formations[i], 0);
+            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, dungeonId, maxHp);
+            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, long.Parse(m_settings.Get("PDunChoiceMs", "10000")), clearMs);
+            return true;
+        }
+
+        /// <summary>A troop object in two parts: the ids the first commit reads (163xx), then its state (226xx).</summary>
+        private static void SendTroopObject(Session session, long dungeonId, DungeonTeamType team, long troopId, long aid, long formation, long hp)
+        {
+            VarDataPair teamKey = new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team };
+            VarDataPair objectKey = new VarDataPair { Var = (long)DungeonVar.VAR_OBJECT__SPRITEID_PAR1, Value = troopId };
+            session.Connection.SendCategorized(dungeonId, teamKey, objectKey,
+                new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation } });
+            session.Connection.SendCategorized(dungeonId, teamKey, objectKey, new SortedDictionary<long, long>
+            {
+                { (long)TROOPOBJECT_KEY.ID, troopId }, { (long)TROOPOBJECT_KEY.HP, hp }, { (long)TROOPOBJECT_KEY.HP_MAX, hp },
+                { (long)DungeonVar.VAR_YOURTEAM__PLAYERID_PAR1, aid },
+            });
+        }
+
+        /// <summary>Five slots from the dungeon's drops: its silver (OBJECT), then each DG_DROPITEM_n (ITEM), in turn.</summary>
+        private static List<long[]> RewardChoices(Dictionary<string, string> dungeon)
+        {
+            List<long[]> drops = new List<long[]>();
+            long silver = ServerTables.Long(dungeon, "DG_DROP_SILVER");
+            if (silver > 0)
+                drops.Add(new[] { (long)NikeShopItemType.OBJECT, silver, 1L });
+            for (int n = 1; dungeon.ContainsKey("DG_DROPITEM_" + n); n++)
+            {
+                long item = ServerTables.Long(dungeon, "DG_DROPITEM_" + n);
+                if (item > 0)
+                    drops.Add(new[] { (long)NikeShopItemType.ITEM, item, Math.Max(1, ServerTables.Long(dungeon, "DG_DROPITEM_COUNT_" + n)) });
+            }
+            List<long[]> choices = new List<long[]>();
+            for (int i = 0; i < 5 && drops.Count > 0; i++)
+                choices.Add(drops[(i * 2 + drops.Count / 2) % drops.Count]);
+            return choices;
+        }
+
+        [Answers(PacketCommandID.PLAYERDUN_SELECT_RETURN)]
+        void PDunSelectReturn(Session session, CInputBuffer request)
+        {
+            long slot = request.ReadVarint64();
+            Account account = session.Account;
+            List<long[]> choices = null;
+            List<long> newItems = new List<long>();
+            m_accounts.Update(() =>
+            {
+                if (account.InDungeonTID == 0 || account.PDunChosen >= 0 || slot < 0 || slot >= account.PDunChoices.Count)
+                    return;
+                Dictionary<string, string> dungeon = ServerTables.Row("Dungeon", account.InDungeonTID);
+                long[] chosen = account.PDunChoices[(int)slot];
+                long silver = ServerTables.Long(dungeon, "DG_RETURN_SILVER");
+                if (chosen[0] == (long)NikeShopItemType.OBJECT)
+                    silver += chosen[1];
+                else
+                    newItems.AddRange(GiveItems(account, chosen[1], chosen[2]));
+                newItems.AddRange(GiveItems(account, ServerTables.Long(dungeon, "DG_RETURN_ITEM"), ServerTables.Long(dungeon, "DG_RETURN_ITEM_COUNT")));
+                account.PlayerVars.TryGetValue(VAR_NAME.VARNAME_silver, out long had);
+                account.PlayerVars[VAR_NAME.VARNAME_silver] = had + Math.Max(0, silver);
+                account.PDunChosen = slot;
+                choices = account.PDunChoices.ToList();
+            });
+            if (choices == null)
+                return;
+            SendPlayerVars(session);
+            foreach (long id in newItems)
+                session.SendNationObject((long)NationVar.ITEM_AID, id, m_accounts.Read(() => new SortedDictionary<long, long>(account.Objects((long)NationVar.ITEM_AID)[id])));
+            for (int i = 0; i < choices.Count; i++)
+                session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN,
+                    choices[i][0], i == slot ? account.InDungeonTroopId : 0, choices[i][1], i, choices[i][2]);
+        }
+
+        /// <summary>count items of that TID (none for 0) as item objects; their ids.</summary>
+        private static List<long> GiveItems(Account account, long itemTID, long count)
+        {
+            List<long> ids = new List<long>();
+            for (long i = 0; itemTID > 0 && i < count; i++)
+                ids.Add(account.AddObject((long)NationVar.ITEM_AID, new SortedDictionary<long, long> { { ITEM_TID_VAR, itemTID } }));
+            return ids;
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1)]
+        void LeaveDungeonChannel(Session session, CInputBuffer request)
+        {
+            Account account = session.Account;
+            m_accounts.Update(() =>
+            {
+                account.InDungeonTID = 0;
+                account.InDungeonId = 0;
+                account.PDunChoices.Clear();
+                account.PDunChosen = -1;
+                LeaveGuildAgit(account);
+            });
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1, output => output.WriteVariant64(1));
+        }
+    }
+}
