@@ -33,10 +33,12 @@ namespace LanvoTra
         MoneyType_SE = 220,
         MoneyType_Set = 221,
         MoneyType_StarCandy = 222,
-        MoneyType_CannedBean = 223,
-        MoneyType_CoconutGrove = 224,
-        MoneyType_Star = 225,
-        MoneyType_ShootingStar = 226,
+        // The names CSPlayer.GetMoneyByType reads silver, silver check, gold and gold with event
+        // gold under.
+        MoneyType_CannedBean = SILVER,
+        MoneyType_CoconutGrove = SILVER_CHECK,
+        MoneyType_Star = GOLD,
+        MoneyType_ShootingStar = GOLD_MIX,
         MT_GOLD = 227
     }
 }
