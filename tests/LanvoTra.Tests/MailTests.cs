@@ -36,6 +36,10 @@ public class MailTests : IDisposable
         CSLoginConnector.Instance.Disconnect();
         CSGameConnector.Instance.Disconnect();
         EngineLoop.Reset();
+        // The player's data lives in singletons: the next test logs in afresh.
+        CSPlayer.Instance.Init();
+        CSUsersInfo.Instance.Init();
+        CSMailManager.Instance.ResetMailBasicInfo();
         m_server.Dispose();
         Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
         File.Delete(m_settings);
@@ -57,6 +61,17 @@ public class MailTests : IDisposable
 
     private static void Type(string name, string text) { GameObject.Find(name).GetComponent<UIInput>().value = text; }
 
+    /// <summary>The message whose popup is open (known by its number), the popup then closed.</summary>
+    private static string ShownMessage()
+    {
+        UIManager2 popup = Enumerable.Range(1, 4).Select(i => TSingleton<UIPrefabManager>.Instance.GetUIManager("Internal/UI/2D/9999_" + i + "_popup")).FirstOrDefault(w => w != null);
+        Assert.NotNull(popup);
+        long number = popup.GetComponent<UIContents>().GetKeyname();
+        TSingleton<UIPrefabManager>.Instance.UIDelete(popup.name);
+        return new[] { "SYS_MAIL_WARN_RECEIVE_USER", "SYS_MAIL_WARN_NO_SELFMAIL" }
+            .FirstOrDefault(id => CSVDataParser.Instance.GetCSVIntData("MessageSystem", "MESGS_NUMBER", id) == number);
+    }
+
     [Fact]
     public void WelcomeMailGoldIsTakenAndAMailReachesAnotherCharacter()
     {
@@ -65,8 +80,8 @@ public class MailTests : IDisposable
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         RunUntil(s => s.Contains("[g2_1]"));
 
-        // The mailbox button's request: the welcome mail is listed from the system.
-        CSGameConnector.Instance.RequestLoadMail();
+        // The lobby's mail button: the welcome mail is listed from the system.
+        Click("g2_1_1_5_MessageBtn");
         string screen = RunUntil(s => s.Contains("label g2_7_1_0_1_Text: Welcome"));
         Assert.Contains("label g2_7_1_0_0_Sender: 시스템", screen);
         Assert.Contains("label g2_7_1_0_3_Attached: 첨부", screen);
@@ -86,12 +101,11 @@ public class MailTests : IDisposable
         Click("g2_7_2_WriteBtn");
         RunUntil(s => s.Contains("[g2_8]"));
         Click("g2_8_1_4_SendMailBtn");
-        screen = RunUntil(s => s.Contains("받는 사람을 입력해 주세요."));
-        Assert.Contains("받는 사람을 입력해 주세요.", screen);
+        Assert.Equal("SYS_MAIL_WARN_RECEIVE_USER", ShownMessage());
         // Oneself (known from the own user info sent at load) is warned of too.
         Type("g2_8_1_2_Receiver", me.CharacterName.ToUpper());
         Click("g2_8_1_4_SendMailBtn");
-        Assert.Contains("자신에게는 편지를 보낼 수 없습니다.", RunUntil(s => s.Contains("자신에게는")));
+        Assert.Equal("SYS_MAIL_WARN_NO_SELFMAIL", ShownMessage());
         Type("g2_8_1_2_Receiver", "Bob");
         Type("g2_8_1_1_Input", "hello you darn fool");
         Click("g2_8_1_4_SendMailBtn");
