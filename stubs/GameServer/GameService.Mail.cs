@@ -4,21 +4,22 @@
 //   at load: PCCOMMAND_CS_USER_UPDATE_CHARACTER_NAME_BIN1 serial: varint AID, unicode name (the
 //     player's own user info, which g2_8 checks the receiver against)
 //   PCCOMMAND_CG_REQ_BASICINFO_PAR1: varint AID -> the same name packet for that character
-//   PCCOMMAND_CG_REQ_MAIL_LOGIN_BIN_VAR1: varint 0 -> one PCCOMMAND_GC_ACKLOAD_MAIL_BIN_VAR per mail
+//   PCCOMMAND_CG_REQ_MAIL_LOGIN_BIN_VAR1: varint 0 -> the senders' names (as above), one PCCOMMAND_GC_ACKLOAD_MAIL_BIN_VAR per mail
 //     (varints id, type, sender AID, unix time, read, money type, commander TID, item TID, par1
 //     (the money's amount), par2-4, unicode text), then PCCOMMAND_GC_ACK_GETALLMAIL_COMPLETE_VAR0
 //   PCCOMMAND_CG_REQ_MAIL_BIN_VAR1: varint 0 -> the rows, then args(count) + command
 //     PCCOMMANDID_GC_SENDCOMPLETE_MAILLIST_PAR1 (opens g2_7)
 //   PCCOMMAND_CG_REQ_MAIL_RECV_BIN_VAR1: varint mail id -> marked read, no answer
 //   PCCOMMAND_CG_REQ_MAIL_SND_BIN_VAR3: unicode receiver, varint type (0 player, 1 guild master),
-//     unicode text -> stored for the character of that name, command PCCOMMANDID_GC_SEND_MAIL_SUCCESS,
-//     and a receiver online gets its row and ACK_GETALLMAIL_COMPLETE; an unknown name, oneself or
-//     a guild master (the stand-in keeps no guilds) -> command PCCOMMANDID_GC_SEND_MAIL_FAIL
+//     unicode text -> stored for the character of that name (type 1: the master of the sender's
+//     guild), command PCCOMMANDID_GC_SEND_MAIL_SUCCESS, and a receiver online gets the sender's
+//     name, its row and ACK_GETALLMAIL_COMPLETE; an unknown name, oneself or no guild master ->
+//     command PCCOMMANDID_GC_SEND_MAIL_FAIL
 //   PCCOMMAND_CB_REQ_MAIL_DEL_BIN_VAR1: varint mail id -> args(id) + command PCCOMMANDID_GC_DELETE_MAIL_PAR1
 //   PCCOMMAND_CG_REQ_MAIL_MOVE_BIN_VAR2: varint mail id, varint kind (1 money type 20, 2 money type
-//     10, 3 item, 4 commander) -> the attachment into the account (gold/cash in USERINFO, the item
-//     or commander as a nation object), then PCCOMMAND_GC_ACK_REQUEST_MOVE_ATTATCHED_DATA_BIN_VAR4:
-//     varints mail id, TID (or amount), 0, 0 (the client then deletes the mail)
+//     10, 3 item, 4 commander) -> the attachment into the account (gold/cash in USERINFO and
+//     PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0 to redraw the HUD, the item or commander as a nation
+//     object), then PCCOMMAND_GC_ACK_REQUEST_MOVE_ATTATCHED_DATA_BIN_VAR4: varints mail id, TID (or amount), 0, 0 (the client then deletes the mail)
 // A new character gets the welcome mail of the settings: WelcomeMailText, WelcomeMailGold.
 using System;
 using System.Collections.Generic;
@@ -98,6 +99,13 @@ namespace GameServer
         private List<Mail> SendMailRows(Session session)
         {
             List<Mail> mails = m_accounts.Read(() => session.Account.Mails.ToList());
+            // The senders' names first, so the rows show them.
+            foreach (long sender in mails.Select(m => m.SrcAid).Where(aid => aid > 0).Distinct())
+            {
+                Account of = m_accounts.FindCharacter(sender);
+                if (of != null)
+                    SendName(session, of);
+            }
             foreach (Mail mail in mails)
                 SendMailRow(session, mail);
             return mails;
@@ -130,7 +138,11 @@ namespace GameServer
             string receiverName = request.ReadUnicodeString();
             long type = request.ReadVarint64();
             string text = request.ReadUnicodeString();
-            Account receiver = type == 0 ? m_accounts.FindCharacter(-1, receiverName) : null;
+            Account me = session.Account;
+            // The guild master's mail comes addressed to "system": it goes to the master of the
+            // sender's guild (Account.Guild.cs).
+            Account receiver = type == 0 ? m_accounts.FindCharacter(-1, receiverName)
+                : m_accounts.Characters().FirstOrDefault(a => me.GuildId > 0 && a.GuildId == me.GuildId && a.GuildDuty == 1);
             if (receiver == null || receiver == session.Account)
             {
                 session.SendCommand(PacketCommandID.PCCOMMANDID_GC_SEND_MAIL_FAIL);
@@ -146,6 +158,7 @@ namespace GameServer
             Session online = Online(receiver.Aid);
             if (online != null)
             {
+                SendName(online, session.Account);
                 SendMailRow(online, mail);
                 online.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_GETALLMAIL_COMPLETE_VAR0);
             }
@@ -211,7 +224,10 @@ namespace GameServer
             if (objectVars != null)
                 session.SendNationObject(objectKey, objectId, objectVars);
             else
+            {
                 SendPlayerVars(session);
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0);
+            }
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_REQUEST_MOVE_ATTATCHED_DATA_BIN_VAR4, output =>
             {
                 output.WriteVariant64(id);
