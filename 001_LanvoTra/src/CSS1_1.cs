@@ -68,6 +68,8 @@ public class CSS1_1 : UIManager2
 		EventButtonAdder("s1_1_3_5_1_BG", "OnClick_s1_1_3_Group_BG", 6);
 
 		EventButtonAdder("s1_1_2_3_TypeBtn", "OnClick_s1_1_2_3_TypeBtn");
+		// The input's send: what it holds goes to the chat (an empty one sends nothing).
+		EventButtonAdder("s1_1_2_4_SendBtn", "Request_Chat");
 
 		EventButtonAdder("s1_1_4_0_ExitBtn", "OnClick_s1_1_4_0_ExitBtn");
 	}

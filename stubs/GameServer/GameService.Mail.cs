@@ -6,7 +6,8 @@
 //   PCCOMMAND_CG_REQ_BASICINFO_PAR1: varint AID -> the same name packet for that character
 //   PCCOMMAND_CG_REQ_MAIL_LOGIN_BIN_VAR1: varint 0 -> the senders' names (as above), one PCCOMMAND_GC_ACKLOAD_MAIL_BIN_VAR per mail
 //     (varints id, type, sender AID, unix time, read, money type, commander TID, item TID, par1
-//     (the money's amount), par2-4, unicode text), then PCCOMMAND_GC_ACK_GETALLMAIL_COMPLETE_VAR0
+//     (the money's amount), par2-4, unicode text), then PCCOMMAND_GC_ACK_GETALLMAIL_COMPLETE_VAR0,
+//     then the chat's welcome line (GameService.Chat.cs)
 //   PCCOMMAND_CG_REQ_MAIL_BIN_VAR1: varint 0 -> the rows, then args(count) + command
 //     PCCOMMANDID_GC_SENDCOMPLETE_MAILLIST_PAR1 (opens g2_7)
 //   PCCOMMAND_CG_REQ_MAIL_RECV_BIN_VAR1: varint mail id -> marked read, no answer
@@ -116,6 +117,7 @@ namespace GameServer
         {
             SendMailRows(session);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_GETALLMAIL_COMPLETE_VAR0);
+            SendChatWelcome(session);
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_MAIL_BIN_VAR1)]

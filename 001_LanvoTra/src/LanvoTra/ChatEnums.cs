@@ -11,7 +11,7 @@ namespace LanvoTra
     public enum ChannelNumber
     {
         Normal = 1,
-        Whisper = 2,
+        Whisper = 999,
         System = 3,
         GM = 4,
         World = 5,

@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using LanvoTra;
+
+/// <summary>
+/// Chat through the client's own windows (s1_7 bubble, s1_1 chat) against the game server
+/// stand-in: the welcome line opens the bubble, a typed line comes back filtered, a name opens s1_3.
+/// </summary>
+[Collection("engine")]
+public class ChatServerTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+
+    public ChatServerTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
+            "ChatWelcome=Hello there" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        CSPlayer.Instance.Init();
+        CSUsersInfo.Instance.Init();
+        CSChatManager.Instance.Release();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static string RunUntil(Func<string, bool> done)
+    {
+        string screen = "";
+        for (int frame = 0; frame < 1500 && !done(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static void Click(string name) { GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
+
+    [Fact]
+    public void TypedLineIsEchoedFilteredAndItsNameOpensThePlayerCard()
+    {
+        Account other = m_accounts.Register("other");
+        m_accounts.MakeCharacter(other, "Bob", false);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        string screen = RunUntil(s => s.Contains("Hello there"));
+        Assert.Contains("label s1_7_0_1_0_Label:", screen);
+
+        Click("s1_7_0_Center");
+        RunUntil(s => s.Contains("[s1_1]"));
+        // An empty line is not sent; a line with a banned word comes back with it replaced.
+        Click("s1_1_2_4_SendBtn");
+        GameObject.Find("s1_1_2_2_Group").GetComponent<UIInput>().value = "you darn fool";
+        Click("s1_1_2_4_SendBtn");
+        screen = RunUntil(s => s.Contains("???"));
+        string chat = screen.Substring(screen.IndexOf("label s1_1_1_1_0_0_Label"));
+        Assert.Contains("you ??? fool", chat);
+        Assert.DoesNotContain("darn", chat);
+        // The welcome line and this one: the empty one never came back.
+        Assert.Equal(2, CSChatManager.Instance.GetChatOutputString(CSEnum.CHAT.OUTPUT_TYPE.ALL).Split('\n').Length);
+
+        // A name in a line is a link to that player's card.
+        CSChatManager.Instance.OnClicked_ChatLInk(other.Aid + "|0|0|0");
+        screen = RunUntil(s => s.Contains("[s1_3]"));
+        Assert.Contains("[s1_3]", screen);
+    }
+}
