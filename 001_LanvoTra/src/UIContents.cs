@@ -14,9 +14,23 @@ public class UIContents : MonoBehaviour
 
     public bool HasKey() { return m_HasKey; }
 
-    public long GetKeyname() { return m_KeyName; }
+    public long GetKeyname() { UIContents keyed = Keyed(); return keyed == null ? 0 : keyed.m_KeyName; }
 
-    public long GetKeyValue() { return m_KeyValue; }
+    public long GetKeyValue() { UIContents keyed = Keyed(); return keyed == null ? 0 : keyed.m_KeyValue; }
+
+    /// <summary>This control if it has a key, else the nearest parent with one (its row or its window).</summary>
+    private UIContents Keyed()
+    {
+        for (Transform t = transform; t != null; t = t.parent)
+        {
+            UIContents contents = t.GetComponent<UIContents>();
+            if (contents != null && contents.m_HasKey)
+            {
+                return contents;
+            }
+        }
+        return null;
+    }
 
     /// <summary>A parameter of a reuse grid's cell; an unset one reads as DEF_INIT_VALUE.</summary>
     public long GetParam(int a_Index)

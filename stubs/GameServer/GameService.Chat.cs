@@ -11,8 +11,9 @@
 //   PCCOMMAND_CG_SEND_CHATWHISPER_BIN_VAR1: unicode name, unicode text -> PCCOMMAND_GC_CHAT_WHISPER
 //     to that character (if connected) and back to the sender: varints channel 999, sender AID,
 //     unicode sender name, varints 0, 0, receiver AID, unicode receiver name, unicode text
-//   PCCOMMAND_CG_REQ_CHATLINK_USER_PAR1: varint AID -> that character's name (as
-//     GameService.Mail.cs sends it), then PCCOMMAND_GC_CHATLINK_INFO_USER_VAR1: varint AID (s1_3)
+//   PCCOMMAND_CG_REQ_CHATLINK_USER_PAR1: varint AID -> that character's name, vars, commanders and
+//     items (as GameService.Duel.cs sends them), then PCCOMMAND_GC_CHATLINK_INFO_USER_VAR1: varint
+//     AID (s1_3, which shows that character's leader commander)
 using System.Linq;
 using DralaTec;
 using LanvoTra;
@@ -85,7 +86,7 @@ namespace GameServer
             Account of = m_accounts.FindCharacter(request.ReadVarint64());
             if (of == null)
                 return;
-            SendName(session, of);
+            SendOtherPlayer(session, of);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_CHATLINK_INFO_USER_VAR1, output => output.WriteVariant64(of.Aid));
         }
     }

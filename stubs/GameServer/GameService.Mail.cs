@@ -184,9 +184,8 @@ namespace GameServer
             long kind = request.ReadVarint64();
             Account account = session.Account;
             long tid = 0;
-            long objectKey = 0;
-            long objectId = 0;
-            SortedDictionary<long, long> objectVars = null;
+            long itemTid = 0;
+            long commanderTid = 0;
             bool moved = false;
             m_accounts.Update(() =>
             {
@@ -203,28 +202,25 @@ namespace GameServer
                 }
                 else if (kind == 3 && mail.ItemTid > 0)
                 {
-                    tid = mail.ItemTid;
-                    objectKey = (long)NationVar.ITEM_AID;
-                    objectVars = new SortedDictionary<long, long> { { (long)COMMAND_ID.COMMAND_ID_ITEM_TID, tid } };
+                    tid = itemTid = mail.ItemTid;
                     mail.ItemTid = 0;
                 }
                 else if (kind == 4 && mail.CommanderTid > 0)
                 {
-                    tid = mail.CommanderTid;
-                    objectKey = (long)NationVar.COMMANDER_AID;
-                    objectVars = new SortedDictionary<long, long> { { (long)COMMAND_ID.COMMAND_ID_CMD_TID, tid } };
+                    tid = commanderTid = mail.CommanderTid;
                     mail.CommanderTid = 0;
                 }
                 else
                     return;
-                if (objectVars != null)
-                    objectId = account.AddObject(objectKey, objectVars);
                 moved = true;
             });
             if (!moved)
                 return;
-            if (objectVars != null)
-                session.SendNationObject(objectKey, objectId, objectVars);
+            // Items and commanders as GameService.Commanders.cs gives them.
+            if (itemTid > 0)
+                GiveItem(session, itemTid, 1);
+            else if (commanderTid > 0)
+                GiveCommander(session, commanderTid);
             else
             {
                 SendPlayerVars(session);

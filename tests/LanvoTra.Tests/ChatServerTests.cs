@@ -64,6 +64,8 @@ public class ChatServerTests : IDisposable
     {
         Account other = m_accounts.Register("other");
         m_accounts.MakeCharacter(other, "Bob", false);
+        long bobsCommander = new GameService(m_accounts, LocalServer.SERVER_ID).GiveCommander(other, 1001);
+        other.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = bobsCommander;
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         string screen = RunUntil(s => s.Contains("Hello there"));
         Assert.Contains("label s1_7_0_1_0_Label:", screen);
@@ -84,6 +86,12 @@ public class ChatServerTests : IDisposable
         // A name in a line is a link to that player's card.
         CSChatManager.Instance.OnClicked_ChatLInk(other.Aid + "|0|0|0");
         screen = RunUntil(s => s.Contains("[s1_3]"));
-        Assert.Contains("[s1_3]", screen);
+        Assert.Contains("label s1_3_1_6_UserName: Bob", screen);
+
+        // Its info button shows that player's commanders.
+        Click("s1_3_2_InfoBtn");
+        screen = RunUntil(s => s.Contains("g25_1_1_0_0_Name: " + CSCMDBasicInfo.Instance.GetCMDName(bobsCommander)));
+        Assert.Contains("label g25_1_0_1_Name: Bob", screen);
+        Assert.Contains("g25_1_1_0_0_Name: " + CSCMDBasicInfo.Instance.GetCMDName(bobsCommander), screen);
     }
 }

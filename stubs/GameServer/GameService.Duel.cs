@@ -1,0 +1,82 @@
+// Stand-in for the game's login and game server
+//
+// The player card s1_3 and field duels (CSS1_3, CSS1_6, CSS1_8). Every request is serial:
+//   PCCOMMAND_CG_REQ_OTHERPLAYERINFO_CMD_ITEM_PAR1: varint AID -> that character's name, its vars
+//     (kind 6 USERINFO owned by that AID), its commanders and items (kind 6 NATION 1 owned by that
+//     AID), then args(AID) + command PCCOMMAND_GC_ACK_OTHERPLAYERINFO_CMD_ITEM_PAR1 (opens g25_1)
+//   504 (s1_3's duel): varint target AID -> the target, if connected: args(requester AID) + command
+//     PCCOMMAND_GC_NOTIFY_DUEL_PAR1 (s1_6); else, or oneself, the requester gets
+//     PCCOMMAND_GC_REQ_DUEL_FAIL_VAR0 (closes s1_8)
+//   REQ_GUILD_MAIL_RESULT (s1_6 refuse): varint requester, varint 1; PCCOMMAND_CG_VALIDATE_REQUEST_USER_ANSWER
+//     (refused by the player's setting): varint requester, varint 2 -> the requester gets
+//     PCCOMMAND_GC_DENY_DUEL_VAR2: varint refuser AID, varint reason
+//   AGIT_DESTROY_REQ (s1_8 cancel): varint target -> the target gets PCCOMMAND_GC_CANCEL_DUEL_VAR1:
+//     varint requester AID
+using System.Collections.Generic;
+using System.Linq;
+using DralaTec;
+using LanvoTra;
+
+namespace GameServer
+{
+    public partial class GameService
+    {
+        private const PacketCommandID REQ_DUEL = (PacketCommandID)504;
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_OTHERPLAYERINFO_CMD_ITEM_PAR1)]
+        private void AnswerOtherPlayerInfo(Session session, CInputBuffer request)
+        {
+            Account of = m_accounts.FindCharacter(request.ReadVarint64());
+            if (of == null)
+                return;
+            SendOtherPlayer(session, of);
+            session.SendCommand(PacketCommandID.PCCOMMAND_GC_ACK_OTHERPLAYERINFO_CMD_ITEM_PAR1, of.Aid);
+        }
+
+        /// <summary>Another character's name, vars, commanders and items, owned by its AID (s1_3 and g25_1 read them).</summary>
+        private void SendOtherPlayer(Session session, Account of)
+        {
+            SendName(session, of);
+            VarDataPair info = new VarDataPair { Var = (long)PlayerInfoVar.USERINFO_PAR4, Value = of.Aid };
+            session.Connection.SendCategorized(of.Aid, info, info, m_accounts.PlayerVarsOf(of));
+            VarDataPair nation = new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = 1 };
+            var objects = m_accounts.Read(() => new[] { (long)NationVar.COMMANDER_AID, (long)NationVar.ITEM_AID }
+                .SelectMany(key => of.Objects(key).Select(o => (key, o.Key, new SortedDictionary<long, long>(o.Value)))).ToList());
+            foreach (var (key, id, vars) in objects)
+                session.Connection.SendCategorized(of.Aid, nation, new VarDataPair { Var = key, Value = id }, vars);
+        }
+
+        [Answers(REQ_DUEL)]
+        private void AnswerDuel(Session session, CInputBuffer request)
+        {
+            long target = request.ReadVarint64();
+            Session other = target == session.Account.Aid ? null : Online(target);
+            if (other == null)
+            {
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_REQ_DUEL_FAIL_VAR0);
+                return;
+            }
+            other.SendCommand(PacketCommandID.PCCOMMAND_GC_NOTIFY_DUEL_PAR1, session.Account.Aid);
+        }
+
+        [Answers(PacketCommandID.REQ_GUILD_MAIL_RESULT)]
+        [Answers(PacketCommandID.PCCOMMAND_CG_VALIDATE_REQUEST_USER_ANSWER)]
+        private void AnswerDuelRefused(Session session, CInputBuffer request)
+        {
+            Session requester = Online(request.ReadVarint64());
+            long reason = request.ReadVarint64();
+            requester?.SendSerial(PacketCommandID.PCCOMMAND_GC_DENY_DUEL_VAR2, output =>
+            {
+                output.WriteVariant64(session.Account.Aid);
+                output.WriteVariant64(reason);
+            });
+        }
+
+        [Answers(PacketCommandID.AGIT_DESTROY_REQ)]
+        private void AnswerDuelCancelled(Session session, CInputBuffer request)
+        {
+            Online(request.ReadVarint64())?.SendSerial(PacketCommandID.PCCOMMAND_GC_CANCEL_DUEL_VAR1,
+                output => output.WriteVariant64(session.Account.Aid));
+        }
+    }
+}
