@@ -18,9 +18,18 @@ public class CSG2_3 : UIManager2
         "g2_3_4_1_EventBtn", "g2_3_4_4_SpecialShop", "g2_3_5_1_Toggle",
     };
 
-    // The special-mission group shown by the special shop: the conversion card (its own billing
-    // TID in g29_4, and the shop badge's daily test).
+    // The special-mission group of the events (g41_1's own group), and the special shop's daily
+    // group, the conversion card (its own billing TID in g29_4, the shop badge's daily test).
+    private const long EVENT_GID = 100;
     private const long SPECIAL_SHOP_GID = 300;
+
+    // The window of each special-mission group (the missing g29_1 hub listed them): g41_1, g29_4
+    // and g29_7 name theirs (100, 300, 700); the others take the remaining windows in order.
+    private static readonly Dictionary<long, string> SPECIAL_MISSION_WINDOW = new Dictionary<long, string>
+    {
+        { 100, "g41_1" }, { 200, "g29_2" }, { 300, "g29_4" }, { 400, "g29_3" },
+        { 500, "g29_5" }, { 600, "g29_6" }, { 700, "g29_7" },
+    };
 
     protected override void InitUIManager()
     {
@@ -75,10 +84,22 @@ public class CSG2_3 : UIManager2
         TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
     }
 
-    // The guild's own area, entered as a dungeon channel.
+    // The guild's own area, entered as a dungeon channel; inside it, the guild skill the badge
+    // counts (a usable one not in use).
     void OnClick_g2_3_3_5_GuildBtn()
     {
-        LanvoTra.PlayerData.GuildManager.Instance.Request_CreateGuildAgit();
+        LanvoTra.PlayerData.GuildManager guild = LanvoTra.PlayerData.GuildManager.Instance;
+        if (TSingleton<CSSceneManager>.Instance.eCurrentScene != eGameScene.GUILDAREA)
+        {
+            guild.Request_CreateGuildAgit();
+            return;
+        }
+        List<long> skills = guild.GetListUsableGuildSkill();
+        long skillTID = skills.Find(tid => !guild.IsUsingGuildSkill(tid));
+        if (skillTID > 0)
+        {
+            TSingleton<UIPrefabManager>.Instance.UIValOpen("g1_32", 0, skillTID);
+        }
     }
 
     // Spirit summon: the odds of the first summon row.
@@ -124,19 +145,37 @@ public class CSG2_3 : UIManager2
         TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.JEWELNATION);
     }
 
-    // The events: the nation's first special mission.
+    // The events: their own special mission window.
     void OnClick_g2_3_4_1_EventBtn()
     {
-        List<long> groups = CSPlayer.Instance.GetPlayerNation().GetSpecialMissionGIDList();
-        if (groups.Count > 0)
-        {
-            TSingleton<UIPrefabManager>.Instance.UIValOpen("g29_2", 0, groups[0]);
-        }
+        OpenSpecialMission(EVENT_GID);
     }
 
+    // The other special missions (not the events' 100 or 900): the first with a reward to gain,
+    // else the first, else the daily conversion card.
     void OnClick_g2_3_4_4_SpecialShop()
     {
-        TSingleton<UIPrefabManager>.Instance.UIValOpen("g29_4", 0, SPECIAL_SHOP_GID);
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        List<long> groups = nation.GetSpecialMissionGIDList();
+        groups.Remove(EVENT_GID);
+        groups.Remove(900);
+        long gid = groups.Find(g => nation.IsRewardExistGainTID(g));
+        OpenSpecialMission(gid > 0 ? gid : groups.Count > 0 ? groups[0] : SPECIAL_SHOP_GID);
+    }
+
+    void OpenSpecialMission(long a_GID)
+    {
+        string window;
+        if (!SPECIAL_MISSION_WINDOW.TryGetValue(a_GID, out window))
+        {
+            return;
+        }
+        UIManager2 ui = TSingleton<UIPrefabManager>.Instance.UIValOpen(window, 0, a_GID);
+        CSG41_1 g41_1 = ui as CSG41_1;
+        if (g41_1 != null)
+        {
+            g41_1.InitUI(true);
+        }
     }
     #endregion
 

@@ -175,6 +175,11 @@ public class CSG9_1 : UIManager2
 								TSingleton<UIPrefabManager>.Instance.UIValOpen("g9_5", listKey, cmdID, false);
 							}
 							break;
+						// The shop's own offers (an item or money) have their purchase popup g9_2.
+						case NikeShopItemType.NS_ITEM:
+						case NikeShopItemType.NS_MONEY:
+							TSingleton<UIPrefabManager>.Instance.UIValOpen("g9_2", listKey, selectShopItem.GetProductID(), false);
+							break;
 					}
 				}
 			}

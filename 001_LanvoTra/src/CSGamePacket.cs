@@ -395,7 +395,14 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 
 	public void OnRcv_PCCOMMAND_GC_FREEWARINFO_BIN(int dataLength, byte[] DataBuf) { }
 	public void OnRcv_PCCOMMAND_GC_FREEWAR_DETAILINFO_BIN(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0() { Refresh("g24_1"); }
+	// The free-war info is in: its board (g23_2) shows the latest season's ranking.
+	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0()
+	{
+		Refresh("g24_1");
+		CSG23_2 g23_2 = TSingleton<UIPrefabManager>.Instance.UIOpen("g23_2") as CSG23_2;
+		if (g23_2 != null)
+			g23_2.UpdateScrollList();
+	}
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARDETAILINFO_PAR1(long seasonNum) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_APPLYING_FREEWAR_VAR1(long result) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWAR_ONBOARD_BIN_VAR0() { Refresh("g24_1"); }
