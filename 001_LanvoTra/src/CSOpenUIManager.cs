@@ -1,8 +1,8 @@
 /// <summary>
 /// Opens the lobby's windows for the way the player came back to it (the sub scene): the base
 /// lobby windows g2_1 to g2_5 always, then the screen the sub scene names - the world map
-/// (g10_1), the formation (g10_5), the commander list (g3_1), the inventory (g4_9), the shop
-/// (g9_1), or the screen of the mode whose battle just ended.
+/// (g10_1), the formation (g10_5), the commander list (g3_1), the inventory (g4_9), the cash
+/// store, or the screen of the mode whose battle just ended.
 /// </summary>
 public class CSOpenUIManager : TSingleton<CSOpenUIManager>
 {
@@ -42,20 +42,35 @@ public class CSOpenUIManager : TSingleton<CSOpenUIManager>
     public void OnOpenUI_Squard_Curr_Lose() { Open("g10_5"); }
     public void OnOpenUI_Squard_Prev_Lose() { Open("g10_5"); }
 
-    // After a lost battle, the screen the player chose to get stronger with.
-    public void OnOpenUI_BATTLE_LOSE_SHOP() { Open("g9_1"); }
+    // After a lost battle, the screen the player chose to get stronger with: the cash store
+    // (as the special missions' charge buttons open it), the inventory, the commander list.
+    public void OnOpenUI_BATTLE_LOSE_SHOP() { TSingleton<CSUIManagerUtils>.Instance.OpenStore(BillingShopType.CASH, ShopListType.DEFAULT, true); }
     public void OnOpenUI_BATTLE_LOSE_INVENTORY() { Open("g4_9"); }
-    public void OnOpenUI_BATTLE_LOSE_NORMAL_COMMANDER() { Open("g3_1"); }
-    public void OnOpenUI_BATTLE_LOSE_COMBAT_COMMANDER() { Open("g3_1"); }
-    public void OnOpenUI_BATTLE_LOSE_SPECIAL_COMMANDER() { Open("g3_1"); }
+    public void OnOpenUI_BATTLE_LOSE_NORMAL_COMMANDER() { OpenCommanderList(); }
+    public void OnOpenUI_BATTLE_LOSE_COMBAT_COMMANDER() { OpenCommanderList(); }
+    public void OnOpenUI_BATTLE_LOSE_SPECIAL_COMMANDER() { OpenCommanderList(); }
     public void OnOpenUI_BATTLE_LOSE_PROPERTY() { Open("g4_9"); }
 
-    // Back to the mode's own screen after its battle.
-    public void OnOpenUI_BATTLE_END_DAILYDUNGEON() { Open("g27_1"); }
-    public void OnOpenUI_BATTLE_END_DUEL() { Open("g49_1"); }
-    public void OnOpenUI_BATTLE_END_MANTOMAN() { Open("g49_1"); }
-    public void OnOpenUI_BATTLE_END_FREEWAR() { Open("g23_2"); }
-    public void OnOpenUI_BATTLE_END_PDUNGEON() { Open("g22_1"); }
+    private static void OpenCommanderList()
+    {
+        CSG3_1 g3_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g3_1") as CSG3_1;
+        if (g3_1 != null)
+            g3_1.OnOpenUI(CSEnum.COMMANDER.WINDOW_TYPE.NONE);
+    }
+
+    // Back to the mode's own screen after its battle, opened as the mode's own code opens it: the
+    // daily dungeon as g24_1's tile does, the others by the request whose answer opens them (the
+    // man-to-man ranking g49_1, the free-war board g23_2, the private dungeons g22_1).
+    public void OnOpenUI_BATTLE_END_DAILYDUNGEON()
+    {
+        CSG27_1 g27_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g27_1", true, false) as CSG27_1;
+        if (g27_1 != null)
+            g27_1.InitDailyDungeon();
+    }
+    public void OnOpenUI_BATTLE_END_DUEL() { TSingleton<CSGamePacket>.Instance.OnReq_PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0(); }
+    public void OnOpenUI_BATTLE_END_MANTOMAN() { TSingleton<CSGamePacket>.Instance.OnReq_PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0(); }
+    public void OnOpenUI_BATTLE_END_FREEWAR() { TSingleton<CSGamePacket>.Instance.OnReq_PCCOMMAND_CG_REQUEST_FREEWARBASICINFO_PAR0(); }
+    public void OnOpenUI_BATTLE_END_PDUNGEON() { LanvoTra.PlayerData.DungeonManager.Instance.RequestPrivateDunAllInfoList(); }
 
     /// <summary>A full-screen window takes the top HUD bar over.</summary>
     public void OnOpenUI_TopHUD(UIManager2 owner, HUDType type)
