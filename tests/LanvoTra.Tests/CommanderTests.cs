@@ -22,6 +22,8 @@ public class CommanderTests : IDisposable
     public CommanderTests()
     {
         EngineLoop.Reset();
+        // A new process's player: the tests before this one logged in within this process.
+        CSPlayer.Instance.Init();
         GameTables.Load();
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
         m_server = new LocalServer(ServerSettings.Parse(File.ReadAllLines(shipped).Select(line =>
