@@ -1,5 +1,6 @@
 // The host's part: the first scene's object, the frame loop, and the user's input.
-// Input lines: "click NAME" (OnClick to the named control, as NGUI sends it), "type NAME TEXT"
+// Input lines: "click NAME" (OnClick to the named control, as NGUI sends it; else a tap on the GUI
+// button of that text drawn last frame), "type NAME TEXT"
 // (the named input's text), "screen" (what the screen shows), "quit".
 using System;
 using System.Collections.Concurrent;
@@ -32,6 +33,7 @@ public static class Program
                     case "quit": return;
                     case "screen": Console.Write(ScreenView.Describe()); break;
                     case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
+                    case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
                         target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
                     default: Console.WriteLine("? " + line); break;

@@ -14,9 +14,17 @@ public class UIContents : MonoBehaviour
 
     public bool HasKey() { return m_HasKey; }
 
-    public long GetKeyname() { return m_KeyName; }
+    public long GetKeyname() { UIContents window = WindowKey(); return window == null ? m_KeyName : window.m_KeyName; }
 
-    public long GetKeyValue() { return m_KeyValue; }
+    public long GetKeyValue() { UIContents window = WindowKey(); return window == null ? m_KeyValue : window.m_KeyValue; }
+
+    /// <summary>For a control without a key of its own, the UIContents of its window, if that has one.</summary>
+    private UIContents WindowKey()
+    {
+        UIManager2 window = m_HasKey ? null : GetComponentInParent<UIManager2>();
+        UIContents contents = window == null ? null : window.GetComponent<UIContents>();
+        return contents != null && contents != this && contents.m_HasKey ? contents : null;
+    }
 
     /// <summary>A parameter of a reuse grid's cell; an unset one reads as DEF_INIT_VALUE.</summary>
     public long GetParam(int a_Index)

@@ -30,6 +30,7 @@ public partial class UIManager2 : MonoBehaviour
     private bool m_IsInit;
     private long m_KeyName;
     private long m_KeyValue;
+    private bool m_IsRefreshPending;
 
     #region MonoBehaviour
     protected virtual void OnDestroy()
@@ -230,6 +231,24 @@ public partial class UIManager2 : MonoBehaviour
         }
     }
 
+    /// <summary>Takes the key now and refreshes the window on the next frame, unless it has been
+    /// refreshed whole by then.</summary>
+    internal void RefreshOnNextFrame(string a_Name, long a_KeyName, long a_KeyValue)
+    {
+        SetKey(a_KeyName, a_KeyValue);
+        m_IsRefreshPending = true;
+        StartCoroutine(RefreshPending(a_Name));
+    }
+
+    private System.Collections.IEnumerator RefreshPending(string a_Name)
+    {
+        yield return null;
+        if (m_IsRefreshPending)
+        {
+            OnMsg2(a_Name, UIMessage.UI_UPDATE, m_KeyName, m_KeyValue, a_Name);
+        }
+    }
+
     /// <summary>The window's key: the one it was opened (or last updated) with.</summary>
     private void SetKey(long a_KeyName, long a_KeyValue)
     {
@@ -263,6 +282,10 @@ public partial class UIManager2 : MonoBehaviour
         if (a_Root == null)
         {
             return;
+        }
+        if (a_Root == gameObject)
+        {
+            m_IsRefreshPending = false;
         }
         foreach (UIContents contents in a_Root.GetComponentsInChildren<UIContents>())
         {

@@ -45,7 +45,8 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
     private UIManager2 Open(string a_Name, bool a_HasKey, long a_KeyName, long a_KeyValue, bool a_IsStack, GameObject a_Root)
     {
         UIManager2 manager = GetUIManager(a_Name);
-        if (manager == null)
+        bool isNew = manager == null;
+        if (isNew)
         {
             GameObject go = TSingleton<CS2DAssetManager>.Instance.OpenGO(a_Name);
             manager = go == null ? null : go.GetComponent<UIManager2>();
@@ -73,7 +74,16 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
             m_UIStack.Add(a_Name);
         }
 
-        manager.OnMsg2(a_Name, UIMessage.UI_UPDATE, a_KeyName, a_KeyValue, a_Name);
+        // A new window takes its key now and its first refresh on the next frame, after its opener
+        // has handed it its data (a kept one is refreshed at once).
+        if (isNew)
+        {
+            manager.RefreshOnNextFrame(a_Name, a_KeyName, a_KeyValue);
+        }
+        else
+        {
+            manager.OnMsg2(a_Name, UIMessage.UI_UPDATE, a_KeyName, a_KeyValue, a_Name);
+        }
         manager.OnMsg2(a_Name, UIMessage.UI_OPEN_END, a_KeyName, a_KeyValue, a_Name);
         return manager;
     }

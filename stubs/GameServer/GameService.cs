@@ -170,7 +170,7 @@ namespace GameServer
             m_online[account.Aid] = session;
             List<VarDataPair> myVars = new List<VarDataPair>();
             myVars.Add(new VarDataPair { Var = (long)GlobalVar.MyVarName.ID, Value = account.Aid });
-            myVars.Add(new VarDataPair { Var = (long)GlobalVar.MyVarName.GM_MODE, Value = 0 });
+            myVars.Add(new VarDataPair { Var = (long)GlobalVar.MyVarName.GM_MODE, Value = account.Gm ? 1 : 0 });
             connection.SendData(myVars, VarOwnerType.VAROWNER_USER, account.Aid);
 
             // The client reads only the first key of this category.

@@ -7,13 +7,18 @@ public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
     /// the UI roots, that holds active widgets), then the text of each active label and the sprite
-    /// name of each active sprite in it.</summary>
+    /// name of each active sprite in it; then the GUI buttons drawn in the last frame's OnGUI pass.</summary>
     public static string Describe()
     {
         var text = new StringBuilder();
         foreach (GameObject root in EngineLoop.s_Objects.ToArray())
             if (!root.m_Destroyed && root.transform.parent == null && root.activeInHierarchy)
                 Describe(root, text);
+        if (GUI.DrawnButtons.Count > 0)
+        {
+            text.AppendLine("[OnGUI]");
+            foreach (var button in GUI.DrawnButtons) text.AppendLine("  button " + button.Key);
+        }
         return text.ToString();
     }
 

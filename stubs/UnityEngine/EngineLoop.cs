@@ -30,8 +30,8 @@ namespace UnityEngine
         #region Frame
         /// <summary>One frame: the clock moves by <paramref name="deltaTime"/> real seconds (scaled by
         /// Time.timeScale), then Start for new behaviours, the fixed steps that fell due (FixedUpdate, then
-        /// rigidbodies move by their velocity), Update, coroutines and invokes, LateUpdate, end-of-frame
-        /// coroutines, the destroys that fell due, and a scene switch that is allowed.</summary>
+        /// rigidbodies move by their velocity), Update, coroutines and invokes, LateUpdate, OnGUI (one pass,
+        /// answering the tap GUI.Press set), end-of-frame coroutines, the destroys that fell due, and a scene switch that is allowed.</summary>
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -53,6 +53,9 @@ namespace UnityEngine
             ResumeCoroutines(false);
             RunInvokes();
             foreach (Behaviour b in Live()) if (b.m_Started) Call(b, "LateUpdate");
+            GUI.BeginPass();
+            foreach (Behaviour b in Live()) if (b.m_Started) Call(b, "OnGUI");
+            GUI.EndPass();
             ResumeCoroutines(true);
             foreach (var pending in s_PendingDestroys.ToArray())
                 if (pending.Value <= Time.time)

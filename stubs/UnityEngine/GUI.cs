@@ -1,4 +1,4 @@
-// Stands in for Unity's immediate-mode GUI (GUI, GUIContent, GUIStyle, Font, Event): buttons (placed within the open groups and scroll views) answer the current mouse event; nothing is drawn.
+// Stands in for Unity's immediate-mode GUI (GUI, GUIContent, GUIStyle, Font, Event): buttons (placed within the open groups and scroll views) answer the current mouse event and are listed per OnGUI pass; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -111,15 +111,47 @@ namespace UnityEngine
         public static void Box(Rect position, GUIContent content) { }
         public static void Box(Rect position, GUIContent content, GUIStyle style) { }
 
-        public static bool Button(Rect position, string text) { return Clicked(position); }
-        public static bool Button(Rect position, GUIContent content) { return Clicked(position); }
-        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position); }
+        public static bool Button(Rect position, string text) { return Clicked(position, text); }
+        public static bool Button(Rect position, GUIContent content) { return Clicked(position, content.text); }
+        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position, content.text); }
+
+        #region OnGUI pass
+        private static List<KeyValuePair<string, Rect>> s_Drawing = new List<KeyValuePair<string, Rect>>();
+        private static List<KeyValuePair<string, Rect>> s_Drawn = new List<KeyValuePair<string, Rect>>();
+
+        /// <summary>The buttons drawn in the last frame's OnGUI pass: each one's text and place on the screen.</summary>
+        public static IList<KeyValuePair<string, Rect>> DrawnButtons { get { return s_Drawn.AsReadOnly(); } }
+
+        internal static void BeginPass() { s_Drawing = new List<KeyValuePair<string, Rect>>(); }
+
+        /// <summary>The pass's buttons become the drawn ones; the event it answered is spent.</summary>
+        internal static void EndPass()
+        {
+            s_Drawn = s_Drawing;
+            Event.current = null;
+        }
+
+        /// <summary>A tap on the button drawn last frame with this text: the next OnGUI pass gets a mouse
+        /// release at its centre. False if no such button was drawn.</summary>
+        public static bool Press(string text)
+        {
+            foreach (KeyValuePair<string, Rect> button in s_Drawn)
+                if (button.Key == text)
+                {
+                    Rect r = button.Value;
+                    Event.current = new Event { type = EventType.MouseUp, mousePosition = new Vector2(r.x + r.width / 2, r.y + r.height / 2) };
+                    return true;
+                }
+            return false;
+        }
+        #endregion
 
         /// <summary>True when the current event is a mouse release inside the rectangle.</summary>
-        private static bool Clicked(Rect r)
+        private static bool Clicked(Rect r, string text)
         {
             Event e = Event.current;
             r = new Rect(r.x + Origin.x, r.y + Origin.y, r.width, r.height);
+            s_Drawing.Add(new KeyValuePair<string, Rect>(text, r));
             return e != null && e.type == EventType.MouseUp && e.mousePosition.x >= r.x && e.mousePosition.x < r.x + r.width
                 && e.mousePosition.y >= r.y && e.mousePosition.y < r.y + r.height;
         }

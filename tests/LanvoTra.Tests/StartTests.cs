@@ -58,7 +58,7 @@ public class StartTests : IDisposable
     [Fact]
     public void GuestFirstRunRegistersAndReachesTheLobbyWithTheAccountsData()
     {
-        string screen = RunUntilScreenShows("[g2_1]");
+        string screen = RunUntilScreenShows("레벨 1");
 
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         Assert.Contains("label g2_1_1_1_Level: 레벨 1", screen);

@@ -24,6 +24,7 @@ public class UIFrameworkTests
     public void OpeningByNameBuildsTheViewAndTheKeyFillsTheControls()
     {
         var window = UI.UIValOpen("s2_1", (long)CSEnum.LOADING.WINDOW_TYPE.BG_BASE, (long)CSEnum.LOADING.ACTION_TYPE.FADE_IN);
+        EngineLoop.Step(0f);
 
         Assert.IsType<CSS2_1>(window);
         Assert.Same(window.transform.parent.gameObject, TSingleton<CS2DAssetManager>.Instance.UIMainRoot);
@@ -111,6 +112,7 @@ public class UIFrameworkTests
         File.WriteAllText(view, ".: GridWindow\nlist: UIGrid NGUIGridBuilder UIContents\nlist/row/row_Name: UILabel UIContents\nlist/row/row_Btn: UIButton UIContents\n");
 
         var window = (GridWindow)UI.UIOpen("test_grid");
+        EngineLoop.Step(0f);
         NGUIGridBuilder grid = window.GetUIGameObject("list").GetComponent<NGUIGridBuilder>();
 
         Assert.Equal(3, grid.GetChildCount());

@@ -29,6 +29,7 @@ public class UIWindowTests
     public void BuildingPopupShowsTheBuildingsTextsFromTheTables()
     {
         UIManager2 window = UI.UIValOpen("g13_2", 0, 7);
+        EngineLoop.Step(0f);
         Assert.Equal("Castle", Text(window, "g13_2_1_1_Label"));
         Assert.Equal("Icon_Castle", window.GetUIGameObject("g13_2_2_1_Icon").GetComponent<UISprite>().spriteName);
         Assert.Equal("Holds the lord", Text(window, "g13_2_3_1_Label"));
@@ -90,6 +91,7 @@ public class UIWindowTests
     public void AmountPickerTurnsTheSliderIntoAWholeCountOfAtLeastOne()
     {
         TSingleton<CSAmountController>.Instance.OnOpenUI(5, CSEnum.MONEY_TYPE.GOLD, 30, 10, null, null);
+        EngineLoop.Step(0f);
         UIManager2 window = UI.GetUIManager("AmountUI");
         UISlider slider = window.GetUIGameObject("AmountUI_3_2_2_2_Slider").GetComponent<UISlider>();
 
@@ -113,6 +115,7 @@ public class UIWindowTests
     {
         Shop shop = new Shop();
         TSingleton<CSAmountController>.Instance.OnOpenUI(5, CSEnum.MONEY_TYPE.NONE, 30, 10, shop, "Buy");
+        EngineLoop.Step(0f);
         CSAmountUI window = (CSAmountUI)UI.GetUIManager("AmountUI");
         window.GetUIGameObject("AmountUI_3_2_2_2_Slider").GetComponent<UISlider>().value = 1f;
 
