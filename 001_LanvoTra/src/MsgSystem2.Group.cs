@@ -26,10 +26,11 @@ public partial class MsgSystem2
         }
         long number = CSVDataParser.Instance.GetCSVIntData(MESSAGE_TABLE, "MESGS_NUMBER", a_ID);
         UIManager2 window = TSingleton<UIPrefabManager>.Instance.UIValOpen(POPUP_PATH + prefab, number, a_KeyValue, false);
-        CSMessageWindow_Type_1 textWindow = window as CSMessageWindow_Type_1;
-        if (textWindow != null)
+        // Each message window's text label is named after it: 9999_N_1_2_1_Label.
+        Transform text = window == null ? null : window.GetUIGameObject(prefab.Replace("_popup", "_1_2_1_Label"));
+        if (text != null && text.GetComponent<UILabel>() != null)
         {
-            textWindow.SetText(MakeMessage(a_ID, a_ContentList, a_KeyVar, a_KeyValue));
+            text.GetComponent<UILabel>().text = MakeMessage(a_ID, a_ContentList, a_KeyVar, a_KeyValue);
         }
     }
 

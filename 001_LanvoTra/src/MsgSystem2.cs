@@ -23,7 +23,8 @@ public partial class MsgSystem2 : TSingleton<MsgSystem2>
 
     /// <summary>
     /// A touched button answers the message: its window (named by the button's "9999_N" prefix)
-    /// closes.
+    /// closes. The confirm button (N_1_4) of a question (9999_2, 9999_4) then answers yes to the
+    /// window that asked, the shown one opened last, through its OnUpdateConfirm.
     /// </summary>
     public void OnButtonTouched(long a_TBLIndex, string a_Control)
     {
@@ -33,5 +34,10 @@ public partial class MsgSystem2 : TSingleton<MsgSystem2>
             return;
         }
         TSingleton<UIPrefabManager>.Instance.UIDelete(POPUP_PATH + parts[0] + "_" + parts[1] + "_popup");
+        UIManager2 asker = TSingleton<UIPrefabManager>.Instance.GetTopUIManager();
+        if ((parts[1] == "2" || parts[1] == "4") && a_Control.EndsWith("_1_4_Btn") && asker != null)
+        {
+            asker.gameObject.SendMessage("OnUpdateConfirm", null, SendMessageOptions.DontRequireReceiver);
+        }
     }
 }

@@ -10,6 +10,8 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
 {
     private readonly Dictionary<string, UIManager2> m_DicUI = new Dictionary<string, UIManager2>();
     private readonly List<string> m_UIStack = new List<string>();
+    // Every kept window's name, the last opened last.
+    private readonly List<string> m_OpenOrder = new List<string>();
 
     protected override void Awake()
     {
@@ -68,6 +70,8 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         }
         manager.gameObject.SetActive(true);
 
+        m_OpenOrder.Remove(a_Name);
+        m_OpenOrder.Add(a_Name);
         m_UIStack.Remove(a_Name);
         if (a_IsStack)
         {
@@ -128,6 +132,7 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
     {
         UIManager2 manager = GetUIManager(a_Name);
         RemoveUIStack(a_Name);
+        m_OpenOrder.Remove(a_Name);
         m_DicUI.Remove(a_Name);
         if (manager != null)
         {
@@ -180,6 +185,20 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
                 return manager;
             }
             m_DicUI.Remove(a_Name);
+        }
+        return null;
+    }
+
+    /// <summary>The shown window opened last, or null.</summary>
+    public UIManager2 GetTopUIManager()
+    {
+        for (int i = m_OpenOrder.Count - 1; i >= 0; i--)
+        {
+            UIManager2 manager = GetUIManager(m_OpenOrder[i]);
+            if (manager != null && manager.gameObject.activeSelf)
+            {
+                return manager;
+            }
         }
         return null;
     }
