@@ -2,7 +2,8 @@
 //
 // Commanders, items and squads (issue 15). A new character gets the settings' StartCommanders and
 // StartItems (comma-separated TIDs; "TID*N" gives N), the squads of groups 10, 20 and 30 with the first
-// of each chosen, the first commanders placed in squad 11, and the first commander as leader. At
+// of each chosen, the first commanders placed in squad 11, the first commander as leader, and
+// CommanderSlots / ItemSlots places for commanders and items. At
 // load the equipped items follow the commanders (category Commander_AID / ITEM_COMPONENT_AID).
 // Commanders are nation objects 22004 (vars: UID 177, TID 132, use 178, level 105, exp 117/118,
 // grade 112, reinforce 114, troop type 125, stats 135/137/138, skills 126-131), items 22012 (UID 2,
@@ -55,6 +56,8 @@ namespace GameServer
             }
             if (commanders.Count > 0)
                 account.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = commanders[0];
+            account.PlayerVars[(long)Resource.COMMANDER_SLOT_COUNT] = long.Parse(m_settings.Get("CommanderSlots", "30"));
+            account.PlayerVars[VAR_NAME.VARNAME_MAX_HAVE_EQUIP] = long.Parse(m_settings.Get("ItemSlots", "50"));
         }
 
         // "1001,1002*3": each TID once, or N times.

@@ -61,14 +61,19 @@ public class CommanderTests : IDisposable
         return Play(screen => screen.Contains("[g2_1]"));
     }
 
-    // As g49_1's squad button opens it: NONE, the squad group and its chosen squad, then SQUAD.
-    private static CSG3_1 OpenCommanderList(long squadGID = 10)
+    // As g49_1's squad button opens it: NONE, the squad group and its chosen squad, then the mode.
+    private static CSG3_1 OpenCommanderList(CSEnum.COMMANDER.WINDOW_TYPE mode = CSEnum.COMMANDER.WINDOW_TYPE.INFO, long squadGID = 10)
     {
         CSG3_1 g3_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g3_1", true, false) as CSG3_1;
         g3_1.OnOpenUI(CSEnum.COMMANDER.WINDOW_TYPE.NONE);
         g3_1.OnUpdateUI(squadGID, CSPlayer.Instance.myPlayerInfoManager.GetMyNation().GetCurrentSquadTID(squadGID));
-        g3_1.OnOpenUI(CSEnum.COMMANDER.WINDOW_TYPE.SQUAD);
+        g3_1.OnOpenUI(mode);
         return g3_1;
+    }
+
+    private static int CountStars(string row)
+    {
+        return row.Split('\n').Count(line => line.Contains("_3_Grade") && line.EndsWith(": Common_1033"));
     }
 
     [Fact]
@@ -82,5 +87,23 @@ public class CommanderTests : IDisposable
         Assert.Equal(10, CSItemBasicInfo.Instance.GetItemAmountTID(2006));
         Assert.Equal(11, nation.GetCurrentSquadTID(10));
         Assert.Equal(nation.GetCommanderIDList()[0], CSPlayer.Instance.GetLeaderCommander());
+    }
+
+    [Fact]
+    public void NewUserListsTheStartingCommandersInG3_1()
+    {
+        ToLobby();
+        OpenCommanderList();
+        string screen = Play(s => s.Contains("관우"), 100);
+
+        // Each row: its grade's stars, its level, its name (and the leader mark on the first).
+        string[] rows = screen.Substring(screen.IndexOf("[g3_1]")).Split("_0_BG: Commander_1025").Skip(1).ToArray();
+        Assert.Equal(6, rows.Length);
+        Assert.Contains("_10_Name: 관우", rows[0]);
+        Assert.Contains("_5_Level: Lv.1", rows[0]);
+        Assert.Contains("_7_Leader: UI_1388", rows[0]);
+        Assert.Equal(3, CountStars(rows[0]));
+        Assert.Contains("_10_Name: 황충", rows[4]);
+        Assert.Equal(1, CountStars(rows[4]));
     }
 }
