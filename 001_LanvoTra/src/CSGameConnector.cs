@@ -978,7 +978,8 @@ public class CSGameConnector : CSConnector2
 				{
 					PlayerInfoManager playerInfo = CSPlayer.Instance.GetPlayerInfo(OwnerID);
 
-					Commander commander = playerInfo.GetCommander(CatagorieSecond.Value);
+					// The first key names the commander, the second the item on it.
+					Commander commander = playerInfo.GetCommander(CatagorieFirst.Value);
 
 					if (commander != null && CatagorieSecond.Var == (long)CommanderVar.ITEM_COMPONENT_AID)
 					{

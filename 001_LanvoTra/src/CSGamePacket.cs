@@ -206,7 +206,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		return TSingleton<UIPrefabManager>.Instance.GetUIManager(window) as T;
 	}
 
-	// A commander changed: the list drops its picks and redraws, the detail window redraws.
+	// A commander changed: the list drops its picks and redraws, the detail window and its summary redraw.
 	void OnCommanderChanged()
 	{
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
@@ -215,8 +215,17 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g3_1.OnResetSelectData();
 			g3_1.OnUpdateSquad();
 		}
-		Refresh("g3_7");
+		Refresh("g3_7", "g3_30");
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
+	}
+
+	// The upgrade result (g7_4) plays on the commander, then puts its window back.
+	void OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE a_Type, long a_CmdUID)
+	{
+		OnCommanderChanged();
+		CSG7_4 g7_4 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g7_4", 0, a_CmdUID, false) as CSG7_4;
+		if (g7_4 != null)
+			g7_4.OnOpen(a_Type);
 	}
 
 	// An item changed: the item lists and the commander detail redraw.
@@ -259,8 +268,8 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive: commanders
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderChanged(); }
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderChanged(); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_REINFORCE, cmdUID); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_EVOLUTION, cmdUID); }
 	public void OnRcv_PCCOMMAND_GC_CMD_COMPOSE_COMPLETE_BIN_1(long cmdTID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_AWAKEN_CMD_BIN_1(long cmdUID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_INIT_MOS_BIN_VAR1(long cmdUID) { OnCommanderChanged(); }

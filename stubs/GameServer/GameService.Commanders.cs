@@ -10,6 +10,28 @@
 // TID 3, enchant 6, amount 11, slot 16), squads 22010 (squad 503, chosen 504, positions 505-516).
 // Other jobs give commanders and items with GiveCommander / GiveItem (Account under the store's
 // lock, or Session: changed and sent now).
+// Requests ("->" the answer; a request that names what the account doesn't hold changes nothing):
+//   CG_REQ_CMDREINFORCE_BIN_7: varint cmd UID, varint count, count x varint material UID
+//     -> the materials' exp (Exp table: what took them to their level, and their own exp) goes to
+//        the commander, who rises a level whenever its exp reaches the next level's; categorised
+//        commander, then per material args (nation 1, UID) + DELETE_COMMANDER; serial
+//        ACK_REQ_CMDREINFORCE_BIN_3: varint cmd UID
+//   CG_REQ_CMDEVO_BIN_7: same payload, as many materials as the commander's grade -> grade + 1,
+//     materials deleted; serial ACK_REQ_CMDEVO_BIN_1: varint cmd UID
+//   CG_REQ_CMD_COMPOSE_BIN_2: varint cmd UID, varint material UID -> both go, a commander of the
+//     next grade comes (the Commander table's first of that grade, else the same TID); serial
+//     CMD_COMPOSE_COMPLETE_BIN_1: varint its TID
+//   CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1: varint squad TID -> the squad chosen in its group
+//     (categorised squads); serial ACK_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1: varint squad TID
+//   CG_REQ_CHANGE_LEADER_CMD_BIN_VAR1: varint cmd UID -> player var 10003; serial
+//     CHANGED_LEADER_CMD_BIN_VAR1: varint cmd UID
+//   CG_EQUIPITEM_BIN_VAR3: varint cmd UID, varint item UID, varint slot -> the item leaves the
+//     inventory (serial DELETED_ITEM_BIN_VAR2: varint UID) for the commander (categorised
+//     Commander_AID), the slot's former item goes back (args cmd, item + UNEQUIP_ITEM_FROM_COMMANDER,
+//     categorised item); serial GC_EQUIPITEM_BIN_VAR2: varint cmd UID, slot, item UID
+//   CG_REQ_DMT_ITEM_BIN_VAR11: varint count, count x varint item UID -> each item goes (off its
+//     commander first) with DELETED_ITEM_BIN_VAR2 and gives its ITEM_IMPROVE_REQ_SILVER in silver
+//     (player vars again); serial END_DMT_ITEM_BIN_0
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,6 +110,314 @@ namespace GameServer
                 new VarDataPair { Var = (long)PlayerInfoVar.Commander_AID, Value = cmdUID },
                 new VarDataPair { Var = (long)CommanderVar.ITEM_COMPONENT_AID, Value = vars[(long)ItemEnum.ItemComponent_TID] }, vars);
         }
+
+        #region Commander requests
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CMDREINFORCE_BIN_7)]
+        private void Reinforce(Session session, CInputBuffer request)
+        {
+            long cmdUID = request.ReadVarint64();
+            List<long> materials = ReadList(request);
+            ChangeCommander(session, cmdUID, materials, (account, target) =>
+            {
+                long gained = 0;
+                foreach (long material in materials)
+                {
+                    SortedDictionary<long, long> vars = Commanders(account)[material];
+                    long grade = vars[(long)ENUMLIST.CMD_EVOLUTION];
+                    for (long level = 1; level < vars[(long)ENUMLIST.Lv]; ++level)
+                        gained += ExpToNextLevel(grade, level);
+                    gained += vars[(long)ENUMLIST.CMDEXP] + ExpToNextLevel(grade, 1);
+                }
+                long targetGrade = target[(long)ENUMLIST.CMD_EVOLUTION];
+                long exp = target[(long)ENUMLIST.CMDEXP] + gained;
+                long needed;
+                while ((needed = ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv])) > 0 && exp >= needed
+                    && ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv] + 1) > 0)
+                {
+                    exp -= needed;
+                    target[(long)ENUMLIST.Lv] += 1;
+                }
+                target[(long)ENUMLIST.CMDEXP] = exp;
+                target[(long)ENUMLIST.CMDREQ_EXP] = ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv]);
+                return true;
+            });
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_REQ_CMDREINFORCE_BIN_3, output => output.WriteVariant64(cmdUID));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CMDEVO_BIN_7)]
+        private void Evolve(Session session, CInputBuffer request)
+        {
+            long cmdUID = request.ReadVarint64();
+            List<long> materials = ReadList(request);
+            ChangeCommander(session, cmdUID, materials, (account, target) =>
+            {
+                long grade = target[(long)ENUMLIST.CMD_EVOLUTION];
+                if (materials.Count != grade || grade >= CSReadOnly.DEF_CMD_EVOLUTION_GRADE_MAX)
+                    return false;
+                target[(long)ENUMLIST.CMD_EVOLUTION] = grade + 1;
+                target[(long)ENUMLIST.CMDREQ_EXP] = ExpToNextLevel(grade + 1, target[(long)ENUMLIST.Lv]);
+                return true;
+            });
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_REQ_CMDEVO_BIN_1, output => output.WriteVariant64(cmdUID));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CMD_COMPOSE_BIN_2)]
+        private void Compose(Session session, CInputBuffer request)
+        {
+            long cmdUID = request.ReadVarint64();
+            long materialUID = request.ReadVarint64();
+            long newTID = 0;
+            ChangeCommander(session, cmdUID, new List<long> { materialUID }, (account, target) =>
+            {
+                long grade = target[(long)ENUMLIST.CMD_EVOLUTION] + 1;
+                Dictionary<string, string> row = ServerTables.Rows("Commander").FirstOrDefault(r => ServerTables.Long(r, "CMD_GRADE") == grade);
+                newTID = row != null ? ServerTables.Long(row, "CMD_TID") : target[(long)COMMAND_ID.COMMAND_ID_CMD_TID];
+                return true;
+            });
+            if (newTID != 0)
+            {
+                // The commander itself is used up too; the new one takes its place.
+                foreach (long gone in RemoveCommanders(session, new List<long> { cmdUID }))
+                    session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DELETE_COMMANDER, 1, gone);
+                GiveCommander(session, newTID);
+            }
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_CMD_COMPOSE_COMPLETE_BIN_1, output => output.WriteVariant64(newTID));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1)]
+        private void ChangeSquad(Session session, CInputBuffer request)
+        {
+            long squadTID = request.ReadVarint64();
+            long group = squadTID / 10 * 10;
+            List<KeyValuePair<long, SortedDictionary<long, long>>> squads = new List<KeyValuePair<long, SortedDictionary<long, long>>>();
+            m_accounts.Update(() =>
+            {
+                SortedDictionary<long, SortedDictionary<long, long>> all = session.Account.Objects((long)NationVar.FORMTAION_AID);
+                if (!all.ContainsKey(squadTID))
+                    return;
+                for (long squad = group + 1; squad <= group + 3; ++squad)
+                {
+                    if (!all.ContainsKey(squad))
+                        continue;
+                    all[squad][SQUAD_CHOSEN_VAR] = squad == squadTID ? 1 : 0;
+                    squads.Add(new KeyValuePair<long, SortedDictionary<long, long>>(squad, new SortedDictionary<long, long>(all[squad])));
+                }
+            });
+            foreach (KeyValuePair<long, SortedDictionary<long, long>> squad in squads)
+                session.SendNationObject((long)NationVar.FORMTAION_AID, squad.Key, squad.Value);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1, output => output.WriteVariant64(squadTID));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CHANGE_LEADER_CMD_BIN_VAR1)]
+        private void ChangeLeader(Session session, CInputBuffer request)
+        {
+            long cmdUID = request.ReadVarint64();
+            bool held = false;
+            m_accounts.Update(() =>
+            {
+                held = Commanders(session.Account).ContainsKey(cmdUID);
+                if (held)
+                    session.Account.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = cmdUID;
+            });
+            if (held)
+                SendPlayerVars(session);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_CHANGED_LEADER_CMD_BIN_VAR1, output => output.WriteVariant64(cmdUID));
+        }
+
+        private static SortedDictionary<long, SortedDictionary<long, long>> Commanders(Account account)
+        {
+            return account.Objects((long)NationVar.COMMANDER_AID);
+        }
+
+        private static List<long> ReadList(CInputBuffer request)
+        {
+            List<long> list = new List<long>();
+            for (long count = request.ReadVarint64(), i = 0; i < count; ++i)
+                list.Add(request.ReadVarint64());
+            return list;
+        }
+
+        /// <summary>
+        /// A change of one commander that uses others up: when the account holds the commander and
+        /// every material (none the commander itself), the change runs on the commander's vars and,
+        /// if it takes, the materials go; the commander is sent, then each material's deletion.
+        /// </summary>
+        private void ChangeCommander(Session session, long cmdUID, List<long> materials, Func<Account, SortedDictionary<long, long>, bool> change)
+        {
+            SortedDictionary<long, long> sent = null;
+            m_accounts.Update(() =>
+            {
+                SortedDictionary<long, SortedDictionary<long, long>> commanders = Commanders(session.Account);
+                if (!commanders.ContainsKey(cmdUID) || materials.Count == 0 || materials.Distinct().Count() != materials.Count
+                    || materials.Any(m => m == cmdUID || !commanders.ContainsKey(m)))
+                    return;
+                SortedDictionary<long, long> target = new SortedDictionary<long, long>(commanders[cmdUID]);
+                if (!change(session.Account, target))
+                    return;
+                commanders[cmdUID] = target;
+                sent = new SortedDictionary<long, long>(target);
+            });
+            if (sent == null)
+                return;
+            session.SendNationObject((long)NationVar.COMMANDER_AID, cmdUID, sent);
+            foreach (long gone in RemoveCommanders(session, materials))
+                session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DELETE_COMMANDER, 1, gone);
+        }
+
+        /// <summary>
+        /// Commanders leave the account: out of their squads (sent), their items back to the
+        /// inventory (sent), the leader passed to another. Returns those removed.
+        /// </summary>
+        private List<long> RemoveCommanders(Session session, List<long> uids)
+        {
+            List<long> removed = new List<long>();
+            List<KeyValuePair<long, SortedDictionary<long, long>>> squads = new List<KeyValuePair<long, SortedDictionary<long, long>>>();
+            List<Tuple<long, long, SortedDictionary<long, long>>> unequipped = new List<Tuple<long, long, SortedDictionary<long, long>>>();
+            bool leaderChanged = false;
+            m_accounts.Update(() =>
+            {
+                Account account = session.Account;
+                foreach (long uid in uids)
+                {
+                    if (!Commanders(account).Remove(uid))
+                        continue;
+                    removed.Add(uid);
+                    foreach (KeyValuePair<long, SortedDictionary<long, long>> squad in account.Objects((long)NationVar.FORMTAION_AID))
+                    {
+                        bool placed = false;
+                        foreach (long var in squad.Value.Keys.Where(v => v >= 505 && v <= 516 && squad.Value[v] == uid).ToList())
+                        {
+                            squad.Value[var] = 0;
+                            placed = true;
+                        }
+                        if (placed)
+                            squads.Add(new KeyValuePair<long, SortedDictionary<long, long>>(squad.Key, squad.Value));
+                    }
+                    SortedDictionary<long, SortedDictionary<long, long>> items;
+                    if (account.EquippedItems.TryGetValue(uid, out items))
+                    {
+                        account.EquippedItems.Remove(uid);
+                        foreach (KeyValuePair<long, SortedDictionary<long, long>> item in items)
+                        {
+                            item.Value[(long)COMMAND_ID.COMMAND_ID_ITEM_SLOT] = 0;
+                            account.Objects((long)NationVar.ITEM_AID)[item.Key] = item.Value;
+                            unequipped.Add(Tuple.Create(uid, item.Key, new SortedDictionary<long, long>(item.Value)));
+                        }
+                    }
+                    long leader;
+                    if (account.PlayerVars.TryGetValue(VAR_NAME.VARNAME_curLeaderCmdUID, out leader) && leader == uid)
+                    {
+                        account.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = Commanders(account).Keys.FirstOrDefault();
+                        leaderChanged = true;
+                    }
+                }
+                squads = squads.Select(s => new KeyValuePair<long, SortedDictionary<long, long>>(s.Key, new SortedDictionary<long, long>(s.Value))).ToList();
+            });
+            foreach (KeyValuePair<long, SortedDictionary<long, long>> squad in squads)
+                session.SendNationObject((long)NationVar.FORMTAION_AID, squad.Key, squad.Value);
+            foreach (var item in unequipped)
+            {
+                session.SendCommand(PacketCommandID.PCCOMMANDID_GC_UNEQUIP_ITEM_FROM_COMMANDER, item.Item1, item.Item2);
+                session.SendNationObject((long)NationVar.ITEM_AID, item.Item2, item.Item3);
+            }
+            if (leaderChanged)
+                SendPlayerVars(session);
+            return removed;
+        }
+        #endregion
+
+        #region Item requests
+        [Answers(PacketCommandID.PCCOMMAND_CG_EQUIPITEM_BIN_VAR3)]
+        private void EquipItem(Session session, CInputBuffer request)
+        {
+            long cmdUID = request.ReadVarint64();
+            long itemUID = request.ReadVarint64();
+            long slot = request.ReadVarint64();
+            SortedDictionary<long, long> equipped = null;
+            Tuple<long, SortedDictionary<long, long>> former = null;
+            m_accounts.Update(() =>
+            {
+                Account account = session.Account;
+                SortedDictionary<long, SortedDictionary<long, long>> items = account.Objects((long)NationVar.ITEM_AID);
+                SortedDictionary<long, long> item;
+                if (!Commanders(account).ContainsKey(cmdUID) || !items.TryGetValue(itemUID, out item) || slot <= 0
+                    || !IsEquipable(item[(long)ItemEnum.ItemComponent_TID]))
+                    return;
+                SortedDictionary<long, SortedDictionary<long, long>> onCommander;
+                if (!account.EquippedItems.TryGetValue(cmdUID, out onCommander))
+                    account.EquippedItems[cmdUID] = onCommander = new SortedDictionary<long, SortedDictionary<long, long>>();
+                KeyValuePair<long, SortedDictionary<long, long>> old = onCommander.FirstOrDefault(i => i.Value[(long)COMMAND_ID.COMMAND_ID_ITEM_SLOT] == slot);
+                if (old.Value != null)
+                {
+                    onCommander.Remove(old.Key);
+                    old.Value[(long)COMMAND_ID.COMMAND_ID_ITEM_SLOT] = 0;
+                    items[old.Key] = old.Value;
+                    former = Tuple.Create(old.Key, new SortedDictionary<long, long>(old.Value));
+                }
+                items.Remove(itemUID);
+                item[(long)COMMAND_ID.COMMAND_ID_ITEM_SLOT] = slot;
+                onCommander[itemUID] = item;
+                equipped = new SortedDictionary<long, long>(item);
+            });
+            if (equipped != null)
+            {
+                if (former != null)
+                {
+                    session.SendCommand(PacketCommandID.PCCOMMANDID_GC_UNEQUIP_ITEM_FROM_COMMANDER, cmdUID, former.Item1);
+                    session.SendNationObject((long)NationVar.ITEM_AID, former.Item1, former.Item2);
+                }
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2, output => output.WriteVariant64(itemUID));
+                SendEquippedItem(session, cmdUID, equipped);
+            }
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_EQUIPITEM_BIN_VAR2, output =>
+            {
+                output.WriteVariant64(cmdUID);
+                output.WriteVariant64(slot);
+                output.WriteVariant64(itemUID);
+            });
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_DMT_ITEM_BIN_VAR11)]
+        private void DismantleItems(Session session, CInputBuffer request)
+        {
+            List<long> uids = ReadList(request);
+            List<Tuple<long, long>> gone = new List<Tuple<long, long>>();
+            m_accounts.Update(() =>
+            {
+                Account account = session.Account;
+                foreach (long uid in uids.Distinct())
+                {
+                    SortedDictionary<long, long> item;
+                    long owner = 0;
+                    if (account.Objects((long)NationVar.ITEM_AID).TryGetValue(uid, out item))
+                        account.Objects((long)NationVar.ITEM_AID).Remove(uid);
+                    else
+                    {
+                        KeyValuePair<long, SortedDictionary<long, SortedDictionary<long, long>>> holder = account.EquippedItems.FirstOrDefault(c => c.Value.ContainsKey(uid));
+                        if (holder.Value == null)
+                            continue;
+                        item = holder.Value[uid];
+                        holder.Value.Remove(uid);
+                        owner = holder.Key;
+                    }
+                    long silver = ServerTables.Long(ServerTables.Row("Item", item[(long)ItemEnum.ItemComponent_TID]), "ITEM_IMPROVE_REQ_SILVER");
+                    long held;
+                    account.PlayerVars.TryGetValue(VAR_NAME.VARNAME_silver, out held);
+                    account.PlayerVars[VAR_NAME.VARNAME_silver] = held + silver * Math.Max(1, item[ITEM_AMOUNT_VAR]);
+                    gone.Add(Tuple.Create(owner, uid));
+                }
+            });
+            foreach (Tuple<long, long> item in gone)
+            {
+                if (item.Item1 != 0)
+                    session.SendCommand(PacketCommandID.PCCOMMANDID_GC_UNEQUIP_ITEM_FROM_COMMANDER, item.Item1, item.Item2);
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2, output => output.WriteVariant64(item.Item2));
+            }
+            if (gone.Count > 0)
+                SendPlayerVars(session);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_DMT_ITEM_BIN_0);
+        }
+        #endregion
 
         #region Giving commanders and items
         /// <summary>

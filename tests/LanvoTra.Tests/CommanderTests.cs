@@ -106,4 +106,39 @@ public class CommanderTests : IDisposable
         Assert.Contains("_10_Name: 황충", rows[4]);
         Assert.Equal(1, CountStars(rows[4]));
     }
+
+    // The list's rows in order (the grid's cells), each the Col button the user clicks.
+    private static GameObject[] ListCells()
+    {
+        return UnityEngine.Object.FindObjectsOfType<UIContents>().Select(c => c.gameObject)
+            .Where(go => go.name == "g3_1_2_2_1_1_1_0_12_Col" && go.activeInHierarchy).ToArray();
+    }
+
+    private static string Click(GameObject go, Func<string, bool> until, int frames = 200)
+    {
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        return Play(until, frames);
+    }
+
+    private static string Click(string name, Func<string, bool> until, int frames = 200)
+    {
+        return Click(GameObject.Find(name), until, frames);
+    }
+
+    [Fact]
+    public void ACommandersDetailsAndSkillsShowFromTheList()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+
+        string screen = Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우") && s.Contains("[g3_8]"));
+        Assert.Contains("label g3_30_0_2_Level: Lv.1", screen);
+        Assert.Contains("label g3_30_0_4_Grade: ★★★", screen);
+        Assert.Contains("label g3_8_0_4_2_Name: 일기당천", screen);
+        Assert.Contains("label g3_8_0_1_2_Name: 보병 방진", screen);
+
+        screen = Click("g3_8_0_4_Btn", s => s.Contains("[g3_6]"));
+        Assert.Contains("일기당천", screen.Substring(screen.IndexOf("[g3_6]")));
+    }
 }
