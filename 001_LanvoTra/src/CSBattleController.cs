@@ -430,6 +430,24 @@ public class CSBattleController : CSBattleControllerBase
         return controlState;
     }
 
+    /// <summary>
+    /// An attack the server worked out (kind 4 GC_ATTACK_STOPPED): varints attacker, target,
+    /// skill, success type, amount and last-action flag; it plays as the attacker's skill.
+    /// </summary>
+    public override void OnArrivedAttackResult_NEW(int a_Length, byte[] a_Contents)
+    {
+        CInputBuffer buf = new CInputBuffer(a_Contents, 0);
+        SkillUSE_TMSG msg = new SkillUSE_TMSG();
+        msg.AttackerCMDID = buf.ReadVarint64();
+        msg.TargetCMDID = buf.ReadVarint64();
+        msg.RealTargetCMDID = msg.TargetCMDID;
+        msg.SkillID = (int)buf.ReadVarint64();
+        msg.intIsSucceed = (int)buf.ReadVarint64();
+        msg.Amount = (int)buf.ReadVarint64();
+        msg.IsLastAction = (int)buf.ReadVarint64();
+        FireSkill(msg);
+    }
+
     public override void SelectTargetAndSkillPar2(long attackerID, long AID)
     {
         MakeBattleObject(attackerID, CSBattleObjectMgr.PositionType.Left_1, CSBattleObjectMgr.EnterBattleObjectType.Side);

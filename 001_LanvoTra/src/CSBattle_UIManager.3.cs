@@ -32,6 +32,20 @@ public partial class CSBattle_UIManager
     #endregion
 
     #region Auto battle
+    protected override void InitUIManager()
+    {
+        base.InitUIManager();
+        EventButtonAdder("8201_2_1_1_AutoToggle", "OnClickAutoToggle");
+    }
+
+    /// <summary>The auto toggle asks the server to switch auto battle and keeps the choice for the next battles.</summary>
+    private void OnClickAutoToggle()
+    {
+        bool auto = !CSBattleObjectMgr.Instance.IsAutoBattle();
+        PlayerPrefsInfo.Instance.SetBattleAutoState(auto);
+        CSBattleObjectMgr.Instance.RequestChangeEntrust(auto);
+    }
+
     /// <summary>The auto toggle shows AUTO_ACTIVE as on; AUTO_DISABLE also stops its touches.</summary>
     public void OnUpdateAutoButton(AUTO_BATTLE_STATE a_State)
     {

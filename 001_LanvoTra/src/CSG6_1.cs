@@ -13,6 +13,11 @@ public class CSG6_1 : UIManager2
         return m_BattleEnded;
     }
 
+    public void SetBattleEnded(object a_BattleEnded)
+    {
+        m_BattleEnded = a_BattleEnded;
+    }
+
     /// <summary>Plays the stamp's fade-in again (the GM "Win UI" button).</summary>
     public void TweenTest()
     {

@@ -21,13 +21,14 @@ public class CSG6_2 : CSBattleEndedManager
 	private long mEquipSlotPos;
 	private long mEquipCmdUID;
 
-	public Vector3[] starsBeginPos;
-	public Vector3[] starsScale;
-	public float[] starsElapsedTime;
-	public float readyTime;
-	public float[] starsTime;
-	public Vector3 impactScale;
-	public float impactTime;
+	// The prefab's star motion (three stars), kept here as the views carry no values.
+	public Vector3[] starsBeginPos = { new Vector3(-200f, 200f, 0f), new Vector3(0f, 250f, 0f), new Vector3(200f, 200f, 0f) };
+	public Vector3[] starsScale = { new Vector3(2f, 2f, 1f), new Vector3(2f, 2f, 1f), new Vector3(2f, 2f, 1f) };
+	public float[] starsElapsedTime = { 0.2f, 0.3f, 0.3f };
+	public float readyTime = 0.2f;
+	public float[] starsTime = { 0.3f, 0.3f, 0.3f };
+	public Vector3 impactScale = new Vector3(1.2f, 1.2f, 1f);
+	public float impactTime = 0.2f;
 	
 	BattleEnded_PVE m_battleResultInfo;
 	#endregion

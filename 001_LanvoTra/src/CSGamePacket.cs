@@ -338,11 +338,26 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 	public void OnRcv_PCCOMMAND_GC_RAID_BATTLE_RESULT_BIN_VAR10(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 
-	// The battle ended (winner given); the battle HUD redraws.
+	// The battle ended (winner given); the battle HUD redraws and the result opens: the stamp
+	// (g6_1, keyed by the winner) holding the end record, and on a win the result window (g6_2).
 	public void OnRcv_PCCOMMAND_GC_BATTLE_END_VAR1(long winner)
 	{
-		CSBattleObjectMgr.Instance.m_battleResultInfo.winType = (BattleWinType)winner;
+		CSBattleObjectMgr.PVE_Result_Info info = CSBattleObjectMgr.Instance.m_battleResultInfo;
+		info.winType = (BattleWinType)winner;
 		Refresh("g5_1");
+		BattleEnded_PVE ended = new BattleEnded_PVE();
+		ended.playerExp = info.playerExp;
+		ended.cmdExp = info.cmdExp;
+		if (winner == 1)
+		{
+			long troopsTID = TSingleton<CSUtilManager>.Instance.GetRecentTroopsTID();
+			ended.wincon_starCount = System.Math.Max(0, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(troopsTID, 405));
+		}
+		CSG6_1 g6_1 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g6_1", 0, winner, false) as CSG6_1;
+		if (g6_1 != null)
+			g6_1.SetBattleEnded(ended);
+		if (winner == 1)
+			TSingleton<UIPrefabManager>.Instance.UIOpen("g6_2", true, false);
 	}
 
 	// Sweep answer: CSG10_17 has its result (UpdateData) and plays it.

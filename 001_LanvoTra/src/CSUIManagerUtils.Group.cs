@@ -40,10 +40,16 @@ public partial class CSUIManagerUtils
         return a_TroopsTID > 0 ? System.Math.Min(max, CSPlayer.Instance.GetPlayerNation().GetValidCommanderCount_Formation(a_TroopsTID)) : max;
     }
 
-    /// <summary>Whether the squad can go to battle against the troop: it has a commander placed.</summary>
+    /// <summary>Whether the squad can go to battle against the troop: it has a commander placed
+    /// (a squad group, as the battle windows pass, stands for its selected squad); else the game's
+    /// message says so.</summary>
     public bool OnCheckSquadFormationState(long a_SquadTID, long a_TroopsTID = 0)
     {
-        return GetCurFormationCount(a_SquadTID, a_TroopsTID) > 0;
+        long squadTID = CSPlayer.Instance.GetPlayerNation().GetCurrentSquadTID(a_SquadTID);
+        if (GetCurFormationCount(squadTID > 0 ? squadTID : a_SquadTID, a_TroopsTID) > 0)
+            return true;
+        MsgSystem2.Instance.OnMessage("SYS_SQUAD_EMPTY");
+        return false;
     }
 
     /// <summary>A quest of the player's has changed: the alarm marks are brought up to date.</summary>

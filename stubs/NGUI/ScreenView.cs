@@ -6,8 +6,8 @@ using UnityEngine;
 public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
-    /// the UI roots, that holds active widgets), then the text of each active label and the sprite
-    /// name of each active sprite in it.</summary>
+    /// the UI roots, that holds active widgets), then the text of each active label, the sprite
+    /// name of each active sprite, the value of each bar and the state of each toggle that no widget of its own draws.</summary>
     public static string Describe()
     {
         var text = new StringBuilder();
@@ -33,5 +33,10 @@ public static class ScreenView
             if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
             else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
         }
+        // Bars are drawn filled to their value, toggles checked or not.
+        foreach (UIProgressBar bar in go.GetComponentsInChildren<UIProgressBar>())
+            text.AppendLine("  bar " + bar.gameObject.name + ": " + bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+        foreach (UIToggle toggle in go.GetComponentsInChildren<UIToggle>())
+            if (toggle.GetComponent<UIWidget>() == null) text.AppendLine("  toggle " + toggle.gameObject.name + ": " + (toggle.value ? "on" : "off"));
     }
 }

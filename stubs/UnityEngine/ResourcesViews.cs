@@ -6,7 +6,8 @@
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
 // After a component, "field=path" links its reference field to the object at that path (or the
-// object's component of the field's type); "inactive" leaves the object hidden.
+// object's component of the field's type), "field=value" sets a number, flag or text field (a
+// toggle's group=2); "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
@@ -72,7 +73,13 @@ namespace UnityEngine
                 }
             }
             foreach (var (component, member, target) in links)
-                Link(component, member, Child(root.transform, target));
+            {
+                System.Reflection.FieldInfo field = component.GetType().GetField(member);
+                if (field != null && (field.FieldType.IsPrimitive || field.FieldType == typeof(string)))
+                    field.SetValue(component, Convert.ChangeType(target, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                else
+                    Link(component, member, Child(root.transform, target));
+            }
             return root;
         }
 
