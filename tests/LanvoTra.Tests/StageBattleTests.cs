@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The daily dungeon's battle as a player fights it: the client in-process against the game
+/// server stand-in, from the lobby through g24_1's tile, g27_1's start, the battle scene, to the
+/// result and the money it brings.
+/// </summary>
+[Collection("engine")]
+public class StageBattleTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+    private readonly Account m_account;
+
+    public StageBattleTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        // The daily dungeon index CSVDataParser.Init builds once; an engine reset of an earlier test drops it.
+        CSDicDataManager.Instance.Init_DailyDungeonDic();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "BattleTurnMs=100", "BattleTurnWaitMs=100" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+
+        // A character with two commanders of its own.
+        m_account = m_accounts.Register("device");
+        m_accounts.MakeCharacter(m_account, "Tester", false);
+        m_accounts.Update(() =>
+        {
+            foreach (long tid in new long[] { 1, 2 })
+            {
+                var vars = new SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+                vars[177] = m_account.AddObject(22004, vars);
+            }
+        });
+        PlayerPrefsInfo.Instance.SetGuestId(m_account.Id);
+        PlayerPrefsInfo.Instance.SetGuestPw(m_account.Password);
+        PlayerPrefsInfo.Instance.SetUserLoginType(UserLoginType.GUEST);
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static string RunUntil(Func<string, bool> done, int frames = 1500)
+    {
+        string screen = ScreenView.Describe();
+        for (int frame = 0; frame < frames && !done(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static void Click(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void DailyDungeonStartMakesTheBattleOfTheSquadAgainstTheTroop()
+    {
+        var log = new StreamWriter("/tmp/h16/log.txt") { AutoFlush = true }; Console.SetOut(log); Console.SetError(log);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"), 20);
+
+        Click("g27_1_2_1_1_3_1_StartBtn");
+        RunUntil(s => m_account.Battle != null, 400);
+
+        // The first troop of today's dungeon: the squad's two commanders against its one enemy (TPOS_CORD_5).
+        Assert.Equal(10011, m_account.Battle.TroopsTID);
+        Assert.Single(m_account.Battle.Fighters.Where(f => !f.Left));
+        Assert.Equal(new long[] { 100001, 100002 }, m_account.Battle.Fighters.Where(f => f.Left).Select(f => f.Id));
+        Assert.NotNull(m_account.Battle);
+    }
+}
