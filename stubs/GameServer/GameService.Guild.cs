@@ -17,6 +17,16 @@
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
 //   Leaving (LEAVE_DUNGEONCHANNEL) is answered in GameService.Dungeon.cs.
+//   GUILD_GWAR_APPLY_REQ (g48_1): varints kind (0 apply, 1 cancel, 2 approve, 3 cancel the
+//   participation), member AID, option; only the member itself applies or cancels, only a master
+//   or sub-master (duty 1, 2) approves
+//     -> kind 6 the member (22104 0 / 1 / 2) -> PCCOMMAND_GC_RESULT_OPERATE_GWAR_VAR2: varints
+//        last season, season (setting GuildWarSeason, default 1)
+//   PCCOMMAND_CG_REQ_CHANGE_GWAR_ROLE_VAR2 (g48_1 roster): varints member AID, role 0..2; by a
+//   master or sub-master -> kind 6 the member (22106) -> RESULT_OPERATE_GWAR_VAR2
+//   PCCOMMAND_CG_REQ_GWAR_RESERVIST_VAR0 / _SUMMON_SUPPLY_VAR0 (g48_2): no answer (logged)
+//   PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2: varint target troop, 4 floats
+//     -> PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1: varint the player's troop object there
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,6 +117,83 @@ namespace GameServer
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ENTER_OTHERGUILDAGIT_PAR1, guildId);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, areaId, 0);
             SendGuildData(session, guildId);
+        }
+
+        [Answers(PacketCommandID.GUILD_GWAR_APPLY_REQ)]
+        void GuildWarApply(Session session, CInputBuffer request)
+        {
+            long kind = request.ReadVarint64();
+            long aid = request.ReadVarint64();
+            Account me = session.Account;
+            Account member = m_accounts.FindCharacter(aid);
+            bool done = false;
+            m_accounts.Update(() =>
+            {
+                if (member == null || me.GuildId <= 0 || member.GuildId != me.GuildId)
+                    return;
+                bool self = member == me;
+                bool editor = me.GuildDuty == 1 || me.GuildDuty == 2;
+                long state = kind == 0 && self ? 1 : kind == 1 && self ? 0 : kind == 2 && editor ? 2 : kind == 3 && editor ? 1 : -1;
+                if (state < 0)
+                    return;
+                member.GuildWarApply = state;
+                done = true;
+            });
+            if (done)
+                SendGuildWarResult(session, member);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CHANGE_GWAR_ROLE_VAR2)]
+        void GuildWarRole(Session session, CInputBuffer request)
+        {
+            long aid = request.ReadVarint64();
+            long role = request.ReadVarint64();
+            Account me = session.Account;
+            Account member = m_accounts.FindCharacter(aid);
+            bool done = false;
+            m_accounts.Update(() =>
+            {
+                if (member == null || me.GuildId <= 0 || member.GuildId != me.GuildId || (me.GuildDuty != 1 && me.GuildDuty != 2) || role < 0 || role > 2)
+                    return;
+                member.GuildWarRole = role;
+                done = true;
+            });
+            if (done)
+                SendGuildWarResult(session, member);
+        }
+
+        /// <summary>The member's war vars, then the season the roster redraws with.</summary>
+        private void SendGuildWarResult(Session session, Account member)
+        {
+            long guildId = m_accounts.Read(() => member.GuildId);
+            SortedDictionary<long, long> vars = m_accounts.Read(() => new SortedDictionary<long, long>
+            {
+                { (long)GuildVar.GUILD_Gwar_ApplyState, member.GuildWarApply }, { (long)GuildVar.GUILD_Gwar_Role, member.GuildWarRole },
+            });
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)GuildVar.USER_TID, Value = guildId },
+                new VarDataPair { Var = (long)GuildVar.MENBER_AID, Value = member.Aid }, vars);
+            long season = long.Parse(m_settings.Get("GuildWarSeason", "1"));
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_RESULT_OPERATE_GWAR_VAR2, output =>
+            {
+                output.WriteVariant64(season - 1);
+                output.WriteVariant64(season);
+            });
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_GWAR_RESERVIST_VAR0)]
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_GWAR_SUMMON_SUPPLY_VAR0)]
+        void GuildWarSupport(Session session, CInputBuffer request)
+        {
+            Console.WriteLine("game: guild war reservist/supply of " + session.Account.Aid);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2)]
+        void CharAttack(Session session, CInputBuffer request)
+        {
+            Account account = session.Account;
+            long mine = m_accounts.Read(() => account.InDungeonTID != 0 ? account.InDungeonTroopId : account.InGuildAgit != 0 ? account.Aid : 0);
+            if (mine != 0)
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1, output => output.WriteVariant64(mine));
         }
     }
 }

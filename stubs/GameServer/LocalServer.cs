@@ -21,6 +21,8 @@ namespace GameServer
 
         public int LoginPort { get; private set; }
         public int GamePort { get; private set; }
+        // The game port's service (its online sessions), for tests that act as another part of the server.
+        public GameService Game { get; private set; }
 
         public LocalServer(ServerSettings settings, AccountStore accounts)
         {
@@ -39,7 +41,7 @@ namespace GameServer
             // The client is told the game server's address from the settings, with the port
             // actually bound.
             LoginService login = new LoginService(m_accounts, SERVER_ID, m_settings.GameServerIP, GamePort);
-            GameService game = new GameService(m_accounts, SERVER_ID, m_settings);
+            GameService game = Game = new GameService(m_accounts, SERVER_ID, m_settings);
             StartAccepting(m_loginListener, login.Serve);
             StartAccepting(m_gameListener, game.Serve);
         }

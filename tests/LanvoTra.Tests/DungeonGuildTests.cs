@@ -102,4 +102,31 @@ public class DungeonGuildTests : IDisposable
         Assert.True(GuildManager.Instance.IsUsableGuildSkills());
         Assert.Equal(4, guild.GetBuildingList().Count);
     }
+
+    [Fact]
+    public void GuildWarApplyCancelAndTheMastersRoleChange()
+    {
+        Account me = Character("Master");
+        Account member = Character("Member");
+        me.GuildId = member.GuildId = 77;
+        me.GuildDuty = 1;
+        LogIn(me);
+        RunUntil(() => GuildManager.Instance.IsGuildJoin(77, member.Aid));
+        GuildMember mine = GuildManager.Instance.Find_GuildMember(77, me.Aid);
+        GuildMember theirs = GuildManager.Instance.Find_GuildMember(77, member.Aid);
+
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(0, me.Aid, 0);
+        RunUntil(() => mine.GetGWarState() == LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_APPLY);
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_APPLY, mine.GetGWarState());
+        // Applying for another member is refused: only the member applies.
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(0, member.Aid, 0);
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(1, me.Aid, 0);
+        RunUntil(() => mine.GetGWarState() == LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY);
+        TSingleton<CSGamePacket>.Instance.RequestChangedRole(member.Aid, (int)LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE);
+        RunUntil(() => theirs.GetGuildMemberRole() == LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE);
+
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, mine.GetGWarState());
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, theirs.GetGWarState());
+        Assert.Equal(LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE, theirs.GetGuildMemberRole());
+    }
 }
