@@ -39,6 +39,8 @@ public class DungeonScene : BaseScene
 
 		OnCreateDungoenMap();
 		OnCreateCharacters();
+		// The dungeon bar (exits, select, attack); Exit takes it down.
+		TSingleton<UIPrefabManager>.Instance.UIOpen("g1_12", true);
 
 		// The loading view is closed one second after entry, apart from the scene manager's own
 		// close.

@@ -11,6 +11,8 @@ public class GuildAreaScene : BaseScene
 		base.Enter();
 
 		TSingleton<CSOpenUIManager>.Instance.OnOpenUI_Base();
+		// The dungeon bar: its second exit leaves the guild area.
+		TSingleton<UIPrefabManager>.Instance.UIOpen("g1_12", true);
 		TSingleton<CSAlarmManager>.Instance.OnUpdateAlarms();
 	}
 

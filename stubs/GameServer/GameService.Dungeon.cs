@@ -33,7 +33,6 @@ namespace GameServer
     {
         private const long DUNGEON_OID_VAR = 16102;
         private const long DUNGEON_ID_VAR = 16103;
-        private const long ITEM_TID_VAR = 2;
 
         [OnNewCharacter]
         void GivePDunEntries(Account account)
@@ -187,8 +186,10 @@ namespace GameServer
                 if (chosen[0] == (long)NikeShopItemType.OBJECT)
                     silver += chosen[1];
                 else
-                    newItems.AddRange(GiveItems(account, chosen[1], chosen[2]));
-                newItems.AddRange(GiveItems(account, ServerTables.Long(dungeon, "DG_RETURN_ITEM"), ServerTables.Long(dungeon, "DG_RETURN_ITEM_COUNT")));
+                    newItems.AddRange(GiveItem(account, chosen[1], chosen[2]));
+                long returnItem = ServerTables.Long(dungeon, "DG_RETURN_ITEM");
+                if (returnItem > 0)
+                    newItems.AddRange(GiveItem(account, returnItem, ServerTables.Long(dungeon, "DG_RETURN_ITEM_COUNT")));
                 account.PlayerVars.TryGetValue(VAR_NAME.VARNAME_silver, out long had);
                 account.PlayerVars[VAR_NAME.VARNAME_silver] = had + Math.Max(0, silver);
                 account.PDunChosen = slot;
@@ -197,20 +198,11 @@ namespace GameServer
             if (choices == null)
                 return;
             SendPlayerVars(session);
-            foreach (long id in newItems)
+            foreach (long id in newItems.Distinct())
                 session.SendNationObject((long)NationVar.ITEM_AID, id, m_accounts.Read(() => new SortedDictionary<long, long>(account.Objects((long)NationVar.ITEM_AID)[id])));
             for (int i = 0; i < choices.Count; i++)
                 session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN,
                     choices[i][0], i == slot ? account.InDungeonTroopId : 0, choices[i][1], i, choices[i][2]);
-        }
-
-        /// <summary>count items of that TID (none for 0) as item objects; their ids.</summary>
-        private static List<long> GiveItems(Account account, long itemTID, long count)
-        {
-            List<long> ids = new List<long>();
-            for (long i = 0; itemTID > 0 && i < count; i++)
-                ids.Add(account.AddObject((long)NationVar.ITEM_AID, new SortedDictionary<long, long> { { ITEM_TID_VAR, itemTID } }));
-            return ids;
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1)]

@@ -12,7 +12,6 @@
 //     Guild_Agit (2) of the character's own guild
 //       -> kind 6 the area (22201): 16102 the Dungeon row of DG_MODE 2, 16103 the area's id;
 //          team 1 with a troop object per member (AID)
-//       -> args(guild id) + PCCOMMANDID_GC_ENTER_OTHERGUILDAGIT_PAR1 (CurAgitID)
 //       -> args(AID, area id, 0) + PCCOMMANDID_GC_DUNGEON_MAKE (the GUILDAREA scene)
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
@@ -114,7 +113,6 @@ namespace GameServer
                 new SortedDictionary<long, long> { { (long)TROOP_KEY.TEAM, (long)DungeonTeamType.TEAM_PLAYER } });
             foreach (Account member in GuildMembers(account, guildId))
                 SendTroopObject(session, areaId, DungeonTeamType.TEAM_PLAYER, member.Aid, member.Aid, 0, 0);
-            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ENTER_OTHERGUILDAGIT_PAR1, guildId);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, areaId, 0);
             SendGuildData(session, guildId);
         }

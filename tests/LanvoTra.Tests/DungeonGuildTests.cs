@@ -67,25 +67,53 @@ public class DungeonGuildTests : IDisposable
         }
     }
 
-    [Fact]
-    public void PrivateDungeonListOpensWithTheRecordsOfTheServer()
+    private static void Click(string name)
     {
-        Account me = Character("Me");
-        Account other = Character("Other");
-        me.PDunRecords[1701] = new Account.PDunRecord { Level = 3, Time = 50000, Best = 40000, WeekBest = 45000, Clears = 2 };
-        other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
-        LogIn(me);
-
-        DungeonManager.Instance.RequestPrivateDunAllInfoList();
-        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
-
-        Assert.Contains("[g22_1]", ScreenView.Describe());
-        Assert.Equal(40000, CSRankManager.Instance.GetPDunRank(1701).Best);
-        Assert.Equal(new[] { other.Aid, me.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
     [Fact]
-    public void GuildMembersDataArrivesAtLoad()
+    public void PrivateDungeonFromTheLobbyClearedRewardChosenThenBackToTheLobby()
+    {
+        Account me = Character("Me");
+        Account other = Character("Other");
+        other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 5;
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        Assert.Equal(new[] { other.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
+
+        // The battle (started with the dungeon's TID) is won: the server's clear.
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 42000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        Assert.Equal(eGameScene.DUNGEON, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Equal(LanvoTra.DUNGEON_TYPE.DT_PRIVATE, DungeonManager.Instance.GetCurDungeonType());
+        Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject().Count);
+
+        long silver = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver);
+        Click("g22_4_1_2_0_2_SelectBtn");
+        RunUntil(() => DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect);
+        Dungeon dungeon = DungeonManager.Instance.GetDefaultDungeon();
+        Assert.Equal(5, dungeon.DunReturnCount);
+        Assert.Equal(me.Aid, dungeon.GetDunReturnInfo(0).AID);
+        // Slot 0 is the drop item (2002); the fixed return is 300 silver and item 2001.
+        Assert.Equal((long)LanvoTra.NikeShopItemType.ITEM, (long)dungeon.GetDunReturnInfo(0).type);
+        Assert.Equal(300, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
+        Assert.Equal(new long[] { 2001, 2002 }, me.Objects((long)NationVar.ITEM_AID).Values.Select(item => item[(long)ItemEnum.ItemComponent_TID]).OrderBy(tid => tid).ToArray());
+
+        Click("g22_4_3_1_ExitBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        // A second dungeon, and a second choice in it is refused.
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 50000));
+        Assert.Equal(3L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
+    }
+
+    [Fact]
+    public void GuildButtonEntersTheGuildAreaWithItsMembersAndBuildingsAndItsExitLeaves()
     {
         Account me = Character("Master");
         Account member = Character("Member");
@@ -95,12 +123,22 @@ public class DungeonGuildTests : IDisposable
         LogIn(me);
         RunUntil(() => GuildManager.Instance.GetGuildName(77) == "Lions");
 
+        Click("g2_3_3_5_GuildBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.GUILDAREA && ScreenView.Describe().Contains("[g1_12]"));
+        Assert.Equal(eGameScene.GUILDAREA, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Equal(LanvoTra.DUNGEON_TYPE.Guild_Agit, DungeonManager.Instance.GetCurDungeonType());
+        Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_PLAYER).GetListDunTroopObject().Count);
+
         Guild guild = GuildManager.Instance.Find_Guild(77);
         Assert.Equal(77, CSPlayer.Instance.Get_GuildID_Me());
         Assert.Equal("Lions", guild.Name);
         Assert.True(GuildManager.Instance.IsGuildJoin(77, member.Aid));
         Assert.True(GuildManager.Instance.IsUsableGuildSkills());
         Assert.Equal(4, guild.GetBuildingList().Count);
+
+        Click("g1_12_1_2_Exit");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
     }
 
     [Fact]
