@@ -16,6 +16,11 @@
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
 //   Leaving (LEAVE_DUNGEONCHANNEL) is answered in GameService.Dungeon.cs.
+//   At load, every character: the castles of the Castle table (kind 6 22412 castle / 22355
+//   castle): its owner guild 22351 (setting CastleGuilds=castle:guild,..., none by default)
+//   PCID_CLI_GUILDBATTLE_ADD_BT_TIME (g38_6): varints castle TID, 0
+//     -> the castle again, and the player as its battle member (22409 castle / 22352 AID: 22351
+//        the player's guild); an unknown castle -> nothing
 //   GUILD_GWAR_APPLY_REQ (g48_1): varints kind (0 apply, 1 cancel, 2 approve, 3 cancel the
 //   participation), member AID, option; only the member itself applies or cancels, only a master
 //   or sub-master (duty 1, 2) approves
@@ -192,6 +197,46 @@ namespace GameServer
             long mine = m_accounts.Read(() => account.InDungeonTID != 0 ? account.InDungeonTroopId : account.InGuildAgit != 0 ? account.Aid : 0);
             if (mine != 0)
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1, output => output.WriteVariant64(mine));
+        }
+
+        /// <summary>The owner guild of each castle of the Castle table (setting CastleGuilds).</summary>
+        private Dictionary<long, long> CastleOwners()
+        {
+            Dictionary<long, long> owners = ServerTables.Rows("Castle").ToDictionary(row => long.Parse(row.Values.First()), row => 0L);
+            foreach (string pair in m_settings.Get("CastleGuilds", "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = pair.Split(':');
+                if (parts.Length == 2 && owners.ContainsKey(long.Parse(parts[0])))
+                    owners[long.Parse(parts[0])] = long.Parse(parts[1]);
+            }
+            return owners;
+        }
+
+        private static void SendCastle(Session session, long castleTID, long ownerGuild)
+        {
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = VarConstInt64.GUILDBATTLECASTLE_PARENT_VAR, Value = castleTID },
+                new VarDataPair { Var = (long)GuildBattleVar.GUILDBATTLECASTLE_PARENT_ID, Value = castleTID },
+                new SortedDictionary<long, long> { { (long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID, ownerGuild } });
+        }
+
+        [OnLoad(171)]
+        void SendCastles(Session session)
+        {
+            foreach (KeyValuePair<long, long> castle in CastleOwners())
+                SendCastle(session, castle.Key, castle.Value);
+        }
+
+        [Answers(PacketCommandID.PCID_CLI_GUILDBATTLE_ADD_BT_TIME)]
+        void CastleAddBattleTime(Session session, CInputBuffer request)
+        {
+            long castleTID = request.ReadVarint64();
+            Dictionary<long, long> owners = CastleOwners();
+            if (!owners.ContainsKey(castleTID))
+                return;
+            SendCastle(session, castleTID, owners[castleTID]);
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = VarConstInt64.GUILDBATTLECASTLEMEMBER_VAR, Value = castleTID },
+                new VarDataPair { Var = (long)GuildBattleVar.GUILDBATTLECASTLEMEMBER_ID, Value = session.Account.Aid },
+                new SortedDictionary<long, long> { { (long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID, m_accounts.Read(() => session.Account.GuildId) } });
         }
     }
 }

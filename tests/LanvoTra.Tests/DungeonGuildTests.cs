@@ -23,7 +23,7 @@ public class DungeonGuildTests : IDisposable
     {
         EngineLoop.Reset();
         GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0" }), m_accounts);
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77" }), m_accounts);
         m_server.Start(0, 0);
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
         File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
@@ -166,5 +166,26 @@ public class DungeonGuildTests : IDisposable
         Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, mine.GetGWarState());
         Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, theirs.GetGWarState());
         Assert.Equal(LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE, theirs.GetGuildMemberRole());
+    }
+
+    [Fact]
+    public void WorldButtonShowsTheCastlesAndTheCastleButtonAsksForItsBattle()
+    {
+        Account me = Character("Master");
+        me.GuildId = 77;
+        LogIn(me);
+        RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleCastle(103) != null);
+
+        Click("g2_3_3_11_WorldBtn");
+        RunUntil(() => ScreenView.Describe().Contains("[g38_1]"));
+        Assert.Equal(eGameScene.GUILDWORLD, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.True(TSingleton<CSGuildBattleCastleManager>.Instance.IsCastleAvailableMine(me.Aid, LanvoTra.CSEnum.Castle.RESOURCE.SILVER));
+        Assert.False(TSingleton<CSGuildBattleCastleManager>.Instance.IsCastleAvailableMine(me.Aid, LanvoTra.CSEnum.Castle.RESOURCE.IRON));
+
+        TSingleton<CSGuildBattleCastleManager>.Instance.SelectCastleTID = 102;
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g38_6");
+        Click("g38_6_2_4_Btn");
+        RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid) != null);
+        Assert.Equal(77, TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid).GetVarValue((long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID));
     }
 }
