@@ -20,7 +20,7 @@
 //        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
-// Settings: PDunDailyEntries (entries a day, default 5), PDunChoiceMs (default 10000).
+// Settings: PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace GameServer
         [OnNewCharacter]
         void GivePDunEntries(Account account)
         {
-            account.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = long.Parse(m_settings.Get("PDunDailyEntries", "5"));
+            account.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = long.Parse(m_settings.Get("PDunDailyEntries", "3"));
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0)]

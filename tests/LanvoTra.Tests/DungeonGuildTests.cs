@@ -78,7 +78,7 @@ public class DungeonGuildTests : IDisposable
         Account me = Character("Me");
         Account other = Character("Other");
         other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
-        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 5;
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 3;
         LogIn(me);
 
         Click("g2_3_3_1_BattleBtn");
@@ -109,7 +109,7 @@ public class DungeonGuildTests : IDisposable
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         // A second dungeon, and a second choice in it is refused.
         Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 50000));
-        Assert.Equal(3L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
+        Assert.Equal(1L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
     }
 
     [Fact]
