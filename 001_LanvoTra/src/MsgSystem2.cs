@@ -33,5 +33,23 @@ public partial class MsgSystem2 : TSingleton<MsgSystem2>
             return;
         }
         TSingleton<UIPrefabManager>.Instance.UIDelete(POPUP_PATH + parts[0] + "_" + parts[1] + "_popup");
+
+        // The confirm button of a two-button window (its first button) answers the window that
+        // asked through CSNoticeWrapper: its OnUpdateConfirm runs.
+        UIManager2 asker = TSingleton<UIPrefabManager>.Instance.GetUIManager(m_Asker);
+        m_Asker = null;
+        if (asker != null && (parts[1] == "2" || parts[1] == "4") && a_Control.EndsWith("_4_Btn"))
+        {
+            asker.gameObject.SendMessage("OnUpdateConfirm", null, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    // The window whose notice (CSNoticeWrapper.OnMessage) the open message answers; any other
+    // message forgets it.
+    private string m_Asker;
+
+    public void SetAsker(string a_UI)
+    {
+        m_Asker = a_UI;
     }
 }

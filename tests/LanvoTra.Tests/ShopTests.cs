@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using LanvoTra;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shops, the lucky temple, the special missions and the coupon, tried as a new user: the
+/// client started as Unity starts it, against the game server stand-in, to the lobby, then each
+/// window opened by its request as the lobby's buttons send it.
+/// </summary>
+[Collection("engine")]
+public class ShopTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+
+    public ShopTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
+            "StartGold=100", "StartSilver=1000", "Coupons=WELCOME:201:700" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }
+
+    private static bool RunUntil(Func<bool> done, int frames = 600)
+    {
+        for (int frame = 0; frame < frames && !done(); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+        }
+        return done();
+    }
+
+    /// <summary>A new guest started to the lobby; its account on the server.</summary>
+    private Account Lobby()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("[g2_1]"), 1500));
+        return m_accounts.Characters().Single();
+    }
+
+    private static void Click(string window, string control)
+    {
+        UI.GetUIManager(window).GetUIGameObject(control).gameObject.SendMessage("OnClick");
+    }
+
+    private static void Confirm()
+    {
+        Assert.True(RunUntil(() => UI.IsUIActivate("Internal/UI/2D/9999_2_popup")));
+        Click("Internal/UI/2D/9999_2_popup", "9999_2_1_4_Btn");
+    }
+
+    private static long Client(long var)
+    {
+        return CSPlayer.Instance.GetPlayerData(0, var);
+    }
+
+    private static LanvoTra.PlayerData.CSNikeShopItem Slot(long slot)
+    {
+        return CSPlayer.Instance.GetPlayerNation().GetNikeShopItem(slot);
+    }
+
+    /// <summary>The price button of g9_1's row of the slot.</summary>
+    private static void Buy(long slot)
+    {
+        Transform grid = UI.GetUIManager("g9_1").GetUIGameObject("g9_1_2_1_ItemList");
+        foreach (Transform row in grid)
+        {
+            GameObject price = row.Find("g9_1_2_1_1_2_Price").gameObject;
+            if (price.activeInHierarchy && price.GetComponent<UIContents>().GetKeyname() == slot)
+            {
+                price.SendMessage("OnClick");
+                return;
+            }
+        }
+        Assert.Fail("no row of slot " + slot);
+    }
+
+    [Fact]
+    public void SymbolShopSellsTwoItemsRefusesAThirdWithoutMoneyAndChangesItsProducts()
+    {
+        Account account = Lobby();
+        // The lobby's symbol-shop button (g2_3_2_1_Btn) sends this request.
+        CSGameConnector.Instance.RequestNikeShopList();
+        Assert.True(RunUntil(() => UI.IsUIActivate("g9_1") && Slot(0) != null));
+        Assert.Equal(4, Enumerable.Range(0, 10).Count(slot => Slot(slot) != null));
+        long[] before = Enumerable.Range(0, 4).Select(slot => Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()).ToArray();
+
+        // "물품 변경": 50 of the start's 100 gold, and every slot shows another product.
+        Click("g9_1", "g9_1_3_2_Btn");
+        Confirm();
+        Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_gold) == 50 && Enumerable.Range(0, 4).All(slot => Slot(slot) != null
+            && !before.Contains(Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()))));
+
+        // Money for the first two item slots only.
+        long[] items = Enumerable.Range(0, 4).Where(slot => Slot(slot).GetItemType() == NikeShopItemType.ITEM).Select(slot => (long)slot).Take(3).ToArray();
+        m_accounts.Update(() =>
+        {
+            account.PlayerVars[VAR_NAME.VARNAME_gold] = 0;
+            account.PlayerVars[VAR_NAME.VARNAME_silver] = 0;
+            foreach (long slot in items.Take(2))
+                account.PlayerVars[Slot(slot).GetProductPayMentType() == MoneyType.GOLD ? VAR_NAME.VARNAME_gold : VAR_NAME.VARNAME_silver] += Slot(slot).GetProductPrice();
+        });
+        foreach (long slot in items.Take(2))
+        {
+            Buy(slot);
+            Assert.True(RunUntil(() => Slot(slot).GetBuyPossible() == 1));
+            Assert.True(RunUntil(() => CSPlayer.Instance.GetPlayerNation().m_ItemComponentData.Values.Any(item => item.GetItemTID() == Slot(slot).GetProductID())));
+        }
+        Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_gold) == 0 && Client(VAR_NAME.VARNAME_silver) == 0));
+
+        Buy(items[2]);
+        string lack = Slot(items[2]).GetProductPayMentType() == MoneyType.GOLD ? "골드가 부족합니다." : "은화가 부족합니다.";
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains(lack)));
+        Assert.Equal(0, Slot(items[2]).GetBuyPossible());
+        Assert.Equal(2, account.Objects((long)NationVar.ITEM_AID).Count);
+    }
+}
