@@ -43,6 +43,9 @@ namespace GameServer
         {
             account.PlayerVars[VAR_NAME.VARNAME_gold] += long.Parse(m_settings.Get("StartGold", "0"));
             account.PlayerVars[VAR_NAME.VARNAME_silver] += long.Parse(m_settings.Get("StartSilver", "0"));
+            // Gold mix (CSPlayer.GetMyGold) adds the event gold, which the client must hold too.
+            if (!account.PlayerVars.ContainsKey(VAR_NAME.VARNAME_gold_event))
+                account.PlayerVars[VAR_NAME.VARNAME_gold_event] = 0;
             if (!account.PlayerVars.ContainsKey(ITEM_SLOT_COUNT_VAR))
                 account.PlayerVars[ITEM_SLOT_COUNT_VAR] = long.Parse(m_settings.Get("ItemSlots", "30"));
             long open = long.Parse(m_settings.Get("ShopOpenSlots", "4"));

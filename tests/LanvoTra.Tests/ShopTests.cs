@@ -140,4 +140,52 @@ public class ShopTests : IDisposable
         Assert.Equal(0, Slot(items[2]).GetBuyPossible());
         Assert.Equal(2, account.Objects((long)NationVar.ITEM_AID).Count);
     }
+
+    /// <summary>The slot under the pointer: the wheel turns -360 / 8 degrees a slot.</summary>
+    private static int WheelSlot()
+    {
+        float angle = UI.GetUIManager("g16_1").GetUIGameObject("g16_1_2_1_1_ItemList").localEulerAngles.z;
+        return (int)Math.Round(((-angle % 360f) + 360f) % 360f / 45f) % 8;
+    }
+
+    private static UIButton LaunchButton()
+    {
+        return UI.GetUIManager("g16_1").GetUIGameObject("g16_1_2_2_0_Btn").GetComponent<UIButton>();
+    }
+
+    private static long Prize(Account account, Dictionary<string, string> row)
+    {
+        long id = ServerTables.Long(row, "L_SLOT_PRODUCT_ID");
+        if (ServerTables.Long(row, "L_SLOT_TYPE") == (long)NikeShopItemType.ITEM)
+            return account.Objects((long)NationVar.ITEM_AID).Values.Where(item => item[2] == id).Sum(item => item[11]);
+        return Client(id == (long)MoneyType.GOLD ? VAR_NAME.VARNAME_gold : VAR_NAME.VARNAME_silver);
+    }
+
+    [Fact]
+    public void LuckyTempleSpinsFreeThenForGoldStoppingOnTheServersSlotAndAddsItsPrize()
+    {
+        Account account = Lobby();
+        // The lobby's lucky-temple button (g2_3_2_2_Btn) sends this request.
+        CSGameConnector.Instance.Reqeust_LuckyTempleList();
+        Assert.True(RunUntil(() => UI.IsUIActivate("g16_1") && CSPlayer.Instance.GetPlayerNation().GetLuckyTempleItem(7) != null));
+        List<Dictionary<string, string>> rows = ServerTables.Rows("LuckyTempleSlot");
+
+        for (int spin = 0; spin < 2; spin++)
+        {
+            long paid = spin == 0 ? 0 : 50;
+            long[] before = rows.Select(row => Prize(account, row)).ToArray();
+            long gold = Client(VAR_NAME.VARNAME_gold);
+            Click("g16_1", "g16_1_2_2_0_Btn");
+            if (spin == 1)
+                Confirm();
+            // The wheel turns for 6 s, then the client reports the slot, the prize comes and the button is on again.
+            Assert.True(RunUntil(() => !LaunchButton().isEnabled));
+            Assert.True(RunUntil(() => LaunchButton().isEnabled, 400));
+            int stopped = WheelSlot();
+            bool goldPrize = ServerTables.Long(rows[stopped], "L_SLOT_TYPE") != (long)NikeShopItemType.ITEM && ServerTables.Long(rows[stopped], "L_SLOT_PRODUCT_ID") == (long)MoneyType.GOLD;
+            Assert.Equal(ServerTables.Long(rows[stopped], "L_SLOT_AMOUNT") - (goldPrize ? paid : 0), Prize(account, rows[stopped]) - before[stopped]);
+            if (!goldPrize)
+                Assert.Equal(gold - paid, Client(VAR_NAME.VARNAME_gold));
+        }
+    }
 }
