@@ -91,7 +91,7 @@ namespace GameServer
                 if (Var(product, COMMAND_ID.COMMAND_ID_NIKE_SHOP_ITEM_TYPE) == (long)NikeShopItemType.MR)
                     AddMoney(account, id, amount);
                 else
-                    items.Add(AddItem(account, id, amount));
+                    items.AddRange(GiveItem(account, id, amount));
                 product[(long)COMMAND_ID.COMMAND_ID_NIKE_SHOP_BUY_POSSIBLE] = 1;
                 bought = true;
             });
@@ -322,42 +322,13 @@ namespace GameServer
             return "SYS_LACK_GOLDMIX";
         }
 
-        /// <summary>
-        /// Adds an item of the Item table's TID (item vars 1 UID, 2 TID, 11 amount); materials (ITEM_TYPE
-        /// 1, 2, 70, CSItemBasicInfo.IsMaterialType) stack on the one held. Returns the item's UID.
-        /// </summary>
-        private static long AddItem(Account account, long tid, long amount)
-        {
-            long type = ServerTables.Long(ServerTables.Row("Item", tid), "ITEM_TYPE");
-            SortedDictionary<long, SortedDictionary<long, long>> items = account.Objects((long)NationVar.ITEM_AID);
-            if (type == 1 || type == 2 || type == 70)
-            {
-                foreach (KeyValuePair<long, SortedDictionary<long, long>> held in items)
-                {
-                    if (held.Value.TryGetValue((long)ItemEnum.ItemComponent_TID, out long heldTid) && heldTid == tid)
-                    {
-                        held.Value.TryGetValue(ITEM_AMOUNT_VAR, out long heldAmount);
-                        held.Value[ITEM_AMOUNT_VAR] = heldAmount + amount;
-                        return held.Key;
-                    }
-                }
-            }
-            SortedDictionary<long, long> item = new SortedDictionary<long, long> { { (long)ItemEnum.ItemComponent_TID, tid }, { ITEM_AMOUNT_VAR, amount } };
-            long uid = account.AddObject((long)NationVar.ITEM_AID, item);
-            item[(long)ItemEnum.ItemComponent_UID] = uid;
-            return uid;
-        }
-
-        // The item var CSItemBasicInfo.GetItemAmount reads.
-        private const long ITEM_AMOUNT_VAR = 11;
-
         /// <summary>A reward of the tables' kind (RewardType: 1 commander, 2 item, 3 money) given; false for a kind not given here.</summary>
-        private static bool GiveReward(Account account, long type, long id, long amount, List<long> items)
+        private bool GiveReward(Account account, long type, long id, long amount, List<long> items)
         {
             if (type == (long)RewardType.MONEY)
                 AddMoney(account, id, amount);
             else if (type == (long)RewardType.ITEM)
-                items.Add(AddItem(account, id, amount));
+                items.AddRange(GiveItem(account, id, amount));
             else
                 return false;
             return true;

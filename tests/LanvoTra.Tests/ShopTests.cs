@@ -69,10 +69,20 @@ public class ShopTests : IDisposable
         UI.GetUIManager(window).GetUIGameObject(control).gameObject.SendMessage("OnClick");
     }
 
+    /// <summary>The consume message's confirm button (its window is a two-button one).</summary>
     private static void Confirm()
     {
-        Assert.True(RunUntil(() => UI.IsUIActivate("Internal/UI/2D/9999_2_popup")));
-        Click("Internal/UI/2D/9999_2_popup", "9999_2_1_4_Btn");
+        Assert.True(RunUntil(() => UI.IsUIActivate("Internal/UI/2D/9999_4_popup")));
+        Click("Internal/UI/2D/9999_4_popup", "9999_4_1_4_Btn");
+    }
+
+    /// <summary>Whether the message (MessageSystem id) is open.</summary>
+    private static bool Shows(string message)
+    {
+        string prefab = CSVDataParser.Instance.GetCSVData("MessageSystem", "MESGS_PREFAB_NAME", message);
+        UIManager2 window = UI.GetUIManager("Internal/UI/2D/" + prefab);
+        return window != null && window.gameObject.activeSelf
+            && window.GetComponent<UIContents>().GetKeyname() == CSVDataParser.Instance.GetCSVIntData("MessageSystem", "MESGS_NUMBER", message);
     }
 
     private static long Client(long var)
@@ -83,6 +93,13 @@ public class ShopTests : IDisposable
     private static LanvoTra.PlayerData.CSNikeShopItem Slot(long slot)
     {
         return CSPlayer.Instance.GetPlayerNation().GetNikeShopItem(slot);
+    }
+
+    /// <summary>How many of the item the client's inventory holds.</summary>
+    private static long Held(long tid)
+    {
+        return CSPlayer.Instance.GetPlayerNation().m_ItemComponentData.Values.Where(item => item.GetItemTID() == tid)
+            .Sum(item => { long amount; item.GetData(11, out amount); return amount; });
     }
 
     /// <summary>The price button of g9_1's row of the slot.</summary>
@@ -128,17 +145,16 @@ public class ShopTests : IDisposable
         });
         foreach (long slot in items.Take(2))
         {
+            long tid = Slot(slot).GetProductID();
+            long held = Held(tid);
             Buy(slot);
-            Assert.True(RunUntil(() => Slot(slot).GetBuyPossible() == 1));
-            Assert.True(RunUntil(() => CSPlayer.Instance.GetPlayerNation().m_ItemComponentData.Values.Any(item => item.GetItemTID() == Slot(slot).GetProductID())));
+            Assert.True(RunUntil(() => Slot(slot).GetBuyPossible() == 1 && Held(tid) == held + Slot(slot).GetProductAmount()));
         }
         Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_gold) == 0 && Client(VAR_NAME.VARNAME_silver) == 0));
 
         Buy(items[2]);
-        string lack = Slot(items[2]).GetProductPayMentType() == MoneyType.GOLD ? "골드가 부족합니다." : "은화가 부족합니다.";
-        Assert.True(RunUntil(() => ScreenView.Describe().Contains(lack)));
+        Assert.True(RunUntil(() => Shows(Slot(items[2]).GetProductPayMentType() == MoneyType.GOLD ? "SYS_LACK_GOLD" : "SYS_LACK_SILVER")));
         Assert.Equal(0, Slot(items[2]).GetBuyPossible());
-        Assert.Equal(2, account.Objects((long)NationVar.ITEM_AID).Count);
     }
 
     /// <summary>The slot under the pointer: the wheel turns -360 / 8 degrees a slot.</summary>
@@ -157,7 +173,7 @@ public class ShopTests : IDisposable
     {
         long id = ServerTables.Long(row, "L_SLOT_PRODUCT_ID");
         if (ServerTables.Long(row, "L_SLOT_TYPE") == (long)NikeShopItemType.ITEM)
-            return account.Objects((long)NationVar.ITEM_AID).Values.Where(item => item[2] == id).Sum(item => item[11]);
+            return account.Objects((long)NationVar.ITEM_AID).Values.Where(item => item[(long)ItemEnum.ItemComponent_TID] == id).Sum(item => item[11]);
         return Client(id == (long)MoneyType.GOLD ? VAR_NAME.VARNAME_gold : VAR_NAME.VARNAME_silver);
     }
 
