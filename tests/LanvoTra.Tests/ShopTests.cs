@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using LanvoTra;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shops, the lucky temple, the special missions and the coupon, tried as a new user: the
+/// client started as Unity starts it, against the game server stand-in, to the lobby, then each
+/// window opened by its request as the lobby's buttons send it.
+/// </summary>
+[Collection("engine")]
+public class ShopTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+
+    public ShopTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
+            "StartGold=100", "StartSilver=1000", "Coupons=WELCOME:201:700" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }
+
+    private static bool RunUntil(Func<bool> done, int frames = 600)
+    {
+        for (int frame = 0; frame < frames && !done(); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+        }
+        return done();
+    }
+
+    /// <summary>A new guest started to the lobby; its account on the server.</summary>
+    private Account Lobby()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("[g2_1]"), 1500));
+        return m_accounts.Characters().Single();
+    }
+
+    private static void Click(string window, string control)
+    {
+        UI.GetUIManager(window).GetUIGameObject(control).gameObject.SendMessage("OnClick");
+    }
+
+    /// <summary>The consume message's confirm button (its window is a two-button one).</summary>
+    private static void Confirm()
+    {
+        Assert.True(RunUntil(() => UI.IsUIActivate("Internal/UI/2D/9999_4_popup")));
+        Click("Internal/UI/2D/9999_4_popup", "9999_4_1_4_Btn");
+    }
+
+    /// <summary>Whether the message (MessageSystem id) is open.</summary>
+    private static bool Shows(string message)
+    {
+        string prefab = CSVDataParser.Instance.GetCSVData("MessageSystem", "MESGS_PREFAB_NAME", message);
+        UIManager2 window = UI.GetUIManager("Internal/UI/2D/" + prefab);
+        return window != null && window.gameObject.activeSelf
+            && window.GetComponent<UIContents>().GetKeyname() == CSVDataParser.Instance.GetCSVIntData("MessageSystem", "MESGS_NUMBER", message);
+    }
+
+    private static long Client(long var)
+    {
+        return CSPlayer.Instance.GetPlayerData(0, var);
+    }
+
+    private static LanvoTra.PlayerData.CSNikeShopItem Slot(long slot)
+    {
+        return CSPlayer.Instance.GetPlayerNation().GetNikeShopItem(slot);
+    }
+
+    /// <summary>How many of the item the client's inventory holds.</summary>
+    private static long Held(long tid)
+    {
+        return CSPlayer.Instance.GetPlayerNation().m_ItemComponentData.Values.Where(item => item.GetItemTID() == tid)
+            .Sum(item => { long amount; item.GetData(11, out amount); return amount; });
+    }
+
+    /// <summary>The price button of g9_1's row of the slot.</summary>
+    private static void Buy(long slot)
+    {
+        Transform grid = UI.GetUIManager("g9_1").GetUIGameObject("g9_1_2_1_ItemList");
+        foreach (Transform row in grid)
+        {
+            GameObject price = row.Find("g9_1_2_1_1_2_Price").gameObject;
+            if (price.activeInHierarchy && price.GetComponent<UIContents>().GetKeyname() == slot)
+            {
+                price.SendMessage("OnClick");
+                return;
+            }
+        }
+        Assert.Fail("no row of slot " + slot);
+    }
+
+    [Fact]
+    public void SymbolShopSellsTwoItemsRefusesAThirdWithoutMoneyAndChangesItsProducts()
+    {
+        Account account = Lobby();
+        // The lobby's symbol-shop button (g2_3_2_1_Btn) sends this request.
+        CSGameConnector.Instance.RequestNikeShopList();
+        Assert.True(RunUntil(() => UI.IsUIActivate("g9_1") && Slot(0) != null));
+        Assert.Equal(4, Enumerable.Range(0, 10).Count(slot => Slot(slot) != null));
+        long[] before = Enumerable.Range(0, 4).Select(slot => Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()).ToArray();
+
+        // "물품 변경": 50 of the start's 100 gold, and every slot shows another product.
+        Click("g9_1", "g9_1_3_2_Btn");
+        Confirm();
+        Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_gold) == 50 && Enumerable.Range(0, 4).All(slot => Slot(slot) != null
+            && !before.Contains(Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()))));
+
+        // Money for the first two item slots only.
+        long[] items = Enumerable.Range(0, 4).Where(slot => Slot(slot).GetItemType() == NikeShopItemType.ITEM).Select(slot => (long)slot).Take(3).ToArray();
+        m_accounts.Update(() =>
+        {
+            account.PlayerVars[VAR_NAME.VARNAME_gold] = 0;
+            account.PlayerVars[VAR_NAME.VARNAME_silver] = 0;
+            foreach (long slot in items.Take(2))
+                account.PlayerVars[Slot(slot).GetProductPayMentType() == MoneyType.GOLD ? VAR_NAME.VARNAME_gold : VAR_NAME.VARNAME_silver] += Slot(slot).GetProductPrice();
+        });
+        foreach (long slot in items.Take(2))
+        {
+            long tid = Slot(slot).GetProductID();
+            long held = Held(tid);
+            Buy(slot);
+            Assert.True(RunUntil(() => Slot(slot).GetBuyPossible() == 1 && Held(tid) == held + Slot(slot).GetProductAmount()));
+        }
+        Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_gold) == 0 && Client(VAR_NAME.VARNAME_silver) == 0));
+
+        Buy(items[2]);
+        Assert.True(RunUntil(() => Shows(Slot(items[2]).GetProductPayMentType() == MoneyType.GOLD ? "SYS_LACK_GOLD" : "SYS_LACK_SILVER")));
+        Assert.Equal(0, Slot(items[2]).GetBuyPossible());
+    }
+
+    /// <summary>The slot under the pointer: the wheel turns -360 / 8 degrees a slot.</summary>
+    private static int WheelSlot()
+    {
+        float angle = UI.GetUIManager("g16_1").GetUIGameObject("g16_1_2_1_1_ItemList").localEulerAngles.z;
+        return (int)Math.Round(((-angle % 360f) + 360f) % 360f / 45f) % 8;
+    }
+
+    private static UIButton LaunchButton()
+    {
+        return UI.GetUIManager("g16_1").GetUIGameObject("g16_1_2_2_0_Btn").GetComponent<UIButton>();
+    }
+
+    private static long Prize(Account account, Dictionary<string, string> row)
+    {
+        long id = ServerTables.Long(row, "L_SLOT_PRODUCT_ID");
+        if (ServerTables.Long(row, "L_SLOT_TYPE") == (long)NikeShopItemType.ITEM)
+            return account.Objects((long)NationVar.ITEM_AID).Values.Where(item => item[(long)ItemEnum.ItemComponent_TID] == id).Sum(item => item[11]);
+        return Client(id == (long)MoneyType.GOLD ? VAR_NAME.VARNAME_gold : VAR_NAME.VARNAME_silver);
+    }
+
+    [Fact]
+    public void LuckyTempleSpinsFreeThenForGoldStoppingOnTheServersSlotAndAddsItsPrize()
+    {
+        Account account = Lobby();
+        // The lobby's lucky-temple button (g2_3_2_2_Btn) sends this request.
+        CSGameConnector.Instance.Reqeust_LuckyTempleList();
+        Assert.True(RunUntil(() => UI.IsUIActivate("g16_1") && CSPlayer.Instance.GetPlayerNation().GetLuckyTempleItem(7) != null));
+        List<Dictionary<string, string>> rows = ServerTables.Rows("LuckyTempleSlot");
+
+        for (int spin = 0; spin < 2; spin++)
+        {
+            long paid = spin == 0 ? 0 : 50;
+            long[] before = rows.Select(row => Prize(account, row)).ToArray();
+            long gold = Client(VAR_NAME.VARNAME_gold);
+            Click("g16_1", "g16_1_2_2_0_Btn");
+            if (spin == 1)
+                Confirm();
+            // The wheel turns for 6 s, then the client reports the slot, the prize comes and the button is on again.
+            Assert.True(RunUntil(() => !LaunchButton().isEnabled));
+            Assert.True(RunUntil(() => LaunchButton().isEnabled, 400));
+            int stopped = WheelSlot();
+            bool goldPrize = ServerTables.Long(rows[stopped], "L_SLOT_TYPE") != (long)NikeShopItemType.ITEM && ServerTables.Long(rows[stopped], "L_SLOT_PRODUCT_ID") == (long)MoneyType.GOLD;
+            Assert.Equal(ServerTables.Long(rows[stopped], "L_SLOT_AMOUNT") - (goldPrize ? paid : 0), Prize(account, rows[stopped]) - before[stopped]);
+            if (!goldPrize)
+                Assert.Equal(gold - paid, Client(VAR_NAME.VARNAME_gold));
+        }
+    }
+}
