@@ -44,9 +44,10 @@ public static class CSReadOnly
     public const long DEF_MOS_TID_TUTORIAL_MOS075 = 75;
     public const long DEF_QUEST_TID_TUTORIAL_MOSCHANGE = 1;
     public const long DEF_RANKING_RESET_TIME = 604800;
-    // A building group id is its building ids rounded down to a thousand (Nation.GetBuilingUIDByGID).
-    public const long DEF_SILVER_BUILDING_GID = 12000;
-    public const long DEF_SILVER_BUILDING_TID = 12001;
+    // A building group id is its building ids rounded down to a thousand (Nation.GetBuilingUIDByGID);
+    // the silver building is BuildingBasic row 1001, which g18_1 reads.
+    public const long DEF_SILVER_BUILDING_GID = 1000;
+    public const long DEF_SILVER_BUILDING_TID = 1001;
     public const long DEF_SQUAD_FORMATION_COUNT_MAX = 9;
     public const long DEF_SQUAD_REINFORCE_COUNT_MAX = 3;
     public const long DEF_TIME_FREEWAR_AFTERNOON_START_MIN = 720;

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using LanvoTra.PlayerData;
 
 /// <summary>
-/// Sets up the lobby: toggles the background collider, places the five fixed buildings, spawns the
-/// leader sprite and watches for leader changes.
+/// Sets up the lobby: toggles the background collider, places the account's buildings in the five
+/// slots, spawns the leader sprite and watches for leader changes.
 /// </summary>
 public class LobbyObjectManager : MonoBehaviour
 {
@@ -55,8 +55,19 @@ public class LobbyObjectManager : MonoBehaviour
         buildingPos.Add(new Vector3(-60.5f, 3.95f, -10f));
 
         int listCount = buildingPrefabPath.Count;
+        Nation nation = CSPlayer.Instance.GetPlayerNation();
         for (int i = 0; i < listCount; i++)
         {
+            // Slot i holds the account's building of group (i + 1) * 1000 (BuildingBasic ids),
+            // when the account has one.
+            UserBuilding userBuilding = nation.GetUserBuilding(nation.GetBuilingUIDByGID((i + 1) * 1000));
+            if (userBuilding == null)
+            {
+                continue;
+            }
+            long buildingID = 0;
+            userBuilding.GetData(602, out buildingID);
+
             GameObject building = TSingleton<ResourceMgr>.Instance.OnInstantiate<GameObject>(buildingPrefabPath[i]);
             if (building == null)
             {
@@ -73,12 +84,29 @@ public class LobbyObjectManager : MonoBehaviour
             // transform.
             building.transform.position = buildingPos[i];
             building.transform.parent = this.transform;
+            building.name = "Building_" + buildingID;
+            UIEventListener.Get(building).onClick = delegate { OnClickBuilding(buildingID); };
         }
 
         MakeCharacter();
 
         // Started by name so that OnDestroy can stop it with StopCoroutine using the same string.
         StartCoroutine("LeaderUpdate");
+    }
+
+    /// <summary>
+    /// A touched building opens its info (g13_2); the silver building opens its stock (g18_1).
+    /// </summary>
+    void OnClickBuilding(long a_BuildingID)
+    {
+        if (a_BuildingID - (a_BuildingID % 1000) == CSReadOnly.DEF_SILVER_BUILDING_GID)
+        {
+            TSingleton<UIPrefabManager>.Instance.UIOpen("g18_1");
+        }
+        else
+        {
+            TSingleton<UIPrefabManager>.Instance.UIValOpen("g13_2", 0, a_BuildingID);
+        }
     }
 
     string _keyName = string.Empty;

@@ -130,6 +130,10 @@ public class LobbyScene : BaseScene	{
 		// it is already there.
 		OnOpenUI();
 
+		// The city's buildings and leader (the lobby scene's own object; the scene files are not
+		// part of the sources).
+		new GameObject("LobbyObjectManager").AddComponent<LobbyObjectManager>();
+
 
 
         if (CSUtils.IsDebug ())

@@ -14,6 +14,7 @@ public static class ScreenView
         foreach (GameObject root in EngineLoop.s_Objects.ToArray())
             if (!root.m_Destroyed && root.transform.parent == null && root.activeInHierarchy)
                 Describe(root, text);
+        DescribeWorld(text);
         return text.ToString();
     }
 
@@ -33,5 +34,16 @@ public static class ScreenView
             if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
             else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
         }
+    }
+
+    /// <summary>The world beside the windows: the objects a touch can hit (active, with a box
+    /// collider), and the music playing (each playing looped audio source's clip).</summary>
+    private static void DescribeWorld(StringBuilder text)
+    {
+        string[] touchable = Object.FindObjectsOfType(typeof(BoxCollider)).Select(c => ((Component)c).gameObject)
+            .Where(go => go.GetComponentInParent<UIRoot>() == null).Select(go => go.name).ToArray();
+        if (touchable.Length > 0) text.AppendLine("world: " + string.Join(", ", touchable));
+        foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>())
+            if (source.isPlaying && source.loop) text.AppendLine("music: " + source.playingName);
     }
 }
