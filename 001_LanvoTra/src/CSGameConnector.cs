@@ -967,6 +967,13 @@ public class CSGameConnector : CSConnector2
 
 					CSPlayer.Instance.UpdateNormalData(playerInfo, DataList, OwnerID);
 
+					// The player's own money changed: the controls showing it refresh.
+					if (playerInfo == CSPlayer.Instance.myPlayerInfoManager)
+					{
+						foreach (VarDataPair pair in DataList)
+							TSingleton<CSMoneyUpdateObserver>.Instance.OnUpdate((ENUMLIST)pair.Var);
+					}
+
 					// google에 playerlevel 정보 저장.
 					long playerLv = CSUsersInfo.Instance.GetPlayerLevel(0);
 					TSingleton<SGGoogleManager>.Instance.AchivementEventOccur(AchievementEventName.playerLevel, playerLv);

@@ -174,6 +174,7 @@ public class CSVDataParser
 			CSDicDataManager.Instance.Init_ScenarioMissionDic();
 			CSDicDataManager.Instance.Init_DailyDungeonDic();
 			QuestDialogManager.Instance.OnReset();
+			TSingleton<CSMoneyUpdateObserver>.Instance.Init();
 			Init_AtlasName();
 			Init_UIInfomation();
 			IsInit = true;
