@@ -24,7 +24,7 @@ public static class GameTables
         // 40120 is 120's legacy enum (InventoryBase._OLD_VAR_DIFF apart).
         tables["EnumList"] += "VARNAME_GOLD\t120\nVARNAME_GOLD_OLD\t40120\n";
         // The building popup's texts (String rows with Windows line ends) and the messages the windows open.
-        tables["BuildingBasic"] = "BLD_BASIC_ID\tBLD_BASIC_STRING\tBLD_BASIC_ICON\tBLD_BASIC_FUNCTION_STRING\tBLD_BASIC_NARRATION_STRING\n7\t101\tIcon_Castle\t102\t103\n";
+        tables["BuildingBasic"] += "7\t101\t102\t103\tIcon_Castle\t0\t0\t0\t0\n";
         tables["String"] += "101\tCastle\r\n102\t-\r\n103\tHolds the lord\r\n";
         tables["MessageSystem"] += "SYS_BATTLE_EXIT_WARNING\t9999_2_popup\t40\t2001\nSYS_UI_TEST\t9999_2_popup\t41\t2001\nSYS_CONSUM_GOLD\t9999_4_popup\t42\t2001\n";
         // Level 3 repeats level 2's key; level 4 leaves its food cell empty.

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The lobby's city and the first quest, for a new guest, in the program started as Unity starts
+/// it against the game server stand-in with the shipped settings (start buildings and quests).
+/// </summary>
+[Collection("engine")]
+public class CityTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly string m_settings = Path.GetTempFileName();
+
+    public CityTests()
+    {
+        EngineLoop.Reset();
+        GameTables.Load();
+        // The singletons that CSVDataParser.Init set up from the tables once, made again after the reset.
+        TSingleton<QuestDialogManager>.Instance.OnReset();
+        TSingleton<CSMoneyUpdateObserver>.Instance.Init();
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        m_server = new LocalServer(ServerSettings.Load(shipped), new AccountStore());
+        m_server.Start(0, 0);
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    /// <summary>Plays frames until the screen shows the text; returns the screen.</summary>
+    private static string RunUntil(string text)
+    {
+        string screen = ScreenView.Describe();
+        for (int frame = 0; frame < 1500 && !screen.Contains(text); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static void Click(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void TheAccountsBuildingsStandInTheLobbyAndTheSilverBuildingIsHarvested()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        Assert.Contains("world: Building_1001, Building_2001, Building_3001, Building_4001, Building_5001", RunUntil("world:"));
+        RunUntil("[c7_1]");
+        Click("c7_1_2_NextBtn");
+
+        Click("Building_2001");
+        Assert.Contains("label g13_2_1_1_Label: 주점", RunUntil("[g13_2]"));
+
+        Click("Building_1001");
+        string screen = RunUntil("label g18_1_1_1_0_2_Label: 3");
+        long stock = long.Parse(screen.Split("g18_1_1_1_0_2_Label: ")[1].Split('/')[0]);
+        Assert.InRange(stock, 300, 400);
+        Assert.Contains("label g2_1_1_3_Silver: 은화 0", screen);
+
+        Click("g18_1_1_3_CollectBtn");
+        screen = RunUntil("label g18_1_1_1_0_2_Label: 0/");
+        Assert.DoesNotContain("label g2_1_1_3_Silver: 은화 0", screen);
+    }
+
+    [Fact]
+    public void TheFirstQuestsDialogShowsAndItsRewardShowsWhenItIsDone()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        Assert.Contains("label c7_1_1_Desc: 영주님, 은화 저장소에서 은화를 거두어 보십시오.", RunUntil("[c7_1]"));
+        Click("c7_1_2_NextBtn");
+
+        Click("Building_1001");
+        RunUntil("[g18_1]");
+        Click("g18_1_1_3_CollectBtn");
+        Assert.Contains("label c7_1_1_Desc: 잘하셨습니다! 보상을 받으십시오.", RunUntil("잘하셨습니다"));
+        Click("c7_1_2_NextBtn");
+
+        string screen = RunUntil("[g14_2]");
+        Assert.Contains("label g2_1_1_2_Gold: 골드 10", screen);
+        Assert.DoesNotContain("[c7_1]", screen);
+        Assert.Null(CSPlayer.Instance.GetPlayerNation().GetQuestIng(1));
+    }
+}
