@@ -5,6 +5,8 @@
 //   PCCOMMAND_CG_REQ_COLLECTION_INFO_SILVER_VAR0 -> PCCOMMAND_GC_ACK_COLLECTION_SILVER_INFO_VAR2 (stock)
 //   PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1 (building id) -> USERINFO silver, 22022 (605 now),
 //          PCCOMMAND_GC_HARVEST_BIN_VAR3 (AID, silver harvested, stock left); quests done by it (GameService.Quest.cs)
+//   load, and the stock asked for: PCCOMMAND_GC_SILVER_FULL_VAR0 when the stock is full (the lobby's
+//          silver building badge, which the harvest clears)
 // The stock grows from the last harvest by BuildingBasic BLD_SPE_PAR3 + PAR4 x level per second, up
 // to PAR5 + PAR6 x level, as g18_1 shows them; a harvest within 600 s of the last one gets nothing.
 using System;
@@ -73,15 +75,37 @@ namespace GameServer
             return long.Parse(m_settings.Get("SilverBuilding", "1001"));
         }
 
+        /// <summary>The silver building's stock, and whether it is full; 0 without the building.</summary>
+        private long SilverStock(Account account, out bool full)
+        {
+            var building = BuildingOfGroup(account, SilverBuildingId());
+            full = false;
+            if (building == null)
+                return 0;
+            long stock = SilverStock(account, building.Value.Value);
+            var row = ServerTables.Row("BuildingBasic", building.Value.Value[BUILDING_ID_VAR]);
+            long level = account.PlayerVars.TryGetValue(AccountStore.PLAYER_LEVEL_VAR, out long l) ? l : 1;
+            full = stock > 0 && stock >= (long)(TableDouble(row, "BLD_SPE_PAR5") + TableDouble(row, "BLD_SPE_PAR6") * level);
+            return stock;
+        }
+
+        [OnLoad(50)]
+        private void SendSilverFull(Session session)
+        {
+            bool full = false;
+            m_accounts.Read(() => SilverStock(session.Account, out full));
+            if (full)
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_SILVER_FULL_VAR0);
+        }
+
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_COLLECTION_INFO_SILVER_VAR0)]
         private void AnswerSilverInfo(Session session, CInputBuffer request)
         {
-            long stock = m_accounts.Read(() =>
-            {
-                var building = BuildingOfGroup(session.Account, SilverBuildingId());
-                return building == null ? 0 : SilverStock(session.Account, building.Value.Value);
-            });
+            bool full = false;
+            long stock = m_accounts.Read(() => SilverStock(session.Account, out full));
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_COLLECTION_SILVER_INFO_VAR2, output => output.WriteVariant64(stock));
+            if (full)
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_SILVER_FULL_VAR0);
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1)]

@@ -61,7 +61,7 @@ public class CityTests : IDisposable
     }
 
     [Fact]
-    public void TheAccountsBuildingsStandInTheLobbyAndTheSilverBuildingIsHarvested()
+    public void TheAccountsBuildingsStandInTheLobbyAndTheFullSilverBuildingIsHarvested()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         Assert.Contains("world: Building_1001, Building_2001, Building_3001, Building_4001, Building_5001", RunUntil("world:"));
@@ -71,15 +71,16 @@ public class CityTests : IDisposable
         Click("Building_2001");
         Assert.Contains("label g13_2_1_1_Label: 주점", RunUntil("[g13_2]"));
 
+        // The new character's silver building is full: the lobby's silver button shows its badge.
         Click("Building_1001");
-        string screen = RunUntil("label g18_1_1_1_0_2_Label: 3");
-        long stock = long.Parse(screen.Split("g18_1_1_1_0_2_Label: ")[1].Split('/')[0]);
-        Assert.InRange(stock, 300, 400);
+        string screen = RunUntil("label g18_1_1_1_0_2_Label: 510/510");
         Assert.Contains("label g2_1_1_3_Silver: 은화 0", screen);
+        Assert.Contains("sprite c9_1_Alarm_g2_3_2_0_BtnNormal", screen);
 
         Click("g18_1_1_3_CollectBtn");
-        screen = RunUntil("label g18_1_1_1_0_2_Label: 0/");
-        Assert.DoesNotContain("label g2_1_1_3_Silver: 은화 0", screen);
+        screen = RunUntil("label g18_1_1_1_0_2_Label: 0/510");
+        Assert.Contains("label g2_1_1_3_Silver: 은화 1010", RunUntil("은화 1010"));
+        Assert.DoesNotContain("c9_1_Alarm_g2_3_2_0_Btn", screen);
     }
 
     [Fact]
