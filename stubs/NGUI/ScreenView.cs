@@ -15,6 +15,7 @@ public static class ScreenView
         foreach (GameObject root in EngineLoop.s_Objects.ToArray())
             if (!root.m_Destroyed && root.transform.parent == null && root.activeInHierarchy)
                 Describe(root, text);
+        DescribeWorld(text);
         if (GUI.DrawnButtons.Count > 0)
         {
             text.AppendLine("[OnGUI]");
@@ -44,5 +45,16 @@ public static class ScreenView
             text.AppendLine("  bar " + bar.gameObject.name + ": " + bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         foreach (UIToggle toggle in go.GetComponentsInChildren<UIToggle>())
             if (toggle.GetComponent<UIWidget>() == null) text.AppendLine("  toggle " + toggle.gameObject.name + ": " + (toggle.value ? "on" : "off"));
+    }
+
+    /// <summary>The world beside the windows: the objects a touch can hit (active, with a box
+    /// collider), and the music playing (each playing looped audio source's clip).</summary>
+    private static void DescribeWorld(StringBuilder text)
+    {
+        string[] touchable = Object.FindObjectsOfType(typeof(BoxCollider)).Select(c => ((Component)c).gameObject)
+            .Where(go => go.GetComponentInParent<UIRoot>() == null).Select(go => go.name).ToArray();
+        if (touchable.Length > 0) text.AppendLine("world: " + string.Join(", ", touchable));
+        foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>())
+            if (source.isPlaying && source.loop) text.AppendLine("music: " + source.playingName);
     }
 }
