@@ -32,12 +32,6 @@ namespace GameServer
             return m_settings.Get(key).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(long.Parse);
         }
 
-        /// <summary>The money var a reward's money id (MoneyType) adds to.</summary>
-        private static long MoneyVar(long moneyId)
-        {
-            return moneyId == (long)MoneyType.SILVER ? VAR_NAME.VARNAME_silver : moneyId == (long)MoneyType.GOLD ? VAR_NAME.VARNAME_gold : 0;
-        }
-
         /// <summary>Completes the account's quests under way that this request finishes.</summary>
         private void CompleteQuestsDoneBy(Session session, PacketCommandID command)
         {

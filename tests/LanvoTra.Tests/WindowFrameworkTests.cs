@@ -42,8 +42,7 @@ public class WindowFrameworkTests : IDisposable
         string screen = ScreenView.Describe();
         Assert.Contains("[g14_2]", screen);
         Assert.Contains("label g14_2_1_1_3_Title: 임무 보상", screen);
-        Assert.Contains("label g14_2_1_2_1_1_1_2_Name: 금", screen);
-        Assert.Contains("300", screen);
+        Assert.Contains("label g14_2_1_2_1_1_1_2_Name: 골드 300", screen);
     }
 
     [Fact]
