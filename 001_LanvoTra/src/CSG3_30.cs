@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Commander info sub-panel (skill and ability summary) for the commander the info window shows
-/// (key value): its name, level, exp and grade; its reinforce button turns the commander list to
+/// (key value): its name, level, exp, grade and reinforce level; its reinforce button turns the commander list to
 /// choosing this commander's materials.
 /// </summary>
 public class CSG3_30 : CSSlideWindow
@@ -16,6 +16,7 @@ public class CSG3_30 : CSSlideWindow
         SpecialControlHandler.Add("g3_30_0_3_Exp", Onxxx_g3_30_0_3_Exp);
         SpecialControlHandler.Add("g3_30_0_4_Grade", Onxxx_g3_30_0_4_Grade);
         SpecialControlHandler.Add("g3_30_0_5_1_Name", Onxxx_g3_30_0_5_1_Name);
+        SpecialControlHandler.Add("g3_30_0_6_Enchant", Onxxx_g3_30_0_6_Enchant);
         EventButtonAdder("g3_30_0_5_ReinforceBtn", "OnClick_g3_30_0_5_ReinforceBtn");
     }
 
@@ -47,6 +48,12 @@ public class CSG3_30 : CSSlideWindow
     {
         a_ResultType = ScriptNameType.StringName;
         return new string('★', (int)CSCMDBasicInfo.Instance.GetCMDCurGrade(a_KeyValue));
+    }
+
+    private string Onxxx_g3_30_0_6_Enchant(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
+    {
+        a_ResultType = ScriptNameType.StringName;
+        return CSUtils.GetLocalString("CSCMDBasicInfo__1") + " +" + CSCMDBasicInfo.Instance.GetCMDCurEnchantLV(a_KeyValue);
     }
 
     private string Onxxx_g3_30_0_5_1_Name(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)

@@ -215,8 +215,18 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g3_1.OnResetSelectData();
 			g3_1.OnUpdateSquad();
 		}
-		Refresh("g3_7", "g3_30");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
+	}
+
+	// The commander info window and its summary redraw on the commander they show.
+	void RefreshCommanderInfo()
+	{
+		CSG3_7 g3_7 = GetWindow<CSG3_7>("g3_7");
+		if (g3_7 == null)
+			return;
+		foreach (string window in new[] { "g3_7", "g3_30" })
+			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, g3_7.SelectUID, window);
 	}
 
 	// The upgrade result (g7_4) plays on the commander, then puts its window back.
@@ -234,7 +244,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		CSG3_35 g3_35 = GetWindow<CSG3_35>("g3_35");
 		if (g3_35 != null)
 			g3_35.UpdateList();
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
 	}
 
@@ -291,7 +301,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
 		if (g3_1 != null)
 			g3_1.OnUpdateLeaderCommander(cmdUID);
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 	}
 
 	public void OnRcv_PCCOMMAND_GC_ACK_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(int dataLength, byte[] DataBuf)
@@ -462,7 +472,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		TSingleton<CSUIManagerUtils>.Instance.UpdateMissionUI(0L);
 	}
 
-	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { Refresh("g3_7"); }
+	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { RefreshCommanderInfo(); }
 	// No window of the first commit shows mileage; the wait ends.
 	public void OnRcv_ResultMileage(int dataLength, byte[] DataBuf) { TSingleton<CSUIManagerUtils>.Instance.PreventInput(false); }
 

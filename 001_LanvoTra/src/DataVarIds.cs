@@ -2,7 +2,7 @@
 // PlayerInfoManager routes by (items 1-22, commanders 101-184, nation 301-306, quests 801-813,
 // player 10001-10158, global 12201-12230, battle 14001-14019) and miss every id the code reads by
 // number, except where a name reads the value the code reads by that number (item UID 2, TID 3,
-// slot 16; commander TID 132, troop type 125, reinforce 114); category ids (22xxx) are distinct,
+// slot 16; commander TID 132, troop type 125, reinforce 114 with its points 141); category ids (22xxx) are distinct,
 // as the code dispatches on several holders at once. Names that read the same value share its id.
 
 public enum ENUM_COMMANDERINFO
@@ -255,8 +255,8 @@ public enum COMMAND_ID
     COMMAND_ID_CMD_PACKING = 170,
     COMMAND_ID_CMD_PRV_MASTER = 171,
     COMMAND_ID_CMD_PRV_MTRP_SKILL_INFO = 172,
-    COMMAND_ID_CMD_TALENTS = 173,
-    COMMAND_ID_CMD_TALENT_POINTS = 174,
+    COMMAND_ID_CMD_TALENTS = 114,
+    COMMAND_ID_CMD_TALENT_POINTS = 141,
     COMMAND_ID_CMD_TID = 132,
     COMMAND_ID_CMD_UID = 177,
     COMMAND_ID_CMD_USES = 178,

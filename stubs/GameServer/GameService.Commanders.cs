@@ -6,15 +6,15 @@
 // CommanderSlots / ItemSlots places for commanders and items. At
 // load the equipped items follow the commanders (category Commander_AID / ITEM_COMPONENT_AID).
 // Commanders are nation objects 22004 (vars: UID 177, TID 132, use 178, level 105, exp 117/118,
-// grade 112, reinforce 114, troop type 125, stats 135/137/138, skills 126-131), items 22012 (UID 2,
+// grade 112, reinforce 114 and its points 141, material kind 171, troop type 125, stats 135/137/138, skills 126-131), items 22012 (UID 2,
 // TID 3, enchant 6, amount 11, slot 16), squads 22010 (squad 503, chosen 504, positions 505-516).
 // Other jobs give commanders and items with GiveCommander / GiveItem (Account under the store's
 // lock, or Session: changed and sent now).
 // Requests ("->" the answer; a request that names what the account doesn't hold changes nothing):
 //   CG_REQ_CMDREINFORCE_BIN_7: varint cmd UID, varint count, count x varint material UID
-//     -> the materials' exp (Exp table: what took them to their level, and their own exp) goes to
-//        the commander, who rises a level whenever its exp reaches the next level's; categorised
-//        commander, then per material args (nation 1, UID) + DELETE_COMMANDER; serial
+//     -> the materials' points (CMDProvide) go to the commander, whose points buy reinforce levels
+//        (CMDMastery) up to 5; categorised commander, then per material args (nation 1, UID) +
+//        DELETE_COMMANDER; serial
 //        ACK_REQ_CMDREINFORCE_BIN_3: varint cmd UID
 //   CG_REQ_CMDEVO_BIN_7: same payload, as many materials as the commander's grade -> grade + 1,
 //     materials deleted; serial ACK_REQ_CMDEVO_BIN_1: varint cmd UID
@@ -119,26 +119,24 @@ namespace GameServer
             List<long> materials = ReadList(request);
             ChangeCommander(session, cmdUID, materials, (account, target) =>
             {
-                long gained = 0;
+                // As Commander.GetExpectPlusMasteryPoint and CSCMDBasicInfo.GetTotalEnchantEXP
+                // reckon it: each material gives its CMDProvide points, the commander's points
+                // buy reinforce levels at their CMDMastery cost up to the player's maximum.
+                long points = target[(long)COMMAND_ID.COMMAND_ID_CMD_TALENT_POINTS];
                 foreach (long material in materials)
+                    points += MaterialPoints(Commanders(account)[material]);
+                long level = target[(long)COMMAND_ID.COMMAND_ID_CMD_TALENTS];
+                string column = "CMDMSTR_REQ_" + target[(long)COMMAND_ID.COMMAND_ID_CMD_PRV_MASTER];
+                for (long next = level + 1; next <= MAX_REINFORCE_LEVEL; ++next)
                 {
-                    SortedDictionary<long, long> vars = Commanders(account)[material];
-                    long grade = vars[(long)ENUMLIST.CMD_EVOLUTION];
-                    for (long level = 1; level < vars[(long)ENUMLIST.Lv]; ++level)
-                        gained += ExpToNextLevel(grade, level);
-                    gained += vars[(long)ENUMLIST.CMDEXP] + ExpToNextLevel(grade, 1);
+                    long cost = ServerTables.Long(ServerTables.Row("CMDMastery", next), column);
+                    if (cost <= 0 || cost > points)
+                        break;
+                    points -= cost;
+                    level = next;
                 }
-                long targetGrade = target[(long)ENUMLIST.CMD_EVOLUTION];
-                long exp = target[(long)ENUMLIST.CMDEXP] + gained;
-                long needed;
-                while ((needed = ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv])) > 0 && exp >= needed
-                    && ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv] + 1) > 0)
-                {
-                    exp -= needed;
-                    target[(long)ENUMLIST.Lv] += 1;
-                }
-                target[(long)ENUMLIST.CMDEXP] = exp;
-                target[(long)ENUMLIST.CMDREQ_EXP] = ExpToNextLevel(targetGrade, target[(long)ENUMLIST.Lv]);
+                target[(long)COMMAND_ID.COMMAND_ID_CMD_TALENTS] = level;
+                target[(long)COMMAND_ID.COMMAND_ID_CMD_TALENT_POINTS] = points;
                 return true;
             });
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_REQ_CMDREINFORCE_BIN_3, output => output.WriteVariant64(cmdUID));
@@ -222,6 +220,22 @@ namespace GameServer
             if (held)
                 SendPlayerVars(session);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_CHANGED_LEADER_CMD_BIN_VAR1, output => output.WriteVariant64(cmdUID));
+        }
+
+        // CSPlayer.GetMaxReinforceLevel.
+        private const long MAX_REINFORCE_LEVEL = 5;
+
+        // What a commander gives as reinforce material (Commander.GetMyMasterPoint and
+        // GetPlusMyMasterPointByAwaken): its CMDProvide points for its next level, and those of
+        // level 1 for each copy it holds.
+        private static long MaterialPoints(SortedDictionary<long, long> vars)
+        {
+            string column = "CMDPRV_REQ_" + vars[(long)COMMAND_ID.COMMAND_ID_CMD_PRV_MASTER];
+            long points = ServerTables.Long(ServerTables.Row("CMDProvide", vars[(long)COMMAND_ID.COMMAND_ID_CMD_TALENTS] + 1), column);
+            long copies = vars[(long)COMMAND_ID.COMMAND_ID_CMD_NUMBER_OF];
+            if (copies > 0)
+                points += ServerTables.Long(ServerTables.Row("CMDProvide", 1), column) * copies;
+            return points;
         }
 
         private static SortedDictionary<long, SortedDictionary<long, long>> Commanders(Account account)
@@ -438,7 +452,11 @@ namespace GameServer
                 { (long)ENUMLIST.CMDEXP, 0 },
                 { (long)ENUMLIST.CMDREQ_EXP, ExpToNextLevel(grade, 1) },
                 { (long)ENUMLIST.CMD_EVOLUTION, grade },
-                { (long)ENUMLIST.CMD_REINFORCE, 0 },
+                { (long)COMMAND_ID.COMMAND_ID_CMD_TALENTS, 0 },
+                { (long)COMMAND_ID.COMMAND_ID_CMD_TALENT_POINTS, 0 },
+                { (long)COMMAND_ID.COMMAND_ID_CMD_PRV_MASTER, ServerTables.Long(row, "CMD_MIN_GRADE") },
+                { (long)COMMAND_ID.COMMAND_ID_CMD_NUMBER_OF, 0 },
+                { (long)COMMAND_ID.COMMAND_ID_CMD_PACKING, 0 },
                 { (long)ENUMLIST.CMD_CUR_TMOS, mos },
                 { (long)ENUMLIST.CMD_LOCK, 0 },
                 { (long)ENUMLIST.CMD_MY_STR, ServerTables.Long(row, "CMD_STR") },

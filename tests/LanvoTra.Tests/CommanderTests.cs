@@ -141,4 +141,31 @@ public class CommanderTests : IDisposable
         screen = Click("g3_8_0_4_Btn", s => s.Contains("[g3_6]"));
         Assert.Contains("일기당천", screen.Substring(screen.IndexOf("[g3_6]")));
     }
+
+    [Fact]
+    public void ACommanderIsReinforcedWithAnotherAfterTheNoMaterialMessage()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+        Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우"));
+        string screen = Click("g3_30_0_5_ReinforceBtn", s => s.Contains("[g3_17]"));
+        Assert.Contains("label g3_17_1_3_1_Name: 관우 Lv.1", screen);
+
+        screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("강화에 쓸 재료 장수를 고르세요."));
+        Assert.Contains("강화에 쓸 재료 장수를 고르세요.", screen);
+        Click("9999_1_1_4_Btn", s => !s.Contains("9999_1_popup"));
+
+        // The materials' list (the target and the squad's commanders left out): 황충, 마초, 제갈량.
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        GameObject[] materials = ListCells();
+        Assert.Equal(3, materials.Length);
+        Click(materials[0], s => s.Contains("재료 1 / 5"));
+        Click(materials[1], s => s.Contains("재료 2 / 5"));
+        screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("g3_30_0_6_Enchant: 강화 +1") && !s.Contains("[g7_4]"), 400);
+
+        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1", screen);
+        Assert.Equal(new[] { "관우", "장비", "조운", "제갈량" }, nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
+        Assert.Equal(new[] { "제갈량" }, ListCells().Select(cell => CSCMDBasicInfo.Instance.GetCMDName(cell.GetComponent<UIContents>().GetParam(0))));
+    }
 }
