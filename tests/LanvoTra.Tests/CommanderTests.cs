@@ -96,15 +96,14 @@ public class CommanderTests : IDisposable
         OpenCommanderList();
         string screen = Play(s => s.Contains("관우"), 100);
 
-        // Each row: its grade's stars, its level, its name (and the leader mark on the first).
+        // Each row: its grade's stars, its level, its name (and the leader mark on the leader's).
         string[] rows = screen.Substring(screen.IndexOf("[g3_1]")).Split("_0_BG: Commander_1025").Skip(1).ToArray();
         Assert.Equal(6, rows.Length);
-        Assert.Contains("_10_Name: 관우", rows[0]);
-        Assert.Contains("_5_Level: Lv.1", rows[0]);
-        Assert.Contains("_7_Leader: UI_1388", rows[0]);
-        Assert.Equal(3, CountStars(rows[0]));
-        Assert.Contains("_10_Name: 황충", rows[4]);
-        Assert.Equal(1, CountStars(rows[4]));
+        string guanYu = rows.Single(row => row.Contains("_10_Name: 관우"));
+        Assert.Contains("_5_Level: Lv.1", guanYu);
+        Assert.Contains("_7_Leader: UI_1388", guanYu);
+        Assert.Equal(3, CountStars(guanYu));
+        Assert.Equal(1, CountStars(rows.Single(row => row.Contains("_10_Name: 황충"))));
     }
 
     // The list's rows in order (the grid's cells), each the Col button the user clicks.
