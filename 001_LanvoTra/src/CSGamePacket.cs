@@ -225,7 +225,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		CSG3_7 g3_7 = GetWindow<CSG3_7>("g3_7");
 		if (g3_7 == null)
 			return;
-		foreach (string window in new[] { "g3_7", "g3_30" })
+		foreach (string window in new[] { "g3_7", "g3_30", "g3_10" })
 			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, g3_7.SelectUID, window);
 	}
 
@@ -241,6 +241,9 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	// An item changed: the item lists and the commander detail redraw.
 	void OnItemChanged()
 	{
+		UIManager2 g3_13 = GetWindow<UIManager2>("g3_13");
+		if (g3_13 != null)
+			g3_13.RefreshChildren(g3_13.gameObject);
 		CSG3_35 g3_35 = GetWindow<CSG3_35>("g3_35");
 		if (g3_35 != null)
 			g3_35.UpdateList();

@@ -167,4 +167,26 @@ public class CommanderTests : IDisposable
         Assert.Equal(new[] { "관우", "장비", "조운", "제갈량" }, nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
         Assert.Equal(new[] { "제갈량" }, ListCells().Select(cell => CSCMDBasicInfo.Instance.GetCMDName(cell.GetComponent<UIContents>().GetParam(0))));
     }
+
+    [Fact]
+    public void AnItemIsEquippedAndTheCommanderShowsIt()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+        Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우"));
+        string screen = Click("g3_7_0_1_1_2_Button", s => s.Contains("[g3_10]"));
+        screen = Click("g3_10_0_1_Btn", s => s.Contains("g3_13_0_1_1_Name: 철검"));
+        Assert.Contains("label g3_13_0_2_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_3_1_Name: \n", screen);
+
+        screen = Click("g3_13_0_1_Btn", s => s.Contains("[g3_35]"));
+        screen = Click("g3_35_0_3_0_Btn", s => s.Contains("g3_10_0_1_1_Name: 철검"));
+
+        Assert.Contains("label g3_10_0_1_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_1_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_2_1_Name: \n", screen);
+        LanvoTra.PlayerData.Commander guanYu = CSPlayer.Instance.GetCommander(CSPlayer.Instance.GetLeaderCommander());
+        Assert.Equal(new[] { 2001L }, guanYu.GetAllEquipedItemTIDList());
+    }
 }
