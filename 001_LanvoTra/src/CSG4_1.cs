@@ -25,6 +25,11 @@ public class CSG4_1 : UIManager2
         m_SelectUID = a_ItemUID;
         m_IsEquipItem = a_IsEquipItem;
         OnMsg2(gameObject.name, UIMessage.UI_UPDATE, (long)m_InventoryType, m_SelectUID, gameObject.name);
+        // Jewel decomposition picks its jewels in g4_19.
+        if (a_Type == CSEnum.INVENTORY.WINDOW_TYPE.JEWEL_DECOMP)
+        {
+            TSingleton<UIPrefabManager>.Instance.UIOpen("g4_19", true, false);
+        }
     }
 
     /// <summary>Puts the sort controls back for the current use and selection.</summary>

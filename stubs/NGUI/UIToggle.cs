@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIToggle: a checked state whose change runs the onChange list; of a group only one is on.
+// Stands in for NGUI's UIToggle: a checked state whose change runs the onChange list, flipped by a click; of a group only one is on.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,6 +36,12 @@ public class UIToggle : MonoBehaviour
     public static UIToggle GetActiveToggle(int group)
     {
         return s_List.Find(t => t.group == group && t.value);
+    }
+
+    /// <summary>A click flips it; one of a group that is on stays on.</summary>
+    private void OnClick()
+    {
+        if (enabled && (group == 0 || !value)) value = !value;
     }
 
     private void OnEnable() { s_List.Add(this); }

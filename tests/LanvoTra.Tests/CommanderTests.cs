@@ -189,4 +189,23 @@ public class CommanderTests : IDisposable
         LanvoTra.PlayerData.Commander guanYu = CSPlayer.Instance.GetCommander(CSPlayer.Instance.GetLeaderCommander());
         Assert.Equal(new[] { 2001L }, guanYu.GetAllEquipedItemTIDList());
     }
+
+    [Fact]
+    public void JewelsAreDecomposed()
+    {
+        ToLobby();
+        CSG4_1 g4_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g4_1", true, false) as CSG4_1;
+        g4_1.OnOpenUI(CSEnum.INVENTORY.WINDOW_TYPE.JEWEL_DECOMP, false);
+        string screen = Play(s => s.Contains("g4_19_0_1_1_Name: 붉은 보석"), 100);
+        Assert.Contains("label g4_19_0_5_1_Name: 푸른 보석", screen);
+
+        Click("g4_19_0_1_Toggle", s => true, 1);
+        Click("g4_19_0_5_Toggle", s => true, 1);
+        Click("g4_19_0_7_DecompBtn", s => s.Contains("[g4_12]"));
+        screen = Click("g4_12_3_1_RegisterBtn", s => s.Contains("[g4_19]") == false && CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Count == 3);
+
+        Assert.Equal(new[] { "붉은 보석", "붉은 보석", "푸른 보석" },
+            CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Select(uid => CSItemBasicInfo.Instance.GetItemName(uid)).OrderBy(n => n));
+        Assert.Equal(300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
+    }
 }
