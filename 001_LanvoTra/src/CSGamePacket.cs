@@ -360,11 +360,26 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 	public void OnRcv_PCCOMMAND_GC_RAID_BATTLE_RESULT_BIN_VAR10(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 
-	// The battle ended (winner given); the battle HUD redraws.
+	// The battle ended (winner given); the battle HUD redraws and the result opens: the stamp
+	// (g6_1, keyed by the winner) holding the end record, and on a win the result window (g6_2).
 	public void OnRcv_PCCOMMAND_GC_BATTLE_END_VAR1(long winner)
 	{
-		CSBattleObjectMgr.Instance.m_battleResultInfo.winType = (BattleWinType)winner;
+		CSBattleObjectMgr.PVE_Result_Info info = CSBattleObjectMgr.Instance.m_battleResultInfo;
+		info.winType = (BattleWinType)winner;
 		Refresh("g5_1");
+		BattleEnded_PVE ended = new BattleEnded_PVE();
+		ended.playerExp = info.playerExp;
+		ended.cmdExp = info.cmdExp;
+		if (winner == 1)
+		{
+			long troopsTID = TSingleton<CSUtilManager>.Instance.GetRecentTroopsTID();
+			ended.wincon_starCount = System.Math.Max(0, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(troopsTID, 405));
+		}
+		CSG6_1 g6_1 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g6_1", 0, winner, false) as CSG6_1;
+		if (g6_1 != null)
+			g6_1.SetBattleEnded(ended);
+		if (winner == 1)
+			TSingleton<UIPrefabManager>.Instance.UIOpen("g6_2", true, false);
 	}
 
 	// Sweep answer: CSG10_17 has its result (UpdateData) and plays it.
@@ -417,7 +432,14 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 
 	public void OnRcv_PCCOMMAND_GC_FREEWARINFO_BIN(int dataLength, byte[] DataBuf) { }
 	public void OnRcv_PCCOMMAND_GC_FREEWAR_DETAILINFO_BIN(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0() { Refresh("g24_1"); }
+	// The free-war info is in: its board (g23_2) shows the latest season's ranking.
+	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0()
+	{
+		Refresh("g24_1");
+		CSG23_2 g23_2 = TSingleton<UIPrefabManager>.Instance.UIOpen("g23_2") as CSG23_2;
+		if (g23_2 != null)
+			g23_2.UpdateScrollList();
+	}
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARDETAILINFO_PAR1(long seasonNum) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_APPLYING_FREEWAR_VAR1(long result) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWAR_ONBOARD_BIN_VAR0() { Refresh("g24_1"); }

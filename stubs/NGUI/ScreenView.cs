@@ -6,14 +6,21 @@ using UnityEngine;
 public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
-    /// the UI roots, that holds active widgets), then the text of each active label and the sprite
-    /// name of each active sprite in it.</summary>
+    /// the UI roots, that holds active widgets), then the text of each active, enabled label, the
+    /// sprite name of each such sprite, the value of each bar and the state of each toggle that no
+    /// widget of its own draws; then the GUI buttons drawn in the last frame's OnGUI pass.</summary>
     public static string Describe()
     {
         var text = new StringBuilder();
         foreach (GameObject root in EngineLoop.s_Objects.ToArray())
             if (!root.m_Destroyed && root.transform.parent == null && root.activeInHierarchy)
                 Describe(root, text);
+        DescribeWorld(text);
+        if (GUI.DrawnButtons.Count > 0)
+        {
+            text.AppendLine("[OnGUI]");
+            foreach (var button in GUI.DrawnButtons) text.AppendLine("  button " + button.Key);
+        }
         return text.ToString();
     }
 
@@ -28,10 +35,26 @@ public static class ScreenView
             return;
         }
         text.AppendLine("[" + go.name + "]");
-        foreach (UIWidget w in widgets)
+        foreach (UIWidget w in widgets.Where(w => w.enabled))
         {
             if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
             else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
         }
+        // Bars are drawn filled to their value, toggles checked or not.
+        foreach (UIProgressBar bar in go.GetComponentsInChildren<UIProgressBar>())
+            text.AppendLine("  bar " + bar.gameObject.name + ": " + bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+        foreach (UIToggle toggle in go.GetComponentsInChildren<UIToggle>())
+            if (toggle.GetComponent<UIWidget>() == null) text.AppendLine("  toggle " + toggle.gameObject.name + ": " + (toggle.value ? "on" : "off"));
+    }
+
+    /// <summary>The world beside the windows: the objects a touch can hit (active, with a box
+    /// collider), and the music playing (each playing looped audio source's clip).</summary>
+    private static void DescribeWorld(StringBuilder text)
+    {
+        string[] touchable = Object.FindObjectsOfType(typeof(BoxCollider)).Select(c => ((Component)c).gameObject)
+            .Where(go => go.GetComponentInParent<UIRoot>() == null).Select(go => go.name).ToArray();
+        if (touchable.Length > 0) text.AppendLine("world: " + string.Join(", ", touchable));
+        foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>())
+            if (source.isPlaying && source.loop) text.AppendLine("music: " + source.playingName);
     }
 }
