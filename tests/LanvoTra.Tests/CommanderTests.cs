@@ -150,7 +150,7 @@ public class CommanderTests : IDisposable
         OpenCommanderList();
         Play(s => s.Contains("관우"), 100);
         Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우"));
-        string screen = Click("g3_30_0_5_ReinforceBtn", s => s.Contains("[g3_17]"));
+        string screen = Click("g3_30_0_5_ReinforceBtn", s => s.Contains("g3_17_1_3_1_Name: 관우"));
         Assert.Contains("label g3_17_1_3_1_Name: 관우 Lv.1", screen);
 
         screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("강화에 쓸 재료 장수를 고르세요."));
@@ -196,6 +196,7 @@ public class CommanderTests : IDisposable
     public void JewelsAreDecomposed()
     {
         ToLobby();
+        long silver = CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver);
         CSG4_1 g4_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g4_1", true, false) as CSG4_1;
         g4_1.OnOpenUI(CSEnum.INVENTORY.WINDOW_TYPE.JEWEL_DECOMP, false);
         string screen = Play(s => s.Contains("g4_19_0_1_1_Name: 붉은 보석"), 100);
@@ -208,6 +209,6 @@ public class CommanderTests : IDisposable
 
         Assert.Equal(new[] { "붉은 보석", "붉은 보석", "푸른 보석" },
             CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Select(uid => CSItemBasicInfo.Instance.GetItemName(uid)).OrderBy(n => n));
-        Assert.Equal(300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
+        Assert.Equal(silver + 300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
     }
 }
