@@ -98,15 +98,14 @@ public class CommanderTests : IDisposable
         OpenCommanderList();
         string screen = Play(s => s.Contains("관우"), 100);
 
-        // Each row: its grade's stars, its level, its name (and the leader mark on the first).
+        // Each row: its grade's stars, its level, its name (and the leader mark on the leader's).
         string[] rows = screen.Substring(screen.IndexOf("[g3_1]")).Split("_0_BG: Commander_1025").Skip(1).ToArray();
         Assert.Equal(6, rows.Length);
-        Assert.Contains("_10_Name: 관우", rows[0]);
-        Assert.Contains("_5_Level: Lv.1", rows[0]);
-        Assert.Contains("_7_Leader: UI_1388", rows[0]);
-        Assert.Equal(3, CountStars(rows[0]));
-        Assert.Contains("_10_Name: 황충", rows[4]);
-        Assert.Equal(1, CountStars(rows[4]));
+        string guanYu = rows.Single(row => row.Contains("_10_Name: 관우"));
+        Assert.Contains("_5_Level: Lv.1", guanYu);
+        Assert.Contains("_7_Leader: UI_1388", guanYu);
+        Assert.Equal(3, CountStars(guanYu));
+        Assert.Equal(1, CountStars(rows.Single(row => row.Contains("_10_Name: 황충"))));
     }
 
     // The list's rows in order (the grid's cells), each the Col button the user clicks.
@@ -142,5 +141,74 @@ public class CommanderTests : IDisposable
 
         screen = Click("g3_8_0_4_Btn", s => s.Contains("[g3_6]"));
         Assert.Contains("일기당천", screen.Substring(screen.IndexOf("[g3_6]")));
+    }
+
+    [Fact]
+    public void ACommanderIsReinforcedWithAnotherAfterTheNoMaterialMessage()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+        Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우"));
+        string screen = Click("g3_30_0_5_ReinforceBtn", s => s.Contains("g3_17_1_3_1_Name: 관우"));
+        Assert.Contains("label g3_17_1_3_1_Name: 관우 Lv.1", screen);
+
+        screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("강화에 쓸 재료 장수를 고르세요."));
+        Assert.Contains("강화에 쓸 재료 장수를 고르세요.", screen);
+        Click("9999_1_1_4_Btn", s => !s.Contains("9999_1_popup"));
+
+        // The materials' list (the target and the squad's commanders left out): 황충, 마초, 제갈량.
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        GameObject[] materials = ListCells();
+        Assert.Equal(3, materials.Length);
+        Click(materials[0], s => s.Contains("재료 1 / 5"));
+        Click(materials[1], s => s.Contains("재료 2 / 5"));
+        screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("g3_30_0_6_Enchant: 강화 +1") && !s.Contains("[g7_4]"), 400);
+
+        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1", screen);
+        Assert.Equal(new[] { "관우", "장비", "조운", "제갈량" }, nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
+        Assert.Equal(new[] { "제갈량" }, ListCells().Select(cell => CSCMDBasicInfo.Instance.GetCMDName(cell.GetComponent<UIContents>().GetParam(0))));
+    }
+
+    [Fact]
+    public void AnItemIsEquippedAndTheCommanderShowsIt()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+        Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우"));
+        string screen = Click("g3_7_0_1_1_2_Button", s => s.Contains("[g3_10]"));
+        screen = Click("g3_10_0_1_Btn", s => s.Contains("g3_13_0_1_1_Name: 철검"));
+        Assert.Contains("label g3_13_0_2_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_3_1_Name: \n", screen);
+
+        screen = Click("g3_13_0_1_Btn", s => s.Contains("[g3_35]"));
+        screen = Click("g3_35_0_3_0_Btn", s => s.Contains("g3_10_0_1_1_Name: 철검"));
+
+        Assert.Contains("label g3_10_0_1_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_1_1_Name: 철검", screen);
+        Assert.Contains("label g3_13_0_2_1_Name: \n", screen);
+        LanvoTra.PlayerData.Commander guanYu = CSPlayer.Instance.GetCommander(CSPlayer.Instance.GetLeaderCommander());
+        Assert.Equal(new[] { 2001L }, guanYu.GetAllEquipedItemTIDList());
+    }
+
+    [Fact]
+    public void JewelsAreDecomposed()
+    {
+        ToLobby();
+        long silver = CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver);
+        CSG4_1 g4_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g4_1", true, false) as CSG4_1;
+        g4_1.OnOpenUI(CSEnum.INVENTORY.WINDOW_TYPE.JEWEL_DECOMP, false);
+        string screen = Play(s => s.Contains("g4_19_0_1_1_Name: 붉은 보석"), 100);
+        Assert.Contains("label g4_19_0_5_1_Name: 푸른 보석", screen);
+
+        Click("g4_19_0_1_Toggle", s => true, 1);
+        Click("g4_19_0_5_Toggle", s => true, 1);
+        Click("g4_19_0_7_DecompBtn", s => s.Contains("[g4_12]"));
+        screen = Click("g4_12_3_1_RegisterBtn", s => s.Contains("[g4_19]") == false && CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Count == 3);
+
+        Assert.Equal(new[] { "붉은 보석", "붉은 보석", "푸른 보석" },
+            CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Select(uid => CSItemBasicInfo.Instance.GetItemName(uid)).OrderBy(n => n));
+        Assert.Equal(silver + 300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
     }
 }
