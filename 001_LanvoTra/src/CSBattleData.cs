@@ -95,7 +95,7 @@ public class CSBattleData : InventoryBase
     /// <summary>The player's own commanders fight on the left.</summary>
     public bool IsLeftCommander(long cmdID)
     {
-        return CSPlayer.Instance.IsMyChampion(cmdID);
+        return CSPlayer.Instance.GetPlayerNation().GetCommander(cmdID) != null;
     }
 
     public bool IsSameTeam(CSBattleObject a, CSBattleObject b)

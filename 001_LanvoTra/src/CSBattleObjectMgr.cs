@@ -492,6 +492,8 @@ public class CSBattleObjectMgr : MonoBehaviour
 				if (_instance == null)
 				{
 					_instance = new GameObject("CSBattleObjectMgr").AddComponent<CSBattleObjectMgr>();
+					// The battle's objects arrive before READY_BATTLE loads the battle scene, so they outlive the load.
+					UnityEngine.Object.DontDestroyOnLoad(_instance.gameObject);
 					_instance.Init();
 				}
 			}

@@ -35,6 +35,48 @@ public partial class CSBattle_UIManager
     protected override void InitUIManager()
     {
         base.InitUIManager();
+        SpecialControlHandler.Add("8201_1_2_1_Name", Onxxx_8201_1_2_1_Name);
+        SpecialControlHandler.Add("8201_1_2_2_1_0_BG", Onxxx_8201_1_2_2_1_0_BG);
+        SpecialControlHandler.Add("8201_1_2_2_1_1_FG", Onxxx_8201_1_2_2_1_1_FG);
+        SpecialControlHandler.Add("8201_1_2_2_1_2_Label", Onxxx_8201_1_2_2_1_2_Label);
+        SpecialControlHandler.Add("8201_1_2_2_Grid", Onxxx_8201_1_2_2_Grid);
+        SpecialControlHandler.Add("8201_1_2_3_1_Label", Onxxx_8201_1_2_3_1_Label);
+        SpecialControlHandler.Add("8201_1_2_3_2_Label", Onxxx_8201_1_2_3_2_Label);
+        SpecialControlHandler.Add("8201_1_2_3_Level", Onxxx_8201_1_2_3_Level);
+        SpecialControlHandler.Add("8201_1_2_4_0_BG", Onxxx_8201_1_2_4_0_BG);
+        SpecialControlHandler.Add("8201_1_2_4_1_FG", Onxxx_8201_1_2_4_1_FG);
+        SpecialControlHandler.Add("8201_1_2_4_BuffToggle", Onxxx_8201_1_2_4_BuffToggle);
+        SpecialControlHandler.Add("8201_1_3_1_Name", Onxxx_8201_1_3_1_Name);
+        SpecialControlHandler.Add("8201_1_3_2_Grid", Onxxx_8201_1_3_2_Grid);
+        SpecialControlHandler.Add("8201_1_3_3_1_Label", Onxxx_8201_1_3_3_1_Label);
+        SpecialControlHandler.Add("8201_1_3_3_2_Label", Onxxx_8201_1_3_3_2_Label);
+        SpecialControlHandler.Add("8201_1_3_3_Level", Onxxx_8201_1_3_3_Level);
+        SpecialControlHandler.Add("8201_1_3_4_0_BG", Onxxx_8201_1_3_4_0_BG);
+        SpecialControlHandler.Add("8201_1_3_4_1_FG", Onxxx_8201_1_3_4_1_FG);
+        SpecialControlHandler.Add("8201_1_3_4_BuffToggle", Onxxx_8201_1_3_4_BuffToggle);
+        SpecialControlHandler.Add("8201_1_4_AI", Onxxx_8201_1_4_AI);
+        SpecialControlHandler.Add("8201_2_1_3_1_2_Name", Onxxx_8201_2_1_3_1_2_Name);
+        SpecialControlHandler.Add("8201_2_1_3_2_2_Name", Onxxx_8201_2_1_3_2_2_Name);
+        SpecialControlHandler.Add("8201_2_1_4_1_Label", Onxxx_8201_2_1_4_1_Label);
+        SpecialControlHandler.Add("8201_2_2_1_2_Level", Onxxx_8201_2_2_1_2_Level);
+        SpecialControlHandler.Add("8201_2_2_1_3_Name", Onxxx_8201_2_2_1_3_Name);
+        SpecialControlHandler.Add("8201_2_2_1_5_Portrait", Onxxx_8201_2_2_1_5_Portrait);
+        SpecialControlHandler.Add("8201_2_2_1_6_Mos", Onxxx_8201_2_2_1_6_Mos);
+        SpecialControlHandler.Add("8201_2_2_2_2_HP", Onxxx_8201_2_2_2_2_HP);
+        SpecialControlHandler.Add("8201_2_2_2_4_Name", Onxxx_8201_2_2_2_4_Name);
+        SpecialControlHandler.Add("8201_2_2_2_6_Mos", Onxxx_8201_2_2_2_6_Mos);
+        SpecialControlHandler.Add("8201_2_2_2_9_SkillName", Onxxx_8201_2_2_2_9_SkillName);
+        SpecialControlHandler.Add("8201_2_3_1_1_ProgressBar", Onxxx_8201_2_3_1_1_ProgressBar);
+        SpecialControlHandler.Add("8201_2_3_1_2_Level", Onxxx_8201_2_3_1_2_Level);
+        SpecialControlHandler.Add("8201_2_3_1_3_Name", Onxxx_8201_2_3_1_3_Name);
+        SpecialControlHandler.Add("8201_2_3_1_5_Portrait", Onxxx_8201_2_3_1_5_Portrait);
+        SpecialControlHandler.Add("8201_2_3_1_6_Mos", Onxxx_8201_2_3_1_6_Mos);
+        SpecialControlHandler.Add("8201_2_3_2_2_HP", Onxxx_8201_2_3_2_2_HP);
+        SpecialControlHandler.Add("8201_4_1_1_0_BG", Onxxx_8201_4_1_1_0_BG);
+        SpecialControlHandler.Add("8201_4_1_1_SkillName", Onxxx_8201_4_1_1_SkillName);
+        SpecialControlHandler.Add("8201_4_1_2_SkillName", Onxxx_8201_4_1_2_SkillName);
+        // The right side's icon shows its name as the left side's does.
+        SpecialControlHandler.Add("8201_2_3_2_4_Name", Onxxx_8201_2_2_2_4_Name);
         EventButtonAdder("8201_2_1_1_AutoToggle", "OnClickAutoToggle");
     }
 

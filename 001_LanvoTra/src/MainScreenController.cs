@@ -5,7 +5,23 @@ using UnityEngine;
 /// </summary>
 public partial class MainScreenController : MonoBehaviour
 {
-    public static MainScreenController Instance { get; private set; }
+    private static MainScreenController s_Instance;
+
+    /// <summary>The screen's controller, made on first use when no scene carries one.</summary>
+    public static MainScreenController Instance
+    {
+        get
+        {
+            if (s_Instance == null)
+            {
+                GameObject go = new GameObject("MainScreenController");
+                DontDestroyOnLoad(go);
+                s_Instance = go.AddComponent<MainScreenController>();
+            }
+            return s_Instance;
+        }
+        private set { s_Instance = value; }
+    }
 
     /// <summary>Current screen width and height over the design screen's.</summary>
     public static float CurScaleFactorX = 1f;

@@ -47,7 +47,7 @@ namespace GameServer
     public partial class GameService
     {
         // Var ids the client reads (DataVarIds, CSPlayer.eParameter, PlayerVarIds).
-        private const long VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = 175, VAR_CMD_UID = 177;
+        private const long VAR_CMD_NATION = 104, VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = 175, VAR_CMD_UID = 177;
         private const long VAR_SQUAD_TID = 503, VAR_SQUAD_SELECTED = 504, VAR_SQUAD_POS_FIRST = 505;
         private const long VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305;
         private const long VAR_BO_POSITION = 14202, VAR_BO_CMD_TID = 14203, VAR_BO_AP = 14207;
@@ -163,7 +163,7 @@ namespace GameServer
             m_accounts.Update(() => session.Account.Battle = battle);
 
             foreach (Fighter f in battle.Fighters)
-                SendFighterForce(session, f, true);
+                SendFighterForce(session, f);
             foreach (Fighter f in battle.Fighters)
             {
                 VarDataPair key = new VarDataPair { Var = VarConstInt64.BATTLEINFO_CATEGORIE, Value = f.Id };
@@ -195,18 +195,15 @@ namespace GameServer
             });
         }
 
-        /// <summary>A fighter's commander with its force: the player's in its nation, the enemy's under its owner in the other nation.</summary>
-        private void SendFighterForce(Session session, Fighter f, bool whole)
+        /// <summary>A fighter's commander with its force: the player's in the player's nation, the
+        /// other side's in the client's other nation (dropped when the battle scene closes).</summary>
+        private void SendFighterForce(Session session, Fighter f)
         {
-            SortedDictionary<long, long> vars = new SortedDictionary<long, long> { { VAR_CUR_FORCE, f.Hp }, { VAR_MAX_FORCE, f.MaxHp } };
-            if (whole)
-            {
-                vars[VAR_CMD_LEVEL] = f.Level;
-                vars[VAR_CMD_TID] = f.Tid;
-                vars[VAR_CMD_UID] = f.Id;
-            }
-            bool own = f.OwnerAid == session.Account.Aid;
-            session.Connection.SendCategorized(f.OwnerAid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = own ? 1 : ENEMY_NATION },
+            SortedDictionary<long, long> vars = new SortedDictionary<long, long> { { VAR_CUR_FORCE, f.Hp }, { VAR_MAX_FORCE, f.MaxHp },
+                { VAR_CMD_LEVEL, f.Level }, { VAR_CMD_TID, f.Tid }, { VAR_CMD_UID, f.Id } };
+            if (!f.Left)
+                vars[VAR_CMD_NATION] = ENEMY_NATION;
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = f.Left ? 1 : ENEMY_NATION },
                 new VarDataPair { Var = (long)NationVar.COMMANDER_AID, Value = f.Id }, vars);
         }
 
@@ -266,7 +263,8 @@ namespace GameServer
                         attack.WriteVariant64(v);
                     session.Connection.SendCommandWithBody(new VariableStringPacket_Parameter { commandID = (long)PacketCommandID.PCCOMMAND_GC_ATTACK_STOPPED },
                         body.Take(attack.Length()).ToArray(), session.Account.Aid);
-                    SendFighterForce(session, target, false);
+                    Console.WriteLine("game: turn " + attacker.Id + " hits " + target.Id + " for " + damage + ", " + target.Hp + " left");
+                    SendFighterForce(session, target);
                     session.SendSerial(PacketCommandID.PCOMMANDID_GC_UPDATEHP_CMD_VAR2, o => { o.WriteVariant64(target.Id); o.WriteVariant64(target.Hp * 1000 / target.MaxHp); o.WriteVariant64(0); o.WriteVariant64(target.Hp); });
                     if (target.Hp == 0)
                         session.SendSerial(PacketCommandID.PCCOMMAND_GC_DELETED_TARGET_VAR3, o => { o.WriteVariant64(target.Id); o.WriteVariant64(target.OwnerAid); o.WriteVariant64(1000); });

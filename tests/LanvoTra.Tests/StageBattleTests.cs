@@ -80,7 +80,6 @@ public class StageBattleTests : IDisposable
     [Fact]
     public void DailyDungeonStartMakesTheBattleOfTheSquadAgainstTheTroop()
     {
-        var log = new StreamWriter("/tmp/h16/log.txt") { AutoFlush = true }; Console.SetOut(log); Console.SetError(log);
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         RunUntil(s => s.Contains("[g2_1]"));
         TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
@@ -89,12 +88,25 @@ public class StageBattleTests : IDisposable
         RunUntil(s => s.Contains("[g27_1]"), 20);
 
         Click("g27_1_2_1_1_3_1_StartBtn");
-        RunUntil(s => m_account.Battle != null, 400);
+        GameService.Battle battle = null;
+        RunUntil(s => (battle = m_account.Battle) != null, 400);
 
         // The first troop of today's dungeon: the squad's two commanders against its one enemy (TPOS_CORD_5).
-        Assert.Equal(10011, m_account.Battle.TroopsTID);
-        Assert.Single(m_account.Battle.Fighters.Where(f => !f.Left));
-        Assert.Equal(new long[] { 100001, 100002 }, m_account.Battle.Fighters.Where(f => f.Left).Select(f => f.Id));
-        Assert.NotNull(m_account.Battle);
+        Assert.Equal(10011, battle.TroopsTID);
+        Assert.Single(battle.Fighters.Where(f => !f.Left));
+        Assert.Equal(new long[] { 100001, 100002 }, battle.Fighters.Where(f => f.Left).Select(f => f.Id));
+
+        var bars = new HashSet<string>();
+        string screen = RunUntil(s =>
+        {
+            foreach (string line in s.Split('\n').Where(l => l.Contains("bar 8201_2_3_2_2_HP")))
+                bars.Add(line);
+            return s.Contains("[g6_2]");
+        }, 3000);
+        Assert.Contains("[g6_1]", screen);
+        Assert.True(bars.Count > 1, "the enemy's force bar changed over the frames");
+        // Both troops of the day beaten in one run (TPOS_SILVER 300 and 500).
+        Assert.Equal(800, m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
+        Assert.Equal(m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]), CSPlayer.Instance.GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
     }
 }
