@@ -967,6 +967,13 @@ public class CSGameConnector : CSConnector2
 
 					CSPlayer.Instance.UpdateNormalData(playerInfo, DataList, OwnerID);
 
+					// The player's own money changed: the controls showing it refresh.
+					if (playerInfo == CSPlayer.Instance.myPlayerInfoManager)
+					{
+						foreach (VarDataPair pair in DataList)
+							TSingleton<CSMoneyUpdateObserver>.Instance.OnUpdate((ENUMLIST)pair.Var);
+					}
+
 					// google에 playerlevel 정보 저장.
 					long playerLv = CSUsersInfo.Instance.GetPlayerLevel(0);
 					TSingleton<SGGoogleManager>.Instance.AchivementEventOccur(AchievementEventName.playerLevel, playerLv);
@@ -978,7 +985,8 @@ public class CSGameConnector : CSConnector2
 				{
 					PlayerInfoManager playerInfo = CSPlayer.Instance.GetPlayerInfo(OwnerID);
 
-					Commander commander = playerInfo.GetCommander(CatagorieSecond.Value);
+					// The first key names the commander, the second the item on it.
+					Commander commander = playerInfo.GetCommander(CatagorieFirst.Value);
 
 					if (commander != null && CatagorieSecond.Var == (long)CommanderVar.ITEM_COMPONENT_AID)
 					{
