@@ -298,7 +298,8 @@ public class CSG22_1 : CSHUDController
             // so the deselect event of the previous slot is ignored.
             if (toggle != null && toggle.value == true && toggle.group == 2)
             {
-                UIContents contents = GetUIContents(toggle.name);
+                // The row's own contents: every row of the grid has the template's name.
+                UIContents contents = toggle.GetComponent<UIContents>();
                 if (contents != null)
                 {
                     mSelectDunID = contents.GetKeyValue();

@@ -24,5 +24,7 @@ namespace GameServer
         public long InDungeonTroopId;
         public List<long[]> PDunChoices = new List<long[]>();
         public long PDunChosen = -1;
+        // When the running private dungeon's first troop started (UTC ticks).
+        public long PDunRunStart;
     }
 }

@@ -8,7 +8,7 @@
 //     first three commanders placed, made once.
 //   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint slot, cmd UID (0 = take off), squad TID
 //     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
-//   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon
+//   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs)
 //     no commander placed -> PACKET_COMMAND_MSG_GENERAL (no fight)
 //     -> the fighters' commanders (the enemy's under an owner of their own, nation 2), each with
 //        its force (123) and max force (166); categorised 22402/22403 battle objects (position
@@ -422,6 +422,8 @@ namespace GameServer
         {
             long nationTID = request.ReadVarint64();
             long troopsTID = request.ReadVarint64();
+            request.ReadVarint64();
+            long dungeonTID = request.ReadVarint64();
             Dictionary<string, string> troop = ServerTables.Row("TroopsPosition", troopsTID);
             if (troop == null || ServerTables.Long(troop, "TPOS_NAT") != nationTID)
             {
@@ -451,7 +453,8 @@ namespace GameServer
                 });
                 SendNation(session, nationTID);
             }
-            Battle battle = StartBattle(session, left, FightersOfTroop(troopsTID, 900000 + session.Account.Aid), (long)BattleDetailType.BDT_Nation_Battle, troopsTID, TroopBattleEnded);
+            Battle battle = StartBattle(session, left, FightersOfTroop(troopsTID, 900000 + session.Account.Aid), (long)BattleDetailType.BDT_Nation_Battle, troopsTID,
+                PrivateDungeonRun(session, dungeonTID, nationTID, troopsTID, TroopBattleEnded));
             battle.NationTID = nationTID;
         }
 

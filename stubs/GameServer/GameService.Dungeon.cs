@@ -6,7 +6,9 @@
 //     -> binary PCCOMMAND_GC_WEEK_PDUNORDER_BIN per dungeon anyone cleared: dungeon TID, then per
 //        character AID, level, last, best, week best, fastest first
 //     -> command PCCOMMANDID_GC_SENDCOMPLETE_PDUN_RANK (opens g22_1)
-//   A won battle started with a private dungeon's TID (DG_MODE 0): ClearPrivateDungeon
+//   CMD_C2GPSTART_WAR with a private dungeon's TID (DG_MODE 0; g22_1) fights its nation's troops
+//   (GameService.Battle.cs); its first troop starts the run's clock, the last troop's win
+//   (TPOS_NEXT_TROOP 0), PDunEnterMs after the battle's end, is the clear: ClearPrivateDungeon
 //     -> the record, one entry of the day (player var 10049) used
 //     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
 //        DG_NAT_ID), 16103 the channel id; teams 1 and 2 (22201/22202, TROOP_KEY.TEAM); troop
@@ -20,10 +22,11 @@
 //        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
-// Settings: PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
+// Settings: PDunEnterMs (default 3000), PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using DralaTec;
 using LanvoTra;
 
@@ -70,6 +73,28 @@ namespace GameServer
             foreach (long value in list)
                 output.WriteVariant64(value);
             return buf.Take(output.Length()).ToArray();
+        }
+
+        /// <summary>
+        /// The end action of a troop's battle: then, and for a private dungeon's troop the run's
+        /// clock (its first troop) and the clear (its last troop won).
+        /// </summary>
+        private Action<Session, Battle, bool> PrivateDungeonRun(Session session, long dungeonTID, long nationTID, long troopsTID, Action<Session, Battle, bool> then)
+        {
+            Dictionary<string, string> dungeon = ServerTables.Row("Dungeon", dungeonTID);
+            if (dungeon == null || ServerTables.Long(dungeon, "DG_MODE") != (long)DUNGEON_TYPE.PERSONAL || ServerTables.Long(dungeon, "DG_NAT_ID") != nationTID)
+                return then;
+            if (ServerTables.Rows("TroopsPosition").FirstOrDefault(r => ServerTables.Long(r, "TPOS_NAT") == nationTID) == ServerTables.Row("TroopsPosition", troopsTID))
+                m_accounts.Update(() => session.Account.PDunRunStart = DateTime.UtcNow.Ticks);
+            bool last = ServerTables.Long(ServerTables.Row("TroopsPosition", troopsTID), "TPOS_NEXT_TROOP") == 0;
+            return (s, battle, won) =>
+            {
+                then(s, battle, won);
+                if (!won || !last)
+                    return;
+                long clearMs = (DateTime.UtcNow.Ticks - m_accounts.Read(() => s.Account.PDunRunStart)) / TimeSpan.TicksPerMillisecond;
+                Task.Delay((int)long.Parse(m_settings.Get("PDunEnterMs", "3000"))).ContinueWith(_ => ClearPrivateDungeon(s, dungeonTID, clearMs));
+            };
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace GameServer
         }
 
         /// <summary>The money var a reward's money id (MoneyType) adds to.</summary>
-        private static long MoneyVar(long moneyId)
+        private static long QuestMoneyVar(long moneyId)
         {
             return moneyId == (long)MoneyType.SILVER ? VAR_NAME.VARNAME_silver : moneyId == (long)MoneyType.GOLD ? VAR_NAME.VARNAME_gold : 0;
         }
@@ -54,7 +54,7 @@ namespace GameServer
                     {
                         string[] parts = pair.Split(':');
                         long money = long.Parse(parts[0]), amount = long.Parse(parts[1]);
-                        long var = MoneyVar(money);
+                        long var = QuestMoneyVar(money);
                         if (var == 0)
                             continue;
                         session.Account.PlayerVars[var] = session.Account.PlayerVars.GetValueOrDefault(var) + amount;

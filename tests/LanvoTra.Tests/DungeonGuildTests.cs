@@ -79,15 +79,24 @@ public class DungeonGuildTests : IDisposable
         Account other = Character("Other");
         other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
         me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 3;
+        foreach (long tid in new long[] { 1, 2 })
+        {
+            var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+            vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
+        }
         LogIn(me);
 
         Click("g2_3_3_1_BattleBtn");
         Click("g24_1_2_1_2_0_BG");
         RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
         Assert.Equal(new[] { other.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
+        Click("g22_1_2_2_1_EnterBtn");
+        RunUntil(() => me.Battle != null);
+        // The last dungeon the player's level fits is picked: its nation's first troop.
+        Assert.Equal(17021, me.Battle.TroopsTID);
 
-        // The battle (started with the dungeon's TID) is won: the server's clear.
-        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 42000));
+        // The dungeon's last troop is won: the server's clear.
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 42000));
         RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
         Assert.Equal(eGameScene.DUNGEON, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         Assert.Equal(LanvoTra.DUNGEON_TYPE.DT_PRIVATE, DungeonManager.Instance.GetCurDungeonType());
@@ -99,16 +108,16 @@ public class DungeonGuildTests : IDisposable
         Dungeon dungeon = DungeonManager.Instance.GetDefaultDungeon();
         Assert.Equal(5, dungeon.DunReturnCount);
         Assert.Equal(me.Aid, dungeon.GetDunReturnInfo(0).AID);
-        // Slot 0 is the drop item (2002); the fixed return is 300 silver and item 2001.
+        // Slot 0 is the drop item (2001); the fixed return is 500 silver and item 2002.
         Assert.Equal((long)LanvoTra.NikeShopItemType.ITEM, (long)dungeon.GetDunReturnInfo(0).type);
-        Assert.Equal(300, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
+        Assert.Equal(500, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
         Assert.Equal(new long[] { 2001, 2002 }, me.Objects((long)NationVar.ITEM_AID).Values.Select(item => item[(long)ItemEnum.ItemComponent_TID]).OrderBy(tid => tid).ToArray());
 
         Click("g22_4_3_1_ExitBtn");
         RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         // A second dungeon, and a second choice in it is refused.
-        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 50000));
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 50000));
         Assert.Equal(1L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
     }
 

@@ -36,7 +36,8 @@ namespace LanvoTra
     {
         public enum NationType
         {
-            KINGDOM = 1
+            // The kingdom's squad group, the group CSG27_1 and CSG31_2 check by number.
+            KINGDOM = 30
         }
     }
 
