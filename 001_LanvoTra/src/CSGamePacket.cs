@@ -194,11 +194,17 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive helpers
-	// Whole-window refresh of each of the named windows that is open.
+	// Whole-window refresh of each of the named windows that is open, with the window's own key
+	// (the g29_x windows keep their mission group in it).
 	void Refresh(params string[] windows)
 	{
 		foreach (string window in windows)
-			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, 0, window);
+		{
+			UIManager2 manager = GetWindow<UIManager2>(window);
+			UIContents contents = manager == null ? null : manager.GetComponent<UIContents>();
+			if (manager != null)
+				TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, contents == null ? 0 : contents.GetKeyname(), contents == null ? 0 : contents.GetKeyValue(), window);
+		}
 	}
 
 	T GetWindow<T>(string window) where T : class

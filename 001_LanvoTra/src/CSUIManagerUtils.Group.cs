@@ -74,11 +74,15 @@ public partial class CSUIManagerUtils
         return string.Empty;
     }
 
-    /// <summary>Opens the shop window on the list (kept as the player's last shop list).</summary>
+    /// <summary>
+    /// Opens the store (kept as the player's last shop and list). The cash store sells through the
+    /// store's billing, which answers here that nothing is paid.
+    /// </summary>
     public void OpenStore(BillingShopType a_ShopType, ShopListType a_ListType, bool a_IsStack)
     {
+        CSPlayer.Instance.PrevShopType = a_ShopType;
         CSPlayer.Instance.PrevShopListType = a_ListType;
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g9_1", a_IsStack);
+        TSingleton<SGBillingManager>.Instance.PurchaseStart(0);
     }
 
     #region Money

@@ -71,7 +71,8 @@ public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
     }
 
     #region Refresh
-    // Redraws each of the windows that is open.
+    // Redraws each of the windows that is open, with its own key (the g29_x windows keep their
+    // mission group in it).
     private bool RefreshWindows(params string[] a_Names)
     {
         bool refreshed = false;
@@ -79,7 +80,8 @@ public partial class CSUIManagerUtils : TSingleton<CSUIManagerUtils>
         {
             if (TSingleton<UIPrefabManager>.Instance.IsUIActivate(name))
             {
-                TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", name, UIMessage.UI_UPDATE, 0, 0, name);
+                UIContents contents = TSingleton<UIPrefabManager>.Instance.GetUIManager(name).GetComponent<UIContents>();
+                TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", name, UIMessage.UI_UPDATE, contents == null ? 0 : contents.GetKeyname(), contents == null ? 0 : contents.GetKeyValue(), name);
                 refreshed = true;
             }
         }

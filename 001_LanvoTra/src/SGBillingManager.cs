@@ -22,11 +22,12 @@ public class SGBillingManager : TSingleton<SGBillingManager>
 
     /// <summary>
     /// Starts buying the billing item a_BillID (e.g. 104, 105 for the paid special missions). With no
-    /// store to ask, the purchase ends here unpaid.
+    /// store to ask, the purchase ends here unpaid, and the player is told so.
     /// </summary>
     public void PurchaseStart(long a_BillID)
     {
         Debug.Log("SGBillingManager: PurchaseStart " + a_BillID + " - no store, unpaid");
+        MsgSystem2.Instance.OnMessage("SYS_BILLING_UNPAID");
     }
 
     /// <summary>

@@ -32,6 +32,10 @@ public class ShopTests : IDisposable
             .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
         Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+        // The special missions' steps, as the tables' load files them (once a process) in the
+        // dictionary the engine's reset dropped.
+        foreach (long gid in CSVDataParser.Instance.GetColumnKeyList("SpecialMission"))
+            TSingleton<CSDicDataManager>.Instance.SetSpecialMission(gid, CSVDataParser.Instance.GetColumnSameList("SpecialMissionReturn", "SR_MISSION_GID", gid.ToString()));
     }
 
     public void Dispose()
@@ -62,6 +66,11 @@ public class ShopTests : IDisposable
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         Assert.True(RunUntil(() => ScreenView.Describe().Contains("[g2_1]"), 1500));
         return m_accounts.Characters().Single();
+    }
+
+    private static void LobbyClick(string button)
+    {
+        GameObject.Find(button).SendMessage("OnClick");
     }
 
     private static void Click(string window, string control)
@@ -122,8 +131,7 @@ public class ShopTests : IDisposable
     public void SymbolShopSellsTwoItemsRefusesAThirdWithoutMoneyAndChangesItsProducts()
     {
         Account account = Lobby();
-        // The lobby's symbol-shop button (g2_3_2_1_Btn) sends this request.
-        CSGameConnector.Instance.RequestNikeShopList();
+        LobbyClick("g2_3_2_1_Btn");
         Assert.True(RunUntil(() => UI.IsUIActivate("g9_1") && Slot(0) != null));
         Assert.Equal(4, Enumerable.Range(0, 10).Count(slot => Slot(slot) != null));
         long[] before = Enumerable.Range(0, 4).Select(slot => Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()).ToArray();
@@ -181,8 +189,7 @@ public class ShopTests : IDisposable
     public void LuckyTempleSpinsFreeThenForGoldStoppingOnTheServersSlotAndAddsItsPrize()
     {
         Account account = Lobby();
-        // The lobby's lucky-temple button (g2_3_2_2_Btn) sends this request.
-        CSGameConnector.Instance.Reqeust_LuckyTempleList();
+        LobbyClick("g2_3_2_2_Btn");
         Assert.True(RunUntil(() => UI.IsUIActivate("g16_1") && CSPlayer.Instance.GetPlayerNation().GetLuckyTempleItem(7) != null));
         List<Dictionary<string, string>> rows = ServerTables.Rows("LuckyTempleSlot");
 
@@ -203,5 +210,64 @@ public class ShopTests : IDisposable
             if (!goldPrize)
                 Assert.Equal(gold - paid, Client(VAR_NAME.VARNAME_gold));
         }
+    }
+
+    [Fact]
+    public void SpecialMissionPaysItsReachedStepOnceFromTheEventButton()
+    {
+        Account account = Lobby();
+        Assert.True(RunUntil(() => CSPlayer.Instance.GetPlayerNation().GetSpecialMissionGainTID(100) == 101));
+        long silver = Client(VAR_NAME.VARNAME_silver);
+        LobbyClick("g2_3_4_1_EventBtn");
+        // The events' group 100: its own window g41_1, or a special-mission group window g29_x.
+        string window = null;
+        Assert.True(RunUntil(() => (window = new[] { "g41_1", "g29_2" }.FirstOrDefault(UI.IsUIActivate)) != null));
+        string gain = window == "g41_1" ? "g41_1_2_2_GainBtn" : "g29_2_1_1_2_GainBtn";
+
+        Click(window, gain);
+        // Day 1's step: 500 silver, in the reward window; day 2 is not reached yet.
+        Assert.True(RunUntil(() => Client(VAR_NAME.VARNAME_silver) == silver + 500 && UI.IsUIActivate("g14_2")));
+        Assert.Equal(101, CSPlayer.Instance.GetPlayerNation().GetRewardGainTID(100));
+        Assert.Equal(0, CSPlayer.Instance.GetPlayerNation().GetSpecialMissionGainTID(100));
+        m_accounts.Update(() => account.Objects((long)NationVar.SMISSION_AID)[100][10706] = 100);
+        Click(window, gain);
+        RunUntil(() => false, 40);
+        Assert.Equal(silver + 500, Client(VAR_NAME.VARNAME_silver));
+    }
+
+    private static void RedeemCoupon(string code)
+    {
+        UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_1_1_Input").GetComponent<UIInput>().value = code;
+        Click("g29_8", "g29_8_1_2_GainBtn");
+    }
+
+    [Fact]
+    public void CouponIsRedeemedOnceAndAnUnknownCodeIsRefused()
+    {
+        Lobby();
+        long silver = Client(VAR_NAME.VARNAME_silver);
+        // The event hub's coupon tab.
+        UI.UIOpen("g29_8");
+        RedeemCoupon("welcome");
+        Assert.True(RunUntil(() => Shows("SYS_COUPON_SUCCESS") && Client(VAR_NAME.VARNAME_silver) == silver + 700));
+        Assert.Contains("쿠폰이 등록되었습니다.", ScreenView.Describe());
+        Assert.True(RunUntil(() => UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_2_GainBtn").GetComponent<UIButton>().isEnabled));
+
+        RedeemCoupon("WELCOME");
+        Assert.True(RunUntil(() => Shows("SYS_COUPON_USED")));
+        RedeemCoupon("NOSUCHCODE");
+        Assert.True(RunUntil(() => Shows("SYS_COUPON_WRONG")));
+        Assert.Equal(silver + 700, Client(VAR_NAME.VARNAME_silver));
+    }
+
+    [Fact]
+    public void CashStoreAnswersNotPaid()
+    {
+        Lobby();
+        long gold = Client(VAR_NAME.VARNAME_gold);
+        LobbyClick("g2_3_3_9_ShopBtn");
+        Assert.True(RunUntil(() => Shows("SYS_BILLING_UNPAID")));
+        Assert.Contains("결제되지 않았습니다.", ScreenView.Describe());
+        Assert.Equal(gold, Client(VAR_NAME.VARNAME_gold));
     }
 }
