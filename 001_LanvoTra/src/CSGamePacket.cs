@@ -212,7 +212,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		return TSingleton<UIPrefabManager>.Instance.GetUIManager(window) as T;
 	}
 
-	// A commander changed: the list drops its picks and redraws, the detail window redraws.
+	// A commander changed: the list drops its picks and redraws, the detail window and its summary redraw.
 	void OnCommanderChanged()
 	{
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
@@ -221,8 +221,17 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g3_1.OnResetSelectData();
 			g3_1.OnUpdateSquad();
 		}
-		Refresh("g3_7");
+		Refresh("g3_7", "g3_30");
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
+	}
+
+	// The upgrade result (g7_4) plays on the commander, then puts its window back.
+	void OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE a_Type, long a_CmdUID)
+	{
+		OnCommanderChanged();
+		CSG7_4 g7_4 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g7_4", 0, a_CmdUID, false) as CSG7_4;
+		if (g7_4 != null)
+			g7_4.OnOpen(a_Type);
 	}
 
 	// An item changed: the item lists and the commander detail redraw.
@@ -265,8 +274,8 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive: commanders
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderChanged(); }
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderChanged(); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_REINFORCE, cmdUID); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_EVOLUTION, cmdUID); }
 	public void OnRcv_PCCOMMAND_GC_CMD_COMPOSE_COMPLETE_BIN_1(long cmdTID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_AWAKEN_CMD_BIN_1(long cmdUID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_INIT_MOS_BIN_VAR1(long cmdUID) { OnCommanderChanged(); }
@@ -344,11 +353,26 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 	public void OnRcv_PCCOMMAND_GC_RAID_BATTLE_RESULT_BIN_VAR10(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 
-	// The battle ended (winner given); the battle HUD redraws.
+	// The battle ended (winner given); the battle HUD redraws and the result opens: the stamp
+	// (g6_1, keyed by the winner) holding the end record, and on a win the result window (g6_2).
 	public void OnRcv_PCCOMMAND_GC_BATTLE_END_VAR1(long winner)
 	{
-		CSBattleObjectMgr.Instance.m_battleResultInfo.winType = (BattleWinType)winner;
+		CSBattleObjectMgr.PVE_Result_Info info = CSBattleObjectMgr.Instance.m_battleResultInfo;
+		info.winType = (BattleWinType)winner;
 		Refresh("g5_1");
+		BattleEnded_PVE ended = new BattleEnded_PVE();
+		ended.playerExp = info.playerExp;
+		ended.cmdExp = info.cmdExp;
+		if (winner == 1)
+		{
+			long troopsTID = TSingleton<CSUtilManager>.Instance.GetRecentTroopsTID();
+			ended.wincon_starCount = System.Math.Max(0, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(troopsTID, 405));
+		}
+		CSG6_1 g6_1 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g6_1", 0, winner, false) as CSG6_1;
+		if (g6_1 != null)
+			g6_1.SetBattleEnded(ended);
+		if (winner == 1)
+			TSingleton<UIPrefabManager>.Instance.UIOpen("g6_2", true, false);
 	}
 
 	// Sweep answer: CSG10_17 has its result (UpdateData) and plays it.
@@ -401,7 +425,14 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 
 	public void OnRcv_PCCOMMAND_GC_FREEWARINFO_BIN(int dataLength, byte[] DataBuf) { }
 	public void OnRcv_PCCOMMAND_GC_FREEWAR_DETAILINFO_BIN(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0() { Refresh("g24_1"); }
+	// The free-war info is in: its board (g23_2) shows the latest season's ranking.
+	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0()
+	{
+		Refresh("g24_1");
+		CSG23_2 g23_2 = TSingleton<UIPrefabManager>.Instance.UIOpen("g23_2") as CSG23_2;
+		if (g23_2 != null)
+			g23_2.UpdateScrollList();
+	}
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARDETAILINFO_PAR1(long seasonNum) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_APPLYING_FREEWAR_VAR1(long result) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWAR_ONBOARD_BIN_VAR0() { Refresh("g24_1"); }
