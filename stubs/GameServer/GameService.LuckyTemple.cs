@@ -72,7 +72,7 @@ namespace GameServer
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_LUCKYTEMPLE_REWARD_FAIL_BIN_VAR1, output => output.WriteVariant64(account.Aid));
                 return;
             }
-            SendPlayerVars(session);
+            SendMoney(session);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_RESULT_GET_LUCKYTEMPLE_VALUE_BIN_VAR1, output => output.WriteVariant64(picked));
         }
 
@@ -98,7 +98,7 @@ namespace GameServer
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_LUCKYTEMPLE_REWARD_FAIL_BIN_VAR1, output => output.WriteVariant64(account.Aid));
                 return;
             }
-            SendPlayerVars(session);
+            SendMoney(session);
             foreach (long item in items)
                 SendObject(session, (long)NationVar.ITEM_AID, item);
             SendRewards(session, RewardGetRoot.LUCKYTEMPLE, 0, new List<long[]> { prize });

@@ -91,7 +91,7 @@ namespace GameServer
             });
             if (gained)
             {
-                SendPlayerVars(session);
+                SendMoney(session);
                 foreach (long item in items)
                     SendObject(session, (long)NationVar.ITEM_AID, item);
                 SendObject(session, (long)NationVar.SMISSION_AID, gid);
@@ -149,7 +149,7 @@ namespace GameServer
             });
             if (result == 0)
             {
-                SendPlayerVars(session);
+                SendMoney(session);
                 SendGameMessage(session, "SYS_COUPON_SUCCESS");
             }
             else

@@ -102,7 +102,7 @@ namespace GameServer
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_BUY_FAIL_NIKESHOP_BIN_VAR1, output => output.WriteVariant64(slot));
                 return;
             }
-            SendPlayerVars(session);
+            SendMoney(session);
             foreach (long item in items)
                 SendObject(session, (long)NationVar.ITEM_AID, item);
             SendObject(session, (long)NationVar.NICESHOP_AID, slot);
@@ -142,7 +142,7 @@ namespace GameServer
             if (!paid)
                 SendGameMessage(session, LackMessage((long)MoneyType.GOLD_MIX));
             else
-                SendPlayerVars(session);
+                SendMoney(session);
             SendShopSlots(session, PacketCommandID.PCCOMMAND_GC_NIKESHOPLIST_UPDATE_COMPLETE_BIN_VAR0);
         }
 
@@ -171,7 +171,7 @@ namespace GameServer
             if (lack != null)
                 SendGameMessage(session, lack);
             if (opened)
-                SendPlayerVars(session);
+                SendMoney(session);
             SendShopSlots(session, PacketCommandID.PCCOMMAND_GC_OPEN_NIKESHOPLIST_BIN_VAR0);
         }
 
@@ -255,7 +255,7 @@ namespace GameServer
         }
 
         // The player var a currency (MoneyType) is held in; gold mix is gold with event gold.
-        private static long MoneyVar(long moneyType)
+        private static long CurrencyVar(long moneyType)
         {
             switch ((MoneyType)moneyType)
             {
@@ -273,7 +273,7 @@ namespace GameServer
         private static long Money(Account account, long moneyType)
         {
             long held;
-            account.PlayerVars.TryGetValue(MoneyVar(moneyType), out held);
+            account.PlayerVars.TryGetValue(CurrencyVar(moneyType), out held);
             if (moneyType == (long)MoneyType.GOLD_MIX)
             {
                 long eventGold;
@@ -286,7 +286,7 @@ namespace GameServer
         /// <summary>Takes the price (gold mix: event gold first); false, taking nothing, when short.</summary>
         private static bool Pay(Account account, long moneyType, long price)
         {
-            if (MoneyVar(moneyType) == 0 || Money(account, moneyType) < price)
+            if (CurrencyVar(moneyType) == 0 || Money(account, moneyType) < price)
                 return false;
             if (moneyType == (long)MoneyType.GOLD_MIX)
             {
@@ -296,13 +296,13 @@ namespace GameServer
                 account.PlayerVars[VAR_NAME.VARNAME_gold_event] = eventGold - fromEvent;
                 price -= fromEvent;
             }
-            account.PlayerVars[MoneyVar(moneyType)] -= price;
+            account.PlayerVars[CurrencyVar(moneyType)] -= price;
             return true;
         }
 
         private static void AddMoney(Account account, long moneyType, long amount)
         {
-            long var = MoneyVar(moneyType);
+            long var = CurrencyVar(moneyType);
             if (var == 0)
                 return;
             long held;
@@ -332,6 +332,13 @@ namespace GameServer
             else
                 return false;
             return true;
+        }
+
+        /// <summary>The player's vars after the money changed, then PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0 (the lobby's money redrawn).</summary>
+        private void SendMoney(Session session)
+        {
+            SendPlayerVars(session);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0);
         }
 
         /// <summary>Sends a nation object of the player's as it is now.</summary>
