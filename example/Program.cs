@@ -1,6 +1,7 @@
 // The host's part: the first scene's object, the frame loop, and the user's input.
 // Input lines: "click NAME" (OnClick to the named control, as NGUI sends it), "type NAME TEXT"
-// (the named input's text), "screen" (what the screen shows), "quit".
+// (the named input's text), "choose NAME VALUE" (the named popup list's choice), "screen" (what the
+// screen shows), "quit".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -34,6 +35,8 @@ public static class Program
                     case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
                         target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
+                    case "choose" when target != null && target.GetComponent<UIPopupList>() != null:
+                        target.GetComponent<UIPopupList>().value = words.Length > 2 ? words[2] : ""; break;
                     default: Console.WriteLine("? " + line); break;
                 }
             }

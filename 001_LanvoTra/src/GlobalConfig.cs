@@ -67,7 +67,28 @@ public class GlobalConfig
 	private string m_LoginServerIP;
 	private int m_LoginServerPort;
 
-	public LanguageArea MyLanguageArea { get; private set; }
+	private LanguageArea m_LanguageArea;
+
+	/// <summary>
+	/// The settings' area, unless a language was chosen in the game (LanguageSelection sets NGUI's
+	/// Localization.language to a MultiLangManager language name).
+	/// </summary>
+	public LanguageArea MyLanguageArea
+	{
+		get
+		{
+			if (PlayerPrefs.HasKey("Language"))
+			{
+				foreach (LanguageArea area in Enum.GetValues(typeof(LanguageArea)))
+				{
+					if (MultiLangManager.Instance.GetLanguageStr(area) == Localization.language)
+						return area;
+				}
+			}
+			return m_LanguageArea;
+		}
+		private set { m_LanguageArea = value; }
+	}
 
 	/// <summary>
 	/// This executable's version: sent at login and compared with AppVersion in AppVersion.json.

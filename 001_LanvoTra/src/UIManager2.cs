@@ -193,6 +193,12 @@ public partial class UIManager2 : MonoBehaviour
     }
     #endregion
 
+    /// <summary>The language changed (NGUI's Localization broadcast): the window's texts are read again.</summary>
+    protected virtual void OnLocalize()
+    {
+        RefreshChildren(gameObject);
+    }
+
     #region Messages
     /// <summary>
     /// UI_UPDATE refreshes every control with the given key; UI_UPDATE_IN_CHILDRENS the control named

@@ -9,5 +9,7 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
         public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
+
+        public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes); } }
     }
 }

@@ -101,4 +101,21 @@ public class CityTests : IDisposable
         Assert.DoesNotContain("[c7_1]", screen);
         Assert.Null(CSPlayer.Instance.GetPlayerNation().GetQuestIng(1));
     }
+
+    [Fact]
+    public void ChoosingALanguageFromTheListSwitchesTheLabels()
+    {
+        Localization.knownLanguages = null;   // read again from the Localization asset
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil("[g2_1]");
+        UIPopupList list = GameObject.Find("g2_1_1_7_Language").GetComponent<UIPopupList>();
+        Assert.Equal(new[] { "korean", "japanese" }, list.items);
+        EngineLoop.Step(0.05f);
+
+        list.value = "japanese";
+        Assert.Contains("label g2_1_1_1_Level: レベル 1", ScreenView.Describe());
+        // A language the tables don't know leaves the settings' (Korean) texts.
+        list.value = "english";
+        Assert.Contains("label g2_1_1_1_Level: 레벨 1", ScreenView.Describe());
+    }
 }
