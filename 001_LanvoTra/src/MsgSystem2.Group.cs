@@ -95,5 +95,6 @@ public partial class MsgSystem2
                 return;
         }
         TSingleton<CSTextQueue>.Instance.AddQueue(name + " +" + a_Amount, Vector3.zero, Color.white, 4f, 0f, 170f, 24, 0);
+        TSingleton<CSTextQueue>.Instance.PlayQueue();
     }
 }

@@ -4,7 +4,8 @@
 //          (602 building id, 603 the object's id, 604 level, 605 last harvest, in the client's ticks)
 //   PCCOMMAND_CG_REQ_COLLECTION_INFO_SILVER_VAR0 -> PCCOMMAND_GC_ACK_COLLECTION_SILVER_INFO_VAR2 (stock)
 //   PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1 (building id) -> USERINFO silver, 22022 (605 now),
-//          PCCOMMAND_GC_HARVEST_BIN_VAR3 (AID, silver harvested, stock left); quests done by it (GameService.Quest.cs)
+//          PCCOMMAND_GC_HARVEST_BIN_VAR3 (AID, silver harvested, stock left), the silver gained
+//          (PCCOMMAND_GC_RESULT_RETRIEVE_COLLECT_BIN_VAR2 unlisted: a floating text); quests done by it (GameService.Quest.cs)
 //   load, and the stock asked for: PCCOMMAND_GC_SILVER_FULL_VAR0 when the stock is full (the lobby's
 //          silver building badge, which the harvest clears)
 // The stock grows from the last harvest by BuildingBasic BLD_SPE_PAR3 + PAR4 x level per second, up
@@ -137,8 +138,15 @@ namespace GameServer
                 output.WriteVariant64(harvested);
                 output.WriteVariant64(0);
             });
-            if (harvested > 0)
-                CompleteQuestsDoneBy(session, PacketCommandID.PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1);
+            if (harvested <= 0)
+                return;
+            // The silver gained, as a floating text (unlisted).
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_RESULT_RETRIEVE_COLLECT_BIN_VAR2, output =>
+            {
+                foreach (long value in new[] { (long)RewardGetRoot.DAILY, 1, 0, 0, (long)RewardType.MONEY, (long)MoneyType.SILVER, harvested })
+                    output.WriteVariant64(value);
+            });
+            CompleteQuestsDoneBy(session, PacketCommandID.PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1);
         }
     }
 }
