@@ -14,6 +14,7 @@ using Xunit;
 public class CityTests : IDisposable
 {
     private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
     private readonly string m_settings = Path.GetTempFileName();
 
     public CityTests()
@@ -24,7 +25,7 @@ public class CityTests : IDisposable
         TSingleton<QuestDialogManager>.Instance.OnReset();
         TSingleton<CSMoneyUpdateObserver>.Instance.Init();
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        m_server = new LocalServer(ServerSettings.Load(shipped), new AccountStore());
+        m_server = new LocalServer(ServerSettings.Load(shipped), m_accounts);
         m_server.Start(0, 0);
         File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
             .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
@@ -81,6 +82,18 @@ public class CityTests : IDisposable
         screen = RunUntil("label g18_1_1_1_0_2_Label: 0/510");
         Assert.Contains("label g2_1_1_3_Silver: 은화 1010", RunUntil("은화 1010"));
         Assert.DoesNotContain("c9_1_Alarm_g2_3_2_0_Btn", screen);
+        // The download's music goes on in the lobby.
+        Assert.Contains("music: M20", screen);
+
+        // Asked again within the 600 s the button stays off: nothing is harvested.
+        TSingleton<CSGamePacket>.Instance.OnReq_PCCOMMAND_CG_REQ_HARVEST_BIN_VAR1(CSReadOnly.DEF_SILVER_BUILDING_TID);
+        for (int frame = 0; frame < 40; frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(5);
+        }
+        Assert.Equal(1010, m_accounts.Read(() => m_accounts.Characters()[0].PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
+        Assert.Contains("label g2_1_1_3_Silver: 은화 1010", ScreenView.Describe());
     }
 
     [Fact]
