@@ -194,11 +194,17 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive helpers
-	// Whole-window refresh of each of the named windows that is open.
+	// Whole-window refresh of each of the named windows that is open, with the window's own key
+	// (the g29_x windows keep their mission group in it).
 	void Refresh(params string[] windows)
 	{
 		foreach (string window in windows)
-			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, 0, window);
+		{
+			UIManager2 manager = GetWindow<UIManager2>(window);
+			UIContents contents = manager == null ? null : manager.GetComponent<UIContents>();
+			if (manager != null)
+				TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, contents == null ? 0 : contents.GetKeyname(), contents == null ? 0 : contents.GetKeyValue(), window);
+		}
 	}
 
 	T GetWindow<T>(string window) where T : class
@@ -206,7 +212,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		return TSingleton<UIPrefabManager>.Instance.GetUIManager(window) as T;
 	}
 
-	// A commander changed: the list drops its picks and redraws, the detail window redraws.
+	// A commander changed: the list drops its picks and redraws, the detail window and its summary redraw.
 	void OnCommanderChanged()
 	{
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
@@ -215,17 +221,39 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g3_1.OnResetSelectData();
 			g3_1.OnUpdateSquad();
 		}
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
+	}
+
+	// The commander info window and its summary redraw on the commander they show.
+	void RefreshCommanderInfo()
+	{
+		CSG3_7 g3_7 = GetWindow<CSG3_7>("g3_7");
+		if (g3_7 == null)
+			return;
+		foreach (string window in new[] { "g3_7", "g3_30", "g3_10" })
+			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, g3_7.SelectUID, window);
+	}
+
+	// The upgrade result (g7_4) plays on the commander, then puts its window back.
+	void OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE a_Type, long a_CmdUID)
+	{
+		OnCommanderChanged();
+		CSG7_4 g7_4 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g7_4", 0, a_CmdUID, false) as CSG7_4;
+		if (g7_4 != null)
+			g7_4.OnOpen(a_Type);
 	}
 
 	// An item changed: the item lists and the commander detail redraw.
 	void OnItemChanged()
 	{
+		UIManager2 g3_13 = GetWindow<UIManager2>("g3_13");
+		if (g3_13 != null)
+			g3_13.RefreshChildren(g3_13.gameObject);
 		CSG3_35 g3_35 = GetWindow<CSG3_35>("g3_35");
 		if (g3_35 != null)
 			g3_35.UpdateList();
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
 	}
 
@@ -259,8 +287,8 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive: commanders
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderChanged(); }
-	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderChanged(); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDREINFORCE_BIN_3(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_REINFORCE, cmdUID); }
+	public void OnRcv_PCCOMMAND_GC_REQ_CMDEVO_BIN_1(long cmdUID) { OnCommanderUpgraded(CSEnum.ACT.RESULT_TYPE.CMD_EVOLUTION, cmdUID); }
 	public void OnRcv_PCCOMMAND_GC_CMD_COMPOSE_COMPLETE_BIN_1(long cmdTID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_AWAKEN_CMD_BIN_1(long cmdUID) { OnCommanderChanged(); }
 	public void OnRcv_PCCOMMAND_GC_ACK_INIT_MOS_BIN_VAR1(long cmdUID) { OnCommanderChanged(); }
@@ -282,7 +310,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
 		if (g3_1 != null)
 			g3_1.OnUpdateLeaderCommander(cmdUID);
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 	}
 
 	public void OnRcv_PCCOMMAND_GC_ACK_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(int dataLength, byte[] DataBuf)
@@ -338,11 +366,26 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 	public void OnRcv_PCCOMMAND_GC_RAID_BATTLE_RESULT_BIN_VAR10(byte[] DataBuf, int dataLength) { OnBattleResult(DataBuf, dataLength); }
 
-	// The battle ended (winner given); the battle HUD redraws.
+	// The battle ended (winner given); the battle HUD redraws and the result opens: the stamp
+	// (g6_1, keyed by the winner) holding the end record, and on a win the result window (g6_2).
 	public void OnRcv_PCCOMMAND_GC_BATTLE_END_VAR1(long winner)
 	{
-		CSBattleObjectMgr.Instance.m_battleResultInfo.winType = (BattleWinType)winner;
+		CSBattleObjectMgr.PVE_Result_Info info = CSBattleObjectMgr.Instance.m_battleResultInfo;
+		info.winType = (BattleWinType)winner;
 		Refresh("g5_1");
+		BattleEnded_PVE ended = new BattleEnded_PVE();
+		ended.playerExp = info.playerExp;
+		ended.cmdExp = info.cmdExp;
+		if (winner == 1)
+		{
+			long troopsTID = TSingleton<CSUtilManager>.Instance.GetRecentTroopsTID();
+			ended.wincon_starCount = System.Math.Max(0, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(troopsTID, 405));
+		}
+		CSG6_1 g6_1 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g6_1", 0, winner, false) as CSG6_1;
+		if (g6_1 != null)
+			g6_1.SetBattleEnded(ended);
+		if (winner == 1)
+			TSingleton<UIPrefabManager>.Instance.UIOpen("g6_2", true, false);
 	}
 
 	// Sweep answer: CSG10_17 has its result (UpdateData) and plays it.
@@ -395,7 +438,14 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 
 	public void OnRcv_PCCOMMAND_GC_FREEWARINFO_BIN(int dataLength, byte[] DataBuf) { }
 	public void OnRcv_PCCOMMAND_GC_FREEWAR_DETAILINFO_BIN(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0() { Refresh("g24_1"); }
+	// The free-war info is in: its board (g23_2) shows the latest season's ranking.
+	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARINFO_PAR0()
+	{
+		Refresh("g24_1");
+		CSG23_2 g23_2 = TSingleton<UIPrefabManager>.Instance.UIOpen("g23_2") as CSG23_2;
+		if (g23_2 != null)
+			g23_2.UpdateScrollList();
+	}
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWARDETAILINFO_PAR1(long seasonNum) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_APPLYING_FREEWAR_VAR1(long result) { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_ACK_FREEWAR_ONBOARD_BIN_VAR0() { Refresh("g24_1"); }
@@ -453,7 +503,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		TSingleton<CSUIManagerUtils>.Instance.UpdateMissionUI(0L);
 	}
 
-	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { Refresh("g3_7"); }
+	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { RefreshCommanderInfo(); }
 	// No window of the first commit shows mileage; the wait ends.
 	public void OnRcv_ResultMileage(int dataLength, byte[] DataBuf) { TSingleton<CSUIManagerUtils>.Instance.PreventInput(false); }
 

@@ -14,22 +14,16 @@ public class UIContents : MonoBehaviour
 
     public bool HasKey() { return m_HasKey; }
 
-    public long GetKeyname() { UIContents keyed = Keyed(); return keyed == null ? 0 : keyed.m_KeyName; }
+    public long GetKeyname() { UIContents window = WindowKey(); return window == null ? m_KeyName : window.m_KeyName; }
 
-    public long GetKeyValue() { UIContents keyed = Keyed(); return keyed == null ? 0 : keyed.m_KeyValue; }
+    public long GetKeyValue() { UIContents window = WindowKey(); return window == null ? m_KeyValue : window.m_KeyValue; }
 
-    /// <summary>This control if it has a key, else the nearest parent with one (its row or its window).</summary>
-    private UIContents Keyed()
+    /// <summary>For a control without a key of its own, the UIContents of its window, if that has one.</summary>
+    private UIContents WindowKey()
     {
-        for (Transform t = transform; t != null; t = t.parent)
-        {
-            UIContents contents = t.GetComponent<UIContents>();
-            if (contents != null && contents.m_HasKey)
-            {
-                return contents;
-            }
-        }
-        return null;
+        UIManager2 window = m_HasKey ? null : GetComponentInParent<UIManager2>();
+        UIContents contents = window == null ? null : window.GetComponent<UIContents>();
+        return contents != null && contents != this && contents.m_HasKey ? contents : null;
     }
 
     /// <summary>A parameter of a reuse grid's cell; an unset one reads as DEF_INIT_VALUE.</summary>

@@ -85,7 +85,7 @@ public class ChatServerTests : IDisposable
 
         // A name in a line is a link to that player's card.
         CSChatManager.Instance.OnClicked_ChatLInk(other.Aid + "|0|0|0");
-        screen = RunUntil(s => s.Contains("[s1_3]"));
+        screen = RunUntil(s => s.Contains("label s1_3_1_6_UserName: Bob"));
         Assert.Contains("label s1_3_1_6_UserName: Bob", screen);
 
         // Its info button shows that player's commanders.

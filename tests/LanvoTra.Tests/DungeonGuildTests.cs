@@ -23,7 +23,7 @@ public class DungeonGuildTests : IDisposable
     {
         EngineLoop.Reset();
         GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0" }), m_accounts);
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77" }), m_accounts);
         m_server.Start(0, 0);
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
         File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
@@ -67,25 +67,62 @@ public class DungeonGuildTests : IDisposable
         }
     }
 
-    [Fact]
-    public void PrivateDungeonListOpensWithTheRecordsOfTheServer()
+    private static void Click(string name)
     {
-        Account me = Character("Me");
-        Account other = Character("Other");
-        me.PDunRecords[1701] = new Account.PDunRecord { Level = 3, Time = 50000, Best = 40000, WeekBest = 45000, Clears = 2 };
-        other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
-        LogIn(me);
-
-        DungeonManager.Instance.RequestPrivateDunAllInfoList();
-        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
-
-        Assert.Contains("[g22_1]", ScreenView.Describe());
-        Assert.Equal(40000, CSRankManager.Instance.GetPDunRank(1701).Best);
-        Assert.Equal(new[] { other.Aid, me.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
     [Fact]
-    public void GuildMembersDataArrivesAtLoad()
+    public void PrivateDungeonFromTheLobbyClearedRewardChosenThenBackToTheLobby()
+    {
+        Account me = Character("Me");
+        Account other = Character("Other");
+        other.PDunRecords[1701] = new Account.PDunRecord { Level = 5, Time = 30000, Best = 30000, WeekBest = 30000, Clears = 1 };
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 3;
+        foreach (long tid in new long[] { 1, 2 })
+        {
+            var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+            vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
+        }
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        Assert.Equal(new[] { other.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
+        Click("g22_1_2_2_1_EnterBtn");
+        RunUntil(() => me.Battle != null);
+        // The last dungeon the player's level fits is picked: its nation's first troop.
+        Assert.Equal(17021, me.Battle.TroopsTID);
+
+        // The dungeon's last troop is won: the server's clear.
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 42000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        Assert.Equal(eGameScene.DUNGEON, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Equal(LanvoTra.DUNGEON_TYPE.DT_PRIVATE, DungeonManager.Instance.GetCurDungeonType());
+        Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject().Count);
+
+        long silver = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver);
+        Click("g22_4_1_2_0_2_SelectBtn");
+        RunUntil(() => DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect);
+        Dungeon dungeon = DungeonManager.Instance.GetDefaultDungeon();
+        Assert.Equal(5, dungeon.DunReturnCount);
+        Assert.Equal(me.Aid, dungeon.GetDunReturnInfo(0).AID);
+        // Slot 0 is the drop item (2001); the fixed return is 500 silver and item 2002.
+        Assert.Equal((long)LanvoTra.NikeShopItemType.ITEM, (long)dungeon.GetDunReturnInfo(0).type);
+        Assert.Equal(500, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
+        Assert.Equal(new long[] { 2001, 2002 }, me.Objects((long)NationVar.ITEM_AID).Values.Select(item => item[(long)ItemEnum.ItemComponent_TID]).OrderBy(tid => tid).ToArray());
+
+        Click("g22_4_3_1_ExitBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        // A second dungeon, and a second choice in it is refused.
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 50000));
+        Assert.Equal(1L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
+    }
+
+    [Fact]
+    public void GuildButtonEntersTheGuildAreaWithItsMembersAndBuildingsAndItsExitLeaves()
     {
         Account me = Character("Master");
         Account member = Character("Member");
@@ -95,11 +132,69 @@ public class DungeonGuildTests : IDisposable
         LogIn(me);
         RunUntil(() => GuildManager.Instance.GetGuildName(77) == "Lions");
 
+        Click("g2_3_3_5_GuildBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.GUILDAREA && ScreenView.Describe().Contains("[g1_12]"));
+        Assert.Equal(eGameScene.GUILDAREA, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Equal(LanvoTra.DUNGEON_TYPE.Guild_Agit, DungeonManager.Instance.GetCurDungeonType());
+        Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_PLAYER).GetListDunTroopObject().Count);
+
         Guild guild = GuildManager.Instance.Find_Guild(77);
         Assert.Equal(77, CSPlayer.Instance.Get_GuildID_Me());
         Assert.Equal("Lions", guild.Name);
         Assert.True(GuildManager.Instance.IsGuildJoin(77, member.Aid));
         Assert.True(GuildManager.Instance.IsUsableGuildSkills());
         Assert.Equal(4, guild.GetBuildingList().Count);
+
+        Click("g1_12_1_2_Exit");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+    }
+
+    [Fact]
+    public void GuildWarApplyCancelAndTheMastersRoleChange()
+    {
+        Account me = Character("Master");
+        Account member = Character("Member");
+        me.GuildId = member.GuildId = 77;
+        me.GuildDuty = 1;
+        LogIn(me);
+        RunUntil(() => GuildManager.Instance.IsGuildJoin(77, member.Aid));
+        GuildMember mine = GuildManager.Instance.Find_GuildMember(77, me.Aid);
+        GuildMember theirs = GuildManager.Instance.Find_GuildMember(77, member.Aid);
+
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(0, me.Aid, 0);
+        RunUntil(() => mine.GetGWarState() == LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_APPLY);
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_APPLY, mine.GetGWarState());
+        // Applying for another member is refused: only the member applies.
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(0, member.Aid, 0);
+        TSingleton<CSGamePacket>.Instance.RequestGWarApply(1, me.Aid, 0);
+        RunUntil(() => mine.GetGWarState() == LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY);
+        TSingleton<CSGamePacket>.Instance.RequestChangedRole(member.Aid, (int)LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE);
+        RunUntil(() => theirs.GetGuildMemberRole() == LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE);
+
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, mine.GetGWarState());
+        Assert.Equal(LanvoTra.GWAR_APPLY_STATE.GWAR_STATE_NOAPPLY, theirs.GetGWarState());
+        Assert.Equal(LanvoTra.GWAR_ROLE.GWAR_ROLE_DEFENCE, theirs.GetGuildMemberRole());
+    }
+
+    [Fact]
+    public void WorldButtonShowsTheCastlesAndTheCastleButtonAsksForItsBattle()
+    {
+        Account me = Character("Master");
+        me.GuildId = 77;
+        LogIn(me);
+        RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleCastle(103) != null);
+
+        Click("g2_3_3_11_WorldBtn");
+        RunUntil(() => ScreenView.Describe().Contains("[g38_1]"));
+        Assert.Equal(eGameScene.GUILDWORLD, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.True(TSingleton<CSGuildBattleCastleManager>.Instance.IsCastleAvailableMine(me.Aid, LanvoTra.CSEnum.Castle.RESOURCE.SILVER));
+        Assert.False(TSingleton<CSGuildBattleCastleManager>.Instance.IsCastleAvailableMine(me.Aid, LanvoTra.CSEnum.Castle.RESOURCE.IRON));
+
+        TSingleton<CSGuildBattleCastleManager>.Instance.SelectCastleTID = 102;
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g38_6");
+        Click("g38_6_2_4_Btn");
+        RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid) != null);
+        Assert.Equal(77, TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid).GetVarValue((long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID));
     }
 }
