@@ -259,6 +259,25 @@ public class CSRankManager
     #endregion
 
     #region Man to man
+    /// <summary>The 1v1 board is about to come again.</summary>
+    public void ResetManToManRank()
+    {
+        m_ManToManRankList.Clear();
+        m_ManToManRankH.Clear();
+    }
+
+    /// <summary>A page of the 1v1 board in rank order, one record per character: AID, order, points.</summary>
+    public void OnArrivedManToManRank(int strLength, byte[] strContents)
+    {
+        CInputBuffer buf = new CInputBuffer(strContents, 0);
+        while (buf.Length() < strLength)
+        {
+            long aid = buf.ReadVarint64();
+            m_ManToManRankList.Add(aid);
+            m_ManToManRankH[aid] = new ManToManRank_INFO { Order = buf.ReadVarint64(), Point = buf.ReadVarint64() };
+        }
+    }
+
     public List<long> GetManToManRankList() { return m_ManToManRankList; }
     public List<long> GetManToManAttackList() { return m_ManToManAttackList; }
     public List<long> GetManToManDefenseList() { return m_ManToManDefenseList; }

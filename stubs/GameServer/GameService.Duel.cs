@@ -12,6 +12,11 @@
 //     PCCOMMAND_GC_DENY_DUEL_VAR2: varint refuser AID, varint reason
 //   AGIT_DESTROY_REQ (s1_8 cancel): varint target -> the target gets PCCOMMAND_GC_CANCEL_DUEL_VAR1:
 //     varint requester AID
+// The 1v1 ranking (g24_1's first tile, g49_1):
+//   PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 -> PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0; every other
+//     character's name, vars and commanders (g49_1's rows read them); PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR:
+//     per character of the server, by points (ManToManStartPoint until it has fought), varints AID,
+//     order, points; then PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0 (opens g49_1)
 using System.Collections.Generic;
 using System.Linq;
 using DralaTec;
@@ -44,6 +49,35 @@ namespace GameServer
                 .SelectMany(key => of.Objects(key).Select(o => (key, o.Key, new SortedDictionary<long, long>(o.Value)))).ToList());
             foreach (var (key, id, vars) in objects)
                 session.Connection.SendCategorized(of.Aid, nation, new VarDataPair { Var = key, Value = id }, vars);
+        }
+
+        private long ManToManPoint(Account account)
+        {
+            return account.ManToManPoint >= 0 ? account.ManToManPoint : long.Parse(m_settings.Get("ManToManStartPoint", "1000"));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0)]
+        private void AnswerManToManRank(Session session, CInputBuffer request)
+        {
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0);
+            List<Account> ranked = m_accounts.Characters().OrderByDescending(a => ManToManPoint(a)).ThenBy(a => a.Aid).ToList();
+            foreach (Account of in ranked.Where(a => a != session.Account))
+                SendOtherPlayer(session, of);
+            // One packet per 40 characters keeps each under the packet's size.
+            for (int first = 0; first == 0 || first < ranked.Count; first += 40)
+            {
+                int start = first;
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR, output =>
+                {
+                    for (int i = start; i < ranked.Count && i < start + 40; ++i)
+                    {
+                        output.WriteVariant64(ranked[i].Aid);
+                        output.WriteVariant64(i + 1);
+                        output.WriteVariant64(ManToManPoint(ranked[i]));
+                    }
+                });
+            }
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0);
         }
 
         [Answers(REQ_DUEL)]

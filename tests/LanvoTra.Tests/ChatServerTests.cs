@@ -94,4 +94,24 @@ public class ChatServerTests : IDisposable
         Assert.Contains("label g25_1_0_1_Name: Bob", screen);
         Assert.Contains("g25_1_1_0_0_Name: " + CSCMDBasicInfo.Instance.GetCMDName(bobsCommander), screen);
     }
+
+    [Fact]
+    public void TheOneOnOneRankingListsTheServersCharactersByPoints()
+    {
+        Account other = m_accounts.Register("other");
+        m_accounts.MakeCharacter(other, "Bob", false);
+        other.ManToManPoint = 1200;
+        new GameService(m_accounts, LocalServer.SERVER_ID).GiveCommander(other, 1001);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_3]"));
+
+        // The lobby's battle button, then g24_1's first tile.
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("[g24_1]"));
+        Click("g24_1_2_1_1_0_BG");
+        string screen = RunUntil(s => s.Contains("Bob"));
+        Assert.Contains("[g49_1]", screen);
+        Assert.Equal(new long[] { other.Aid, m_accounts.Characters().First(a => a != other).Aid }, CSRankManager.Instance.GetManToManRankList());
+        Assert.Equal(1200, CSRankManager.Instance.GetManToManRankInfo(other.Aid).Point);
+    }
 }
