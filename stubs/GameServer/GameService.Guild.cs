@@ -12,11 +12,25 @@
 //     Guild_Agit (2) of the character's own guild
 //       -> kind 6 the area (22201): 16102 the Dungeon row of DG_MODE 2, 16103 the area's id;
 //          team 1 with a troop object per member (AID)
-//       -> args(guild id) + PCCOMMANDID_GC_ENTER_OTHERGUILDAGIT_PAR1 (CurAgitID)
 //       -> args(AID, area id, 0) + PCCOMMANDID_GC_DUNGEON_MAKE (the GUILDAREA scene)
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
 //   Leaving (LEAVE_DUNGEONCHANNEL) is answered in GameService.Dungeon.cs.
+//   At load, every character: the castles of the Castle table (kind 6 22412 castle / 22355
+//   castle): its owner guild 22351 (setting CastleGuilds=castle:guild,..., none by default)
+//   PCID_CLI_GUILDBATTLE_ADD_BT_TIME (g38_6): varints castle TID, 0
+//     -> the castle again, and the player as its battle member (22409 castle / 22352 AID: 22351
+//        the player's guild); an unknown castle -> nothing
+//   GUILD_GWAR_APPLY_REQ (g48_1): varints kind (0 apply, 1 cancel, 2 approve, 3 cancel the
+//   participation), member AID, option; only the member itself applies or cancels, only a master
+//   or sub-master (duty 1, 2) approves
+//     -> kind 6 the member (22104 0 / 1 / 2) -> PCCOMMAND_GC_RESULT_OPERATE_GWAR_VAR2: varints
+//        last season, season (setting GuildWarSeason, default 1)
+//   PCCOMMAND_CG_REQ_CHANGE_GWAR_ROLE_VAR2 (g48_1 roster): varints member AID, role 0..2; by a
+//   master or sub-master -> kind 6 the member (22106) -> RESULT_OPERATE_GWAR_VAR2
+//   PCCOMMAND_CG_REQ_GWAR_RESERVIST_VAR0 / _SUMMON_SUPPLY_VAR0 (g48_2): no answer (logged)
+//   PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2: varint target troop, 4 floats
+//     -> PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1: varint the player's troop object there
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,9 +118,125 @@ namespace GameServer
                 new SortedDictionary<long, long> { { (long)TROOP_KEY.TEAM, (long)DungeonTeamType.TEAM_PLAYER } });
             foreach (Account member in GuildMembers(account, guildId))
                 SendTroopObject(session, areaId, DungeonTeamType.TEAM_PLAYER, member.Aid, member.Aid, 0, 0);
-            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ENTER_OTHERGUILDAGIT_PAR1, guildId);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, areaId, 0);
             SendGuildData(session, guildId);
+        }
+
+        [Answers(PacketCommandID.GUILD_GWAR_APPLY_REQ)]
+        void GuildWarApply(Session session, CInputBuffer request)
+        {
+            long kind = request.ReadVarint64();
+            long aid = request.ReadVarint64();
+            Account me = session.Account;
+            Account member = m_accounts.FindCharacter(aid);
+            bool done = false;
+            m_accounts.Update(() =>
+            {
+                if (member == null || me.GuildId <= 0 || member.GuildId != me.GuildId)
+                    return;
+                bool self = member == me;
+                bool editor = me.GuildDuty == 1 || me.GuildDuty == 2;
+                long state = kind == 0 && self ? 1 : kind == 1 && self ? 0 : kind == 2 && editor ? 2 : kind == 3 && editor ? 1 : -1;
+                if (state < 0)
+                    return;
+                member.GuildWarApply = state;
+                done = true;
+            });
+            if (done)
+                SendGuildWarResult(session, member);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CHANGE_GWAR_ROLE_VAR2)]
+        void GuildWarRole(Session session, CInputBuffer request)
+        {
+            long aid = request.ReadVarint64();
+            long role = request.ReadVarint64();
+            Account me = session.Account;
+            Account member = m_accounts.FindCharacter(aid);
+            bool done = false;
+            m_accounts.Update(() =>
+            {
+                if (member == null || me.GuildId <= 0 || member.GuildId != me.GuildId || (me.GuildDuty != 1 && me.GuildDuty != 2) || role < 0 || role > 2)
+                    return;
+                member.GuildWarRole = role;
+                done = true;
+            });
+            if (done)
+                SendGuildWarResult(session, member);
+        }
+
+        /// <summary>The member's war vars, then the season the roster redraws with.</summary>
+        private void SendGuildWarResult(Session session, Account member)
+        {
+            long guildId = m_accounts.Read(() => member.GuildId);
+            SortedDictionary<long, long> vars = m_accounts.Read(() => new SortedDictionary<long, long>
+            {
+                { (long)GuildVar.GUILD_Gwar_ApplyState, member.GuildWarApply }, { (long)GuildVar.GUILD_Gwar_Role, member.GuildWarRole },
+            });
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)GuildVar.USER_TID, Value = guildId },
+                new VarDataPair { Var = (long)GuildVar.MENBER_AID, Value = member.Aid }, vars);
+            long season = long.Parse(m_settings.Get("GuildWarSeason", "1"));
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_RESULT_OPERATE_GWAR_VAR2, output =>
+            {
+                output.WriteVariant64(season - 1);
+                output.WriteVariant64(season);
+            });
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_GWAR_RESERVIST_VAR0)]
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_GWAR_SUMMON_SUPPLY_VAR0)]
+        void GuildWarSupport(Session session, CInputBuffer request)
+        {
+            Console.WriteLine("game: guild war reservist/supply of " + session.Account.Aid);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2)]
+        void CharAttack(Session session, CInputBuffer request)
+        {
+            Account account = session.Account;
+            long mine = m_accounts.Read(() => account.InDungeonTID != 0 ? account.InDungeonTroopId : account.InGuildAgit != 0 ? account.Aid : 0);
+            if (mine != 0)
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1, output => output.WriteVariant64(mine));
+        }
+
+        /// <summary>The owner guild of each castle of the Castle table (setting CastleGuilds).</summary>
+        private Dictionary<long, long> CastleOwners()
+        {
+            Dictionary<long, long> owners = ServerTables.Rows("Castle").ToDictionary(row => long.Parse(row.Values.First()), row => 0L);
+            foreach (string pair in m_settings.Get("CastleGuilds", "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = pair.Split(':');
+                if (parts.Length == 2 && owners.ContainsKey(long.Parse(parts[0])))
+                    owners[long.Parse(parts[0])] = long.Parse(parts[1]);
+            }
+            return owners;
+        }
+
+        private static void SendCastle(Session session, long castleTID, long ownerGuild)
+        {
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = VarConstInt64.GUILDBATTLECASTLE_PARENT_VAR, Value = castleTID },
+                new VarDataPair { Var = (long)GuildBattleVar.GUILDBATTLECASTLE_PARENT_ID, Value = castleTID },
+                new SortedDictionary<long, long> { { (long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID, ownerGuild } });
+        }
+
+        [OnLoad(171)]
+        void SendCastles(Session session)
+        {
+            foreach (KeyValuePair<long, long> castle in CastleOwners())
+                SendCastle(session, castle.Key, castle.Value);
+        }
+
+        [Answers(PacketCommandID.PCID_CLI_GUILDBATTLE_ADD_BT_TIME)]
+        void CastleAddBattleTime(Session session, CInputBuffer request)
+        {
+            long castleTID = request.ReadVarint64();
+            Dictionary<long, long> owners = CastleOwners();
+            if (!owners.ContainsKey(castleTID))
+                return;
+            SendCastle(session, castleTID, owners[castleTID]);
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = VarConstInt64.GUILDBATTLECASTLEMEMBER_VAR, Value = castleTID },
+                new VarDataPair { Var = (long)GuildBattleVar.GUILDBATTLECASTLEMEMBER_ID, Value = session.Account.Aid },
+                new SortedDictionary<long, long> { { (long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID, m_accounts.Read(() => session.Account.GuildId) } });
         }
     }
 }
