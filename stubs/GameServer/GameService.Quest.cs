@@ -48,7 +48,7 @@ namespace GameServer
                     {
                         string[] parts = pair.Split(':');
                         long money = long.Parse(parts[0]), amount = long.Parse(parts[1]);
-                        long var = MoneyVar(money);
+                        long var = CurrencyVar(money);
                         if (var == 0)
                             continue;
                         session.Account.PlayerVars[var] = session.Account.PlayerVars.GetValueOrDefault(var) + amount;
