@@ -58,9 +58,9 @@ public class DungeonGuildTests : IDisposable
         RunUntil(() => ScreenView.Describe().Contains("[g2_1]"));
     }
 
-    private static void RunUntil(Func<bool> done)
+    private static void RunUntil(Func<bool> done, int frames = 1500)
     {
-        for (int frame = 0; frame < 1500 && !done(); frame++)
+        for (int frame = 0; frame < frames && !done(); frame++)
         {
             EngineLoop.Step(0.05f);
             Thread.Sleep(2);
@@ -113,10 +113,15 @@ public class DungeonGuildTests : IDisposable
         Assert.Equal(500, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
         Assert.Equal(new long[] { 2001, 2002 }, me.Objects((long)NationVar.ITEM_AID).Values.Select(item => item[(long)ItemEnum.ItemComponent_TID]).OrderBy(tid => tid).ToArray());
 
+        // A second choice is refused: no slot is sent again.
+        Click("g22_4_1_2_0_2_SelectBtn");
+        RunUntil(() => dungeon.DunReturnCount > 5, 40);
+        Assert.Equal(5, dungeon.DunReturnCount);
+
         Click("g22_4_3_1_ExitBtn");
         RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
-        // A second dungeon, and a second choice in it is refused.
+        // A second dungeon: another entry of the day.
         Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 50000));
         Assert.Equal(1L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
     }
