@@ -23,7 +23,7 @@ public class DungeonGuildTests : IDisposable
     {
         EngineLoop.Reset();
         GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77" }), m_accounts);
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100" }), m_accounts);
         m_server.Start(0, 0);
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
         File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
@@ -95,9 +95,8 @@ public class DungeonGuildTests : IDisposable
         // The last dungeon the player's level fits is picked: its nation's first troop.
         Assert.Equal(17021, me.Battle.TroopsTID);
 
-        // The dungeon's last troop is won: the server's clear.
-        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 42000));
-        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        // The dungeon's two troops are fought (auto) and won: the clear.
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"), 3000);
         Assert.Equal(eGameScene.DUNGEON, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         Assert.Equal(LanvoTra.DUNGEON_TYPE.DT_PRIVATE, DungeonManager.Instance.GetCurDungeonType());
         Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject().Count);
