@@ -23,7 +23,7 @@ public class DungeonGuildTests : IDisposable
     {
         EngineLoop.Reset();
         GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77" }), m_accounts);
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100" }), m_accounts);
         m_server.Start(0, 0);
         string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
         File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
@@ -58,9 +58,9 @@ public class DungeonGuildTests : IDisposable
         RunUntil(() => ScreenView.Describe().Contains("[g2_1]"));
     }
 
-    private static void RunUntil(Func<bool> done)
+    private static void RunUntil(Func<bool> done, int frames = 1500)
     {
-        for (int frame = 0; frame < 1500 && !done(); frame++)
+        for (int frame = 0; frame < frames && !done(); frame++)
         {
             EngineLoop.Step(0.05f);
             Thread.Sleep(2);
@@ -95,9 +95,8 @@ public class DungeonGuildTests : IDisposable
         // The last dungeon the player's level fits is picked: its nation's first troop.
         Assert.Equal(17021, me.Battle.TroopsTID);
 
-        // The dungeon's last troop is won: the server's clear.
-        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1702, 42000));
-        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        // The dungeon's two troops are fought (auto) and won: the clear.
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"), 3000);
         Assert.Equal(eGameScene.DUNGEON, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         Assert.Equal(LanvoTra.DUNGEON_TYPE.DT_PRIVATE, DungeonManager.Instance.GetCurDungeonType());
         Assert.Equal(2, DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject().Count);
@@ -113,10 +112,15 @@ public class DungeonGuildTests : IDisposable
         Assert.Equal(500, CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver) - silver);
         Assert.Equal(new long[] { 2001, 2002 }, me.Objects((long)NationVar.ITEM_AID).Values.Select(item => item[(long)ItemEnum.ItemComponent_TID]).OrderBy(tid => tid).ToArray());
 
+        // A second choice is refused: no slot is sent again.
+        Click("g22_4_1_2_0_2_SelectBtn");
+        RunUntil(() => dungeon.DunReturnCount > 5, 40);
+        Assert.Equal(5, dungeon.DunReturnCount);
+
         Click("g22_4_3_1_ExitBtn");
         RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
-        // A second dungeon, and a second choice in it is refused.
+        // A second dungeon: another entry of the day.
         Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 50000));
         Assert.Equal(1L, me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT]);
     }
