@@ -17,6 +17,12 @@
 //     character's name, vars and commanders (g49_1's rows read them); PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR:
 //     per character of the server, by points (ManToManStartPoint until it has fought), varints AID,
 //     order, points; then PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0 (opens g49_1)
+//   PCCOMMAND_CG_REQ_MANTOMAN_BIN (g49_1's attack, one duel order of the player var
+//     VARNAME_curOrderManToMan; a new character has ManToManOrders): the character ranked just
+//     above (else below) -> a battle of the two squads (GameService.Battle.cs StartBattle); at its
+//     end the winner gains ManToManWinPoint from the loser, PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5
+//     (detail type, 0, won 1/0, 0...); no opponent or no squad -> PCCOMMAND_GC_END_PRELOADER_VAR0
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DralaTec;
@@ -78,6 +84,46 @@ namespace GameServer
                 });
             }
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0);
+        }
+
+        [OnNewCharacter]
+        private void GiveManToManOrders(Account account)
+        {
+            account.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan] = long.Parse(m_settings.Get("ManToManOrders", "10"));
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_MANTOMAN_BIN)]
+        private void AnswerManToManAttack(Session session, CInputBuffer request)
+        {
+            Account me = session.Account;
+            List<Account> ranked = m_accounts.Characters().OrderByDescending(a => ManToManPoint(a)).ThenBy(a => a.Aid).ToList();
+            int mine = ranked.IndexOf(me);
+            Account opponent = mine > 0 ? ranked[mine - 1] : ranked.Count > 1 ? ranked[1] : null;
+            List<Fighter> left = FightersOfSquad(me);
+            List<Fighter> right = opponent == null ? null : FightersOfOther(opponent);
+            long orders = m_accounts.Read(() => me.PlayerVars.GetValueOrDefault(VAR_NAME.VARNAME_curOrderManToMan));
+            if (opponent == null || orders <= 0 || left.Count == 0 || right.Count == 0)
+            {
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_PRELOADER_VAR0);
+                return;
+            }
+            m_accounts.Update(() => me.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan] = orders - 1);
+            SendPlayerVars(session);
+            StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) =>
+            {
+                long gain = long.Parse(m_settings.Get("ManToManWinPoint", "20"));
+                m_accounts.Update(() =>
+                {
+                    long mePoint = ManToManPoint(me), otherPoint = ManToManPoint(opponent);
+                    me.ManToManPoint = Math.Max(0, mePoint + (won ? gain : -gain));
+                    opponent.ManToManPoint = Math.Max(0, otherPoint + (won ? -gain : gain));
+                });
+                s.SendSerial(PacketCommandID.PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5, o =>
+                {
+                    foreach (long v in new long[] { battle.DetailType, 0, won ? 1 : 0, 0, 0, 0, 0, 0 })
+                        o.WriteVariant64(v);
+                });
+            });
         }
 
         [Answers(REQ_DUEL)]
