@@ -190,7 +190,8 @@ public class ShopTests : IDisposable
     {
         Account account = Lobby();
         LobbyClick("g2_3_2_2_Btn");
-        Assert.True(RunUntil(() => UI.IsUIActivate("g16_1") && CSPlayer.Instance.GetPlayerNation().GetLuckyTempleItem(7) != null));
+        // The wheel's slots are the window's grid rows, built on its first refresh.
+        Assert.True(RunUntil(() => UI.IsUIActivate("g16_1") && UI.GetUIManager("g16_1").GetUIGameObject("g16_1_2_1_1_ItemList").GetComponent<NGUIGridBuilder>().GetChildCount() == 8));
         List<Dictionary<string, string>> rows = ServerTables.Rows("LuckyTempleSlot");
 
         for (int spin = 0; spin < 2; spin++)
@@ -201,14 +202,17 @@ public class ShopTests : IDisposable
             Click("g16_1", "g16_1_2_2_0_Btn");
             if (spin == 1)
                 Confirm();
-            // The wheel turns for 6 s, then the client reports the slot, the prize comes and the button is on again.
-            Assert.True(RunUntil(() => !LaunchButton().isEnabled));
-            Assert.True(RunUntil(() => LaunchButton().isEnabled, 400));
+            // The wheel turns for 6 s, then the client reports the slot, the prize comes in the reward window and the button is on again.
+            Assert.True(RunUntil(() => UI.IsUIActivate("g14_2") && LaunchButton().isEnabled, 400));
             int stopped = WheelSlot();
             bool goldPrize = ServerTables.Long(rows[stopped], "L_SLOT_TYPE") != (long)NikeShopItemType.ITEM && ServerTables.Long(rows[stopped], "L_SLOT_PRODUCT_ID") == (long)MoneyType.GOLD;
             Assert.Equal(ServerTables.Long(rows[stopped], "L_SLOT_AMOUNT") - (goldPrize ? paid : 0), Prize(account, rows[stopped]) - before[stopped]);
             if (!goldPrize)
                 Assert.Equal(gold - paid, Client(VAR_NAME.VARNAME_gold));
+            // The reward window slides in for 0.3 s before its button closes it.
+            RunUntil(() => false, 10);
+            Click("g14_2", "g14_2_1_3_1_EnterBtn");
+            Assert.True(RunUntil(() => !UI.IsUIActivate("g14_2")));
         }
     }
 
@@ -250,7 +254,7 @@ public class ShopTests : IDisposable
         UI.UIOpen("g29_8");
         RedeemCoupon("welcome");
         Assert.True(RunUntil(() => Shows("SYS_COUPON_SUCCESS") && Client(VAR_NAME.VARNAME_silver) == silver + 700));
-        Assert.Contains("쿠폰이 등록되었습니다.", ScreenView.Describe());
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("쿠폰이 등록되었습니다.")));
         Assert.True(RunUntil(() => UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_2_GainBtn").GetComponent<UIButton>().isEnabled));
 
         RedeemCoupon("WELCOME");
@@ -267,7 +271,7 @@ public class ShopTests : IDisposable
         long gold = Client(VAR_NAME.VARNAME_gold);
         LobbyClick("g2_3_3_9_ShopBtn");
         Assert.True(RunUntil(() => Shows("SYS_BILLING_UNPAID")));
-        Assert.Contains("결제되지 않았습니다.", ScreenView.Describe());
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("결제되지 않았습니다.")));
         Assert.Equal(gold, Client(VAR_NAME.VARNAME_gold));
     }
 }
