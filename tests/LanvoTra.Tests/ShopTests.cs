@@ -241,6 +241,8 @@ public class ShopTests : IDisposable
 
     private static void RedeemCoupon(string code)
     {
+        // The button is off from a redeem until the server's answer.
+        Assert.True(RunUntil(() => UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_2_GainBtn").GetComponent<UIButton>().isEnabled));
         UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_1_1_Input").GetComponent<UIInput>().value = code;
         Click("g29_8", "g29_8_1_2_GainBtn");
     }
@@ -255,7 +257,6 @@ public class ShopTests : IDisposable
         RedeemCoupon("welcome");
         Assert.True(RunUntil(() => Shows("SYS_COUPON_SUCCESS") && Client(VAR_NAME.VARNAME_silver) == silver + 700));
         Assert.True(RunUntil(() => ScreenView.Describe().Contains("쿠폰이 등록되었습니다.")));
-        Assert.True(RunUntil(() => UI.GetUIManager("g29_8").GetUIGameObject("g29_8_1_2_GainBtn").GetComponent<UIButton>().isEnabled));
 
         RedeemCoupon("WELCOME");
         Assert.True(RunUntil(() => Shows("SYS_COUPON_USED")));
@@ -273,5 +274,18 @@ public class ShopTests : IDisposable
         Assert.True(RunUntil(() => Shows("SYS_BILLING_UNPAID")));
         Assert.True(RunUntil(() => ScreenView.Describe().Contains("결제되지 않았습니다.")));
         Assert.Equal(gold, Client(VAR_NAME.VARNAME_gold));
+    }
+
+    [Fact]
+    public void SummonOddsListTheGradesAndTheSpecialListFromTheTables()
+    {
+        Lobby();
+        LobbyClick("g2_3_3_6_SummonBtn");
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("특별 소환 5%")));
+        string screen = ScreenView.Describe();
+        // 6000 of the 95% left after the special list's 500, and its two commanders half each.
+        Assert.Contains("1등급 57%", screen);
+        Assert.Contains("3등급 9.5%", screen);
+        Assert.Contains(CSCMDBasicInfo.Instance.GetCMDName_BYTID(1001) + " 2.5%", screen);
     }
 }
