@@ -52,12 +52,14 @@ public class CSNoticeWrapper : TSingleton<CSNoticeWrapper>
 		if (IsNotice(a_UI, a_Key))
 		{
 			MsgSystem2.Instance.OnMessage(a_ID, a_KeyVar, a_KeyValue, a_TitleList, a_ContentList, a_ControlList);
+			MsgSystem2.Instance.SetAsker(a_UI);
 			// Must run after the message is opened, because the button is looked up on the pop-up
 			// that call brings up.
 			OnEventAdd(a_ID, a_UI, a_Key);
 		}
 		else
 		{
+			MsgSystem2.Instance.SetAsker(a_UI);
 			OnEventClick(a_ID);
 		}
 	}

@@ -18,6 +18,7 @@ public partial class MsgSystem2
     /// </summary>
     public void OnMessage(string a_ID, long a_KeyVar = 0, long a_KeyValue = 0, List<long> a_TitleList = null, List<long> a_ContentList = null, List<long> a_ControlList = null)
     {
+        m_Asker = null;
         string prefab = CSVDataParser.Instance.GetCSVData(MESSAGE_TABLE, "MESGS_PREFAB_NAME", a_ID);
         if (string.IsNullOrEmpty(prefab))
         {
