@@ -24,7 +24,7 @@ public partial class MsgSystem2 : TSingleton<MsgSystem2>
     /// <summary>
     /// A touched button answers the message: its window (named by the button's "9999_N" prefix)
     /// closes. The confirm button (N_1_4) of a question (9999_2, 9999_4) then answers yes to the
-    /// window that asked, the shown one opened last, through its OnUpdateConfirm.
+    /// window that asked, the shown one opened last that takes an OnUpdateConfirm, through it.
     /// </summary>
     public void OnButtonTouched(long a_TBLIndex, string a_Control)
     {
@@ -34,7 +34,7 @@ public partial class MsgSystem2 : TSingleton<MsgSystem2>
             return;
         }
         TSingleton<UIPrefabManager>.Instance.UIDelete(POPUP_PATH + parts[0] + "_" + parts[1] + "_popup");
-        UIManager2 asker = TSingleton<UIPrefabManager>.Instance.GetTopUIManager();
+        UIManager2 asker = TSingleton<UIPrefabManager>.Instance.GetTopUIManager(ui => ui.GetType().GetMethod("OnUpdateConfirm", System.Type.EmptyTypes) != null);
         if ((parts[1] == "2" || parts[1] == "4") && a_Control.EndsWith("_1_4_Btn") && asker != null)
         {
             asker.gameObject.SendMessage("OnUpdateConfirm", null, SendMessageOptions.DontRequireReceiver);

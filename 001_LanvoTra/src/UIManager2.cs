@@ -231,9 +231,9 @@ public partial class UIManager2 : MonoBehaviour
         }
     }
 
-    /// <summary>Takes the key now and refreshes the window on the next frame, unless it has been
-    /// refreshed whole by then.</summary>
-    internal void RefreshOnNextFrame(string a_Name, long a_KeyName, long a_KeyValue)
+    /// <summary>Takes the key now and refreshes the window at the end of the frame (before it is
+    /// drawn), unless it has been refreshed whole by then.</summary>
+    internal void RefreshAtEndOfFrame(string a_Name, long a_KeyName, long a_KeyValue)
     {
         SetKey(a_KeyName, a_KeyValue);
         m_IsRefreshPending = true;
@@ -242,7 +242,7 @@ public partial class UIManager2 : MonoBehaviour
 
     private System.Collections.IEnumerator RefreshPending(string a_Name)
     {
-        yield return null;
+        yield return new WaitForEndOfFrame();
         if (m_IsRefreshPending)
         {
             OnMsg2(a_Name, UIMessage.UI_UPDATE, m_KeyName, m_KeyValue, a_Name);

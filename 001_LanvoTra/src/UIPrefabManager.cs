@@ -78,11 +78,11 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
             m_UIStack.Add(a_Name);
         }
 
-        // A new window takes its key now and its first refresh on the next frame, after its opener
+        // A new window takes its key now and its first refresh at the frame's end, after its opener
         // has handed it its data (a kept one is refreshed at once).
         if (isNew)
         {
-            manager.RefreshOnNextFrame(a_Name, a_KeyName, a_KeyValue);
+            manager.RefreshAtEndOfFrame(a_Name, a_KeyName, a_KeyValue);
         }
         else
         {
@@ -189,13 +189,13 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         return null;
     }
 
-    /// <summary>The shown window opened last, or null.</summary>
-    public UIManager2 GetTopUIManager()
+    /// <summary>The shown window opened last (of those that match), or null.</summary>
+    public UIManager2 GetTopUIManager(System.Predicate<UIManager2> a_Match = null)
     {
         for (int i = m_OpenOrder.Count - 1; i >= 0; i--)
         {
             UIManager2 manager = GetUIManager(m_OpenOrder[i]);
-            if (manager != null && manager.gameObject.activeSelf)
+            if (manager != null && manager.gameObject.activeSelf && (a_Match == null || a_Match(manager)))
             {
                 return manager;
             }
