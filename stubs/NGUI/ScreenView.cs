@@ -34,8 +34,6 @@ public static class ScreenView
                 if (child.gameObject.activeInHierarchy) Describe(child.gameObject, text);
             return;
         }
-        // A window made since the last frame (its behaviours not started yet) is drawn from the next one.
-        if (go.m_Components.OfType<Behaviour>().Any(b => !b.m_Started)) return;
         text.AppendLine("[" + go.name + "]");
         foreach (UIWidget w in widgets.Where(w => w.enabled))
         {
