@@ -255,7 +255,7 @@ namespace GameServer
         }
 
         // The player var a currency (MoneyType) is held in; gold mix is gold with event gold.
-        private static long MoneyVar(long moneyType)
+        private static long CurrencyVar(long moneyType)
         {
             switch ((MoneyType)moneyType)
             {
@@ -273,7 +273,7 @@ namespace GameServer
         private static long Money(Account account, long moneyType)
         {
             long held;
-            account.PlayerVars.TryGetValue(MoneyVar(moneyType), out held);
+            account.PlayerVars.TryGetValue(CurrencyVar(moneyType), out held);
             if (moneyType == (long)MoneyType.GOLD_MIX)
             {
                 long eventGold;
@@ -286,7 +286,7 @@ namespace GameServer
         /// <summary>Takes the price (gold mix: event gold first); false, taking nothing, when short.</summary>
         private static bool Pay(Account account, long moneyType, long price)
         {
-            if (MoneyVar(moneyType) == 0 || Money(account, moneyType) < price)
+            if (CurrencyVar(moneyType) == 0 || Money(account, moneyType) < price)
                 return false;
             if (moneyType == (long)MoneyType.GOLD_MIX)
             {
@@ -296,13 +296,13 @@ namespace GameServer
                 account.PlayerVars[VAR_NAME.VARNAME_gold_event] = eventGold - fromEvent;
                 price -= fromEvent;
             }
-            account.PlayerVars[MoneyVar(moneyType)] -= price;
+            account.PlayerVars[CurrencyVar(moneyType)] -= price;
             return true;
         }
 
         private static void AddMoney(Account account, long moneyType, long amount)
         {
-            long var = MoneyVar(moneyType);
+            long var = CurrencyVar(moneyType);
             if (var == 0)
                 return;
             long held;
