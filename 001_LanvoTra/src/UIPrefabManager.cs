@@ -10,6 +10,8 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
 {
     private readonly Dictionary<string, UIManager2> m_DicUI = new Dictionary<string, UIManager2>();
     private readonly List<string> m_UIStack = new List<string>();
+    // Every kept window's name, the last opened last.
+    private readonly List<string> m_OpenOrder = new List<string>();
 
     protected override void Awake()
     {
@@ -45,7 +47,8 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
     private UIManager2 Open(string a_Name, bool a_HasKey, long a_KeyName, long a_KeyValue, bool a_IsStack, GameObject a_Root)
     {
         UIManager2 manager = GetUIManager(a_Name);
-        if (manager == null)
+        bool isNew = manager == null;
+        if (isNew)
         {
             GameObject go = TSingleton<CS2DAssetManager>.Instance.OpenGO(a_Name);
             manager = go == null ? null : go.GetComponent<UIManager2>();
@@ -67,13 +70,24 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         }
         manager.gameObject.SetActive(true);
 
+        m_OpenOrder.Remove(a_Name);
+        m_OpenOrder.Add(a_Name);
         m_UIStack.Remove(a_Name);
         if (a_IsStack)
         {
             m_UIStack.Add(a_Name);
         }
 
-        manager.OnMsg2(a_Name, UIMessage.UI_UPDATE, a_KeyName, a_KeyValue, a_Name);
+        // A new window takes its key now and its first refresh on the next frame, after its opener
+        // has handed it its data (a kept one is refreshed at once).
+        if (isNew)
+        {
+            manager.RefreshOnNextFrame(a_Name, a_KeyName, a_KeyValue);
+        }
+        else
+        {
+            manager.OnMsg2(a_Name, UIMessage.UI_UPDATE, a_KeyName, a_KeyValue, a_Name);
+        }
         manager.OnMsg2(a_Name, UIMessage.UI_OPEN_END, a_KeyName, a_KeyValue, a_Name);
         return manager;
     }
@@ -118,6 +132,7 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
     {
         UIManager2 manager = GetUIManager(a_Name);
         RemoveUIStack(a_Name);
+        m_OpenOrder.Remove(a_Name);
         m_DicUI.Remove(a_Name);
         if (manager != null)
         {
@@ -170,6 +185,20 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
                 return manager;
             }
             m_DicUI.Remove(a_Name);
+        }
+        return null;
+    }
+
+    /// <summary>The shown window opened last, or null.</summary>
+    public UIManager2 GetTopUIManager()
+    {
+        for (int i = m_OpenOrder.Count - 1; i >= 0; i--)
+        {
+            UIManager2 manager = GetUIManager(m_OpenOrder[i]);
+            if (manager != null && manager.gameObject.activeSelf)
+            {
+                return manager;
+            }
         }
         return null;
     }

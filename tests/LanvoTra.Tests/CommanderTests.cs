@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using LanvoTra;
+
+/// <summary>
+/// Commanders and inventory (issue 15): a new user's starting commanders and items, the commander
+/// list g3_1 and what it opens, against the game server stand-in.
+/// </summary>
+[Collection("engine")]
+public class CommanderTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+    private readonly string m_prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+
+    public CommanderTests()
+    {
+        EngineLoop.Reset();
+        // A new process's player: the tests before this one logged in within this process.
+        CSPlayer.Instance.Init();
+        GameTables.Load();
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        m_server = new LocalServer(ServerSettings.Parse(File.ReadAllLines(shipped).Select(line =>
+            line.StartsWith("LoginServerPort=") ? "LoginServerPort=0" : line.StartsWith("GameServerPort=") ? "GameServerPort=0" : line)), m_accounts);
+        m_server.Start(0, 0);
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = m_prefs;
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static string Play(Func<string, bool> until, int frames = 1500)
+    {
+        string screen = ScreenView.Describe();
+        for (int frame = 0; frame < frames && !until(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static string ToLobby()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        return Play(screen => screen.Contains("[g2_1]"));
+    }
+
+    // As g49_1's squad button opens it: NONE, the squad group and its chosen squad, then the mode.
+    private static CSG3_1 OpenCommanderList(CSEnum.COMMANDER.WINDOW_TYPE mode = CSEnum.COMMANDER.WINDOW_TYPE.INFO, long squadGID = 10)
+    {
+        CSG3_1 g3_1 = TSingleton<UIPrefabManager>.Instance.UIOpen("g3_1", true, false) as CSG3_1;
+        g3_1.OnOpenUI(CSEnum.COMMANDER.WINDOW_TYPE.NONE);
+        g3_1.OnUpdateUI(squadGID, CSPlayer.Instance.myPlayerInfoManager.GetMyNation().GetCurrentSquadTID(squadGID));
+        g3_1.OnOpenUI(mode);
+        return g3_1;
+    }
+
+    private static int CountStars(string row)
+    {
+        return row.Split('\n').Count(line => line.Contains("_3_Grade") && line.EndsWith(": Common_1033"));
+    }
+
+    [Fact]
+    public void NewUserGetsTheStartingCommandersItemsAndSquads()
+    {
+        ToLobby();
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        Assert.Equal(new[] { "관우", "장비", "조운", "황충", "마초", "제갈량" },
+            nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
+        Assert.Equal(4, nation.GetListEquipItemUID().Count);
+        Assert.Equal(10, CSItemBasicInfo.Instance.GetItemAmountTID(2006));
+        Assert.Equal(11, nation.GetCurrentSquadTID(10));
+        Assert.Equal(nation.GetCommanderIDList()[0], CSPlayer.Instance.GetLeaderCommander());
+    }
+
+    [Fact]
+    public void NewUserListsTheStartingCommandersInG3_1()
+    {
+        ToLobby();
+        OpenCommanderList();
+        string screen = Play(s => s.Contains("관우"), 100);
+
+        // Each row: its grade's stars, its level, its name (and the leader mark on the first).
+        string[] rows = screen.Substring(screen.IndexOf("[g3_1]")).Split("_0_BG: Commander_1025").Skip(1).ToArray();
+        Assert.Equal(6, rows.Length);
+        Assert.Contains("_10_Name: 관우", rows[0]);
+        Assert.Contains("_5_Level: Lv.1", rows[0]);
+        Assert.Contains("_7_Leader: UI_1388", rows[0]);
+        Assert.Equal(3, CountStars(rows[0]));
+        Assert.Contains("_10_Name: 황충", rows[4]);
+        Assert.Equal(1, CountStars(rows[4]));
+    }
+
+    // The list's rows in order (the grid's cells), each the Col button the user clicks.
+    private static GameObject[] ListCells()
+    {
+        return UnityEngine.Object.FindObjectsOfType<UIContents>().Select(c => c.gameObject)
+            .Where(go => go.name == "g3_1_2_2_1_1_1_0_12_Col" && go.activeInHierarchy).ToArray();
+    }
+
+    private static string Click(GameObject go, Func<string, bool> until, int frames = 200)
+    {
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        return Play(until, frames);
+    }
+
+    private static string Click(string name, Func<string, bool> until, int frames = 200)
+    {
+        return Click(GameObject.Find(name), until, frames);
+    }
+
+    [Fact]
+    public void ACommandersDetailsAndSkillsShowFromTheList()
+    {
+        ToLobby();
+        OpenCommanderList();
+        Play(s => s.Contains("관우"), 100);
+
+        string screen = Click(ListCells()[0], s => s.Contains("g3_30_0_1_Name: 관우") && s.Contains("[g3_8]"));
+        Assert.Contains("label g3_30_0_2_Level: Lv.1", screen);
+        Assert.Contains("label g3_30_0_4_Grade: ★★★", screen);
+        Assert.Contains("label g3_8_0_4_2_Name: 일기당천", screen);
+        Assert.Contains("label g3_8_0_1_2_Name: 보병 방진", screen);
+
+        screen = Click("g3_8_0_4_Btn", s => s.Contains("[g3_6]"));
+        Assert.Contains("일기당천", screen.Substring(screen.IndexOf("[g3_6]")));
+    }
+}
