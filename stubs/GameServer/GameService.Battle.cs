@@ -86,7 +86,7 @@ namespace GameServer
             Dictionary<string, string> row = ServerTables.Row("Commander", tid);
             long str = Math.Max(1, ServerTables.Long(row, "CMD_STR")), intel = Math.Max(1, ServerTables.Long(row, "CMD_INT")), wil = Math.Max(1, ServerTables.Long(row, "CMD_WIL"));
             level = Math.Max(1, level);
-            long hp = 100 + (wil + level) * 10;
+            long hp = 100 + wil + level * 10;
             return new Fighter { Id = id, Tid = tid, Level = level, Left = left, Position = position, Hp = hp, MaxHp = hp, Attack = 20 + str + level * 2, Defence = intel + level, OwnerAid = ownerAid };
         }
 

@@ -39,7 +39,7 @@ public class StageBattleTests : IDisposable
         m_accounts.MakeCharacter(m_account, "Tester", false);
         m_accounts.Update(() =>
         {
-            foreach (long tid in new long[] { 1, 2 })
+            foreach (long tid in new long[] { 1001, 1002 })
             {
                 var vars = new SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
                 vars[177] = m_account.AddObject(22004, vars);
@@ -108,5 +108,30 @@ public class StageBattleTests : IDisposable
         // Both troops of the day beaten in one run (TPOS_SILVER 300 and 500).
         Assert.Equal(800, m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
         Assert.Equal(m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]), CSPlayer.Instance.GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
+    }
+
+    [Fact]
+    public void StartingWithAnEmptySquadShowsTheGamesMessageAndNoBattle()
+    {
+        // The battle squad of group 30 is chosen but holds nobody.
+        m_accounts.Update(() =>
+        {
+            var squad = new SortedDictionary<long, long> { { 503, 31 }, { 504, 1 } };
+            for (long position = 505; position <= 516; position++)
+                squad[position] = 0;
+            m_account.Objects(22010)[31] = squad;
+        });
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"), 20);
+
+        Click("g27_1_2_1_1_3_1_StartBtn");
+        string screen = RunUntil(s => s.Contains("분대에 배치된 지휘관이 없습니다"), 100);
+
+        Assert.Contains("분대에 배치된 지휘관이 없습니다. 분대를 편성하세요.", screen);
+        Assert.Null(m_account.Battle);
     }
 }
