@@ -194,11 +194,17 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	#endregion
 
 	#region Receive helpers
-	// Whole-window refresh of each of the named windows that is open.
+	// Whole-window refresh of each of the named windows that is open, with the window's own key
+	// (the g29_x windows keep their mission group in it).
 	void Refresh(params string[] windows)
 	{
 		foreach (string window in windows)
-			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, 0, window);
+		{
+			UIManager2 manager = GetWindow<UIManager2>(window);
+			UIContents contents = manager == null ? null : manager.GetComponent<UIContents>();
+			if (manager != null)
+				TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, contents == null ? 0 : contents.GetKeyname(), contents == null ? 0 : contents.GetKeyValue(), window);
+		}
 	}
 
 	T GetWindow<T>(string window) where T : class
@@ -215,8 +221,18 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g3_1.OnResetSelectData();
 			g3_1.OnUpdateSquad();
 		}
-		Refresh("g3_7", "g3_30");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
+	}
+
+	// The commander info window and its summary redraw on the commander they show.
+	void RefreshCommanderInfo()
+	{
+		CSG3_7 g3_7 = GetWindow<CSG3_7>("g3_7");
+		if (g3_7 == null)
+			return;
+		foreach (string window in new[] { "g3_7", "g3_30", "g3_10" })
+			TSingleton<UIPrefabManager>.Instance.SendMsg("uimainroot", window, UIMessage.UI_UPDATE, 0, g3_7.SelectUID, window);
 	}
 
 	// The upgrade result (g7_4) plays on the commander, then puts its window back.
@@ -231,10 +247,13 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	// An item changed: the item lists and the commander detail redraw.
 	void OnItemChanged()
 	{
+		UIManager2 g3_13 = GetWindow<UIManager2>("g3_13");
+		if (g3_13 != null)
+			g3_13.RefreshChildren(g3_13.gameObject);
 		CSG3_35 g3_35 = GetWindow<CSG3_35>("g3_35");
 		if (g3_35 != null)
 			g3_35.UpdateList();
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 		TSingleton<CSUIManagerUtils>.Instance.PreventInput(false);
 	}
 
@@ -291,7 +310,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		CSG3_1 g3_1 = GetWindow<CSG3_1>("g3_1");
 		if (g3_1 != null)
 			g3_1.OnUpdateLeaderCommander(cmdUID);
-		Refresh("g3_7");
+		RefreshCommanderInfo();
 	}
 
 	public void OnRcv_PCCOMMAND_GC_ACK_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(int dataLength, byte[] DataBuf)
@@ -484,7 +503,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		TSingleton<CSUIManagerUtils>.Instance.UpdateMissionUI(0L);
 	}
 
-	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { Refresh("g3_7"); }
+	public void OnRcv_PCCOMMAND_GC_ACK_CHANGE_CHEEREUP_SLOT_BIN_VAR0() { RefreshCommanderInfo(); }
 	// No window of the first commit shows mileage; the wait ends.
 	public void OnRcv_ResultMileage(int dataLength, byte[] DataBuf) { TSingleton<CSUIManagerUtils>.Instance.PreventInput(false); }
 
