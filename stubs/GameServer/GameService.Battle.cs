@@ -47,7 +47,7 @@ namespace GameServer
     public partial class GameService
     {
         // Var ids the client reads (DataVarIds, CSPlayer.eParameter, PlayerVarIds).
-        private const long VAR_CMD_NATION = 104, VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = 175, VAR_CMD_UID = 177;
+        private const long VAR_CMD_NATION = 104, VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = (long)COMMAND_ID.COMMAND_ID_CMD_TID, VAR_CMD_UID = (long)COMMAND_ID.COMMAND_ID_CMD_UID;
         private const long VAR_SQUAD_TID = 503, VAR_SQUAD_SELECTED = 504, VAR_SQUAD_POS_FIRST = 505;
         private const long VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305;
         private const long VAR_BO_POSITION = 14202, VAR_BO_CMD_TID = 14203, VAR_BO_AP = 14207;

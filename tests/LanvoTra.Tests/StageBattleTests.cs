@@ -41,7 +41,7 @@ public class StageBattleTests : IDisposable
         {
             foreach (long tid in new long[] { 1001, 1002 })
             {
-                var vars = new SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+                var vars = new SortedDictionary<long, long> { { (long)COMMAND_ID.COMMAND_ID_CMD_TID, tid }, { 105, 10 } };
                 vars[177] = m_account.AddObject(22004, vars);
             }
         });
