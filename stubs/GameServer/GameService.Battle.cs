@@ -285,6 +285,10 @@ namespace GameServer
             catch (ObjectDisposedException)
             {
             }
+            catch (Exception e)
+            {
+                Console.WriteLine("game: battle of " + session.Account.CharacterName + " failed: " + e);
+            }
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_TOGGLE_ENTRUST_BIN_VAR1)]
