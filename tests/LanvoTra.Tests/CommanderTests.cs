@@ -211,4 +211,34 @@ public class CommanderTests : IDisposable
             CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Select(uid => CSItemBasicInfo.Instance.GetItemName(uid)).OrderBy(n => n));
         Assert.Equal(silver + 300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
     }
+    [Fact]
+    public void TooltipsAndItemPopupsShowTheirCommanderOrItem()
+    {
+        ToLobby();
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        long sword = nation.GetListEquipItemUID().First(uid => CSItemBasicInfo.Instance.GetItemTID(uid) == 2001);
+        long jewel = nation.GetListJewelUID()[0];
+        UIPrefabManager ui = TSingleton<UIPrefabManager>.Instance;
+
+        // The commander tooltip by TID, the item tooltips by UID and by TID, as their openers give them.
+        ui.UIValOpen("s4_4", 0, 1001, false);
+        Assert.Contains("label s4_4_1_1_Name: 관우", Play(s => s.Contains("s4_4_1_1_Name: 관우"), 40));
+        ui.UIValOpen("s4_5", 0, sword, false);
+        Assert.Contains("label s4_5_1_1_1_Name: 철검", Play(s => s.Contains("s4_5_1_1_1_Name: 철검"), 40));
+        ui.UIValOpen("s4_6", 0, 2005, false);
+        string screen = Play(s => s.Contains("s4_6_1_2_Name: 푸른"), 40);
+        Assert.Contains("label s4_6_1_2_Name: 푸른 보석", screen);
+        Assert.Contains("label s4_6_1_4_Rarity: 고급", screen);
+        Click("s4_6_0_BG", s => !s.Contains("[s4_6]"), 20);
+
+        // The item popups: gear, jewel, and the one an item row of another player's commander opens.
+        ui.UIValOpen("s1_5", 0, sword, false);
+        screen = Play(s => s.Contains("잘 벼린 쇠 칼."), 40);
+        Assert.Contains("철검", screen);
+        Assert.Contains("잘 벼린 쇠 칼.", screen);
+        ui.UIValOpen("s1_10", 0, jewel, false);
+        Assert.Contains("label s1_10_1_0_1_1_Name: 붉은 보석", Play(s => s.Contains("s1_10_1_0_1_1_Name: 붉은"), 40));
+        ui.UIValOpen("g25_3", 0, sword, false);
+        Assert.Contains("label g25_3_0_0_4_0_Desc: 잘 벼린 쇠 칼.", Play(s => s.Contains("g25_3_0_0_4_0_Desc: 잘"), 40));
+    }
 }
