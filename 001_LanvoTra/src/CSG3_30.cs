@@ -53,7 +53,9 @@ public class CSG3_30 : CSSlideWindow
     private string Onxxx_g3_30_0_6_Enchant(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
     {
         a_ResultType = ScriptNameType.StringName;
-        return CSUtils.GetLocalString("CSCMDBasicInfo__1") + " +" + CSCMDBasicInfo.Instance.GetCMDCurEnchantLV(a_KeyValue);
+        // The level, and the points held toward the next.
+        return CSUtils.GetLocalString("CSCMDBasicInfo__1") + " +" + CSCMDBasicInfo.Instance.GetCMDCurEnchantLV(a_KeyValue)
+            + " (" + CSCMDBasicInfo.Instance.GetCMDCurEnchantMastery(a_KeyValue) + ")";
     }
 
     private string Onxxx_g3_30_0_5_1_Name(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)

@@ -165,7 +165,8 @@ public class CommanderTests : IDisposable
         Click(materials[1], s => s.Contains("재료 2 / 5"));
         screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("g3_30_0_6_Enchant: 강화 +1") && !s.Contains("[g7_4]"), 400);
 
-        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1", screen);
+        // Two grade-1 materials give 200 points: level 1 costs 100, 100 stay toward level 2.
+        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1 (100)", screen);
         Assert.Equal(new[] { "관우", "장비", "조운", "제갈량" }, nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
         Assert.Equal(new[] { "제갈량" }, ListCells().Select(cell => CSCMDBasicInfo.Instance.GetCMDName(cell.GetComponent<UIContents>().GetParam(0))));
     }
