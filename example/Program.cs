@@ -1,7 +1,7 @@
 // The host's part: the first scene's object, the frame loop, and the user's input.
 // Input lines: "click NAME" (OnClick to the named control, as NGUI sends it; else a tap on the GUI
-// button of that text drawn last frame), "type NAME TEXT"
-// (the named input's text), "screen" (what the screen shows), "quit".
+// button of that text drawn last frame), "type NAME TEXT" (the named input's text), "choose NAME
+// VALUE" (the named popup list's choice), "screen" (what the screen shows), "quit".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -36,6 +36,8 @@ public static class Program
                     case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
                         target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
+                    case "choose" when target != null && target.GetComponent<UIPopupList>() != null:
+                        target.GetComponent<UIPopupList>().value = words.Length > 2 ? words[2] : ""; break;
                     default: Console.WriteLine("? " + line); break;
                 }
             }
