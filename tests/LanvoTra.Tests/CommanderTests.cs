@@ -242,4 +242,20 @@ public class CommanderTests : IDisposable
         ui.UIValOpen("g25_3", 0, sword, false);
         Assert.Contains("label g25_3_0_0_4_0_Desc: 잘 벼린 쇠 칼.", Play(s => s.Contains("g25_3_0_0_4_0_Desc: 잘"), 40));
     }
+
+    // As g6_2.FinishEquip shows an equip's stat changes: the s6_1 log plays its lines one by one.
+    [Fact]
+    public void TheEquipEffectLogShowsItsLines()
+    {
+        EngineLoop.Step(0.05f);
+        CSS6_1 s6_1 = TSingleton<CS2DAssetManager>.Instance.OpenClone("s6_1").GetComponent<CSS6_1>();
+        s6_1.Init();
+        s6_1.AddMsg(new MsgData { text = "관우 : 물리공격력 +20", move = new Vector3(0f, 100f, 0f), time = 2.6f });
+        s6_1.AddMsg(new MsgData { text = "관우 : 명중 +0.5%", move = new Vector3(0f, 100f, 0f), time = 2.6f });
+        s6_1.PlayQueue();
+
+        string screen = Play(s => s.Contains("관우 : 명중 +0.5%"), 100);
+        Assert.Contains("label s6_2_1_Label: 관우 : 물리공격력 +20", screen);
+        Assert.Contains("label s6_2_1_Label: 관우 : 명중 +0.5%", screen);
+    }
 }
