@@ -258,4 +258,28 @@ public class CommanderTests : IDisposable
         Assert.Contains("label s6_2_1_Label: 관우 : 물리공격력 +20", screen);
         Assert.Contains("label s6_2_1_Label: 관우 : 명중 +0.5%", screen);
     }
+
+    // A request naming what the account can't use changes nothing, but is still answered (the
+    // client waits on the answer): a commander as its own material, a squad that isn't held.
+    [Fact]
+    public void RequestsTheAccountCantMakeChangeNothingButAreAnswered()
+    {
+        ToLobby();
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        long leader = CSPlayer.Instance.GetLeaderCommander();
+        bool answered = false;
+        OpenCommanderList();
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQ_CMDREINFORCE_BIN_7(leader, new System.Collections.Generic.List<long> { leader });
+        Play(s => (answered = s.Contains("[g7_4]")), 100);
+        Assert.True(answered);
+        Assert.Equal(6, nation.GetCommanderCount());
+        Assert.Equal(0, CSCMDBasicInfo.Instance.GetCMDCurEnchantLV(leader));
+
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(12);
+        Play(s => nation.GetCurrentSquadTID(10) == 12, 100);
+        Assert.Equal(12, nation.GetCurrentSquadTID(10));
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(15);
+        Play(s => false, 20);
+        Assert.Equal(12, nation.GetCurrentSquadTID(10));
+    }
 }
