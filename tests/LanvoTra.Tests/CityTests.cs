@@ -66,21 +66,21 @@ public class CityTests : IDisposable
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         Assert.Contains("world: Building_1001, Building_2001, Building_3001, Building_4001, Building_5001", RunUntil("world:"));
-        RunUntil("[c7_1]");
+        RunUntil("거두어 보십시오");
         Click("c7_1_2_NextBtn");
 
         Click("Building_2001");
-        Assert.Contains("label g13_2_1_1_Label: 주점", RunUntil("[g13_2]"));
+        Assert.Contains("label g13_2_1_1_Label: 주점", RunUntil("g13_2_1_1_Label: 주"));
 
         // The new character's silver building is full: the lobby's silver button shows its badge.
         Click("Building_1001");
         string screen = RunUntil("label g18_1_1_1_0_2_Label: 510/510");
-        Assert.Contains("label g2_1_1_3_Silver: 은화 0", screen);
+        Assert.Contains("label g2_1_1_3_Silver: 은화 1000", screen);
         Assert.Contains("sprite c9_1_Alarm_g2_3_2_0_BtnNormal", screen);
 
         Click("g18_1_1_3_CollectBtn");
         screen = RunUntil("label g18_1_1_1_0_2_Label: 0/510");
-        Assert.Contains("label g2_1_1_3_Silver: 은화 1010", RunUntil("은화 1010"));
+        Assert.Contains("label g2_1_1_3_Silver: 은화 2010", RunUntil("은화 2010"));
         Assert.DoesNotContain("c9_1_Alarm_g2_3_2_0_Btn", screen);
         // The download's music goes on in the lobby.
         Assert.Contains("music: M20", screen);
@@ -92,15 +92,15 @@ public class CityTests : IDisposable
             EngineLoop.Step(0.05f);
             Thread.Sleep(5);
         }
-        Assert.Equal(1010, m_accounts.Read(() => m_accounts.Characters()[0].PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
-        Assert.Contains("label g2_1_1_3_Silver: 은화 1010", ScreenView.Describe());
+        Assert.Equal(2010, m_accounts.Read(() => m_accounts.Characters()[0].PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
+        Assert.Contains("label g2_1_1_3_Silver: 은화 2010", ScreenView.Describe());
     }
 
     [Fact]
     public void TheFirstQuestsDialogShowsAndItsRewardShowsWhenItIsDone()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        Assert.Contains("label c7_1_1_Desc: 영주님, 은화 저장소에서 은화를 거두어 보십시오.", RunUntil("[c7_1]"));
+        Assert.Contains("label c7_1_1_Desc: 영주님, 은화 저장소에서 은화를 거두어 보십시오.", RunUntil("거두어 보십시오"));
         Click("c7_1_2_NextBtn");
 
         Click("Building_1001");
@@ -110,7 +110,7 @@ public class CityTests : IDisposable
         Click("c7_1_2_NextBtn");
 
         string screen = RunUntil("[g14_2]");
-        Assert.Contains("label g2_1_1_2_Gold: 골드 10", screen);
+        Assert.Contains("label g2_1_1_2_Gold: 골드 110", screen);
         Assert.DoesNotContain("[c7_1]", screen);
         Assert.Null(CSPlayer.Instance.GetPlayerNation().GetQuestIng(1));
     }
