@@ -165,7 +165,8 @@ public class CommanderTests : IDisposable
         Click(materials[1], s => s.Contains("재료 2 / 5"));
         screen = Click("g3_17_1_4_1_ConfirmBtn", s => s.Contains("g3_30_0_6_Enchant: 강화 +1") && !s.Contains("[g7_4]"), 400);
 
-        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1", screen);
+        // Two grade-1 materials give 200 points: level 1 costs 100, 100 stay toward level 2.
+        Assert.Contains("label g3_30_0_6_Enchant: 강화 +1 (100)", screen);
         Assert.Equal(new[] { "관우", "장비", "조운", "제갈량" }, nation.GetCommanderIDList().Select(uid => CSCMDBasicInfo.Instance.GetCMDName(uid)));
         Assert.Equal(new[] { "제갈량" }, ListCells().Select(cell => CSCMDBasicInfo.Instance.GetCMDName(cell.GetComponent<UIContents>().GetParam(0))));
     }
@@ -210,5 +211,75 @@ public class CommanderTests : IDisposable
         Assert.Equal(new[] { "붉은 보석", "붉은 보석", "푸른 보석" },
             CSPlayer.Instance.GetPlayerNation().GetListJewelUID().Select(uid => CSItemBasicInfo.Instance.GetItemName(uid)).OrderBy(n => n));
         Assert.Equal(silver + 300, CSPlayer.Instance.GetPlayerInfo().GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
+    }
+    [Fact]
+    public void TooltipsAndItemPopupsShowTheirCommanderOrItem()
+    {
+        ToLobby();
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        long sword = nation.GetListEquipItemUID().First(uid => CSItemBasicInfo.Instance.GetItemTID(uid) == 2001);
+        long jewel = nation.GetListJewelUID()[0];
+        UIPrefabManager ui = TSingleton<UIPrefabManager>.Instance;
+
+        // The commander tooltip by TID, the item tooltips by UID and by TID, as their openers give them.
+        ui.UIValOpen("s4_4", 0, 1001, false);
+        Assert.Contains("label s4_4_1_1_Name: 관우", Play(s => s.Contains("s4_4_1_1_Name: 관우"), 40));
+        ui.UIValOpen("s4_5", 0, sword, false);
+        Assert.Contains("label s4_5_1_1_1_Name: 철검", Play(s => s.Contains("s4_5_1_1_1_Name: 철검"), 40));
+        ui.UIValOpen("s4_6", 0, 2005, false);
+        string screen = Play(s => s.Contains("s4_6_1_2_Name: 푸른"), 40);
+        Assert.Contains("label s4_6_1_2_Name: 푸른 보석", screen);
+        Assert.Contains("label s4_6_1_4_Rarity: 고급", screen);
+        Click("s4_6_0_BG", s => !s.Contains("[s4_6]"), 20);
+
+        // The item popups: gear, jewel, and the one an item row of another player's commander opens.
+        ui.UIValOpen("s1_5", 0, sword, false);
+        screen = Play(s => s.Contains("잘 벼린 쇠 칼."), 40);
+        Assert.Contains("철검", screen);
+        Assert.Contains("잘 벼린 쇠 칼.", screen);
+        ui.UIValOpen("s1_10", 0, jewel, false);
+        Assert.Contains("label s1_10_1_0_1_1_Name: 붉은 보석", Play(s => s.Contains("s1_10_1_0_1_1_Name: 붉은"), 40));
+        ui.UIValOpen("g25_3", 0, sword, false);
+        Assert.Contains("label g25_3_0_0_4_0_Desc: 잘 벼린 쇠 칼.", Play(s => s.Contains("g25_3_0_0_4_0_Desc: 잘"), 40));
+    }
+
+    // As g6_2.FinishEquip shows an equip's stat changes: the s6_1 log plays its lines one by one.
+    [Fact]
+    public void TheEquipEffectLogShowsItsLines()
+    {
+        EngineLoop.Step(0.05f);
+        CSS6_1 s6_1 = TSingleton<CS2DAssetManager>.Instance.OpenClone("s6_1").GetComponent<CSS6_1>();
+        s6_1.Init();
+        s6_1.AddMsg(new MsgData { text = "관우 : 물리공격력 +20", move = new Vector3(0f, 100f, 0f), time = 2.6f });
+        s6_1.AddMsg(new MsgData { text = "관우 : 명중 +0.5%", move = new Vector3(0f, 100f, 0f), time = 2.6f });
+        s6_1.PlayQueue();
+
+        string screen = Play(s => s.Contains("관우 : 명중 +0.5%"), 100);
+        Assert.Contains("label s6_2_1_Label: 관우 : 물리공격력 +20", screen);
+        Assert.Contains("label s6_2_1_Label: 관우 : 명중 +0.5%", screen);
+    }
+
+    // A request naming what the account can't use changes nothing, but is still answered (the
+    // client waits on the answer): a commander as its own material, a squad that isn't held.
+    [Fact]
+    public void RequestsTheAccountCantMakeChangeNothingButAreAnswered()
+    {
+        ToLobby();
+        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
+        long leader = CSPlayer.Instance.GetLeaderCommander();
+        bool answered = false;
+        OpenCommanderList();
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQ_CMDREINFORCE_BIN_7(leader, new System.Collections.Generic.List<long> { leader });
+        Play(s => (answered = s.Contains("[g7_4]")), 100);
+        Assert.True(answered);
+        Assert.Equal(6, nation.GetCommanderCount());
+        Assert.Equal(0, CSCMDBasicInfo.Instance.GetCMDCurEnchantLV(leader));
+
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(12);
+        Play(s => nation.GetCurrentSquadTID(10) == 12, 100);
+        Assert.Equal(12, nation.GetCurrentSquadTID(10));
+        CSGamePacket.Instance.OnReq_PCCOMMAND_CG_REQUEST_CHANGE_SQUARD_TEAM_BIN_VAR1(15);
+        Play(s => false, 20);
+        Assert.Equal(12, nation.GetCurrentSquadTID(10));
     }
 }
