@@ -2,7 +2,7 @@
 //
 // Commanders, items and squads (issue 15). A new character gets the settings' StartCommanders and
 // StartItems (comma-separated TIDs; "TID*N" gives N), the squads of groups 10, 20 and 30 with the first
-// of each chosen, the first commanders placed in squad 11, the first commander as leader, and
+// of each chosen, the first commanders placed in each group's first squad, the first commander as leader, and
 // CommanderSlots / ItemSlots places for commanders and items. At
 // load the equipped items follow the commanders (category Commander_AID / ITEM_COMPONENT_AID).
 // Commanders are nation objects 22004 (vars: UID 177, TID 132, use 178, level 105, exp 117/118,
@@ -70,9 +70,9 @@ namespace GameServer
                         { SQUAD_TID_VAR, squad },
                         { SQUAD_CHOSEN_VAR, squad == group + 1 ? 1 : 0 },
                     };
-                    // Squad 11 holds the first three commanders.
+                    // Each group's first squad holds the first three commanders (the battles fight group 30's).
                     for (int i = 0; i < 12; ++i)
-                        vars[505 + i] = squad == 11 && i < 3 && i < commanders.Count ? commanders[i] : 0;
+                        vars[505 + i] = squad == group + 1 && i < 3 && i < commanders.Count ? commanders[i] : 0;
                     account.Objects((long)NationVar.FORMTAION_AID)[squad] = vars;
                 }
             }
