@@ -1,6 +1,7 @@
 // Stand-in for the game's login and game server
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DralaTec;
 using LanvoTra;
 
@@ -39,8 +40,24 @@ namespace GameServer
             Connection.SendSerial(command, write);
         }
 
-        /// <summary>An object of the player's nation (NATION_PAR1 1), as OnCatagorieData files it by its key var.</summary>
+        /// <summary>An object of the player's nation (NATION_PAR1 1), as OnCatagorieData files it by its key var;
+        /// vars too far apart for one packet's flag bits (255 bytes) go in several packets.</summary>
         public void SendNationObject(long keyVar, long objectId, SortedDictionary<long, long> vars)
+        {
+            SortedDictionary<long, long> part = new SortedDictionary<long, long>();
+            foreach (KeyValuePair<long, long> var in vars)
+            {
+                if (part.Count > 0 && var.Key - part.Keys.First() >= 255 * 8)
+                {
+                    SendNationObjectPart(keyVar, objectId, part);
+                    part = new SortedDictionary<long, long>();
+                }
+                part[var.Key] = var.Value;
+            }
+            SendNationObjectPart(keyVar, objectId, part);
+        }
+
+        private void SendNationObjectPart(long keyVar, long objectId, SortedDictionary<long, long> vars)
         {
             Connection.SendCategorized(Account.Aid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = 1 },
                 new VarDataPair { Var = keyVar, Value = objectId }, vars);
