@@ -8,7 +8,7 @@
 //     -> its ChanceReward row given (CHANCE_REWARD_TYPE_n 1 money / 2 item, _ITEM_n MoneyType or Item
 //        TID, _NUM_n), the chance dropped: PCCOMMAND_GC_DELETE_CHANCE_VAR1 (UID), the player's vars and
 //        PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0, the items (22012), PCCOMMAND_GC_RESULT_RETRIEVE_COLLECT_BIN_VAR2
-//        (root MISSIONRETURN, listed -> g14_2)
+//        (listed -> g14_2 under its generic title; an item by its UID)
 //     a UID the account does not hold -> nothing
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,8 @@ namespace GameServer
         // CSG43_3.CHANCE_REWARD_TID_KEY.
         private const long CHANCE_REWARD_TID_VAR = 1956;
         private const int CHANCE_REWARD_SLOTS = 6;
+        // No RewardGetRoot is the chance's: a value past them takes g14_2's generic title.
+        private const RewardGetRoot CHANCE_REWARD_ROOT = (RewardGetRoot)11;
 
         [OnNewCharacter]
         private void GiveStartChances(Account account)
@@ -66,7 +68,13 @@ namespace GameServer
                     long given = type == (long)CSEnum.SPECIAL_MISSION.REWARD_TYPE.RESOURCE ? (long)RewardType.MONEY
                         : type == (long)CSEnum.SPECIAL_MISSION.REWARD_TYPE.ITEM ? (long)RewardType.ITEM : 0;
                     long id = ServerTables.Long(row, "CHANCE_REWARD_ITEM_" + n), amount = ServerTables.Long(row, "CHANCE_REWARD_NUM_" + n);
-                    if (GiveReward(account, given, id, amount, items))
+                    int held = items.Count;
+                    if (!GiveReward(account, given, id, amount, items))
+                        continue;
+                    // g14_2 names an item reward by the item's UID.
+                    if (given == (long)RewardType.ITEM)
+                        rewards.AddRange(items.Skip(held).Select(item => new[] { given, item, amount }));
+                    else
                         rewards.Add(new[] { given, id, amount });
                 }
             });
@@ -79,7 +87,7 @@ namespace GameServer
             SendMoney(session);
             foreach (long item in items)
                 SendObject(session, (long)NationVar.ITEM_AID, item);
-            SendRewards(session, RewardGetRoot.MISSIONRETURN, 0, rewards);
+            SendRewards(session, CHANCE_REWARD_ROOT, 0, rewards);
         }
     }
 }
