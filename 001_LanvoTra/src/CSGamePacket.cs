@@ -417,10 +417,10 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_SENDED_COMPETE_LIST_PAR0() { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_SENT_REFRESH_COMPETE_PAR0() { Refresh("g24_1"); }
 	public void OnRcv_PCCOMMAND_GC_GET_COMPETE_COMPLETE_BIN_VAR1(long result) { Refresh("g24_1"); }
-	public void OnRcv_PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0() { }
-	public void OnRcv_PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_MANTOMAN_ATTACKLIST_VAR(int dataLength, byte[] DataBuf) { }
-	public void OnRcv_PCCOMMAND_GC_MANTOMAN_DEFENCDLIST_VAR(int dataLength, byte[] DataBuf) { }
+	public void OnRcv_PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0() { CSRankManager.Instance.ResetManToMan(); }
+	public void OnRcv_PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR(int dataLength, byte[] DataBuf) { CSRankManager.Instance.OnArrivedManToManRank(dataLength, DataBuf); }
+	public void OnRcv_PCCOMMAND_GC_MANTOMAN_ATTACKLIST_VAR(int dataLength, byte[] DataBuf) { CSRankManager.Instance.OnArrivedManToManAttack(dataLength, DataBuf); }
+	public void OnRcv_PCCOMMAND_GC_MANTOMAN_DEFENCDLIST_VAR(int dataLength, byte[] DataBuf) { CSRankManager.Instance.OnArrivedManToManDefense(dataLength, DataBuf); }
 
 	// All duel lists are in: the duel screen opens or redraws.
 	public void OnRcv_PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0()

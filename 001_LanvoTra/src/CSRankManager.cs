@@ -259,6 +259,52 @@ public class CSRankManager
     #endregion
 
     #region Man to man
+    /// <summary>The 1v1 lists are sent again: all three start empty.</summary>
+    public void ResetManToMan()
+    {
+        m_ManToManRankList.Clear();
+        m_ManToManRankH.Clear();
+        m_ManToManAttackList.Clear();
+        m_ManToManAttackH.Clear();
+        m_ManToManDefenseList.Clear();
+        m_ManToManDefenseH.Clear();
+    }
+
+    /// <summary>Ranking rows: (AID, order, point), appended in rank order.</summary>
+    public void OnArrivedManToManRank(int strLength, byte[] strContents)
+    {
+        CInputBuffer buf = new CInputBuffer(strContents, 0);
+        while (buf.Length() < strLength)
+        {
+            long AID = buf.ReadVarint64();
+            ManToManRank_INFO info = new ManToManRank_INFO();
+            info.Order = buf.ReadVarint64();
+            info.Point = buf.ReadVarint64();
+            m_ManToManRankList.Add(AID);
+            m_ManToManRankH[AID] = info;
+        }
+    }
+
+    public void OnArrivedManToManAttack(int strLength, byte[] strContents) { ReadManToManHistory(m_ManToManAttackList, m_ManToManAttackH, strLength, strContents); }
+    public void OnArrivedManToManDefense(int strLength, byte[] strContents) { ReadManToManHistory(m_ManToManDefenseList, m_ManToManDefenseH, strLength, strContents); }
+
+    /// <summary>History rows: (opponent AID, win, gain point, time), appended newest first.</summary>
+    private static void ReadManToManHistory(List<long> list, Dictionary<long, ManToManHistory_INFO> infoH, int strLength, byte[] strContents)
+    {
+        CInputBuffer buf = new CInputBuffer(strContents, 0);
+        while (buf.Length() < strLength)
+        {
+            long key = buf.ReadVarint64();
+            ManToManHistory_INFO info = new ManToManHistory_INFO();
+            info.Win = buf.ReadVarint64();
+            info.GainPoint = buf.ReadVarint64();
+            info.Time = buf.ReadVarint64();
+            if (!infoH.ContainsKey(key))
+                list.Add(key);
+            infoH[key] = info;
+        }
+    }
+
     public List<long> GetManToManRankList() { return m_ManToManRankList; }
     public List<long> GetManToManAttackList() { return m_ManToManAttackList; }
     public List<long> GetManToManDefenseList() { return m_ManToManDefenseList; }

@@ -1,0 +1,169 @@
+// Stand-in for the game's login and game server
+//
+// The 1v1 ranking (CSG24_1's first tile, CSG49_1, CSG49_2, CSRankManager). "->" is the answer.
+//   At load: the season's times as global info (categorised GLOBALINFO 22406: 12228 its start,
+//     today's midnight; 12229 its end, the next midnight; client time ticks) and the player's 1v1
+//     vars: 10016 orders (filled up to ManToManOrders once a day), 10156 points, 10157 rank, 10141
+//     defence power (the selected squad's attack, defence and force added up).
+//   PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 (empty) -> every character's name
+//     (CS_USER_UPDATE_CHARACTER_NAME_BIN1) and its level and defence power (USERINFO owned by its
+//     AID), serial PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0, one PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR per
+//     character by points (varints AID, rank, points), one _ATTACKLIST_VAR / _DEFENCDLIST_VAR per
+//     fight of the player (varints opponent AID, win, points gained, time), then
+//     PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0 (opens or redraws g49_1)
+//   PCCOMMAND_CG_REQ_MANTOMAN_BIN (empty; one order) -> PCCOMMAND_GC_END_PRELOADER_VAR0 and the
+//     battle (GameService.Battle.cs StartBattle, detail type BDT_PVP) of the player's squad against
+//     the squad of the character ranked just above (the top one: just below); at its end the
+//     winner gains ManToManWinPoints, the loser loses ManToManLosePoints (not below 0), both keep
+//     the fight in their history, PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5 (detail type, 0,
+//     win, 0...) and the vars again. No order, or no other character with a squad -> the preloader
+//     ends and nothing starts.
+// Settings: ManToManStartPoints, ManToManOrders, ManToManWinPoints, ManToManLosePoints.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DralaTec;
+using LanvoTra;
+
+namespace GameServer
+{
+    public partial class GameService
+    {
+        private const long VAR_MTM_POINT = 10156, VAR_MTM_RANK = 10157, VAR_DEFENCE_POWER = 10141;
+        private const long GLOBAL_MTM_START = 12228, GLOBAL_MTM_END = 12229;
+
+        private long Setting(string key, long value)
+        {
+            return long.Parse(m_settings.Get(key, value.ToString()));
+        }
+
+        [OnNewCharacter]
+        private void GiveManToManStart(Account account)
+        {
+            account.ManToManPoints = Setting("ManToManStartPoints", 1000);
+        }
+
+        [OnLoad(20)]
+        private void LoadManToMan(Session session)
+        {
+            long start = DateTime.Today.Ticks - new DateTime(1601, 1, 1).Ticks;
+            VarDataPair key = new VarDataPair { Var = VarConstInt64.GLOBALINFO_CATEGORIE, Value = 0 };
+            session.Connection.SendCategorized(session.Account.Aid, key, key, new SortedDictionary<long, long>
+                { { GLOBAL_MTM_START, start }, { GLOBAL_MTM_END, start + TimeSpan.TicksPerDay } });
+            UpdateManToManVars();
+            SendPlayerVars(session);
+        }
+
+        /// <summary>The characters by 1v1 points, the most first.</summary>
+        private List<Account> ManToManRanking()
+        {
+            return m_accounts.Read(() => m_accounts.Characters().OrderByDescending(a => a.ManToManPoints).ThenBy(a => a.Aid).ToList());
+        }
+
+        private long DefencePower(Account account)
+        {
+            return FightersOfSquad(account).Sum(f => f.Attack + f.Defence + f.MaxHp);
+        }
+
+        /// <summary>Every character's 1v1 vars: the day's orders, points, rank and defence power.</summary>
+        private void UpdateManToManVars()
+        {
+            List<Account> ranking = ManToManRanking();
+            Dictionary<long, long> power = ranking.ToDictionary(a => a.Aid, DefencePower);
+            m_accounts.Update(() =>
+            {
+                for (int i = 0; i < ranking.Count; ++i)
+                {
+                    Account a = ranking[i];
+                    if (a.ManToManOrdersDay != DateTime.Today.Ticks)
+                    {
+                        a.ManToManOrdersDay = DateTime.Today.Ticks;
+                        a.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan] = Setting("ManToManOrders", 10);
+                    }
+                    a.PlayerVars[VAR_MTM_POINT] = a.ManToManPoints;
+                    a.PlayerVars[VAR_MTM_RANK] = i + 1;
+                    a.PlayerVars[VAR_DEFENCE_POWER] = power[a.Aid];
+                }
+            });
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0)]
+        private void AnswerManToManRank(Session session, CInputBuffer request)
+        {
+            UpdateManToManVars();
+            SendPlayerVars(session);
+            List<Account> ranking = ManToManRanking();
+            foreach (Account a in ranking)
+            {
+                SendName(session, a);
+                if (a.Aid == session.Account.Aid)
+                    continue;
+                SortedDictionary<long, long> vars = m_accounts.Read(() => new SortedDictionary<long, long>
+                    { { AccountStore.PLAYER_LEVEL_VAR, a.PlayerVars.TryGetValue(AccountStore.PLAYER_LEVEL_VAR, out long l) ? l : 1 }, { VAR_DEFENCE_POWER, a.PlayerVars.TryGetValue(VAR_DEFENCE_POWER, out long p) ? p : 0 } });
+                VarDataPair key = new VarDataPair { Var = (long)PlayerInfoVar.USERINFO_PAR4, Value = a.Aid };
+                session.Connection.SendCategorized(a.Aid, key, key, vars);
+            }
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0);
+            for (int i = 0; i < ranking.Count; ++i)
+            {
+                long aid = ranking[i].Aid, order = i + 1, points = m_accounts.Read(() => ranking[i].ManToManPoints);
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR, o => { o.WriteVariant64(aid); o.WriteVariant64(order); o.WriteVariant64(points); });
+            }
+            foreach (var list in new[] { (PacketCommandID.PCCOMMAND_GC_MANTOMAN_ATTACKLIST_VAR, session.Account.ManToManAttacks), (PacketCommandID.PCCOMMAND_GC_MANTOMAN_DEFENCDLIST_VAR, session.Account.ManToManDefences) })
+            {
+                foreach (ManToManRecord r in m_accounts.Read(() => list.Item2.ToList()))
+                    session.SendSerial(list.Item1, o => { o.WriteVariant64(r.OpponentAid); o.WriteVariant64(r.Win); o.WriteVariant64(r.GainPoint); o.WriteVariant64(r.Time); });
+            }
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_MANTOMAN_BIN)]
+        private void AnswerManToMan(Session session, CInputBuffer request)
+        {
+            Account me = session.Account;
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_PRELOADER_VAR0);
+            List<Fighter> left = FightersOfSquad(me);
+            // The opponent: the nearest character above (or, for the top one, below) with a squad.
+            List<Account> ranking = ManToManRanking().Where(a => a.Aid == me.Aid || FightersOfSquad(a).Count > 0).ToList();
+            int mine = ranking.FindIndex(a => a.Aid == me.Aid);
+            Account other = mine > 0 ? ranking[mine - 1] : ranking.Count > 1 ? ranking[1] : null;
+            bool hasOrder = m_accounts.Read(() => me.PlayerVars.TryGetValue(VAR_NAME.VARNAME_curOrderManToMan, out long n) && n > 0);
+            if (other == null || left.Count == 0 || !hasOrder)
+            {
+                Console.WriteLine("game: no 1v1 fight for " + me.CharacterName);
+                return;
+            }
+            m_accounts.Update(() => me.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan]--);
+            SendPlayerVars(session);
+            StartBattle(session, left, FightersOfOther(other), (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) => ManToManEnded(s, other, won));
+        }
+
+        private void ManToManEnded(Session session, Account other, bool won)
+        {
+            Account me = session.Account;
+            Account winner = won ? me : other, loser = won ? other : me;
+            long time = DateTime.Now.Ticks - new DateTime(1601, 1, 1).Ticks;
+            m_accounts.Update(() =>
+            {
+                long gain = Setting("ManToManWinPoints", 20);
+                long loss = Math.Min(loser.ManToManPoints, Setting("ManToManLosePoints", 10));
+                winner.ManToManPoints += gain;
+                loser.ManToManPoints -= loss;
+                me.ManToManAttacks.RemoveAll(r => r.OpponentAid == other.Aid);
+                me.ManToManAttacks.Insert(0, new ManToManRecord { OpponentAid = other.Aid, Win = won ? 1 : 0, GainPoint = won ? gain : -loss, Time = time });
+                other.ManToManDefences.RemoveAll(r => r.OpponentAid == me.Aid);
+                other.ManToManDefences.Insert(0, new ManToManRecord { OpponentAid = me.Aid, Win = won ? 0 : 1, GainPoint = won ? -loss : gain, Time = time });
+            });
+            UpdateManToManVars();
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5, o =>
+            {
+                foreach (long v in new long[] { (long)BattleDetailType.BDT_PVP, 0, won ? 1 : 0, 0, 0, 0, 0, 0 })
+                    o.WriteVariant64(v);
+            });
+            SendPlayerVars(session);
+            Session online = Online(other.Aid);
+            if (online != null)
+                SendPlayerVars(online);
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The 1v1 ranking as a player uses it: the client in-process against the game server stand-in,
+/// from g24_1's first tile to g49_1's list, its attack through the battle to the points after it.
+/// </summary>
+[Collection("engine")]
+public class RankingTests : IDisposable
+{
+    private readonly LocalServer m_server;
+    private readonly AccountStore m_accounts = new AccountStore();
+    private readonly string m_settings = Path.GetTempFileName();
+    private readonly Account m_account, m_rival;
+
+    public RankingTests()
+    {
+        EngineLoop.Reset();
+        CSPlayer.Instance.Init();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "BattleTurnMs=50", "BattleTurnWaitMs=50" }), m_accounts);
+        m_server.Start(0, 0);
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+
+        // Two characters, each with a commander in its selected squad; the rival ranked above.
+        m_account = MakeCharacter("device", "Tester", 1000);
+        m_rival = MakeCharacter("device2", "Rival", 1100);
+        PlayerPrefsInfo.Instance.SetGuestId(m_account.Id);
+        PlayerPrefsInfo.Instance.SetGuestPw(m_account.Password);
+        PlayerPrefsInfo.Instance.SetUserLoginType(UserLoginType.GUEST);
+    }
+
+    private Account MakeCharacter(string device, string name, long points)
+    {
+        Account account = m_accounts.Register(device);
+        m_accounts.MakeCharacter(account, name, false);
+        m_accounts.Update(() =>
+        {
+            account.ManToManPoints = points;
+            var cmd = new SortedDictionary<long, long> { { 175, 1 }, { 105, 10 } };
+            long uid = cmd[177] = account.AddObject(22004, cmd);
+            account.Objects(22010)[31] = new SortedDictionary<long, long> { { 503, 31 }, { 504, 1 }, { 509, uid } };
+        });
+        return account;
+    }
+
+    public void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+
+    private static string RunUntil(Func<string, bool> done, int frames = 1500)
+    {
+        string screen = ScreenView.Describe();
+        for (int frame = 0; frame < frames && !done(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    private static void Click(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void ManToManListsTheCharactersAndAnAttackChangesThePoints()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_1_0_BG");
+        string screen = RunUntil(s => s.Contains("[g49_1]") && s.Contains("Rival"), 400);
+        Assert.Contains("Tester", screen);
+        Assert.Equal(new long[] { m_rival.Aid, m_account.Aid }, CSRankManager.Instance.GetManToManRankList());
+        Assert.Equal(1100, CSRankManager.Instance.GetManToManRankInfo(m_rival.Aid).Point);
+        Assert.Equal(2, CSPlayer.Instance.GetPlayerData(0, 10157));
+
+        Click("g49_1_1_2_3_AttackBtn");
+        RunUntil(s => m_account.Battle != null, 400);
+        Assert.Equal(m_rival.Aid, m_account.Battle.Fighters.Single(f => !f.Left).OwnerAid);
+        RunUntil(s => s.Contains("[g6_1]"), 3000);
+
+        long points = m_accounts.Read(() => m_account.ManToManPoints);
+        Assert.NotEqual(1000, points);
+        Assert.Equal(points, CSPlayer.Instance.GetPlayerData(0, 10156));
+        Assert.Equal(9, CSPlayer.Instance.GetMyManToManOrder());
+        Assert.Single(m_accounts.Read(() => m_rival.ManToManDefences));
+    }
+}
