@@ -4,7 +4,9 @@
 //   At load: the season's times as global info (categorised GLOBALINFO 22406: 12228 its start,
 //     today's midnight; 12229 its end, the next midnight; client time ticks) and the player's 1v1
 //     vars: 10016 orders (filled up to ManToManOrders once a day), 10156 points, 10157 rank, 10141
-//     defence power (the selected squad's attack, defence and force added up).
+//     defence power (the 1v1 squad's attack, defence and force added up). The 1v1 squad is the
+//     selected squad of group 20 (the one g49_1's squad button edits); while it has no commander,
+//     the selected squad of group 10 (the one a new character starts with).
 //   PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 (empty) -> every character's name
 //     (CS_USER_UPDATE_CHARACTER_NAME_BIN1) and its level and defence power (USERINFO owned by its
 //     AID), serial PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0, one PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR per
@@ -12,8 +14,8 @@
 //     fight of the player (varints opponent AID, win, points gained, time), then
 //     PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0 (opens or redraws g49_1)
 //   PCCOMMAND_CG_REQ_MANTOMAN_BIN (empty; one order) -> PCCOMMAND_GC_END_PRELOADER_VAR0 and the
-//     battle (GameService.Battle.cs StartBattle, detail type BDT_PVP) of the player's squad against
-//     the squad of the character ranked just above (the top one: just below); at its end the
+//     battle (GameService.Battle.cs StartBattle, detail type BDT_PVP) of the player's 1v1 squad
+//     against the 1v1 squad of the character ranked just above (the top one: just below); at its end the
 //     winner gains ManToManWinPoints, the loser loses ManToManLosePoints (not below 0), both keep
 //     the fight in their history, PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5 (detail type, 0,
 //     win, 0...) and the vars again. No order, or no other character with a squad -> the preloader
@@ -60,9 +62,33 @@ namespace GameServer
             return m_accounts.Read(() => m_accounts.Characters().OrderByDescending(a => a.ManToManPoints).ThenBy(a => a.Aid).ToList());
         }
 
+        private const long MTM_SQUAD_GID = 20, FIRST_SQUAD_GID = 10;
+
+        /// <summary>The 1v1 squad's commanders on their positions 1..12 (see the top of this file).</summary>
+        private List<Fighter> ManToManFighters(Account account, bool left)
+        {
+            return m_accounts.Read(() =>
+            {
+                List<Fighter> list = new List<Fighter>();
+                foreach (long group in new[] { MTM_SQUAD_GID, FIRST_SQUAD_GID })
+                {
+                    SortedDictionary<long, long> squad = account.Objects((long)NationVar.FORMTAION_AID)
+                        .Where(s => s.Key > group && s.Key <= group + 3 && s.Value.TryGetValue(VAR_SQUAD_SELECTED, out long on) && on == 1).Select(s => s.Value).FirstOrDefault();
+                    for (long i = 0; squad != null && i < 12; ++i)
+                    {
+                        if (squad.TryGetValue(VAR_SQUAD_POS_FIRST + i, out long uid) && uid > 0 && account.Objects((long)NationVar.COMMANDER_AID).TryGetValue(uid, out SortedDictionary<long, long> cmd))
+                            list.Add(MakeFighter(uid, cmd.TryGetValue(VAR_CMD_TID, out long tid) ? tid : 0, cmd.TryGetValue(VAR_CMD_LEVEL, out long level) ? level : 1, left, i + 1, account.Aid));
+                    }
+                    if (list.Count > 0)
+                        break;
+                }
+                return list;
+            });
+        }
+
         private long DefencePower(Account account)
         {
-            return FightersOfSquad(account).Sum(f => f.Attack + f.Defence + f.MaxHp);
+            return ManToManFighters(account, true).Sum(f => f.Attack + f.Defence + f.MaxHp);
         }
 
         /// <summary>Every character's 1v1 vars: the day's orders, points, rank and defence power.</summary>
@@ -122,9 +148,9 @@ namespace GameServer
         {
             Account me = session.Account;
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_PRELOADER_VAR0);
-            List<Fighter> left = FightersOfSquad(me);
+            List<Fighter> left = ManToManFighters(me, true);
             // The opponent: the nearest character above (or, for the top one, below) with a squad.
-            List<Account> ranking = ManToManRanking().Where(a => a.Aid == me.Aid || FightersOfSquad(a).Count > 0).ToList();
+            List<Account> ranking = ManToManRanking().Where(a => a.Aid == me.Aid || ManToManFighters(a, false).Count > 0).ToList();
             int mine = ranking.FindIndex(a => a.Aid == me.Aid);
             Account other = mine > 0 ? ranking[mine - 1] : ranking.Count > 1 ? ranking[1] : null;
             bool hasOrder = m_accounts.Read(() => me.PlayerVars.TryGetValue(VAR_NAME.VARNAME_curOrderManToMan, out long n) && n > 0);
@@ -135,7 +161,7 @@ namespace GameServer
             }
             m_accounts.Update(() => me.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan]--);
             SendPlayerVars(session);
-            StartBattle(session, left, FightersOfOther(other), (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) => ManToManEnded(s, other, won));
+            StartBattle(session, left, ManToManFighters(other, false), (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) => ManToManEnded(s, other, won));
         }
 
         private void ManToManEnded(Session session, Account other, bool won)

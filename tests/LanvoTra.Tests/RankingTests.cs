@@ -49,7 +49,7 @@ public class RankingTests : IDisposable
             account.ManToManPoints = points;
             var cmd = new SortedDictionary<long, long> { { 175, 1 }, { 105, 10 } };
             long uid = cmd[177] = account.AddObject(22004, cmd);
-            account.Objects(22010)[31] = new SortedDictionary<long, long> { { 503, 31 }, { 504, 1 }, { 509, uid } };
+            account.Objects(22010)[21] = new SortedDictionary<long, long> { { 503, 21 }, { 504, 1 }, { 509, uid } };
         });
         return account;
     }
