@@ -20,6 +20,13 @@
 //     the fight in their history, PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5 (detail type, 0,
 //     win, 0...) and the vars again. No order, or no other character with a squad -> the preloader
 //     ends and nothing starts.
+//
+// The other rankings: no activity land or free war is played on this stand-in, so their boards are
+// empty (no rank of the player's: the windows show "no rank").
+//   PCCOMMAND_CG_REQ_ACTIVITYRANK_VAR0 (g47_1's first tile) -> serial PCCOMMAND_GC_INIT_ACTIVITYRANK_VAR0,
+//     PCCOMMAND_GC_SENDCOMPLETE_ACTIVITYRANK_VAR0 (opens g44_1)
+//   PCCOMMAND_CG_REQUEST_FREEWARBASICINFO_PAR0 (g24_1's fourth tile) -> serial
+//     PCCOMMAND_GC_ACK_FREEWARINFO_PAR0 (opens g23_2, the latest season's board)
 // Settings: ManToManStartPoints, ManToManOrders, ManToManWinPoints, ManToManLosePoints.
 using System;
 using System.Collections.Generic;
@@ -190,6 +197,19 @@ namespace GameServer
             Session online = Online(other.Aid);
             if (online != null)
                 SendPlayerVars(online);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQ_ACTIVITYRANK_VAR0)]
+        private void AnswerActivityRank(Session session, CInputBuffer request)
+        {
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_INIT_ACTIVITYRANK_VAR0);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_SENDCOMPLETE_ACTIVITYRANK_VAR0);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_REQUEST_FREEWARBASICINFO_PAR0)]
+        private void AnswerFreeWarInfo(Session session, CInputBuffer request)
+        {
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_FREEWARINFO_PAR0);
         }
     }
 }
