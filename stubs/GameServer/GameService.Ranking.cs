@@ -23,7 +23,8 @@
 //
 // The other rankings: no activity land or free war is played on this stand-in, so their boards are
 // empty (no rank of the player's: the windows show "no rank").
-//   PCCOMMAND_CG_REQ_ACTIVITYRANK_VAR0 (g47_1's first tile) -> serial PCCOMMAND_GC_INIT_ACTIVITYRANK_VAR0,
+//   PCCOMMAND_CG_REQ_ACTIVITYRANK_VAR0 (g47_1's first tile) -> the player's land points (10041-10043,
+//     0 until earned), serial PCCOMMAND_GC_INIT_ACTIVITYRANK_VAR0,
 //     PCCOMMAND_GC_SENDCOMPLETE_ACTIVITYRANK_VAR0 (opens g44_1)
 //   PCCOMMAND_CG_REQUEST_FREEWARBASICINFO_PAR0 (g24_1's fourth tile) -> serial
 //     PCCOMMAND_GC_ACK_FREEWARINFO_PAR0 (opens g23_2, the latest season's board)
@@ -202,6 +203,12 @@ namespace GameServer
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_ACTIVITYRANK_VAR0)]
         private void AnswerActivityRank(Session session, CInputBuffer request)
         {
+            m_accounts.Update(() =>
+            {
+                for (long land = 10041; land <= 10043; ++land)
+                    session.Account.PlayerVars.TryAdd(land, 0);
+            });
+            SendPlayerVars(session);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_INIT_ACTIVITYRANK_VAR0);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_SENDCOMPLETE_ACTIVITYRANK_VAR0);
         }
