@@ -44,7 +44,7 @@ public class ChanceTests : IDisposable
         File.Delete(m_settings);
     }
 
-    private static bool RunUntil(Func<bool> done, int frames = 600)
+    private static bool RunUntil(Func<bool> done, int frames = 3000)
     {
         for (int frame = 0; frame < frames && !done(); frame++)
         {

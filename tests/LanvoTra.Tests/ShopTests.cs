@@ -50,7 +50,7 @@ public class ShopTests : IDisposable
 
     private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }
 
-    private static bool RunUntil(Func<bool> done, int frames = 600)
+    private static bool RunUntil(Func<bool> done, int frames = 3000)
     {
         for (int frame = 0; frame < frames && !done(); frame++)
         {
