@@ -12,36 +12,17 @@ using Xunit;
 /// chance the server gave, its gain button claims it against the game server stand-in.
 /// </summary>
 [Collection("engine")]
-public class ChanceTests : IDisposable
+public class ChanceTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-
     public ChanceTests()
+        : base(Settings("StartSilver=1000", "StartChances=1,2"))
     {
-        EngineLoop.Reset();
-        CSPlayer.Instance.Init();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
-            "StartSilver=1000", "StartChances=1,2" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
+        base.Dispose();
         CSPlayer.Instance.Init();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static bool RunUntil(Func<bool> done, int frames = 3000)

@@ -12,37 +12,19 @@ using LanvoTra;
 /// stand-in: the welcome line opens the bubble, a typed line comes back filtered, a name opens s1_3.
 /// </summary>
 [Collection("engine")]
-public class ChatServerTests : IDisposable
+public class ChatServerTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-
     public ChatServerTests()
+        : base(Settings("ChatWelcome=Hello there"))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
-            "ChatWelcome=Hello there" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
+        base.Dispose();
         CSPlayer.Instance.Init();
         CSUsersInfo.Instance.Init();
         CSChatManager.Instance.Release();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static string RunUntil(Func<string, bool> done)

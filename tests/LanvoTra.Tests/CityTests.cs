@@ -11,36 +11,14 @@ using Xunit;
 /// it against the game server stand-in with the shipped settings (start buildings and quests).
 /// </summary>
 [Collection("engine")]
-public class CityTests : IDisposable
+public class CityTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-
     public CityTests()
+        : base(File.ReadAllLines(Shipped))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
         // The singletons that CSVDataParser.Init set up from the tables once, made again after the reset.
         TSingleton<QuestDialogManager>.Instance.OnReset();
         TSingleton<CSMoneyUpdateObserver>.Instance.Init();
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        m_server = new LocalServer(ServerSettings.Load(shipped), m_accounts);
-        m_server.Start(0, 0);
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     /// <summary>Plays frames until the screen shows the text; returns the screen.</summary>

@@ -12,37 +12,11 @@ using LanvoTra;
 /// list g3_1 and what it opens, against the game server stand-in.
 /// </summary>
 [Collection("engine")]
-public class CommanderTests : IDisposable
+public class CommanderTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-    private readonly string m_prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
-
     public CommanderTests()
+        : base(File.ReadAllLines(Shipped))
     {
-        EngineLoop.Reset();
-        // A new process's player: the tests before this one logged in within this process.
-        CSPlayer.Instance.Init();
-        GameTables.Load();
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        m_server = new LocalServer(ServerSettings.Parse(File.ReadAllLines(shipped).Select(line =>
-            line.StartsWith("LoginServerPort=") ? "LoginServerPort=0" : line.StartsWith("GameServerPort=") ? "GameServerPort=0" : line)), m_accounts);
-        m_server.Start(0, 0);
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = m_prefs;
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static string Play(Func<string, bool> until, int frames = 1500)

@@ -12,34 +12,11 @@ using Xunit;
 /// stand-in, as StartTests runs the program.
 /// </summary>
 [Collection("engine")]
-public class DungeonGuildTests : IDisposable
+public class DungeonGuildTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-    private readonly string m_prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
-
     public DungeonGuildTests()
+        : base(Settings("CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100"))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = m_prefs;
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private Account Character(string name)

@@ -11,32 +11,11 @@ using Xunit;
 /// against the game server stand-in.
 /// </summary>
 [Collection("engine")]
-public class LobbyNavigationTests : IDisposable
+public class LobbyNavigationTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly string m_settings = Path.GetTempFileName();
-
     public LobbyNavigationTests()
+        : base(Settings())
     {
-        EngineLoop.Reset();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0" }), new AccountStore());
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static bool Run(Func<bool> until)

@@ -11,38 +11,20 @@ using Xunit;
 /// game server stand-in: the welcome mail's gold taken, a mail written to another character.
 /// </summary>
 [Collection("engine")]
-public class MailTests : IDisposable
+public class MailTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-
     public MailTests()
+        : base(Settings("WelcomeMailText=Welcome", "WelcomeMailGold=1000"))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
-            "WelcomeMailText=Welcome", "WelcomeMailGold=1000" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
+        base.Dispose();
         // The player's data lives in singletons: the next test logs in afresh.
         CSPlayer.Instance.Init();
         CSUsersInfo.Instance.Init();
         CSMailManager.Instance.ResetMailBasicInfo();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static string RunUntil(Func<string, bool> done)

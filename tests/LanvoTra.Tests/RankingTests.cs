@@ -12,26 +12,13 @@ using Xunit;
 /// from g24_1's first tile to g49_1's list, its attack through the battle to the points after it.
 /// </summary>
 [Collection("engine")]
-public class RankingTests : IDisposable
+public class RankingTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
     private readonly Account m_account, m_rival;
 
     public RankingTests()
+        : base(Settings("BattleTurnMs=50", "BattleTurnWaitMs=50"))
     {
-        EngineLoop.Reset();
-        CSPlayer.Instance.Init();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "BattleTurnMs=50", "BattleTurnWaitMs=50" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
-
         // Two characters, each with a commander in its selected squad; the rival ranked above.
         m_account = MakeCharacter("device", "Tester", 1000);
         m_rival = MakeCharacter("device2", "Rival", 1100);
@@ -52,16 +39,6 @@ public class RankingTests : IDisposable
             account.Objects(22010)[21] = new SortedDictionary<long, long> { { 503, 21 }, { 504, 1 }, { 509, uid } };
         });
         return account;
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static string RunUntil(Func<string, bool> done, int frames = 1500)

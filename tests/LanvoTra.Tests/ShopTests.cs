@@ -14,38 +14,15 @@ using Xunit;
 /// window opened by its request as the lobby's buttons send it.
 /// </summary>
 [Collection("engine")]
-public class ShopTests : IDisposable
+public class ShopTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
-
     public ShopTests()
+        : base(Settings("StartGold=100", "StartSilver=1000", "Coupons=WELCOME:201:700"))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0",
-            "StartGold=100", "StartSilver=1000", "Coupons=WELCOME:201:700" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
         // The special missions' steps, as the tables' load files them (once a process) in the
         // dictionary the engine's reset dropped.
         foreach (long gid in CSVDataParser.Instance.GetColumnKeyList("SpecialMission"))
             TSingleton<CSDicDataManager>.Instance.SetSpecialMission(gid, CSVDataParser.Instance.GetColumnSameList("SpecialMissionReturn", "SR_MISSION_GID", gid.ToString()));
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static UIPrefabManager UI { get { return TSingleton<UIPrefabManager>.Instance; } }

@@ -13,26 +13,15 @@ using Xunit;
 /// result and the money it brings.
 /// </summary>
 [Collection("engine")]
-public class StageBattleTests : IDisposable
+public class StageBattleTests : ClientAgainstServer
 {
-    private readonly LocalServer m_server;
-    private readonly AccountStore m_accounts = new AccountStore();
-    private readonly string m_settings = Path.GetTempFileName();
     private readonly Account m_account;
 
     public StageBattleTests()
+        : base(Settings("BattleTurnMs=100", "BattleTurnWaitMs=100"))
     {
-        EngineLoop.Reset();
-        GameTables.Load();
         // The daily dungeon index CSVDataParser.Init builds once; an engine reset of an earlier test drops it.
         CSDicDataManager.Instance.Init_DailyDungeonDic();
-        m_server = new LocalServer(ServerSettings.Parse(new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0", "BattleTurnMs=100", "BattleTurnWaitMs=100" }), m_accounts);
-        m_server.Start(0, 0);
-        string shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
-        File.WriteAllLines(m_settings, File.ReadAllLines(shipped)
-            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
 
         // A character with two commanders of its own.
         m_account = m_accounts.Register("device");
@@ -48,16 +37,6 @@ public class StageBattleTests : IDisposable
         PlayerPrefsInfo.Instance.SetGuestId(m_account.Id);
         PlayerPrefsInfo.Instance.SetGuestPw(m_account.Password);
         PlayerPrefsInfo.Instance.SetUserLoginType(UserLoginType.GUEST);
-    }
-
-    public void Dispose()
-    {
-        CSLoginConnector.Instance.Disconnect();
-        CSGameConnector.Instance.Disconnect();
-        EngineLoop.Reset();
-        m_server.Dispose();
-        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
-        File.Delete(m_settings);
     }
 
     private static string RunUntil(Func<string, bool> done, int frames = 1500)

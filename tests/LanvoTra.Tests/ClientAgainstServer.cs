@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+
+/// <summary>
+/// The program started as Unity starts it, on the engine stand-in, against the game server
+/// stand-in on free loopback ports: the client's settings point at it, its prefs are new, and the
+/// player's singletons (which outlive an engine reset) start afresh.
+/// </summary>
+public abstract class ClientAgainstServer : IDisposable
+{
+    protected static readonly string Shipped = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "settings.txt");
+
+    protected readonly AccountStore m_accounts = new AccountStore();
+    protected readonly LocalServer m_server;
+    private readonly string m_settings = Path.GetTempFileName();
+
+    /// <summary>The server's own settings: ports and the given keys only.</summary>
+    protected static string[] Settings(params string[] keys)
+    {
+        return new[] { "LoginServerPort=0", "GameServerIP=127.0.0.1", "GameServerPort=0" }.Concat(keys).ToArray();
+    }
+
+    protected ClientAgainstServer(IEnumerable<string> serverSettings)
+    {
+        EngineLoop.Reset();
+        CSPlayer.Instance.Init();
+        GameTables.Load();
+        m_server = new LocalServer(ServerSettings.Parse(serverSettings), m_accounts);
+        m_server.Start(0, 0);
+        File.WriteAllLines(m_settings, File.ReadAllLines(Shipped)
+            .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    public virtual void Dispose()
+    {
+        CSLoginConnector.Instance.Disconnect();
+        CSGameConnector.Instance.Disconnect();
+        EngineLoop.Reset();
+        m_server.Dispose();
+        Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", null);
+        File.Delete(m_settings);
+    }
+}
