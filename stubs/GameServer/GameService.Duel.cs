@@ -12,6 +12,11 @@
 //     PCCOMMAND_GC_DENY_DUEL_VAR2: varint refuser AID, varint reason
 //   AGIT_DESTROY_REQ (s1_8 cancel): varint target -> the target gets PCCOMMAND_GC_CANCEL_DUEL_VAR1:
 //     varint requester AID
+//   REQ_GUILD_MAIL_ACCEPT (s1_6 accept): varint requester -> the accepter's battle (GameService.Battle.cs
+//     StartBattle, detail type BDT_PVP) of its selected squad against the requester's; at its end
+//     PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2 (detail type, end 0, win 1/0, no rewards). Only the
+//     accepter's client plays it (StartBattle fights one session's battle). No such character, or
+//     a side without commanders -> nothing starts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,6 +76,26 @@ namespace GameServer
                 output.WriteVariant64(session.Account.Aid);
                 output.WriteVariant64(reason);
             });
+        }
+
+        [Answers(PacketCommandID.REQ_GUILD_MAIL_ACCEPT)]
+        private void AnswerDuelAccepted(Session session, CInputBuffer request)
+        {
+            Account requester = m_accounts.FindCharacter(request.ReadVarint64());
+            if (requester == null || requester == session.Account)
+                return;
+            List<Fighter> left = FightersOfSquad(session.Account), right = FightersOfOther(requester);
+            if (left.Count == 0 || right.Count == 0)
+            {
+                Console.WriteLine("game: no duel for " + session.Account.CharacterName);
+                return;
+            }
+            StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) =>
+                s.SendSerial(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2, o =>
+                {
+                    foreach (long v in new long[] { (long)BattleDetailType.BDT_PVP, 0, won ? 1 : 0, 0, 0, 0, 0, 0 })
+                        o.WriteVariant64(v);
+                }));
         }
 
         [Answers(PacketCommandID.AGIT_DESTROY_REQ)]
