@@ -39,8 +39,6 @@ public class ChatServerTests : ClientAgainstServer
         return screen;
     }
 
-    private static void Click(string name) { GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
-
     [Fact]
     public void TypedLineIsEchoedFilteredAndItsNameOpensThePlayerCard()
     {

@@ -34,11 +34,6 @@ public class CityTests : ClientAgainstServer
         return screen;
     }
 
-    private static void Click(string name)
-    {
-        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-    }
-
     [Fact]
     public void TheAccountsBuildingsStandInTheLobbyAndTheFullSilverBuildingIsHarvested()
     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 
@@ -35,6 +36,25 @@ public abstract class ClientAgainstServer : IDisposable
             .Select(line => line.StartsWith("LoginServerPort=") ? "LoginServerPort=" + m_server.LoginPort : line));
         Environment.SetEnvironmentVariable("LANVOTRA_SETTINGS", m_settings);
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "prefs.xml");
+    }
+
+    /// <summary>Plays frames until the screen satisfies done; returns the screen.</summary>
+    protected static string RunUntil(Func<string, bool> done, int frames = 1500)
+    {
+        string screen = ScreenView.Describe();
+        for (int frame = 0; frame < frames && !done(screen); frame++)
+        {
+            EngineLoop.Step(0.05f);
+            Thread.Sleep(2);
+            screen = ScreenView.Describe();
+        }
+        return screen;
+    }
+
+    /// <summary>OnClick to the named control, as NGUI sends it.</summary>
+    protected static void Click(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Dispose()

@@ -19,18 +19,6 @@ public class DuelTests : ClientAgainstServer
     {
     }
 
-    private static string RunUntil(Func<string, bool> done, int frames = 1500)
-    {
-        string screen = ScreenView.Describe();
-        for (int frame = 0; frame < frames && !done(screen); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
-    }
-
     [Fact]
     public void AcceptedDuelIsFoughtAgainstTheRequesterAndItsResultShown()
     {

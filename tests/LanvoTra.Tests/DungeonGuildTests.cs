@@ -44,11 +44,6 @@ public class DungeonGuildTests : ClientAgainstServer
         }
     }
 
-    private static void Click(string name)
-    {
-        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-    }
-
     [Fact]
     public void PrivateDungeonFromTheLobbyClearedRewardChosenThenBackToTheLobby()
     {

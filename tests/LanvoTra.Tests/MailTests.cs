@@ -39,8 +39,6 @@ public class MailTests : ClientAgainstServer
         return screen;
     }
 
-    private static void Click(string name) { GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
-
     private static void Type(string name, string text) { GameObject.Find(name).GetComponent<UIInput>().value = text; }
 
     /// <summary>The message whose popup is open (known by its number), the popup then closed.</summary>

@@ -41,23 +41,6 @@ public class RankingTests : ClientAgainstServer
         return account;
     }
 
-    private static string RunUntil(Func<string, bool> done, int frames = 1500)
-    {
-        string screen = ScreenView.Describe();
-        for (int frame = 0; frame < frames && !done(screen); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
-    }
-
-    private static void Click(string name)
-    {
-        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-    }
-
     [Fact]
     public void ManToManListsTheCharactersAndAnAttackChangesThePoints()
     {
