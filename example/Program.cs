@@ -1,6 +1,7 @@
 // The host's part: the first scene's object, the frame loop, and the user's input.
 // Input lines: "click NAME" (OnClick to the named control, as NGUI sends it; else a tap on the GUI
-// button of that text drawn last frame), "type NAME TEXT" (the named input's text), "choose NAME
+// button of that text drawn last frame), "click LABEL@TEXT" (a touch on TEXT where the named label
+// prints it, e.g. a chat line's name link), "type NAME TEXT" (the named input's text), "choose NAME
 // VALUE" (the named popup list's choice), "screen" (what the screen shows), "quit".
 using System;
 using System.Collections.Concurrent;
@@ -32,6 +33,7 @@ public static class Program
                 {
                     case "quit": return;
                     case "screen": Console.Write(ScreenView.Describe()); break;
+                    case "click" when target == null && words.Length > 1 && words[1].Contains('@') && TapText(line.Trim().Substring(5).Trim()): break;
                     case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
                     case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
@@ -43,5 +45,13 @@ public static class Program
             }
             Thread.Sleep(16);
         }
+    }
+
+    // "LABEL@TEXT": a touch on TEXT as the named label prints it (a chat line's name link).
+    private static bool TapText(string word)
+    {
+        int at = word.IndexOf('@');
+        UILabel label = GameObject.Find(word.Substring(0, at))?.GetComponent<UILabel>();
+        return label != null && UICamera.Tap(label, word.Substring(at + 1));
     }
 }

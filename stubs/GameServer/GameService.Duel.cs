@@ -13,10 +13,12 @@
 //   AGIT_DESTROY_REQ (s1_8 cancel): varint target -> the target gets PCCOMMAND_GC_CANCEL_DUEL_VAR1:
 //     varint requester AID
 //   REQ_GUILD_MAIL_ACCEPT (s1_6 accept): varint requester -> the accepter's battle (GameService.Battle.cs
-//     StartBattle, detail type BDT_PVP) of its selected squad against the requester's; at its end
-//     PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2 (detail type, end 0, win 1/0, no rewards). Only the
-//     accepter's client plays it (StartBattle fights one session's battle). No such character, or
-//     a side without commanders -> nothing starts.
+//     StartBattle, detail type BDT_PVP) of its selected squad against the requester's and, if the
+//     requester is connected, the requester's of its squad against the accepter's (READY_BATTLE on
+//     both sides). The first battle to end decides: both get PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2
+//     (detail type, end 0, win 1/0, no rewards), the one the winner, the other the loser; the other
+//     battle stops there with PCCOMMAND_GC_BATTLE_END_VAR1 (its side's result). No such character,
+//     or a side without commanders -> nothing starts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,12 +92,55 @@ namespace GameServer
                 Console.WriteLine("game: no duel for " + session.Account.CharacterName);
                 return;
             }
-            StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, (s, battle, won) =>
-                s.SendSerial(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2, o =>
+            // Each side fights its own battle (its squad on the left); the first to end decides the
+            // duel: the other battle stops there and ends with the opposite result.
+            Session other = Online(requester.Aid);
+            var battles = new Dictionary<Session, Battle>();
+            bool? accepterWon = null;
+            Action<Session, Battle, bool> ended = (s, battle, won) =>
+            {
+                Session opponent = s == session ? other : session;
+                bool first;
+                Battle rest = null;
+                lock (battles)
                 {
-                    foreach (long v in new long[] { (long)BattleDetailType.BDT_PVP, 0, won ? 1 : 0, 0, 0, 0, 0, 0 })
-                        o.WriteVariant64(v);
-                }));
+                    first = accepterWon == null;
+                    if (first)
+                        accepterWon = s == session ? won : !won;
+                    if (opponent != null)
+                        battles.TryGetValue(opponent, out rest);
+                }
+                bool sideWon = s == session ? accepterWon.Value : !accepterWon.Value;
+                SendDuelResult(s, sideWon);
+                if (!first || rest == null)
+                    return;
+                bool stopped = false;
+                m_accounts.Update(() =>
+                {
+                    stopped = opponent.Account.Battle == rest;
+                    if (stopped)
+                        opponent.Account.Battle = null;
+                });
+                if (!stopped)
+                    return;
+                SendDuelResult(opponent, !sideWon);
+                opponent.SendSerial(PacketCommandID.PCCOMMAND_GC_BATTLE_END_VAR1, o => o.WriteVariant64(sideWon ? 0 : 1));
+            };
+            lock (battles)
+            {
+                battles[session] = StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, ended);
+                if (other != null)
+                    battles[other] = StartBattle(other, FightersOfSquad(requester), FightersOfOther(session.Account), (long)BattleDetailType.BDT_PVP, 0, ended);
+            }
+        }
+
+        private static void SendDuelResult(Session session, bool won)
+        {
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2, o =>
+            {
+                foreach (long v in new long[] { (long)BattleDetailType.BDT_PVP, 0, won ? 1 : 0, 0, 0, 0, 0, 0 })
+                    o.WriteVariant64(v);
+            });
         }
 
         [Answers(PacketCommandID.AGIT_DESTROY_REQ)]

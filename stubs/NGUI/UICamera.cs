@@ -51,6 +51,18 @@ public class UICamera : MonoBehaviour
         return false;
     }
 
+    /// <summary>A touch on the label's printed text (its first match): the touch and its hit are set, as NGUI has them while it sends OnClick, and OnClick goes to the label's object.</summary>
+    public static bool Tap(UILabel label, string printed)
+    {
+        Vector3 point;
+        if (!label.FindPrinted(printed, out point)) return false;
+        currentTouch = new MouseOrTouch { current = label.gameObject };
+        lastHit = new RaycastHit { point = point };
+        label.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        currentTouch = null;
+        return true;
+    }
+
     /// <summary>The camera of the UI camera that sees the layer.</summary>
     internal static Camera FindCameraForLayer(int layer)
     {

@@ -31,6 +31,21 @@ public class UILabel : UIWidget
 
     private float GlyphWidth { get { return fontSize * 0.5f; } }
 
+    /// <summary>The world point in the middle of the first printed character of the text (tags left out), as GetUrlAtPosition reads it back.</summary>
+    internal bool FindPrinted(string printed, out Vector3 worldPos)
+    {
+        string[] lines = (text ?? "").Split('\n');
+        for (int line = 0; line < lines.Length; line++)
+        {
+            int column = s_Tag.Replace(lines[line], "").IndexOf(printed, System.StringComparison.Ordinal);
+            if (column < 0) continue;
+            worldPos = transform.TransformPoint(new Vector3((column + 0.5f) * GlyphWidth, -(line + 0.5f) * (fontSize + spacingY), 0f));
+            return true;
+        }
+        worldPos = Vector3.zero;
+        return false;
+    }
+
     /// <summary>The url of the [url=...] link printed under the world point, or null; lines run down from the top-left corner.</summary>
     public string GetUrlAtPosition(Vector3 worldPos)
     {

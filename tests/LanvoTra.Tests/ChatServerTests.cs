@@ -42,10 +42,9 @@ public class ChatServerTests : ClientAgainstServer
     [Fact]
     public void TypedLineIsEchoedFilteredAndItsNameOpensThePlayerCard()
     {
-        Account other = m_accounts.Register("other");
-        m_accounts.MakeCharacter(other, "Bob", false);
-        long bobsCommander = new GameService(m_accounts, LocalServer.SERVER_ID).GiveCommander(other, 1001);
-        other.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = bobsCommander;
+        using RawPlayer bob = new RawPlayer(m_accounts, m_server, "Bob");
+        long bobsCommander = m_accounts.Read(() => bob.Account.Objects(22004).Keys.First());
+        m_accounts.Update(() => bob.Account.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = bobsCommander);
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         string screen = RunUntil(s => s.Contains("Hello there"));
         Assert.Contains("label s1_7_0_1_0_Label:", screen);
@@ -63,8 +62,10 @@ public class ChatServerTests : ClientAgainstServer
         // The welcome line and this one: the empty one never came back.
         Assert.Equal(2, CSChatManager.Instance.GetChatOutputString(CSEnum.CHAT.OUTPUT_TYPE.ALL).Split('\n').Length);
 
-        // A name in a line is a link to that player's card.
-        CSChatManager.Instance.OnClicked_ChatLInk(other.Aid + "|0|0|0");
+        // Another player's line shows; its name is a link to that player's card.
+        bob.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("hi all"); });
+        RunUntil(s => s.Contains("hi all"));
+        Assert.True(UICamera.Tap(GameObject.Find("s1_1_1_1_0_0_Label").GetComponent<UILabel>(), "Bob"));
         screen = RunUntil(s => s.Contains("label s1_3_1_6_UserName: Bob"));
         Assert.Contains("label s1_3_1_6_UserName: Bob", screen);
 
