@@ -76,6 +76,10 @@ namespace GameServer
             public readonly SemaphoreSlim Chosen = new SemaphoreSlim(0);
             // Called when a side has fallen (won = the left side, the session's player, stands), before BATTLE_END.
             public Action<Session, Battle, bool> OnEnd;
+            // Two battles of one result (a duel's sides): Decide turns the fight's own result into
+            // the one that counts, and Decided ends a fight whose result the other one decided.
+            public Func<bool, bool> Decide;
+            public volatile bool Decided;
             public IEnumerable<Fighter> Alive(bool left) { return Fighters.Where(f => f.Left == left && f.Hp > 0); }
         }
 
@@ -240,7 +244,7 @@ namespace GameServer
             int waitMs = int.Parse(m_settings.Get("BattleTurnWaitMs", "8000"));
             try
             {
-                while (battle.Alive(true).Any() && battle.Alive(false).Any() && session.Account.Battle == battle)
+                while (!battle.Decided && battle.Alive(true).Any() && battle.Alive(false).Any() && session.Account.Battle == battle)
                 {
                     Fighter attacker = Current(battle);
                     session.SendSerial(PacketCommandID.PCCOMMAND_GC_CHANGE_BATTLECHARACTER_BIN_VAR2, o => { o.WriteVariant64(attacker.Id); o.WriteVariant64(attacker.Tid); o.WriteVariant64(0); });
@@ -274,6 +278,8 @@ namespace GameServer
                 if (session.Account.Battle != battle)
                     return;
                 bool won = battle.Alive(true).Any();
+                if (battle.Decide != null)
+                    won = battle.Decide(won);
                 m_accounts.Update(() => session.Account.Battle = null);
                 battle.OnEnd?.Invoke(session, battle, won);
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_BATTLE_END_VAR1, o => o.WriteVariant64(won ? 1 : 0));

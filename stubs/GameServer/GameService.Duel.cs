@@ -4,7 +4,8 @@
 //   PCCOMMAND_CG_REQ_OTHERPLAYERINFO_CMD_ITEM_PAR1: varint AID -> that character's name, its vars
 //     (kind 6 USERINFO owned by that AID), its commanders and items (kind 6 NATION 1 owned by that
 //     AID), then args(AID) + command PCCOMMAND_GC_ACK_OTHERPLAYERINFO_CMD_ITEM_PAR1 (opens g25_1)
-//   504 (s1_3's duel): varint target AID -> the target, if connected: args(requester AID) + command
+//   504 (s1_3's duel): varint target AID -> the target, if connected: the requester's name, vars
+//     and commanders (s1_6 shows them), then args(requester AID) + command
 //     PCCOMMAND_GC_NOTIFY_DUEL_PAR1 (s1_6); else, or oneself, the requester gets
 //     PCCOMMAND_GC_REQ_DUEL_FAIL_VAR0 (closes s1_8)
 //   REQ_GUILD_MAIL_RESULT (s1_6 refuse): varint requester, varint 1; PCCOMMAND_CG_VALIDATE_REQUEST_USER_ANSWER
@@ -15,10 +16,10 @@
 //   REQ_GUILD_MAIL_ACCEPT (s1_6 accept): varint requester -> the accepter's battle (GameService.Battle.cs
 //     StartBattle, detail type BDT_PVP) of its selected squad against the requester's and, if the
 //     requester is connected, the requester's of its squad against the accepter's (READY_BATTLE on
-//     both sides). The first battle to end decides: both get PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2
-//     (detail type, end 0, win 1/0, no rewards), the one the winner, the other the loser; the other
-//     battle stops there with PCCOMMAND_GC_BATTLE_END_VAR1 (its side's result). No such character,
-//     or a side without commanders -> nothing starts.
+//     both sides). The first battle to end decides (Battle.Decide); the other stops at its next turn
+//     (Battle.Decided) with the opposite result. Each ends with PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2
+//     (detail type, end 0, win 1/0, no rewards), then BATTLE_END. No such character, or a side
+//     without commanders -> nothing starts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,6 +65,7 @@ namespace GameServer
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_REQ_DUEL_FAIL_VAR0);
                 return;
             }
+            SendOtherPlayer(other, session.Account);
             other.SendCommand(PacketCommandID.PCCOMMAND_GC_NOTIFY_DUEL_PAR1, session.Account.Aid);
         }
 
@@ -93,45 +95,17 @@ namespace GameServer
                 return;
             }
             // Each side fights its own battle (its squad on the left); the first to end decides the
-            // duel: the other battle stops there and ends with the opposite result.
+            // duel, and the other battle ends there with the opposite result.
             Session other = Online(requester.Aid);
-            var battles = new Dictionary<Session, Battle>();
-            bool? accepterWon = null;
-            Action<Session, Battle, bool> ended = (s, battle, won) =>
-            {
-                Session opponent = s == session ? other : session;
-                bool first;
-                Battle rest = null;
-                lock (battles)
-                {
-                    first = accepterWon == null;
-                    if (first)
-                        accepterWon = s == session ? won : !won;
-                    if (opponent != null)
-                        battles.TryGetValue(opponent, out rest);
-                }
-                bool sideWon = s == session ? accepterWon.Value : !accepterWon.Value;
-                SendDuelResult(s, sideWon);
-                if (!first || rest == null)
-                    return;
-                bool stopped = false;
-                m_accounts.Update(() =>
-                {
-                    stopped = opponent.Account.Battle == rest;
-                    if (stopped)
-                        opponent.Account.Battle = null;
-                });
-                if (!stopped)
-                    return;
-                SendDuelResult(opponent, !sideWon);
-                opponent.SendSerial(PacketCommandID.PCCOMMAND_GC_BATTLE_END_VAR1, o => o.WriteVariant64(sideWon ? 0 : 1));
-            };
-            lock (battles)
-            {
-                battles[session] = StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, ended);
-                if (other != null)
-                    battles[other] = StartBattle(other, FightersOfSquad(requester), FightersOfOther(session.Account), (long)BattleDetailType.BDT_PVP, 0, ended);
-            }
+            Action<Session, Battle, bool> ended = (s, battle, won) => SendDuelResult(s, won);
+            Battle mine = StartBattle(session, left, right, (long)BattleDetailType.BDT_PVP, 0, ended);
+            if (other == null)
+                return;
+            Battle theirs = StartBattle(other, FightersOfSquad(requester), FightersOfOther(session.Account), (long)BattleDetailType.BDT_PVP, 0, ended);
+            object gate = new object();
+            bool? mineWon = null;
+            mine.Decide = won => { lock (gate) { if (mineWon == null) { mineWon = won; theirs.Decided = true; theirs.Chosen.Release(); } return mineWon.Value; } };
+            theirs.Decide = won => { lock (gate) { if (mineWon == null) { mineWon = !won; mine.Decided = true; mine.Chosen.Release(); } return !mineWon.Value; } };
         }
 
         private static void SendDuelResult(Session session, bool won)

@@ -82,19 +82,23 @@ public class DuelTests : ClientAgainstServer
         using RawPlayer rival = new RawPlayer(m_accounts, m_server, "Rival");
         Account me = m_accounts.Characters().Single(a => a != rival.Account);
 
-        // The rival accepts this client's request: both get a battle of their own squad.
+        // The rival accepts this client's request: both get a battle of their own squad, and both fight.
         rival.Send(PacketCommandID.REQ_GUILD_MAIL_ACCEPT, me.Aid);
         rival.WaitFor(PacketCommandID.PCCOMMAND_GC_ACTIONLIST_VAR2);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 0);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 1);
         RunUntil(s => me.Battle != null, 400);
         Assert.Equal(rival.Account.Aid, me.Battle.Fighters.Single(f => !f.Left).OwnerAid);
 
-        // This client's battle ends first and decides; the rival's stops with the other result.
+        // The first battle to end decides: one side wins, the other loses, on both screens.
         RunUntil(s => s.Contains("[g6_1]"), 3000);
-        bool iWon = (long)CSBattleObjectMgr.Instance.m_battleResultInfo.winType == 1;
+        long myResult = (long)CSBattleObjectMgr.Instance.m_battleResultInfo.winType;
         CInputBuffer result = rival.WaitFor(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2);
         result.ReadVarint64();
         result.ReadVarint64();
-        Assert.Equal(iWon ? 0 : 1, result.ReadVarint64());
+        long rivalResult = result.ReadVarint64();
+        Assert.Equal(1 - myResult, rivalResult);
+        Assert.Equal(rivalResult, rival.WaitFor(PacketCommandID.PCCOMMAND_GC_BATTLE_END_VAR1).ReadVarint64());
         Assert.Null(rival.Account.Battle);
     }
 }
