@@ -18,5 +18,11 @@ namespace GameServer
         public long GuildWarRole;
         // The guild area the character is in (0: none).
         public long InGuildAgit;
+        // Kept on the master's character for the whole guild: its level and contribution
+        // (GuildInfoIntType), and the guild skills used on the day GuildSkillsDay.
+        public long GuildLevel = 1;
+        public long GuildContribution;
+        public List<long> GuildSkillsUsed = new List<long>();
+        public long GuildSkillsDay;
     }
 }

@@ -312,6 +312,8 @@ namespace GameServer
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_USE_SKILL_PAR2)]
         void UseSkill(Session session, CInputBuffer request)
         {
+            // Outside a battle it is the guild skill (g1_32), answered in GameService.Guild.cs.
+            if (session.Account.Battle == null) { UseGuildSkill(session, request); return; }
             request.ReadVarint64();
             long target = request.ReadVarint64();
             Battle battle = session.Account.Battle;

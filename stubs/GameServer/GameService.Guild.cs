@@ -5,8 +5,9 @@
 //   At load (a character with GuildId > 0):
 //     -> the player var 10018 (the guild id) again in USERINFO
 //     -> kind 6 per member (22103 guild / 22101 AID): duty (22105 and 22702), war state 22104,
-//        war role 22106; the guild (22103 / 22103): member count 22721; each building of
-//        GaBldgList (22103 / 22102 id)
+//        war role 22106; the guild (22103 / 22103): member count 22721, level 22741 and
+//        contribution 22742 (kept on the master's character); each building of GaBldgList
+//        (22103 / 22102 id)
 //     -> PCCOMMAND_GC_GUILDINFO_BIN_VAR6: varint guild id, unicode name, notice, intro
 //   PCCOMMAND_CG_REQ_CREATE_DUNGEONCHANNEL_BIN_VAR2: varint dungeon type, varint guild id
 //     Guild_Agit (2) of the character's own guild
@@ -16,6 +17,11 @@
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
 //   Leaving (LEAVE_DUNGEONCHANNEL) is answered in GameService.Dungeon.cs.
+//   PCCOMMAND_CG_REQ_USE_SKILL_PAR2 outside a battle (g1_32, handed on by GameService.Battle.cs):
+//   varints GuildSkill TID, guild id; by the guild's master, a skill of level > 0, once a day,
+//   paid with GLDSKL_REQ_PRES of the guild's contribution
+//     -> kind 6 the guild (22103 / 22103): contribution 22742 left
+//     else -> PCCOMMAND_GC_GUILD_ERROR_MSG_VAR2: varints the refused command (108), skill TID
 //   At load, every character: the castles of the Castle table (kind 6 22412 castle / 22355
 //   castle): its owner guild 22351 (setting CastleGuilds=castle:guild,..., none by default)
 //   PCID_CLI_GUILDBATTLE_ADD_BT_TIME (g38_6): varints castle TID, 0
@@ -87,8 +93,13 @@ namespace GameServer
                 });
                 session.Connection.SendCategorized(session.Account.Aid, guildKey, new VarDataPair { Var = (long)GuildVar.MENBER_AID, Value = member.Aid }, vars);
             }
-            session.Connection.SendCategorized(session.Account.Aid, guildKey, guildKey,
-                new SortedDictionary<long, long> { { (long)global::Enums.DataVarNameGuild.GUILD_MEMBER_COUNT, members.Count } });
+            Account master = GuildMaster(guildId);
+            session.Connection.SendCategorized(session.Account.Aid, guildKey, guildKey, m_accounts.Read(() => new SortedDictionary<long, long>
+            {
+                { (long)global::Enums.DataVarNameGuild.GUILD_MEMBER_COUNT, members.Count },
+                { (long)GuildInfoIntType.GUILD_LEVEL, master == null ? 0 : master.GuildLevel },
+                { (long)GuildInfoIntType.CONTRIBUTION, master == null ? 0 : master.GuildContribution },
+            }));
             foreach (Dictionary<string, string> building in ServerTables.Rows("GaBldgList"))
             {
                 long id = long.Parse(building.Values.First());
@@ -120,6 +131,51 @@ namespace GameServer
                 SendTroopObject(session, areaId, DungeonTeamType.TEAM_PLAYER, member.Aid, member.Aid, 0, 0);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, areaId, 0);
             SendGuildData(session, guildId);
+        }
+
+        /// <summary>The guild's master (duty 1), who keeps the guild's level, contribution and used skills; null when none.</summary>
+        private Account GuildMaster(long guildId)
+        {
+            return m_accounts.Characters().FirstOrDefault(c => c.GuildId == guildId && c.GuildDuty == 1);
+        }
+
+        /// <summary>USE_SKILL outside a battle: the guild skill g1_32 uses (GuildManager.ActUseGuildSkill).</summary>
+        private void UseGuildSkill(Session session, CInputBuffer request)
+        {
+            long skillTID = request.ReadVarint64();
+            long guildId = request.ReadVarint64();
+            Dictionary<string, string> skill = ServerTables.Row("GuildSkill", skillTID);
+            Account master = GuildMaster(guildId);
+            bool used = false;
+            m_accounts.Update(() =>
+            {
+                if (master != session.Account || skill == null || ServerTables.Long(skill, "GLDSKL_CURLV") <= 0)
+                    return;
+                if (master.GuildSkillsDay != DateTime.Today.Ticks)
+                {
+                    master.GuildSkillsUsed.Clear();
+                    master.GuildSkillsDay = DateTime.Today.Ticks;
+                }
+                long price = ServerTables.Long(skill, "GLDSKL_REQ_PRES");
+                if (master.GuildSkillsUsed.Contains(skillTID) || master.GuildContribution < price)
+                    return;
+                master.GuildContribution -= price;
+                master.GuildSkillsUsed.Add(skillTID);
+                used = true;
+            });
+            if (!used)
+            {
+                Console.WriteLine("game: guild skill " + skillTID + " refused to " + session.Account.Aid);
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_GUILD_ERROR_MSG_VAR2, output =>
+                {
+                    output.WriteVariant64((long)PacketCommandID.PCCOMMAND_CG_REQ_USE_SKILL_PAR2);
+                    output.WriteVariant64(skillTID);
+                });
+                return;
+            }
+            VarDataPair guildKey = new VarDataPair { Var = (long)GuildVar.USER_TID, Value = guildId };
+            session.Connection.SendCategorized(session.Account.Aid, guildKey, guildKey,
+                new SortedDictionary<long, long> { { (long)GuildInfoIntType.CONTRIBUTION, m_accounts.Read(() => master.GuildContribution) } });
         }
 
         [Answers(PacketCommandID.GUILD_GWAR_APPLY_REQ)]
