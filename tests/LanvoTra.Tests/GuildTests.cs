@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The guild (issue 18) against the game server stand-in: the guild skill used in the guild area.
+/// The guild (issue 18) against the game server stand-in: the guild area's buildings and members,
+/// and the guild skill used there.
 /// The guild's entry, castles and war are in DungeonGuildTests.
 /// </summary>
 [Collection("engine")]
@@ -33,10 +34,10 @@ public class GuildTests : ClientAgainstServer
     }
 
     [Fact]
-    public void GuildButtonInTheAreaOpensASkillWhoseUsePaysTheGuildsContributionOnceADay()
+    public void GuildAreaShowsBuildingsAndMembersItsGuildButtonASkillWhoseUsePaysTheGuildsContributionOnceADay()
     {
         Account master = Character("Master", 1);
-        Character("Member", 3);
+        Account member = Character("Member", 3);
         master.GuildContribution = 250;
         PlayerPrefsInfo.Instance.SetGuestId(master.Id);
         PlayerPrefsInfo.Instance.SetGuestPw(master.Password);
@@ -45,7 +46,8 @@ public class GuildTests : ClientAgainstServer
         RunUntil(screen => screen.Contains("[g2_1]") && Contribution() == 250);
 
         Click("g2_3_3_5_GuildBtn");
-        RunUntil(screen => screen.Contains("[g1_12]"));
+        string area = RunUntil(screen => screen.Contains("world: GuildAgit_"));
+        Assert.Contains("world: GuildAgit_Board, GuildAgit_Portal, GuildAgit_Resolution, GuildAgit_Sign, DunTroops_" + master.Aid + ", DunTroops_" + member.Aid, area);
         Click("g2_3_3_5_GuildBtn");
         string shown = RunUntil(screen => screen.Contains("Lv.1"));
         Assert.Contains("Lv.1", shown);
