@@ -72,6 +72,14 @@ public class DuelTests : ClientAgainstServer
         Click("s1_8_1_2_CancelBtn");
         CInputBuffer cancel = rival.WaitFor(PacketCommandID.PCCOMMAND_GC_CANCEL_DUEL_VAR1);
         Assert.Equal(me.Aid, cancel.ReadVarint64());
+
+        // A request to a player gone offline fails: s1_8 closes.
+        rival.Dispose();
+        SpinWait.SpinUntil(() => m_server.Game.Online(rival.Account.Aid) == null, 5000);
+        RunUntil(s => s.Contains("[s1_3]"), 100);
+        Click("s1_3_4_AttackBtn");
+        Assert.Contains("[s1_8]", RunUntil(s => s.Contains("[s1_8]"), 100));
+        Assert.DoesNotContain("[s1_8]", RunUntil(s => !s.Contains("[s1_8]"), 400));
     }
 
     [Fact]
