@@ -524,8 +524,13 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g22_4.OnReceiveRewardInfo();
 	}
 
-	// As PCCOMMAND_GC_ENTER_GUILDWAR_VAR0 does for the guild war.
-	public void ReceiveEnterJewelDungeon(long dungeonID) { TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.JEWELDUNGEON); }
+	// As PCCOMMAND_GC_ENTER_GUILDWAR_VAR0 does for the guild war; the value is the jewel nation whose
+	// Nation row JewelDungeonMapManager reads.
+	public void ReceiveEnterJewelDungeon(long nationTID)
+	{
+		LanvoTra.PlayerData.DungeonManager.Instance.JewelNationTID = nationTID;
+		TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.JEWELDUNGEON);
+	}
 	public void ReceiveResultRefillSoldier(long result, long count) { Refresh("g10_5"); }
 
 	public void OnRcv_SpiritShopInit() { CSPlayer.Instance.GetPlayerNation().InitSpiritShop(); }

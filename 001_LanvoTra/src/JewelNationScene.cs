@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Jewel nation map (the server's scene type 4): the input camera and the shared interface.
+/// Jewel nation map (the server's scene type 4): the input camera, the shared interface and the dungeon bar.
 /// </summary>
 public class JewelNationScene : BaseScene
 {
@@ -10,6 +10,8 @@ public class JewelNationScene : BaseScene
 		base.Enter();
 
 		TSingleton<CSOpenUIManager>.Instance.OnOpenUI_Base();
+		// The dungeon bar: its exit leaves (LEAVE_DUNGEONCHANNEL), the server answers CHANGE_SCENE 1.
+		TSingleton<UIPrefabManager>.Instance.UIOpen("g1_12", true);
 	}
 
 	protected override void InitCamera()
@@ -25,6 +27,7 @@ public class JewelNationScene : BaseScene
 
 	public override void Exit()
 	{
+		TSingleton<UIPrefabManager>.Instance.UIDelete("g1_12");
 		base.Exit();
 
 		TSingleton<CSCameraManager>.Instance.SetMainCamera(null);

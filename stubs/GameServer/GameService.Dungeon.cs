@@ -20,6 +20,7 @@
 //        DG_RETURN_ITEM_COUNT) into the account: USERINFO, item objects
 //     -> per slot args(type, troop object of its taker, amount or item TID, slot, count) +
 //        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
+//     none chosen within PDunChoiceMs (g22_4's countdown): the same for slot 0
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
 // Settings: PDunEnterMs (default 3000), PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
@@ -157,7 +158,14 @@ namespace GameServer
             for (int i = 0; i < formations.Count; i++)
                 SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_ENEMY, account.InDungeonTroopId + 1 + i, 0, formations[i], 0);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, dungeonId, maxHp);
-            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, long.Parse(m_settings.Get("PDunChoiceMs", "10000")), clearMs);
+            long choiceMs = long.Parse(m_settings.Get("PDunChoiceMs", "10000"));
+            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, choiceMs, clearMs);
+            // g22_4's countdown ends in the automatic choice: the first slot, unless one was taken.
+            Task.Delay((int)choiceMs).ContinueWith(_ =>
+            {
+                if (m_accounts.Read(() => account.InDungeonId == dungeonId && account.PDunChosen < 0))
+                    SelectPDunReturn(session, 0);
+            });
             return true;
         }
 
@@ -190,14 +198,19 @@ namespace GameServer
             }
             List<long[]> choices = new List<long[]>();
             for (int i = 0; i < 5 && drops.Count > 0; i++)
-                choices.Add(drops[(i * 2 + drops.Count / 2) % drops.Count]);
+                choices.Add(drops[(i + drops.Count / 2) % drops.Count]);
             return choices;
         }
 
         [Answers(PacketCommandID.PLAYERDUN_SELECT_RETURN)]
         void PDunSelectReturn(Session session, CInputBuffer request)
         {
-            long slot = request.ReadVarint64();
+            SelectPDunReturn(session, request.ReadVarint64());
+        }
+
+        /// <summary>The reward of the slot and the fixed returns; nothing when already chosen or out of the channel.</summary>
+        private void SelectPDunReturn(Session session, long slot)
+        {
             Account account = session.Account;
             List<long[]> choices = null;
             List<long> newItems = new List<long>();

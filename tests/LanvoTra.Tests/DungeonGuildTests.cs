@@ -173,4 +173,39 @@ public class DungeonGuildTests : ClientAgainstServer
         RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid) != null);
         Assert.Equal(77, TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid).GetVarValue((long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID));
     }
+    #region Private dungeons and the jewel nation (issue 17)
+    [Fact]
+    public void PrivateDungeonWithNoEntryLeftTodayShowsTheMessageAndStartsNoBattle()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 0;
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        Click("g22_1_2_2_1_EnterBtn");
+        // SYS_DUNGEON_COUNT_OVER's text (String 12030).
+        RunUntil(() => ScreenView.Describe().Contains("오늘 입장 횟수를 모두 썼습니다."), 200);
+
+        Assert.Contains("오늘 입장 횟수를 모두 썼습니다.", ScreenView.Describe());
+        Assert.Null(me.Battle);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+    }
+
+    [Fact]
+    public void JewelNationButtonEntersItsSceneAndTheDungeonBarsExitComesBackToTheLobby()
+    {
+        LogIn(Character("Me"));
+
+        Click("g2_3_3_15_JewelNationBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.JEWELNATION && ScreenView.Describe().Contains("[g1_12]"));
+        Assert.Equal(eGameScene.JEWELNATION, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+
+        Click("g1_12_1_1_Exit");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.DoesNotContain("[g1_12]", ScreenView.Describe());
+    }
+    #endregion
 }

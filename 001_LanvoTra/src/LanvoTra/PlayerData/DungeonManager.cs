@@ -24,7 +24,8 @@ namespace LanvoTra.PlayerData
         private Dictionary<long, Dungeon> m_DungeonH = new Dictionary<long, Dungeon>();
 
         public long PlayerTOID { get; set; }
-        public long JewelNationTID { get; }
+        /// <summary>The jewel nation of PCCOMMAND_GC_ENTER_JEWELDUNGEON_VAR1.</summary>
+        public long JewelNationTID { get; set; }
         public bool IsOpenReviveUI { get; set; }
         public bool IsRewardAct { get; set; }
         /// <summary>Set when the entered dungeon has a transformed team.</summary>
