@@ -15,7 +15,7 @@ using Xunit;
 public class DungeonGuildTests : ClientAgainstServer
 {
     public DungeonGuildTests()
-        : base(Settings("CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100"))
+        : base(Settings("CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100", "PDunChoiceMs=1500"))
     {
     }
 
@@ -191,6 +191,27 @@ public class DungeonGuildTests : ClientAgainstServer
         Assert.Contains("오늘 입장 횟수를 모두 썼습니다.", ScreenView.Describe());
         Assert.Null(me.Battle);
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+    }
+
+    [Fact]
+    public void PrivateDungeonRewardIsTakenForThePlayerWhenTheChoiceTimeRunsOut()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
+        LogIn(me);
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        Assert.False(DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect);
+
+        // No click: g22_4's countdown ends and the first slot (1701's drop item 2002) is the player's.
+        RunUntil(() => DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect, 3000);
+        Dungeon dungeon = DungeonManager.Instance.GetDefaultDungeon();
+        Assert.Equal(me.Aid, dungeon.GetDunReturnInfo(0).AID);
+        Assert.Equal(2002, dungeon.GetDunReturnInfo(0).Par1);
+        Assert.Contains("g22_4_2_3_1_3_Name: 철검", ScreenView.Describe());
+        // Out of the dungeon (DungeonManager keeps its dungeons until the lobby).
+        Click("g22_4_3_1_ExitBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
     }
 
     [Fact]
