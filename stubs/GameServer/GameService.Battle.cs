@@ -455,7 +455,7 @@ namespace GameServer
                 });
                 SendNation(session, nationTID);
             }
-            Battle battle = StartBattle(session, left, FightersOfTroop(troopsTID, 900000 + session.Account.Aid), (long)BattleDetailType.BDT_Nation_Battle, troopsTID,
+            Battle battle = StartBattle(session, left, FightersOfTroop(troopsTID, 900000 + session.Account.Aid), RunDetailType(dungeonTID, nationTID), troopsTID,
                 PrivateDungeonRun(session, dungeonTID, nationTID, troopsTID, TroopBattleEnded));
             battle.NationTID = nationTID;
         }

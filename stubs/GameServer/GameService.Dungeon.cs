@@ -7,7 +7,7 @@
 //        character AID, level, last, best, week best, fastest first
 //     -> command PCCOMMANDID_GC_SENDCOMPLETE_PDUN_RANK (opens g22_1)
 //   CMD_C2GPSTART_WAR with a private dungeon's TID (DG_MODE 0; g22_1) fights its nation's troops
-//   (GameService.Battle.cs); its first troop starts the run's clock, the last troop's win
+//   (GameService.Battle.cs; detail type BDT_BFW_Dungeon, the client's run timer g22_6); its first troop starts the run's clock, the last troop's win
 //   (TPOS_NEXT_TROOP 0), PDunEnterMs after the battle's end, is the clear: ClearPrivateDungeon
 //     -> the record, one entry of the day (player var 10049) used
 //     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
@@ -23,6 +23,7 @@
 //     none chosen within PDunChoiceMs (g22_4's countdown): the same for slot 0
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
+// At load: a new day gives PDunDailyEntries again (player var 10049).
 // Settings: PDunEnterMs (default 3000), PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
 using System;
 using System.Collections.Generic;
@@ -42,6 +43,23 @@ namespace GameServer
         void GivePDunEntries(Account account)
         {
             account.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = long.Parse(m_settings.Get("PDunDailyEntries", "3"));
+            account.PDunEntriesDay = DateTime.Today.Ticks;
+        }
+
+        /// <summary>A new day's first load gives the day's entries again.</summary>
+        [OnLoad(30)]
+        void RefillPDunEntries(Session session)
+        {
+            bool refilled = false;
+            m_accounts.Update(() =>
+            {
+                if (session.Account.PDunEntriesDay == DateTime.Today.Ticks)
+                    return;
+                GivePDunEntries(session.Account);
+                refilled = true;
+            });
+            if (refilled)
+                SendPlayerVars(session);
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0)]
@@ -74,6 +92,14 @@ namespace GameServer
             foreach (long value in list)
                 output.WriteVariant64(value);
             return buf.Take(output.Length()).ToArray();
+        }
+
+        /// <summary>A private dungeon's troop battles are BDT_BFW_Dungeon (the client's run timer g22_6), others BDT_Nation_Battle.</summary>
+        private static long RunDetailType(long dungeonTID, long nationTID)
+        {
+            Dictionary<string, string> dungeon = ServerTables.Row("Dungeon", dungeonTID);
+            bool run = dungeon != null && ServerTables.Long(dungeon, "DG_MODE") == (long)DUNGEON_TYPE.PERSONAL && ServerTables.Long(dungeon, "DG_NAT_ID") == nationTID;
+            return (long)(run ? BattleDetailType.BDT_BFW_Dungeon : BattleDetailType.BDT_Nation_Battle);
         }
 
         /// <summary>

@@ -179,6 +179,7 @@ public class DungeonGuildTests : ClientAgainstServer
     {
         Account me = Character("Me");
         me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 0;
+        me.PDunEntriesDay = DateTime.Today.Ticks;
         LogIn(me);
 
         Click("g2_3_3_1_BattleBtn");
@@ -191,6 +192,19 @@ public class DungeonGuildTests : ClientAgainstServer
         Assert.Contains("오늘 입장 횟수를 모두 썼습니다.", ScreenView.Describe());
         Assert.Null(me.Battle);
         Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+    }
+
+    [Fact]
+    public void PrivateDungeonEntriesUsedUpYesterdayAreGivenAgainOnTodaysLoad()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 0;
+        me.PDunEntriesDay = DateTime.Today.AddDays(-1).Ticks;
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(() => ScreenView.Describe().Contains("g24_1_2_1_2_9_1_Label: 3/3"), 300);
+        Assert.Contains("g24_1_2_1_2_9_1_Label: 3/3", ScreenView.Describe());
     }
 
     [Fact]
