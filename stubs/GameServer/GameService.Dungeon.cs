@@ -7,7 +7,7 @@
 //        character AID, level, last, best, week best, fastest first
 //     -> command PCCOMMANDID_GC_SENDCOMPLETE_PDUN_RANK (opens g22_1)
 //   CMD_C2GPSTART_WAR with a private dungeon's TID (DG_MODE 0; g22_1) fights its nation's troops
-//   (GameService.Battle.cs); its first troop starts the run's clock, the last troop's win
+//   (GameService.Battle.cs; detail type BDT_BFW_Dungeon, the client's run timer g22_6); its first troop starts the run's clock, the last troop's win
 //   (TPOS_NEXT_TROOP 0), PDunEnterMs after the battle's end, is the clear: ClearPrivateDungeon
 //     -> the record, one entry of the day (player var 10049) used
 //     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
@@ -20,8 +20,10 @@
 //        DG_RETURN_ITEM_COUNT) into the account: USERINFO, item objects
 //     -> per slot args(type, troop object of its taker, amount or item TID, slot, count) +
 //        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
+//     none chosen within PDunChoiceMs (g22_4's countdown): the same for slot 0
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
+// At load: a new day gives PDunDailyEntries again (player var 10049).
 // Settings: PDunEnterMs (default 3000), PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
 using System;
 using System.Collections.Generic;
@@ -41,6 +43,23 @@ namespace GameServer
         void GivePDunEntries(Account account)
         {
             account.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = long.Parse(m_settings.Get("PDunDailyEntries", "3"));
+            account.PDunEntriesDay = DateTime.Today.Ticks;
+        }
+
+        /// <summary>A new day's first load gives the day's entries again.</summary>
+        [OnLoad(30)]
+        void RefillPDunEntries(Session session)
+        {
+            bool refilled = false;
+            m_accounts.Update(() =>
+            {
+                if (session.Account.PDunEntriesDay == DateTime.Today.Ticks)
+                    return;
+                GivePDunEntries(session.Account);
+                refilled = true;
+            });
+            if (refilled)
+                SendPlayerVars(session);
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0)]
@@ -73,6 +92,14 @@ namespace GameServer
             foreach (long value in list)
                 output.WriteVariant64(value);
             return buf.Take(output.Length()).ToArray();
+        }
+
+        /// <summary>A private dungeon's troop battles are BDT_BFW_Dungeon (the client's run timer g22_6), others BDT_Nation_Battle.</summary>
+        private static long RunDetailType(long dungeonTID, long nationTID)
+        {
+            Dictionary<string, string> dungeon = ServerTables.Row("Dungeon", dungeonTID);
+            bool run = dungeon != null && ServerTables.Long(dungeon, "DG_MODE") == (long)DUNGEON_TYPE.PERSONAL && ServerTables.Long(dungeon, "DG_NAT_ID") == nationTID;
+            return (long)(run ? BattleDetailType.BDT_BFW_Dungeon : BattleDetailType.BDT_Nation_Battle);
         }
 
         /// <summary>
@@ -157,7 +184,14 @@ namespace GameServer
             for (int i = 0; i < formations.Count; i++)
                 SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_ENEMY, account.InDungeonTroopId + 1 + i, 0, formations[i], 0);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, dungeonId, maxHp);
-            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, long.Parse(m_settings.Get("PDunChoiceMs", "10000")), clearMs);
+            long choiceMs = long.Parse(m_settings.Get("PDunChoiceMs", "10000"));
+            session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, choiceMs, clearMs);
+            // g22_4's countdown ends in the automatic choice: the first slot, unless one was taken.
+            Task.Delay((int)choiceMs).ContinueWith(_ =>
+            {
+                if (m_accounts.Read(() => account.InDungeonId == dungeonId && account.PDunChosen < 0))
+                    SelectPDunReturn(session, 0);
+            });
             return true;
         }
 
@@ -190,14 +224,19 @@ namespace GameServer
             }
             List<long[]> choices = new List<long[]>();
             for (int i = 0; i < 5 && drops.Count > 0; i++)
-                choices.Add(drops[(i * 2 + drops.Count / 2) % drops.Count]);
+                choices.Add(drops[(i + drops.Count / 2) % drops.Count]);
             return choices;
         }
 
         [Answers(PacketCommandID.PLAYERDUN_SELECT_RETURN)]
         void PDunSelectReturn(Session session, CInputBuffer request)
         {
-            long slot = request.ReadVarint64();
+            SelectPDunReturn(session, request.ReadVarint64());
+        }
+
+        /// <summary>The reward of the slot and the fixed returns; nothing when already chosen or out of the channel.</summary>
+        private void SelectPDunReturn(Session session, long slot)
+        {
             Account account = session.Account;
             List<long[]> choices = null;
             List<long> newItems = new List<long>();

@@ -15,7 +15,7 @@ using Xunit;
 public class DungeonGuildTests : ClientAgainstServer
 {
     public DungeonGuildTests()
-        : base(Settings("CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100"))
+        : base(Settings("CastleGuilds=101:77", "BattleTurnMs=50", "BattleTurnWaitMs=50", "PDunEnterMs=100", "PDunChoiceMs=1500"))
     {
     }
 
@@ -173,4 +173,74 @@ public class DungeonGuildTests : ClientAgainstServer
         RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid) != null);
         Assert.Equal(77, TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid).GetVarValue((long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID));
     }
+    #region Private dungeons and the jewel nation (issue 17)
+    [Fact]
+    public void PrivateDungeonWithNoEntryLeftTodayShowsTheMessageAndStartsNoBattle()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 0;
+        me.PDunEntriesDay = DateTime.Today.Ticks;
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        Click("g22_1_2_2_1_EnterBtn");
+        // SYS_DUNGEON_COUNT_OVER's text (String 12030).
+        RunUntil(() => ScreenView.Describe().Contains("오늘 입장 횟수를 모두 썼습니다."), 200);
+
+        Assert.Contains("오늘 입장 횟수를 모두 썼습니다.", ScreenView.Describe());
+        Assert.Null(me.Battle);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+    }
+
+    [Fact]
+    public void PrivateDungeonEntriesUsedUpYesterdayAreGivenAgainOnTodaysLoad()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 0;
+        me.PDunEntriesDay = DateTime.Today.AddDays(-1).Ticks;
+        LogIn(me);
+
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(() => ScreenView.Describe().Contains("g24_1_2_1_2_9_1_Label: 3/3"), 300);
+        Assert.Contains("g24_1_2_1_2_9_1_Label: 3/3", ScreenView.Describe());
+    }
+
+    [Fact]
+    public void PrivateDungeonRewardIsTakenForThePlayerWhenTheChoiceTimeRunsOut()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
+        LogIn(me);
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+        Assert.False(DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect);
+
+        // No click: g22_4's countdown ends and the first slot (1701's drop item 2002) is the player's.
+        RunUntil(() => DungeonManager.Instance.GetDefaultDungeon().IsAlreadySelect, 3000);
+        Dungeon dungeon = DungeonManager.Instance.GetDefaultDungeon();
+        Assert.Equal(me.Aid, dungeon.GetDunReturnInfo(0).AID);
+        Assert.Equal(2002, dungeon.GetDunReturnInfo(0).Par1);
+        Assert.Contains("g22_4_2_3_1_3_Name: 철검", ScreenView.Describe());
+        // Out of the dungeon (DungeonManager keeps its dungeons until the lobby).
+        Click("g22_4_3_1_ExitBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+    }
+
+    [Fact]
+    public void JewelNationButtonEntersItsSceneAndTheDungeonBarsExitComesBackToTheLobby()
+    {
+        LogIn(Character("Me"));
+
+        Click("g2_3_3_15_JewelNationBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.JEWELNATION && ScreenView.Describe().Contains("[g1_12]"));
+        Assert.Equal(eGameScene.JEWELNATION, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+
+        Click("g1_12_1_1_Exit");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Equal(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.DoesNotContain("[g1_12]", ScreenView.Describe());
+    }
+    #endregion
 }
