@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using LanvoTra;
 using UnityEngine;
 
 /// <summary>
 /// The formation window's slot state: slot keys 100 to 111 (see eCMD_WINDOW_TYPE) to the commander
-/// placed there, its slot index and its slot object, and the two toggles of a swap.
+/// placed there, its slot index and its slot object, and the two toggles of a swap; and its
+/// controls: the stage it opens on, the start of that stage's battle and its sweep (g10_17).
 /// </summary>
 public partial class CSG10_5
 {
@@ -34,6 +36,74 @@ public partial class CSG10_5
 	// Closed and open positions of the formation mode panel.
 	private Vector3 m_StartPos;
 	private Vector3 m_EndedPos;
+	#endregion
+
+	#region Controls
+	protected override void InitUIManager()
+	{
+		SpecialControlHandler.Add("g10_5_1_1_Title", Onxxx_g10_5_1_1_Title);
+		EventButtonAdder("g10_5_1_0_1_MessageBtn", "OnClickMail");
+		EventButtonAdder("g10_5_4_1_StartBtn", "OnClickStartBtn");
+		EventButtonAdder("g10_5_4_2_SweepBtn", "OnClickSweepBtn");
+	}
+
+	/// <summary>
+	/// Each open takes the stage the player came for: the troop picked in g10_20, on "next" the
+	/// troop after the last battle's (or the first of the one stage that follows it), else the last
+	/// battle's troop; and the current squad of the stages' group 10.
+	/// </summary>
+	private void OnEnable()
+	{
+		CSUtilManager util = TSingleton<CSUtilManager>.Instance;
+		if (util.IsSelectNextTroop)
+		{
+			util.IsSelectNextTroop = false;
+			m_TroopsTID = util.SelectedNextTroopTID;
+		}
+		else if (TSingleton<CSSceneManager>.Instance._SubSceneType == GameSceneSub.GSS_Lobby_Squard_Next_Win)
+		{
+			m_TroopsTID = util.GetOpenNextTroopsTID();
+			List<long> nations = util.GetNextNationList(util.GetRecentNationTID());
+			if (m_TroopsTID <= 0 && nations.Count > 0)
+			{
+				List<long> troops = CSPlayer.Instance.GetPlayerInfo(0L).GetTrooposList(nations[0]);
+				m_TroopsTID = troops != null && troops.Count > 0 ? troops[0] : 0L;
+			}
+		}
+		else
+		{
+			m_TroopsTID = util.GetRecentTroopsTID();
+		}
+		mCurSquad = CSPlayer.Instance.GetPlayerNation().GetCurrentSquadTID(10L);
+		OpenTopHUD();
+	}
+
+	private string Onxxx_g10_5_1_1_Title(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
+	{
+		a_ResultType = ScriptNameType.StringName;
+		return Title;
+	}
+
+	/// <summary>The stage's battle, as g27_1 starts one, once the squad holds a commander.</summary>
+	private void OnClickStartBtn()
+	{
+		long nationTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_NAT", m_TroopsTID);
+		if (m_TroopsTID > 0 && nationTID > 0 && TSingleton<CSUIManagerUtils>.Instance.OnCheckSquadFormationState(10L, m_TroopsTID))
+		{
+			CSBattleObjectMgr.Instance.GoToWarOnScenario(nationTID, m_TroopsTID, 0L);
+		}
+	}
+
+	/// <summary>The sweep of the stage; g10_17 checks that it is cleared.</summary>
+	private void OnClickSweepBtn()
+	{
+		long nationTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_NAT", m_TroopsTID);
+		CSG10_17 g10_17 = TSingleton<UIPrefabManager>.Instance.UIOpen("g10_17") as CSG10_17;
+		if (g10_17 != null)
+		{
+			g10_17.InitUI(nationTID, m_TroopsTID);
+		}
+	}
 	#endregion
 
 	/// <summary>The squad the window edits.</summary>

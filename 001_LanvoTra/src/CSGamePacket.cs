@@ -266,7 +266,7 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		OnItemChanged();
 	}
 
-	// Battle results: the values in PVE_Result_Info's order, as many as the reply carries.
+	// Battle results: the values in PVE_Result_Info's order, as many as the reply carries (the item as its UID).
 	void OnBattleResult(byte[] DataBuf, int dataLength)
 	{
 		CSBattleObjectMgr.PVE_Result_Info info = CSBattleObjectMgr.Instance.m_battleResultInfo;
@@ -376,6 +376,9 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 		BattleEnded_PVE ended = new BattleEnded_PVE();
 		ended.playerExp = info.playerExp;
 		ended.cmdExp = info.cmdExp;
+		// The result's item is the UID of the item given (type 2 of DropItemData).
+		if (info.getItem > 0)
+			ended.dropItemList.Add(new DropItemData { type = 2, uid = info.getItem, tid = CSItemBasicInfo.Instance.GetItemTID(info.getItem), amount = info.getItemCount });
 		if (winner == 1)
 		{
 			long troopsTID = TSingleton<CSUtilManager>.Instance.GetRecentTroopsTID();

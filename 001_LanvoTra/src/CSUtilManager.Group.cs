@@ -147,10 +147,10 @@ public partial class CSUtilManager
         return result;
     }
 
-    /// <summary>The troop of the last battle (battle var 14003).</summary>
+    /// <summary>The troop of the last battle (the player's PLAYER_TROOP_POSID_TID; the battle var 14003 is gone once the battle scene closes).</summary>
     public long GetRecentTroopsTID()
     {
-        return CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 14003);
+        return CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, (long)ePlayerData.PLAYER_TROOP_POSID_TID);
     }
 
     /// <summary>The nation of the last battle's troop.</summary>

@@ -4,12 +4,14 @@
 // CSBattleController, CSG10_17). "->" is the answer.
 //   At load: the stages and daily dungeons of the Nation table as nations of the player
 //     (categorised NATION_PAR1 <nation>, var 305 the day's entries) with their beaten troops
-//     (22021, var 404 1 = cleared, 405 stars); a first squad (22010, squad 31 of group 30) with the
+//     (22021, var 402 troop, 404 1 = cleared, 405 stars) and the stages' troops open to fight (404 0); a first squad (22010, squad 31 of group 30) with the
 //     first three commanders placed, made once.
 //   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint slot, cmd UID (0 = take off), squad TID
 //     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
-//   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs)
-//     no commander placed -> PACKET_COMMAND_MSG_GENERAL (no fight)
+//   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs);
+//     a stage (NAT_TYPE 1) is fought by squad group 10's chosen squad (g10_5), the others by group 30's;
+//     the troop becomes the player's var 10037 (PLAYER_TROOP_POSID_TID, the last battle's troop)
+//     no commander placed -> no fight
 //     -> the fighters' commanders (the enemy's under an owner of their own, nation 2), each with
 //        its force (123) and max force (166); categorised 22402/22403 battle objects (position
 //        14202, commander TID 14203, action points 14207); 22404 battle vars (troop 14003, detail
@@ -22,13 +24,16 @@
 //     the target's force (categorised 123) and PCOMMANDID_GC_UPDATEHP_CMD_VAR2, on death
 //     PCCOMMAND_GC_DELETED_TARGET_VAR3; when a side has fallen the beaten troop (22021 404/405),
 //     PCCOMMAND_GC_BATTLE_END_VAR1 (1 = the player won), PCCOMMAND_GC_BATTLE_RESULT_BIN_VAR8 (detail
-//     type, end type, win type, player exp, commander exp, silver, item, count) and the player's
-//     vars (exp 10024, level, silver) with the rewards (TPOS_EXP, TPOS_SILVER) applied.
+//     type, end type, win type, player exp, commander exp, silver, item UID, count) and the player's
+//     vars (exp 10024, level, silver) with the rewards (TPOS_EXP, TPOS_SILVER) applied; the item is
+//     the first of the troop's drops (TPOS_DROPITEM_1..3, its ItemDrop row), given (22012).
 //   PCCOMMAND_CG_REQ_TOGGLE_ENTRUST_BIN_VAR1: varint 0/1 -> PCCOMMAND_CS_BATTLE_AUTOMODE_BIN1 (1 auto, 0 manual)
 //   PCCOMMAND_CG_REQ_USE_SKILL_PAR2: varint skill, target -> the player's waiting turn goes on
 //     that target (the attack answers above)
-//   PCCOMMAND_CG_REQ_GOTOWAR_USING_ITEM_VAR3: varint nation, troop, count; a cleared troop only
-//     -> PCCOMMAND_GC_USE_ITEMCMD_CHANGE_IDLE_STATUS_VAR1 (count, per run: drops of type/tid/amount/uid)
+//   PCCOMMAND_CG_REQ_GOTOWAR_USING_ITEM_VAR3: varint nation, troop, count; a cleared troop, count
+//     sweep tickets (item 1) and count * TPOS_NEED_ORDER orders, all taken (else no run)
+//     -> the ticket (22012 or PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2), the dropped items (22012)
+//     -> PCCOMMAND_GC_USE_ITEMCMD_CHANGE_IDLE_STATUS_VAR1 (count, per run: drops of type 2/tid/amount/uid)
 //     -> player vars with the rewards -> PCCOMMAND_GC_ACK_GOTOWAR_USING_ITEM_VAR1
 //
 // Other jobs' battles (duels, 1v1 ranking, private dungeons) call StartBattle with two sides
@@ -49,11 +54,13 @@ namespace GameServer
         // Var ids the client reads (DataVarIds, CSPlayer.eParameter, PlayerVarIds).
         private const long VAR_CMD_NATION = 104, VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = (long)COMMAND_ID.COMMAND_ID_CMD_TID, VAR_CMD_UID = (long)COMMAND_ID.COMMAND_ID_CMD_UID;
         private const long VAR_SQUAD_TID = 503, VAR_SQUAD_SELECTED = 504, VAR_SQUAD_POS_FIRST = 505;
-        private const long VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305;
+        private const long VAR_TROOP_TID = 402, VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305;
         private const long VAR_BO_POSITION = 14202, VAR_BO_CMD_TID = 14203, VAR_BO_AP = 14207;
         private const long VAR_BATTLE_TROOP = 14003, VAR_BATTLE_DETAIL_TYPE = 14007;
         private const long VAR_PLAYER_EXP = 10024, VAR_AUTO_BATTLE = 10124;
-        private const long MAIN_SQUAD_GID = 30;
+        private const long MAIN_SQUAD_GID = 30, STAGE_SQUAD_GID = 10;
+        // The sweep ticket (CSReadOnly.DEF_ITEM_TID_SWEEP).
+        private const long SWEEP_ITEM_TID = 1;
         // The enemy's commanders belong to an owner of their own, in the client's "other nation" (GlobalVar.CONST_OTHERNATIONID).
         private const long ENEMY_NATION = 2;
 
@@ -93,10 +100,16 @@ namespace GameServer
         /// <summary>The player's selected squad of the main group (CSG27_1 squad 30), commanders on their positions 1..12.</summary>
         public List<Fighter> FightersOfSquad(Account account, bool left = true)
         {
+            return FightersOfSquadGroup(account, MAIN_SQUAD_GID, left);
+        }
+
+        /// <summary>The chosen squad of a squad group (10 the stages' of g10_5, 30 the daily dungeon's).</summary>
+        private List<Fighter> FightersOfSquadGroup(Account account, long groupID, bool left)
+        {
             return m_accounts.Read(() =>
             {
                 List<Fighter> list = new List<Fighter>();
-                SortedDictionary<long, long> squad = SelectedSquad(account);
+                SortedDictionary<long, long> squad = SelectedSquad(account, groupID);
                 if (squad == null)
                     return list;
                 for (long i = 0; i < 12; ++i)
@@ -135,12 +148,12 @@ namespace GameServer
             return FightersOfSquad(other, false);
         }
 
-        private static SortedDictionary<long, long> SelectedSquad(Account account)
+        private static SortedDictionary<long, long> SelectedSquad(Account account, long groupID)
         {
             foreach (KeyValuePair<long, SortedDictionary<long, long>> squad in account.Objects((long)NationVar.FORMTAION_AID))
             {
                 long selected;
-                if (squad.Key > MAIN_SQUAD_GID && squad.Key <= MAIN_SQUAD_GID + 3 && squad.Value.TryGetValue(VAR_SQUAD_SELECTED, out selected) && selected == 1)
+                if (squad.Key > groupID && squad.Key <= groupID + 3 && squad.Value.TryGetValue(VAR_SQUAD_SELECTED, out selected) && selected == 1)
                     return squad.Value;
             }
             return null;
@@ -369,6 +382,42 @@ namespace GameServer
             }
             foreach (KeyValuePair<long, long> troop in m_accounts.Read(() => account.ClearedTroops.ToList()))
                 SendClearedTroop(session, troop.Key, troop.Value);
+            foreach (long troop in OpenStageTroops(account))
+                SendOpenTroop(session, troop);
+        }
+
+        /// <summary>
+        /// The stages' troops (of NAT_TYPE 1 nations) the player may fight but hasn't beaten: the
+        /// first troop of a stage that needs none before it (NAT_REQ_SPAWN 0) or whose needed stage's
+        /// troops are all beaten, and the troop after a beaten one (TPOS_NEXT_TROOP).
+        /// </summary>
+        private List<long> OpenStageTroops(Account account)
+        {
+            HashSet<long> cleared = m_accounts.Read(() => new HashSet<long>(account.ClearedTroops.Keys));
+            List<Dictionary<string, string>> troops = ServerTables.Rows("TroopsPosition").Where(t =>
+                ServerTables.Long(ServerTables.Row("Nation", ServerTables.Long(t, "TPOS_NAT")), "NAT_TYPE") == 1).ToList();
+            HashSet<long> nexts = new HashSet<long>(troops.Select(t => ServerTables.Long(t, "TPOS_NEXT_TROOP")));
+            List<long> open = new List<long>();
+            foreach (Dictionary<string, string> troop in troops)
+            {
+                long tid = ServerTables.Long(troop, "TPOS_TID");
+                if (cleared.Contains(tid))
+                    continue;
+                bool afterBeaten = troops.Any(t => ServerTables.Long(t, "TPOS_NEXT_TROOP") == tid && cleared.Contains(ServerTables.Long(t, "TPOS_TID")));
+                long required = ServerTables.Long(ServerTables.Row("Nation", ServerTables.Long(troop, "TPOS_NAT")), "NAT_REQ_SPAWN");
+                bool firstOpen = !nexts.Contains(tid) && (required == 0
+                    || troops.Where(t => ServerTables.Long(t, "TPOS_NAT") == required).All(t => cleared.Contains(ServerTables.Long(t, "TPOS_TID"))));
+                if (afterBeaten || firstOpen)
+                    open.Add(tid);
+            }
+            return open;
+        }
+
+        private void SendOpenTroop(Session session, long troopTID)
+        {
+            long nationTID = ServerTables.Long(ServerTables.Row("TroopsPosition", troopTID), "TPOS_NAT");
+            session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = nationTID },
+                new VarDataPair { Var = (long)NationVar.TROOPSPOS_AID, Value = troopTID }, new SortedDictionary<long, long> { { VAR_TROOP_TID, troopTID }, { VAR_TROOP_CLEAR, 0 }, { VAR_TROOP_STARS, 0 } });
         }
 
         private void SendNation(Session session, long nationTID)
@@ -387,7 +436,7 @@ namespace GameServer
         {
             long nationTID = ServerTables.Long(ServerTables.Row("TroopsPosition", troopTID), "TPOS_NAT");
             session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = nationTID },
-                new VarDataPair { Var = (long)NationVar.TROOPSPOS_AID, Value = troopTID }, new SortedDictionary<long, long> { { VAR_TROOP_CLEAR, 1 }, { VAR_TROOP_STARS, stars } });
+                new VarDataPair { Var = (long)NationVar.TROOPSPOS_AID, Value = troopTID }, new SortedDictionary<long, long> { { VAR_TROOP_TID, troopTID }, { VAR_TROOP_CLEAR, 1 }, { VAR_TROOP_STARS, stars } });
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3)]
@@ -432,13 +481,18 @@ namespace GameServer
                 Console.WriteLine("game: no troop " + troopsTID + " in nation " + nationTID);
                 return;
             }
-            List<Fighter> left = FightersOfSquad(session.Account);
+            long nationType = ServerTables.Long(ServerTables.Row("Nation", nationTID), "NAT_TYPE");
+            // The stages are fought by g10_5's squad group, the others by g27_1's.
+            List<Fighter> left = FightersOfSquadGroup(session.Account, nationType == 1 ? STAGE_SQUAD_GID : MAIN_SQUAD_GID, true);
             if (left.Count == 0)
             {
                 Console.WriteLine("game: " + session.Account.CharacterName + " has no commander placed");
                 return;
             }
-            bool daily = ServerTables.Long(ServerTables.Row("Nation", nationTID), "NAT_TYPE") == 4;
+            // The troop fought now, the player's PLAYER_TROOP_POSID_TID.
+            m_accounts.Update(() => session.Account.PlayerVars[(long)ePlayerData.PLAYER_TROOP_POSID_TID] = troopsTID);
+            SendPlayerVars(session);
+            bool daily = nationType == 4;
             if (daily)
             {
                 m_accounts.Update(() =>
@@ -466,18 +520,100 @@ namespace GameServer
             Dictionary<string, string> troop = ServerTables.Row("TroopsPosition", battle.TroopsTID);
             long exp = won ? ServerTables.Long(troop, "TPOS_EXP") : 0;
             long silver = won ? ServerTables.Long(troop, "TPOS_SILVER") : 0;
+            // The result carries one item (its UID and count): the first of the troop's drops.
+            long itemUID = 0, itemCount = 0;
             if (won)
             {
                 long stars = Math.Max(1, 3 - battle.Fighters.Count(f => f.Left && f.Hp == 0));
                 m_accounts.Update(() => session.Account.ClearedTroops[battle.TroopsTID] = Math.Max(stars, session.Account.ClearedTroops.TryGetValue(battle.TroopsTID, out long had) ? had : 0));
                 SendClearedTroop(session, battle.TroopsTID, stars);
+                foreach (long open in OpenStageTroops(session.Account))
+                    SendOpenTroop(session, open);
+                KeyValuePair<long, long> drop = RollDrops(battle.TroopsTID).FirstOrDefault();
+                if (drop.Key > 0)
+                {
+                    itemUID = GiveItem(session, drop.Key, drop.Value).First();
+                    itemCount = drop.Value;
+                }
             }
             GiveRewards(session, exp, silver);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_BATTLE_RESULT_BIN_VAR8, o =>
             {
-                foreach (long v in new long[] { battle.DetailType, 0, won ? 1 : 0, exp, exp, silver, 0, 0 })
+                foreach (long v in new long[] { battle.DetailType, 0, won ? 1 : 0, exp, exp, silver, itemUID, itemCount })
                     o.WriteVariant64(v);
             });
+        }
+
+        private static readonly Random s_dropRandom = new Random();
+
+        private static bool Rolls(long percent)
+        {
+            lock (s_dropRandom)
+                return percent > 0 && s_dropRandom.Next(100) < percent;
+        }
+
+        // One column of a name pattern picked by its rate (index 0 for "<name>1"); -1 when all rates are 0.
+        private static int PickByRate(Dictionary<string, string> row, string[] columns)
+        {
+            long total = columns.Sum(c => Math.Max(0, ServerTables.Long(row, c)));
+            if (total <= 0)
+                return -1;
+            long roll;
+            lock (s_dropRandom)
+                roll = s_dropRandom.NextInt64(total);
+            for (int i = 0; i < columns.Length; ++i)
+            {
+                roll -= Math.Max(0, ServerTables.Long(row, columns[i]));
+                if (roll < 0)
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// A won troop's drops (item TID, count), as g10_5 lists them (CSG10_5.GetDropItemList): the
+        /// troop's own TPOS_DROPITEM_1..3 (TPOS_DROPITEM_PRO_n percent, TPOS_DROPITEM_COUNT_n), then its
+        /// ItemDrop row (TPOS_DROPITEM): a piece of gear at ITEM_DROP_EQUIPMENT_RATE percent, its slot,
+        /// grade and rarity picked by their rates (an Item row of that ITEM_TYPE, ITEM_GRADE and
+        /// ITEM_RARITY), and the consumables and ingredients at their rates.
+        /// </summary>
+        private static List<KeyValuePair<long, long>> RollDrops(long troopsTID)
+        {
+            Dictionary<string, string> troop = ServerTables.Row("TroopsPosition", troopsTID);
+            List<KeyValuePair<long, long>> drops = new List<KeyValuePair<long, long>>();
+            for (int i = 1; i <= 3; ++i)
+            {
+                long tid = ServerTables.Long(troop, "TPOS_DROPITEM_" + i);
+                if (tid > 0 && Rolls(ServerTables.Long(troop, "TPOS_DROPITEM_PRO_" + i)))
+                    drops.Add(new KeyValuePair<long, long>(tid, Math.Max(1, ServerTables.Long(troop, "TPOS_DROPITEM_COUNT_" + i))));
+            }
+            Dictionary<string, string> row = ServerTables.Row("ItemDrop", ServerTables.Long(troop, "TPOS_DROPITEM"));
+            if (row == null)
+                return drops;
+            if (Rolls(ServerTables.Long(row, "ITEM_DROP_EQUIPMENT_RATE")))
+            {
+                // The slots in ItemType's order (weapon 1, shield 2, animal 3, cloak 4, accessory 5, helmet 6); the Item table's type is ten times that.
+                int slot = PickByRate(row, new[] { "WEAPON", "ARMOR", "SHOES", "CLOAK", "ACCESS", "HELMET" }.Select(c => "ITEM_DROP_" + c + "_RATE").ToArray());
+                int grade = PickByRate(row, Enumerable.Range(1, 6).Select(g => "ITEM_DROP_GRADE_" + g).ToArray());
+                int rarity = PickByRate(row, new[] { "NORMAL", "HIGH", "RARE", "HEROIC", "LEGEND" }.Select(r => "ITEM_DROP_RARITY_" + r).ToArray());
+                Dictionary<string, string> item = ServerTables.Rows("Item").FirstOrDefault(r => ServerTables.Long(r, "ITEM_TYPE") == (slot + 1) * 10
+                    && ServerTables.Long(r, "ITEM_GRADE") == grade + 1 && ServerTables.Long(r, "ITEM_RARITY") == rarity + 1);
+                if (slot >= 0 && item != null)
+                    drops.Add(new KeyValuePair<long, long>(ServerTables.Long(item, "ITEM_TID"), 1));
+            }
+            for (int i = 1; i <= 3; ++i)
+            {
+                long tid = ServerTables.Long(row, "ITEM_DROP_CONSUMABLE_" + i);
+                if (tid > 0 && Rolls(ServerTables.Long(row, "ITEM_DROP_CONSUMABLE_RATE_" + i)))
+                    drops.Add(new KeyValuePair<long, long>(tid, Math.Max(1, ServerTables.Long(row, "ITEM_DROP_CONSUMABLE_COUNT_" + i))));
+            }
+            for (int i = 1; i <= 7; ++i)
+            {
+                long tid = ServerTables.Long(row, "ITEM_DROP_INGREDIENT_" + i);
+                if (tid > 0 && Rolls(ServerTables.Long(row, "ITEM_DROP_INGREDIENT_RATE_" + i)))
+                    drops.Add(new KeyValuePair<long, long>(tid, Math.Max(1, ServerTables.Long(row, "ITEM_DROP_INGREDIENT_COUNT_MAX_" + i))));
+            }
+            return drops;
         }
 
         /// <summary>Adds exp (levels up by PExp's PEXP_REQ) and silver to the player, and sends the player's vars again.</summary>
@@ -501,25 +637,57 @@ namespace GameServer
             SendPlayerVars(session);
         }
 
+        /// <summary>
+        /// The sweep (g10_17): count runs of a beaten troop, each taking a sweep ticket and the
+        /// troop's TPOS_NEED_ORDER orders, as CSG10_17.OnClickSweepBtn checks; each run pays the
+        /// troop's exp and silver and rolls its drops. A troop not beaten, too few tickets or orders:
+        /// no run.
+        /// </summary>
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_GOTOWAR_USING_ITEM_VAR3)]
         void Sweep(Session session, CInputBuffer request)
         {
             request.ReadVarint64();
             long troopsTID = request.ReadVarint64();
             long count = Math.Max(0, Math.Min(10, request.ReadVarint64()));
-            bool cleared = m_accounts.Read(() => session.Account.ClearedTroops.ContainsKey(troopsTID));
-            if (!cleared)
-                count = 0;
             Dictionary<string, string> troop = ServerTables.Row("TroopsPosition", troopsTID);
             long exp = ServerTables.Long(troop, "TPOS_EXP"), silver = ServerTables.Long(troop, "TPOS_SILVER");
+            long orders = ServerTables.Long(troop, "TPOS_NEED_ORDER") * count;
+            Account account = session.Account;
+            KeyValuePair<long, SortedDictionary<long, long>> ticket = default;
+            bool deleted = false;
+            m_accounts.Update(() =>
+            {
+                ticket = account.Objects((long)NationVar.ITEM_AID).FirstOrDefault(i => i.Value[(long)ItemEnum.ItemComponent_TID] == SWEEP_ITEM_TID);
+                long have = ticket.Value == null ? 0 : ticket.Value[ITEM_AMOUNT_VAR];
+                long order = account.PlayerVars.TryGetValue(VAR_NAME.VARNAME_curOrder, out long o) ? o : 0;
+                if (!account.ClearedTroops.ContainsKey(troopsTID) || have < count || order < orders)
+                {
+                    count = 0;
+                    return;
+                }
+                account.PlayerVars[VAR_NAME.VARNAME_curOrder] = order - orders;
+                ticket.Value[ITEM_AMOUNT_VAR] = have - count;
+                if (have == count)
+                {
+                    account.Objects((long)NationVar.ITEM_AID).Remove(ticket.Key);
+                    deleted = true;
+                }
+            });
+            if (count > 0 && deleted)
+                session.SendSerial(PacketCommandID.PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2, o => o.WriteVariant64(ticket.Key));
+            else if (count > 0)
+                session.SendNationObject((long)NationVar.ITEM_AID, ticket.Key, new SortedDictionary<long, long>(ticket.Value));
+            // Each run's drops as SweepResult reads them: type 2 (item), TID, amount, UID.
+            List<List<long[]>> runs = new List<List<long[]>>();
+            for (long run = 0; run < count; ++run)
+                runs.Add(RollDrops(troopsTID).Select(d => new long[] { 2, d.Key, d.Value, GiveItem(session, d.Key, d.Value).First() }).ToList());
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_USE_ITEMCMD_CHANGE_IDLE_STATUS_VAR1, o =>
             {
                 o.WriteVariant64(count);
-                for (long run = 0; run < count; ++run)
+                foreach (List<long[]> drops in runs)
                 {
-                    // One drop per run: the silver (money type 2 of DropItemData).
-                    o.WriteVariant64(1);
-                    foreach (long v in new long[] { 2, 0, silver, 0 })
+                    o.WriteVariant64(drops.Count);
+                    foreach (long v in drops.SelectMany(d => d))
                         o.WriteVariant64(v);
                 }
             });

@@ -42,6 +42,7 @@ public class StageBattleTests : ClientAgainstServer
     [Fact]
     public void DailyDungeonStartMakesTheBattleOfTheSquadAgainstTheTroop()
     {
+        int weapons = m_accounts.Read(() => m_account.Objects(22012).Values.Count(i => i[3] == 2001));
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         RunUntil(s => s.Contains("[g2_1]"));
         TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
@@ -70,6 +71,87 @@ public class StageBattleTests : ClientAgainstServer
         // Both troops of the day beaten in one run (TPOS_SILVER 300 and 500).
         Assert.Equal(800, m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]));
         Assert.Equal(m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_silver]), CSPlayer.Instance.GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_silver));
+        // The items of the two troops' results: the first troop's two sweep tickets (TPOS_DROPITEM_1),
+        // the last one's gear of ItemDrop row 1 (a grade 1 weapon), shown in g6_2.
+        Assert.Contains("sprite g6_2_2_3_1_1_Icon: Item_2001", screen);
+        Assert.Equal(2, CSItemBasicInfo.Instance.GetItemAmountTID(1));
+        Assert.Equal(weapons + 1, m_accounts.Read(() => m_account.Objects(22012).Values.Count(i => i[3] == 2001)));
+    }
+
+    private void EnterLobby()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+    }
+
+    [Fact]
+    public void TheStagePickedInG10_20IsFoughtFromG10_5WhoseSweepWaitsForItsClear()
+    {
+        // Stage 101 beaten: stages 102 and 103 follow it. The stages' squad (group 10, g10_5's) holds the two commanders.
+        m_accounts.Update(() =>
+        {
+            m_account.ClearedTroops[1011] = 3;
+            m_account.ClearedTroops[1012] = 3;
+            var squad = new SortedDictionary<long, long> { { 503, 11 }, { 504, 1 } };
+            for (long position = 505; position <= 516; position++)
+                squad[position] = 0;
+            squad[509] = 100001;
+            squad[510] = 100002;
+            m_account.Objects(22010)[11] = squad;
+        });
+        EnterLobby();
+        // g6_2's "next" after 101's last troop opens the list of the stages that follow.
+        ((CSG10_20)TSingleton<UIPrefabManager>.Instance.UIOpen("g10_20", true, false)).InitUI(101, 1);
+        RunUntil(s => s.Contains("[g10_20]"), 20);
+        Click("g10_20_2_2_0_6_Btn");
+        RunUntil(s => s.Contains("label g10_5_1_1_Title: 적의 선봉대"), 400);
+
+        // Stage 102's first troop isn't beaten yet: g10_17 refuses its sweep.
+        Click("g10_5_4_2_SweepBtn");
+        RunUntil(s => s.Contains("[g10_17]"), 20);
+        Click("g10_17_1_3_2_Sweep1Btn");
+        Assert.Contains("클리어한 스테이지만 소탕할 수 있습니다.", RunUntil(s => s.Contains("클리어한 스테이지만"), 20));
+        Click("g10_17_0_2_ExitBtn");
+
+        Click("g10_5_4_1_StartBtn");
+        GameService.Battle battle = null;
+        RunUntil(s => (battle = m_account.Battle) != null, 400);
+        Assert.Equal(1021, battle.TroopsTID);
+        string screen = RunUntil(s => s.Contains("[g6_2]"), 3000);
+        Assert.Contains("sprite g6_2_2_3_1_1_Icon: Item_1", screen);
+        Assert.True(CSPlayer.Instance.GetPlayerInfo().IsClearTroopsPos(102, 1021));
+        // The next troop of the stage is open to fight.
+        Assert.NotNull(CSPlayer.Instance.GetPlayerInfo().GetTroopsPos(102, 1022));
+    }
+
+    [Fact]
+    public void SweepingABeatenTroopTakesATicketAndOrdersAndGivesItsRewardsAndDrops()
+    {
+        m_accounts.Update(() =>
+        {
+            m_account.ClearedTroops[1011] = 3;
+            m_account.ClearedTroops[1012] = 3;
+            m_account.PlayerVars[(long)ePlayerData.PLAYER_TROOP_POSID_TID] = 1012;
+            m_server.Game.GiveItem(m_account, 1, 1);
+        });
+        EnterLobby();
+        long orders = CSPlayer.Instance.GetMyOrder();
+        long silver = CSPlayer.Instance.GetMySilver();
+        // g6_2's replay: the lobby with the formation of the troop just fought.
+        TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.LOBBY, GameSceneSub.GSS_Lobby_Squard_Curr_Win);
+        RunUntil(s => s.Contains("label g10_5_1_1_Title: 적의 본대"), 400);
+        Click("g10_5_4_2_SweepBtn");
+        RunUntil(s => s.Contains("[g10_17]"), 20);
+
+        Click("g10_17_1_3_2_Sweep1Btn");
+        string screen = RunUntil(s => s.Contains("g10_17_1_1_0_0_0_1_0_Num: 1"), 400);
+
+        // One run of troop 1012: its two tickets and a weapon, its silver (150), one order taken.
+        Assert.Contains("sprite g10_17_1_1_0_0_0_2_0_0_1_Icon: Item_1", screen);
+        Assert.Contains("sprite g10_17_1_1_0_0_0_2_0_0_1_Icon: Item_2001", screen);
+        Assert.Equal(2, CSItemBasicInfo.Instance.GetItemAmountTID(1));
+        Assert.Equal(silver + 150, CSPlayer.Instance.GetMySilver());
+        Assert.Equal(orders - 1, CSPlayer.Instance.GetMyOrder());
     }
 
     [Fact]
