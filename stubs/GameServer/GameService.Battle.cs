@@ -25,7 +25,8 @@
 //     PCCOMMAND_GC_DELETED_TARGET_VAR3; when a side has fallen the beaten troop (22021 404/405),
 //     PCCOMMAND_GC_BATTLE_END_VAR1 (1 = the player won), PCCOMMAND_GC_BATTLE_RESULT_BIN_VAR8 (detail
 //     type, end type, win type, player exp, commander exp, silver, item UID, count) and the player's
-//     vars (exp 10024, level, silver) with the rewards (TPOS_EXP, TPOS_SILVER) applied; the item is
+//     vars (exp 10024, level, silver) with the rewards (TPOS_EXP, TPOS_SILVER) applied, the same exp
+//     to the player's fighting commanders (22004 CMDEXP/level by the Exp table); the item is
 //     the first of the troop's drops (TPOS_DROPITEM_1..3, its ItemDrop row), given (22012).
 //   PCCOMMAND_CG_REQ_TOGGLE_ENTRUST_BIN_VAR1: varint 0/1 -> PCCOMMAND_CS_BATTLE_AUTOMODE_BIN1 (1 auto, 0 manual)
 //   PCCOMMAND_CG_REQ_USE_SKILL_PAR2: varint skill, target -> the player's waiting turn goes on
@@ -34,7 +35,7 @@
 //     sweep tickets (item 1) and count * TPOS_NEED_ORDER orders, all taken (else no run)
 //     -> the ticket (22012 or PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2), the dropped items (22012)
 //     -> PCCOMMAND_GC_USE_ITEMCMD_CHANGE_IDLE_STATUS_VAR1 (count, per run: drops of type 2/tid/amount/uid)
-//     -> player vars with the rewards -> PCCOMMAND_GC_ACK_GOTOWAR_USING_ITEM_VAR1
+//     -> player vars with the rewards, the squad's commanders with the exp -> PCCOMMAND_GC_ACK_GOTOWAR_USING_ITEM_VAR1
 //
 // Other jobs' battles (duels, 1v1 ranking, private dungeons) call StartBattle with two sides
 // (FightersOfSquad / FightersOfTroop / FightersOfOther) and an end action; see StartBattle.
@@ -539,11 +540,41 @@ namespace GameServer
                 }
             }
             GiveRewards(session, exp, silver);
+            GiveCommanderExp(session, battle.Fighters.Where(f => f.Left && f.OwnerAid == session.Account.Aid).Select(f => f.Id), exp);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_BATTLE_RESULT_BIN_VAR8, o =>
             {
                 foreach (long v in new long[] { battle.DetailType, 0, won ? 1 : 0, exp, exp, silver, itemUID, itemCount })
                     o.WriteVariant64(v);
             });
+        }
+
+        /// <summary>Adds exp to the commanders (CMDEXP), levelling them up by the Exp table of their grade, and sends them.</summary>
+        private void GiveCommanderExp(Session session, IEnumerable<long> uids, long exp)
+        {
+            List<KeyValuePair<long, SortedDictionary<long, long>>> sent = new List<KeyValuePair<long, SortedDictionary<long, long>>>();
+            m_accounts.Update(() =>
+            {
+                foreach (long uid in uids)
+                {
+                    if (exp <= 0 || !session.Account.Objects((long)NationVar.COMMANDER_AID).TryGetValue(uid, out SortedDictionary<long, long> cmd))
+                        continue;
+                    long grade = cmd.TryGetValue((long)ENUMLIST.CMD_EVOLUTION, out long g) ? g : 1;
+                    long level = cmd.TryGetValue((long)ENUMLIST.Lv, out long l) ? l : 1;
+                    long have = (cmd.TryGetValue((long)ENUMLIST.CMDEXP, out long e) ? e : 0) + exp;
+                    long need;
+                    while ((need = ExpToNextLevel(grade, level)) > 0 && have >= need && ServerTables.Row("Exp", level + 1) != null)
+                    {
+                        have -= need;
+                        level++;
+                    }
+                    cmd[(long)ENUMLIST.Lv] = level;
+                    cmd[(long)ENUMLIST.CMDEXP] = have;
+                    cmd[(long)ENUMLIST.CMDREQ_EXP] = ExpToNextLevel(grade, level);
+                    sent.Add(new KeyValuePair<long, SortedDictionary<long, long>>(uid, new SortedDictionary<long, long>(cmd)));
+                }
+            });
+            foreach (KeyValuePair<long, SortedDictionary<long, long>> cmd in sent)
+                session.SendNationObject((long)NationVar.COMMANDER_AID, cmd.Key, cmd.Value);
         }
 
         private static readonly Random s_dropRandom = new Random();
@@ -694,6 +725,9 @@ namespace GameServer
                 }
             });
             GiveRewards(session, exp * count, silver * count);
+            // The squad the troop is fought by (as the battle would) gets the commanders' exp.
+            long group = ServerTables.Long(ServerTables.Row("Nation", ServerTables.Long(troop, "TPOS_NAT")), "NAT_TYPE") == 1 ? STAGE_SQUAD_GID : MAIN_SQUAD_GID;
+            GiveCommanderExp(session, FightersOfSquadGroup(account, group, true).Select(f => f.Id), exp * count);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_GOTOWAR_USING_ITEM_VAR1, o => o.WriteVariant64(count));
         }
         #endregion

@@ -76,6 +76,8 @@ public class StageBattleTests : ClientAgainstServer
         Assert.Contains("sprite g6_2_2_3_1_1_Icon: Item_2001", screen);
         Assert.Equal(2, CSItemBasicInfo.Instance.GetItemAmountTID(1));
         Assert.Equal(weapons + 1, m_accounts.Read(() => m_account.Objects(22012).Values.Count(i => i[3] == 2001)));
+        // Both troops' exp (25 and 35) to each fighting commander too.
+        Assert.Equal(60, CSPlayer.Instance.GetCommander(100001).GetVarValue((long)LanvoTra.ENUMLIST.CMDEXP));
     }
 
     private void EnterLobby()
