@@ -154,6 +154,12 @@ public class StageBattleTests : ClientAgainstServer
         Assert.Equal(2, CSItemBasicInfo.Instance.GetItemAmountTID(1));
         Assert.Equal(silver + 150, CSPlayer.Instance.GetMySilver());
         Assert.Equal(orders - 1, CSPlayer.Instance.GetMyOrder());
+
+        // A sweep g10_17 wouldn't send (troop 1021 not beaten) runs nothing and takes nothing.
+        TSingleton<CSGamePacket>.Instance.OnReq_PCCOMMAND_CG_REQ_GOTOWAR_USING_ITEM_VAR3(102, 1021, 1);
+        RunUntil(s => false, 40);
+        Assert.Equal(2, m_accounts.Read(() => m_account.Objects(22012).Values.Single(i => i[3] == 1)[11]));
+        Assert.Equal(orders - 1, m_accounts.Read(() => m_account.PlayerVars[LanvoTra.VAR_NAME.VARNAME_curOrder]));
     }
 
     [Fact]
