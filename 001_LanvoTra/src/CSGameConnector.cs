@@ -1467,6 +1467,11 @@ public class CSGameConnector : CSConnector2
 	//GM 계정 전용 관리 기능 명령
 	public void RequestGMUserAction(string TargetName, long Option)
 	{
+		byte[] buf = new byte[VarParser.PACKETSIZE_1024];
+		COutputBuffer cbuf = new COutputBuffer(buf);
+		cbuf.WriteUnicodeString(TargetName);
+		cbuf.WriteVariant64(Option);
+		Instance.SendSerialPacket((int)PacketCommandID.PCCOMMAND_CG_REQ_GM_USER_ACTION_BIN_VAR2, cbuf.Length(), buf);
 	}
 
     public void RequestRecommand(string name)

@@ -14,6 +14,7 @@
 //   PCCOMMAND_CG_REQ_CHATLINK_USER_PAR1: varint AID -> that character's name, vars, commanders and
 //     items (as GameService.Duel.cs sends them), then PCCOMMAND_GC_CHATLINK_INFO_USER_VAR1: varint
 //     AID (s1_3, which shows that character's leader commander)
+//   A character chat-banned by a GM (GameService.Gm.cs) has neither its lines nor its whispers delivered.
 using System.Linq;
 using DralaTec;
 using LanvoTra;
@@ -51,6 +52,8 @@ namespace GameServer
             long channel = request.ReadVarint64();
             string text = request.ReadUnicodeString();
             Account me = session.Account;
+            if (!MayChat(me))
+                return;
             bool guild = me.GuildId > 0 && channel == me.GuildId;
             foreach (Session to in AllOnline().Where(s => !guild || s.Account.GuildId == me.GuildId))
                 SendChatLine(to, me.Aid, channel, text, me.CharacterName);
@@ -63,6 +66,8 @@ namespace GameServer
             string text = request.ReadUnicodeString();
             Account me = session.Account;
             Account target = m_accounts.FindCharacter(-1, name);
+            if (!MayChat(me))
+                target = null;
             Session online = target == null ? null : Online(target.Aid);
             if (online == null)
                 return;

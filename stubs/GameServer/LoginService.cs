@@ -77,6 +77,13 @@ namespace GameServer
                 connection.SendSerial(PacketCommandID.PCOMMANDID_LC_REQUEST_LOGIN_DENY, null);
                 return;
             }
+            if (account.Kicked)
+            {
+                // Kicked off by a GM (GameService.Gm.cs) until let back.
+                Console.WriteLine("login: blocked " + id);
+                connection.SendSerial(PacketCommandID.PCOMMANDID_LC_BLOCKING_LOGIN, null);
+                return;
+            }
             Console.WriteLine("login: " + id);
 
             // The ticket CSGameConnector.RequestLoginToGameServer sends to the game server.

@@ -150,6 +150,12 @@ namespace GameServer
             m_client.Dispose();
         }
 
+        /// <summary>Ends the connection from another thread: its Receive then returns null.</summary>
+        public void Shutdown()
+        {
+            m_client.Client.Shutdown(SocketShutdown.Both);
+        }
+
         // Another character's session may push to this socket too.
         private void Write(byte[] buf, int length)
         {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DralaTec;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -74,5 +75,79 @@ public class ChatServerTests : ClientAgainstServer
         screen = RunUntil(s => s.Contains("g25_1_1_0_0_Name: " + CSCMDBasicInfo.Instance.GetCMDName(bobsCommander)));
         Assert.Contains("label g25_1_0_1_Name: Bob", screen);
         Assert.Contains("g25_1_1_0_0_Name: " + CSCMDBasicInfo.Instance.GetCMDName(bobsCommander), screen);
+    }
+
+    /// <summary>A GM's character with a commander, whose login the client's prefs hold.</summary>
+    private Account Gm()
+    {
+        Account gm = m_accounts.Register("gm");
+        m_accounts.MakeCharacter(gm, "Boss", false);
+        m_accounts.Update(() => gm.Gm = true);
+        new GameService(m_accounts, LocalServer.SERVER_ID).GiveCommander(gm, 1001);
+        PlayerPrefsInfo.Instance.SetGuestId(gm.Id);
+        PlayerPrefsInfo.Instance.SetGuestPw(gm.Password);
+        PlayerPrefsInfo.Instance.SetUserLoginType(UserLoginType.GUEST);
+        return gm;
+    }
+
+    private static void Say(string line)
+    {
+        GameObject.Find("s1_1_2_2_Group").GetComponent<UIInput>().value = line;
+        Click("s1_1_2_4_SendBtn");
+    }
+
+    [Fact]
+    public void GmChatBanStopsThatCharactersLinesUntilLifted()
+    {
+        Account gm = Gm();
+        using RawPlayer lord = new RawPlayer(m_accounts, m_server, "Lord2");
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("Hello there"));
+        Click("s1_7_0_Center");
+        RunUntil(s => s.Contains("[s1_1]"));
+
+        Say("/banchat Lord2");
+        RunUntil(s => s.Contains("Lord2: chat banned"));
+        lord.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("muted line"); });
+        // A non-GM's GM request is refused.
+        lord.Send(PacketCommandID.PCCOMMAND_CG_REQ_GM_USER_ACTION_BIN_VAR2, o => { o.WriteUnicodeString("Boss"); o.WriteVariant64(PB.GMActionType.BanChat); });
+        lord.Send(PacketCommandID.PCCOMMAND_CG_REQ_CHATLINK_USER_PAR1, lord.Account.Aid);
+        lord.WaitFor(PacketCommandID.PCCOMMAND_GC_CHATLINK_INFO_USER_VAR1);
+        Assert.False(gm.PlayerVars.ContainsKey(PlayerDataControlRevision.BANCHAT));
+
+        Say("/unbanchat Lord2");
+        RunUntil(s => s.Contains("Lord2: chat allowed"));
+        lord.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("heard line"); });
+        string chat = RunUntil(s => s.Contains("heard line"));
+        Assert.Contains("heard line", chat);
+        Assert.DoesNotContain("muted line", chat);
+    }
+
+    [Fact]
+    public void GmMenusWinEndsTheBattleWonWhileBothSidesStand()
+    {
+        Account gm = Gm();
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        using RawPlayer rival = new RawPlayer(m_accounts, m_server, "Lord2");
+
+        // The rival accepts the GM's duel; both battles run at the stand-in's turn pace.
+        rival.Send(PacketCommandID.REQ_GUILD_MAIL_ACCEPT, gm.Aid);
+        rival.WaitFor(PacketCommandID.PCCOMMAND_GC_ACTIONLIST_VAR2);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 0);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 1);
+        GameService.Battle battle = null;
+        RunUntil(s => (battle = gm.Battle) != null && battle.Running, 800);
+        GUI.Press("OnOff");
+        RunUntil(s => GUI.DrawnButtons.Any(b => b.Key == "Win"), 10);
+        GUI.Press("Win");
+        RunUntil(s => s.Contains("[g6_1]"), 3000);
+
+        Assert.Equal(1, (long)CSBattleObjectMgr.Instance.m_battleResultInfo.winType);
+        Assert.True(battle.Alive(true).Any() && battle.Alive(false).Any());
+        CInputBuffer result = rival.WaitFor(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2);
+        result.ReadVarint64();
+        result.ReadVarint64();
+        Assert.Equal(0, result.ReadVarint64());
     }
 }

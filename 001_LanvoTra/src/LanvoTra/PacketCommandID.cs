@@ -422,6 +422,8 @@ namespace LanvoTra
         PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 = 414,
         PCCOMMAND_CG_REQ_RAIDINFO_VAR1 = 415,
         PCCOMMAND_CG_REQ_BATTLE_CURLOBBY_START = 416,
+        // The GM chat commands' request (CSGameConnector.RequestGMUserAction): the target's name, the GMActionType.
+        PCCOMMAND_CG_REQ_GM_USER_ACTION_BIN_VAR2 = 1900,
         // The private dungeon list (answered by PDUNORDER_BIN, WEEK_PDUNORDER_BIN, then SENDCOMPLETE_PDUN_RANK).
         PCCOMMAND_CG_REQ_PDUN_RANK_VAR0 = 1700
     }
