@@ -389,6 +389,9 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 			g6_1.SetBattleEnded(ended);
 		if (winner == 1)
 			TSingleton<UIPrefabManager>.Instance.UIOpen("g6_2", true, false);
+		else
+			// A loss: g1_14's lose stamp (key 2), whose confirm leaves for the lobby.
+			TSingleton<UIPrefabManager>.Instance.UIValOpen("g1_14", 0, 2, false);
 	}
 
 	// Sweep answer: CSG10_17 has its result (UpdateData) and plays it.

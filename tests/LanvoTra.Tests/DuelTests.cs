@@ -44,8 +44,9 @@ public class DuelTests : ClientAgainstServer
         RunUntil(s => me.Battle != null, 400);
         Assert.Equal(requester.Aid, me.Battle.Fighters.Single(f => !f.Left).OwnerAid);
 
-        string screen = RunUntil(s => s.Contains("[g6_1]"), 3000);
-        Assert.Contains("[g6_1]", screen);
+        // A win shows g6_1's stamp, a loss g1_14's.
+        string screen = RunUntil(s => s.Contains("[g6_1]") || s.Contains("[g1_14]"), 3000);
+        Assert.True(screen.Contains("[g6_1]") || screen.Contains("[g1_14]"));
         Assert.Equal(BattleDetailType.BDT_PVP, CSBattleObjectMgr.Instance.m_battleResultInfo.battleDetailType);
     }
 
@@ -99,7 +100,7 @@ public class DuelTests : ClientAgainstServer
         Assert.Equal(rival.Account.Aid, me.Battle.Fighters.Single(f => !f.Left).OwnerAid);
 
         // The first battle to end decides: one side wins, the other loses, on both screens.
-        RunUntil(s => s.Contains("[g6_1]"), 3000);
+        RunUntil(s => s.Contains("[g6_1]") || s.Contains("[g1_14]"), 3000);
         long myResult = (long)CSBattleObjectMgr.Instance.m_battleResultInfo.winType;
         CInputBuffer result = rival.WaitFor(PacketCommandID.PCCOMMAND_GC_DUEL_BATTLE_RESULT_BIN_VAR2);
         result.ReadVarint64();

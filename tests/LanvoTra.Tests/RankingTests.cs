@@ -58,7 +58,7 @@ public class RankingTests : ClientAgainstServer
         Click("g49_1_1_2_3_AttackBtn");
         RunUntil(s => m_account.Battle != null, 400);
         Assert.Equal(m_rival.Aid, m_account.Battle.Fighters.Single(f => !f.Left).OwnerAid);
-        RunUntil(s => s.Contains("[g6_1]"), 3000);
+        RunUntil(s => s.Contains("[g6_1]") || s.Contains("[g1_14]"), 3000);
 
         long points = m_accounts.Read(() => m_account.ManToManPoints);
         Assert.NotEqual(1000, points);
