@@ -186,4 +186,29 @@ public class StageBattleTests : ClientAgainstServer
         Assert.Contains("분대에 배치된 지휘관이 없습니다. 분대를 편성하세요.", screen);
         Assert.Null(m_account.Battle);
     }
+
+    [Fact]
+    public void LostBattleShowsTheLoseStampWhoseConfirmLeavesForTheLobby()
+    {
+        m_accounts.Update(() => m_account.Gm = true);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"), 20);
+        Click("g27_1_2_1_1_3_1_StartBtn");
+        GameService.Battle battle = null;
+        RunUntil(s => (battle = m_account.Battle) != null && battle.Running, 800);
+
+        // The GM menu's Lose ends the fight lost: no win screen, the lose stamp and its way out.
+        GUI.Press("OnOff");
+        RunUntil(s => GUI.DrawnButtons.Any(b => b.Key == "Lose"), 10);
+        GUI.Press("Lose");
+        string screen = RunUntil(s => s.Contains("[g1_14]"), 3000);
+        Assert.DoesNotContain("[g6_2]", screen);
+        Click("g1_14_4_1_Confirm");
+        screen = RunUntil(s => s.Contains("[g2_3]") && !s.Contains("[g1_14]"), 800);
+        Assert.Contains("[g2_3]", screen);
+    }
 }
