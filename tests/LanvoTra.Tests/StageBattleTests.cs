@@ -43,12 +43,7 @@ public class StageBattleTests : ClientAgainstServer
     public void DailyDungeonStartMakesTheBattleOfTheSquadAgainstTheTroop()
     {
         int weapons = m_accounts.Read(() => m_account.Objects(22012).Values.Count(i => i[3] == 2001));
-        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("[g2_1]"));
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
-        RunUntil(s => s.Contains("[g24_1]"), 20);
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"), 20);
+        OpenDailyDungeon();
 
         Click("g27_1_2_1_1_3_1_StartBtn");
         GameService.Battle battle = null;
@@ -84,6 +79,16 @@ public class StageBattleTests : ClientAgainstServer
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         RunUntil(s => s.Contains("[g2_1]"));
+    }
+
+    /// <summary>The lobby, then g24_1's daily dungeon tile: g27_1.</summary>
+    private void OpenDailyDungeon()
+    {
+        EnterLobby();
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"), 20);
     }
 
     [Fact]
@@ -173,12 +178,7 @@ public class StageBattleTests : ClientAgainstServer
                 squad[position] = 0;
             m_account.Objects(22010)[31] = squad;
         });
-        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("[g2_1]"));
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
-        RunUntil(s => s.Contains("[g24_1]"), 20);
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"), 20);
+        OpenDailyDungeon();
 
         Click("g27_1_2_1_1_3_1_StartBtn");
         string screen = RunUntil(s => s.Contains("분대에 배치된 지휘관이 없습니다"), 100);
@@ -191,12 +191,7 @@ public class StageBattleTests : ClientAgainstServer
     public void LostBattleShowsTheLoseStampWhoseConfirmLeavesForTheLobby()
     {
         m_accounts.Update(() => m_account.Gm = true);
-        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("[g2_1]"));
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
-        RunUntil(s => s.Contains("[g24_1]"), 20);
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"), 20);
+        OpenDailyDungeon();
         Click("g27_1_2_1_1_3_1_StartBtn");
         GameService.Battle battle = null;
         RunUntil(s => (battle = m_account.Battle) != null && battle.Running, 800);
