@@ -2,7 +2,8 @@
 // Input lines: "click NAME" (OnClick to the named control, as NGUI sends it; else a tap on the GUI
 // button of that text drawn last frame), "click LABEL@TEXT" (a touch on TEXT where the named label
 // prints it, e.g. a chat line's name link), "type NAME TEXT" (the named input's text), "choose NAME
-// VALUE" (the named popup list's choice), "screen" (what the screen shows), "quit".
+// VALUE" (the named popup list's choice), "touch NAME" (a tap where the main camera sees the named world
+// object), "screen" (what the screen shows), "quit".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -36,6 +37,7 @@ public static class Program
                     case "click" when target == null && words.Length > 1 && words[1].Contains('@') && TapText(line.Trim().Substring(5).Trim()): break;
                     case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
                     case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
+                    case "touch" when target != null && Camera.main != null: Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position)); break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
                         target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
                     case "choose" when target != null && target.GetComponent<UIPopupList>() != null:

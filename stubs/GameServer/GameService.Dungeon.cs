@@ -12,7 +12,8 @@
 //     -> the record, one entry of the day (player var 10049) used
 //     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
 //        DG_NAT_ID), 16103 the channel id; teams 1 and 2 (22201/22202, TROOP_KEY.TEAM); troop
-//        objects (22202 team / 22203 id): the player's, and one per formation of the nation
+//        objects (22202 team / 22203 id): the player's, and one per formation of the nation (with
+//        its TPOS_LV as 16312, the level g31_2 shows when the troop is touched)
 //     -> args(AID, channel id, max HP) + PCCOMMANDID_GC_DUNGEON_MAKE (the DUNGEON scene)
 //     -> args(1, choice time ms, clear time ms) + PCCOMMANDID_GC_ONEND_DUNGEON_PAR3 (g22_4)
 //   PLAYERDUN_SELECT_RETURN: varint slot 0..4
@@ -38,6 +39,7 @@ namespace GameServer
     {
         private const long DUNGEON_OID_VAR = 16102;
         private const long DUNGEON_ID_VAR = 16103;
+        private const long TROOP_LEVEL_VAR = 16312;
 
         [OnNewCharacter]
         void GivePDunEntries(Account account)
@@ -201,7 +203,8 @@ namespace GameServer
             VarDataPair teamKey = new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team };
             VarDataPair objectKey = new VarDataPair { Var = (long)DungeonVar.VAR_OBJECT__SPRITEID_PAR1, Value = troopId };
             session.Connection.SendCategorized(dungeonId, teamKey, objectKey,
-                new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation } });
+                new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation },
+                    { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") } });
             session.Connection.SendCategorized(dungeonId, teamKey, objectKey, new SortedDictionary<long, long>
             {
                 { (long)TROOPOBJECT_KEY.ID, troopId }, { (long)TROOPOBJECT_KEY.HP, hp }, { (long)TROOPOBJECT_KEY.HP_MAX, hp },

@@ -53,6 +53,12 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
+        /// <summary>Where a world point lies on the screen in pixels; z is its depth in front of the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            return ViewportToScreenPoint(WorldToViewportPoint(position));
+        }
+
         /// <summary>Where a world point lies in the viewport; z is its depth in front of the camera.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)
         {

@@ -1,4 +1,5 @@
-// Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: no device is attached, so nothing is touched or pressed.
+// Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: no device is attached, so nothing is pressed and
+// nothing is touched but a tap the host puts on the screen (Input.Tap).
 using System;
 using System.Collections.Generic;
 
@@ -19,24 +20,34 @@ namespace UnityEngine
         public Vector2 deltaPosition { get; }
         public float deltaTime { get; }
         public TouchPhase phase { get; }
+
+        internal Touch(Vector2 position, TouchPhase phase) : this() { this.position = position; this.phase = phase; }
     }
 
     public static class Input
     {
         private static Touch[] s_Touches = new Touch[0];
+        private static int s_TouchFrame = -1;
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
 
-        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-        public static int touchCount { get { return s_Touches.Length; } }
+        public static Touch[] touches { get { return Time.frameCount == s_TouchFrame ? (Touch[])s_Touches.Clone() : new Touch[0]; } }
+        public static int touchCount { get { return touches.Length; } }
 
         public static Touch GetTouch(int index)
         {
-            if (index < 0 || index >= s_Touches.Length) throw new ArgumentException("Index out of bounds.");
+            if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
             return s_Touches[index];
+        }
+
+        /// <summary>A finger lifted at a screen point (pixels from the bottom-left): the next frame has this one touch, phase Ended.</summary>
+        public static void Tap(Vector2 position)
+        {
+            s_Touches = new[] { new Touch(position, TouchPhase.Ended) };
+            s_TouchFrame = Time.frameCount + 1;
         }
 
         /// <summary>True in the frame the key went down.</summary>

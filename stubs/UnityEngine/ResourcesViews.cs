@@ -7,7 +7,8 @@
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
 // After a component, "field=path" links its reference field to the object at that path (or the
 // object's component of the field's type), "field=value" sets a number, flag or text field (a
-// toggle's group=2); "tag=NAME" before any component tags the object; "inactive" leaves the object hidden.
+// toggle's group=2); "tag=NAME" before any component tags the object, "position=X,Y,Z" places it under its parent;
+// "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
 // The loader is installed when the stand-in loads; ResourcesViews.Install() puts it back.
@@ -69,6 +70,11 @@ namespace UnityEngine
                     int equal = word.IndexOf('=');
                     if (word == "inactive") go.SetActive(false);
                     else if (last == null && word.StartsWith("tag=")) go.tag = word.Substring(4);
+                    else if (last == null && word.StartsWith("position="))
+                    {
+                        float[] xyz = word.Substring(9).Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        go.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                    }
                     else if (equal > 0) links.Add((last, word.Substring(0, equal), word.Substring(equal + 1)));
                     else last = go.AddComponent(FindType(word));
                 }

@@ -229,6 +229,25 @@ public class DungeonGuildTests : ClientAgainstServer
     }
 
     [Fact]
+    public void PrivateDungeonEnemyTroopTappedOnTheFieldOpensItsInfo()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
+        LogIn(me);
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+
+        // A finger lifted where the dungeon's camera sees the troop: CSInputCamera's ray hits its collider.
+        DunTroopsObject enemy = DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject()[0];
+        Input.Tap(Camera.main.WorldToScreenPoint(GameObject.Find(enemy.SpriteKeyName).transform.position));
+        RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
+        Assert.Contains("[g31_2]", ScreenView.Describe());
+        Assert.Equal(DungeonTeamType.TEAM_ENEMY, DungeonManager.Instance.GetDunTroopsObject(CSCharacterObjectInfoManager.Instance.SelectObectID).GetMyTeamType());
+        Click("g22_4_3_1_ExitBtn");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+    }
+
+    [Fact]
     public void JewelNationButtonEntersItsSceneAndTheDungeonBarsExitComesBackToTheLobby()
     {
         LogIn(Character("Me"));
