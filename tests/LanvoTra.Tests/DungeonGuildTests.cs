@@ -243,6 +243,10 @@ public class DungeonGuildTests : ClientAgainstServer
         RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
         Assert.Contains("[g31_2]", ScreenView.Describe());
         Assert.Equal(DungeonTeamType.TEAM_ENEMY, DungeonManager.Instance.GetDunTroopsObject(CSCharacterObjectInfoManager.Instance.SelectObectID).GetMyTeamType());
+        // Its reward button lists the troop's rewards (RaidRandomReward by its formation and level).
+        Click("g31_2_2_7_RewardBtn");
+        RunUntil(() => ScreenView.Describe().Contains("g46_10_1_1_0_Label: 레이드 보상"), 100);
+        Assert.Contains("g46_10_1_2_0_1_0_0_3_0_2_Icon: Item_2002", ScreenView.Describe());
         Click("g22_4_3_1_ExitBtn");
         RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
     }
