@@ -28,18 +28,6 @@ public class ChatServerTests : ClientAgainstServer
         CSChatManager.Instance.Release();
     }
 
-    private static string RunUntil(Func<string, bool> done)
-    {
-        string screen = "";
-        for (int frame = 0; frame < 1500 && !done(screen); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
-    }
-
     [Fact]
     public void TypedLineIsEchoedFilteredAndItsNameOpensThePlayerCard()
     {

@@ -22,17 +22,7 @@ public class CityTests : ClientAgainstServer
     }
 
     /// <summary>Plays frames until the screen shows the text; returns the screen.</summary>
-    private static string RunUntil(string text)
-    {
-        string screen = ScreenView.Describe();
-        for (int frame = 0; frame < 1500 && !screen.Contains(text); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
-    }
+    private static string RunUntil(string text) => RunUntil(s => s.Contains(text));
 
     [Fact]
     public void TheAccountsBuildingsStandInTheLobbyAndTheFullSilverBuildingIsHarvested()

@@ -27,18 +27,6 @@ public class MailTests : ClientAgainstServer
         CSMailManager.Instance.ResetMailBasicInfo();
     }
 
-    private static string RunUntil(Func<string, bool> done)
-    {
-        string screen = "";
-        for (int frame = 0; frame < 1500 && !done(screen); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
-    }
-
     private static void Type(string name, string text) { GameObject.Find(name).GetComponent<UIInput>().value = text; }
 
     /// <summary>The message whose popup is open (known by its number), the popup then closed.</summary>
@@ -68,7 +56,8 @@ public class MailTests : ClientAgainstServer
 
         // Read it, take its gold: the mail is deleted after the move.
         Click("g2_7_1_0_Mail");
-        screen = RunUntil(s => s.Contains("[g2_9]"));
+        // g2_9 opens at once; its labels fill at the end of the frame.
+        screen = RunUntil(s => s.Contains("label g2_9_1_4_0_Label: 받기"));
         Assert.Contains("label g2_9_1_4_0_Label: 받기", screen);
         Click("g2_9_1_4_DeleteBtn");
         screen = RunUntil(s => s.Contains("골드 1000") && !s.Contains("[g2_9]"));

@@ -22,14 +22,7 @@ public class StartTests : ClientAgainstServer
     private static string RunUntilScreenShows(string text)
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        string screen = "";
-        for (int frame = 0; frame < 1500 && !screen.Contains(text); frame++)
-        {
-            EngineLoop.Step(0.05f);
-            Thread.Sleep(2);
-            screen = ScreenView.Describe();
-        }
-        return screen;
+        return RunUntil(s => s.Contains(text));
     }
 
     [Fact]
