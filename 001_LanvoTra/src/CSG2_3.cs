@@ -130,13 +130,17 @@ public class CSG2_3 : UIManager2
         TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.GUILDWORLD);
     }
 
-    // The first open chance.
+    // The first open chance; g43_3 resets this button's tweens when it is destroyed.
     void OnClick_g2_3_3_13_ChanceBtn()
     {
         List<long> chances = CSPlayer.Instance.GetChanceListByType(QuestFlagType.FLAG_CHANCE);
         if (chances.Count > 0)
         {
-            TSingleton<UIPrefabManager>.Instance.UIValOpen("g43_3", 0, chances[0]);
+            CSG43_3 ui = (CSG43_3)TSingleton<UIPrefabManager>.Instance.UIValOpen("g43_3", 0, chances[0]);
+            if (ui != null)
+            {
+                ui.SetTweenBtn(GetGameObject("g2_3_3_13_ChanceBtn"));
+            }
         }
     }
 
