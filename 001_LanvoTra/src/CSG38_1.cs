@@ -11,6 +11,13 @@ public class CSG38_1 : UIManager2
     {
         SpecialControlHandler.Add("g38_1_3_1_1_1_1_Name", Onxxx_g38_1_3_1_1_1_1_Name);
         EventButtonAdder_ParamGameObject("g38_1_3_1_1_1_0_BG", "OnClick_g38_1_3_1_1_1_0_BG");
+        EventButtonAdder("g38_1_2_1_BackBtn", "OnBackButton");
+    }
+
+    /// <summary>The map is the guild world scene's own: leaving it goes back to the lobby.</summary>
+    public override void OnBackButton()
+    {
+        TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.LOBBY, GameSceneSub.GSS_Lobby_City);
     }
 
     public void OnResetSelectUI()

@@ -5,8 +5,8 @@
 // components on it by type name (found in the loaded assemblies):
 //     .: CSMessageWindow_Type_1
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
-// After a component, "field=path" links its reference field to the object at that path (or the
-// object's component of the field's type), "field=value" sets a number, flag or text field (a
+// After a component, "field=path" links its reference field to the object at that path ("." the
+// root; or the object's component of the field's type), "field=value" sets a number, flag or text field (a
 // toggle's group=2); "tag=NAME" before any component tags the object, "position=X,Y,Z" places it under its parent;
 // "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
@@ -85,7 +85,7 @@ namespace UnityEngine
                 if (field != null && (field.FieldType.IsPrimitive || field.FieldType == typeof(string)))
                     field.SetValue(component, Convert.ChangeType(target, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 else
-                    Link(component, member, Child(root.transform, target));
+                    Link(component, member, target == "." ? root : Child(root.transform, target));
             }
             return root;
         }
