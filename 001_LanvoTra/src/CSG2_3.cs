@@ -57,6 +57,7 @@ public class CSG2_3 : UIManager2
         EventButtonAdder("g2_3_3_15_JewelNationBtn", "OnClick_g2_3_3_15_JewelNationBtn");
         EventButtonAdder("g2_3_4_1_EventBtn", "OnClick_g2_3_4_1_EventBtn");
         EventButtonAdder("g2_3_4_4_SpecialShop", "OnClick_g2_3_4_4_SpecialShop");
+        EventToggleAdder("g2_3_5_1_Toggle", "OnToggle_g2_3_5_1_Toggle", 0);
     }
 
     #region Buttons
@@ -147,6 +148,16 @@ public class CSG2_3 : UIManager2
     void OnClick_g2_3_3_15_JewelNationBtn()
     {
         TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.JEWELNATION);
+    }
+
+    // The bulletin board: once opened, its badge (the board never opened) goes.
+    void OnToggle_g2_3_5_1_Toggle(int a_Param, GameObject a_GO)
+    {
+        if (a_GO.GetComponent<UIToggle>().value)
+        {
+            PlayerPrefsInfo.Instance.SetLobbyHubUIOpenedState(true);
+            TSingleton<CSAlarmManager>.Instance.OnUpdateAlarms();
+        }
     }
 
     // The events: their own special mission window.
