@@ -147,12 +147,18 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
         m_UIStack.Remove(a_Name);
     }
 
-    /// <summary>Destroys every window, as on a scene change.</summary>
+    /// <summary>Destroys every window, as on a scene change, but those on the assist root: the chat
+    /// (s1_1, s1_7), which CSChatManager opens and binds once and s1_1's OnDestroy would release.</summary>
     public void AllUICleanup()
     {
+        Transform assist = TSingleton<CS2DAssetManager>.Instance.AssistRoot.transform;
         foreach (string name in new List<string>(m_DicUI.Keys))
         {
-            UIDelete(name);
+            UIManager2 manager = GetUIManager(name);
+            if (manager == null || manager.transform.parent != assist)
+            {
+                UIDelete(name);
+            }
         }
         m_UIStack.Clear();
     }

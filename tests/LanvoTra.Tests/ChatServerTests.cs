@@ -112,6 +112,37 @@ public class ChatServerTests : ClientAgainstServer
     }
 
     [Fact]
+    public void ChatKeepsItsLinesThroughABattleAndItsBubbleOpensItAgain()
+    {
+        Account gm = Gm();
+        using RawPlayer rival = new RawPlayer(m_accounts, m_server, "Lord2");
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("Hello there"));
+
+        // A duel, ended lost by the GM menu; the lose stamp's confirm leaves for the lobby.
+        rival.Send(PacketCommandID.REQ_GUILD_MAIL_ACCEPT, gm.Aid);
+        rival.WaitFor(PacketCommandID.PCCOMMAND_GC_ACTIONLIST_VAR2);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 0);
+        rival.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 1);
+        RunUntil(s => gm.Battle != null && gm.Battle.Running, 800);
+        GUI.Press("OnOff");
+        RunUntil(s => GUI.DrawnButtons.Any(b => b.Key == "Lose"), 10);
+        GUI.Press("Lose");
+        RunUntil(s => s.Contains("[g1_14]"), 3000);
+        Click("g1_14_4_1_Confirm");
+        RunUntil(s => s.Contains("[g2_3]") && !s.Contains("[g1_14]"), 800);
+
+        // In the lobby a new line shows the bubble, which opens the chat with the line from before.
+        rival.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("after the battle"); });
+        RunUntil(s => s.Contains("label s1_7_0_1_0_Label:") && s.Contains("after the battle"));
+        Click("s1_7_0_Center");
+        string screen = RunUntil(s => s.Contains("[s1_1]"));
+        string chat = screen.Substring(screen.IndexOf("label s1_1_1_1_0_0_Label"));
+        Assert.Contains("Hello there", chat);
+        Assert.Contains("after the battle", chat);
+    }
+
+    [Fact]
     public void GmMenusWinEndsTheBattleWonWhileBothSidesStand()
     {
         Account gm = Gm();
