@@ -3,10 +3,12 @@
 // button of that text drawn last frame), "click LABEL@TEXT" (a touch on TEXT where the named label
 // prints it, e.g. a chat line's name link), "type NAME TEXT" (the named input's text), "choose NAME
 // VALUE" (the named popup list's choice), "touch NAME" (a tap where the main camera sees the named world
-// object), "screen" (what the screen shows), "quit".
+// object), "screen" (what the screen shows), "quit". A NAME may end in "#N": the Nth active object of
+// that name (rows of a grid share one), e.g. "click g9_1_2_1_1_2_Price#2".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -29,7 +31,7 @@ public static class Program
             {
                 string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0) continue;
-                GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+                GameObject target = words.Length > 1 ? Find(words[1]) : null;
                 switch (words[0])
                 {
                     case "quit": return;
@@ -49,11 +51,20 @@ public static class Program
         }
     }
 
+    // "NAME#N": the Nth active object of that name, in the order they were made; else GameObject.Find.
+    private static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out int n) || n < 1) return GameObject.Find(name);
+        string plain = name.Substring(0, hash);
+        return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name == plain).Skip(n - 1).FirstOrDefault();
+    }
+
     // "LABEL@TEXT": a touch on TEXT as the named label prints it (a chat line's name link).
     private static bool TapText(string word)
     {
         int at = word.IndexOf('@');
-        UILabel label = GameObject.Find(word.Substring(0, at))?.GetComponent<UILabel>();
+        UILabel label = Find(word.Substring(0, at))?.GetComponent<UILabel>();
         return label != null && UICamera.Tap(label, word.Substring(at + 1));
     }
 }

@@ -18,18 +18,8 @@ public class CSG2_3 : UIManager2
         "g2_3_4_1_EventBtn", "g2_3_4_4_SpecialShop", "g2_3_5_1_Toggle",
     };
 
-    // The special-mission group of the events (g41_1's own group), and the special shop's daily
-    // group, the conversion card (its own billing TID in g29_4, the shop badge's daily test).
+    // The special-mission group of the events (g41_1's own group).
     private const long EVENT_GID = 100;
-    private const long SPECIAL_SHOP_GID = 300;
-
-    // The window of each special-mission group (the missing g29_1 hub listed them): g41_1, g29_4
-    // and g29_7 name theirs (100, 300, 700); the others take the remaining windows in order.
-    private static readonly Dictionary<long, string> SPECIAL_MISSION_WINDOW = new Dictionary<long, string>
-    {
-        { 100, "g41_1" }, { 200, "g29_2" }, { 300, "g29_4" }, { 400, "g29_3" },
-        { 500, "g29_5" }, { 600, "g29_6" }, { 700, "g29_7" },
-    };
 
     protected override void InitUIManager()
     {
@@ -148,34 +138,13 @@ public class CSG2_3 : UIManager2
     // The events: their own special mission window.
     void OnClick_g2_3_4_1_EventBtn()
     {
-        OpenSpecialMission(EVENT_GID);
+        CSG29_1.OpenSpecialMission(EVENT_GID);
     }
 
-    // The other special missions (not the events' 100 or 900): the first with a reward to gain,
-    // else the first, else the daily conversion card.
+    // The event hub g29_1: the other special missions and the coupon.
     void OnClick_g2_3_4_4_SpecialShop()
     {
-        LanvoTra.PlayerData.Nation nation = CSPlayer.Instance.GetPlayerNation();
-        List<long> groups = nation.GetSpecialMissionGIDList();
-        groups.Remove(EVENT_GID);
-        groups.Remove(900);
-        long gid = groups.Find(g => nation.IsRewardExistGainTID(g));
-        OpenSpecialMission(gid > 0 ? gid : groups.Count > 0 ? groups[0] : SPECIAL_SHOP_GID);
-    }
-
-    void OpenSpecialMission(long a_GID)
-    {
-        string window;
-        if (!SPECIAL_MISSION_WINDOW.TryGetValue(a_GID, out window))
-        {
-            return;
-        }
-        UIManager2 ui = TSingleton<UIPrefabManager>.Instance.UIValOpen(window, 0, a_GID);
-        CSG41_1 g41_1 = ui as CSG41_1;
-        if (g41_1 != null)
-        {
-            g41_1.InitUI(true);
-        }
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g29_1");
     }
     #endregion
 
