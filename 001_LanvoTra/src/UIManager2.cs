@@ -482,4 +482,10 @@ public partial class UIManager2 : MonoBehaviour
     {
         TSingleton<UIPrefabManager>.Instance.UIClose(name);
     }
+
+    /// <summary>A window's chat button (g3_1's and g22_1's top bar bind it) opens the chat.</summary>
+    protected void OnClickChatting()
+    {
+        CSChatManager.Instance.Set_Active_ChatUI(true);
+    }
 }
