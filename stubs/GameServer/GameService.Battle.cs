@@ -30,7 +30,9 @@
 //     the first of the troop's drops (TPOS_DROPITEM_1..3, its ItemDrop row), given (22012).
 //   PCCOMMAND_CG_REQ_TOGGLE_ENTRUST_BIN_VAR1: varint 0/1 -> PCCOMMAND_CS_BATTLE_AUTOMODE_BIN1 (1 auto, 0 manual)
 //   PCCOMMAND_CG_REQ_USE_SKILL_PAR2: varint skill, target -> the player's waiting turn goes on
-//     that target (the attack answers above)
+//     that target (the attack answers above); outside a battle, with the player's own guild id as
+//     the target, the guild skill (GameService.Guild.cs); else (auto turned on before the battle
+//     exists: skill 3, target 0) nothing
 //   PCCOMMAND_CG_REQ_GOTOWAR_USING_ITEM_VAR3: varint nation, troop, count; a cleared troop, count
 //     sweep tickets (item 1) and count * TPOS_NEED_ORDER orders, all taken (else no run)
 //     -> the ticket (22012 or PCCOMMAND_GC_DELETED_ITEM_BIN_VAR2), the dropped items (22012)
@@ -332,11 +334,20 @@ namespace GameServer
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_USE_SKILL_PAR2)]
         void UseSkill(Session session, CInputBuffer request)
         {
-            // Outside a battle it is the guild skill (g1_32), answered in GameService.Guild.cs.
-            if (session.Account.Battle == null) { UseGuildSkill(session, request); return; }
-            request.ReadVarint64();
+            long skill = request.ReadVarint64();
             long target = request.ReadVarint64();
             Battle battle = session.Account.Battle;
+            long guildId = m_accounts.Read(() => session.Account.GuildId);
+            // Two requests share this command: g1_32's guild skill (GuildManager.ActUseGuildSkill:
+            // skill TID, the player's own guild id), answered in GameService.Guild.cs, and the
+            // battle's (a target; turning auto on sends target 0, CSBattleObjectMgr.RequestChangeEntrust).
+            if (battle == null && guildId > 0 && target == guildId)
+            {
+                UseGuildSkill(session, skill, guildId);
+                return;
+            }
+            // Auto turned on before the battle exists (a battle's start): the battle reads auto from
+            // var 10124, already set by TOGGLE_ENTRUST.
             if (battle == null || battle.ChosenTarget != -1)
                 return;
             battle.ChosenTarget = target;

@@ -17,8 +17,8 @@
 //       -> the members and buildings again
 //     another type or guild -> nothing (logged)
 //   Leaving (LEAVE_DUNGEONCHANNEL) is answered in GameService.Dungeon.cs.
-//   PCCOMMAND_CG_REQ_USE_SKILL_PAR2 outside a battle (g1_32, handed on by GameService.Battle.cs):
-//   varints GuildSkill TID, guild id; by the guild's master, a skill of level > 0, once a day,
+//   PCCOMMAND_CG_REQ_USE_SKILL_PAR2 outside a battle naming the character's own guild (g1_32,
+//   handed on by GameService.Battle.cs): varints GuildSkill TID, guild id; by the guild's master, a skill of level > 0, once a day,
 //   paid with GLDSKL_REQ_PRES of the guild's contribution
 //     -> kind 6 the guild (22103 / 22103): contribution 22742 left
 //     else -> PCCOMMAND_GC_GUILD_ERROR_MSG_VAR2: varints the refused command (108), skill TID
@@ -140,10 +140,8 @@ namespace GameServer
         }
 
         /// <summary>USE_SKILL outside a battle: the guild skill g1_32 uses (GuildManager.ActUseGuildSkill).</summary>
-        private void UseGuildSkill(Session session, CInputBuffer request)
+        private void UseGuildSkill(Session session, long skillTID, long guildId)
         {
-            long skillTID = request.ReadVarint64();
-            long guildId = request.ReadVarint64();
             Dictionary<string, string> skill = ServerTables.Row("GuildSkill", skillTID);
             Account master = GuildMaster(guildId);
             bool used = false;
