@@ -11,7 +11,8 @@
 //     (CS_USER_UPDATE_CHARACTER_NAME_BIN1) and its level and defence power (USERINFO owned by its
 //     AID), serial PCCOMMAND_GC_INIT_MANTOMANRANK_VAR0, one PCCOMMAND_GC_MANTOMAN_RANKLIST_VAR per
 //     character by points (varints AID, rank, points), one _ATTACKLIST_VAR / _DEFENCDLIST_VAR per
-//     fight of the player (varints opponent AID, win, points gained, time), then
+//     fight of the player (varints opponent AID, win (the attacker's, in both lists), the player's
+//     points gained, time), then
 //     PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0 (opens or redraws g49_1)
 //   PCCOMMAND_CG_REQ_MANTOMAN_BIN (empty; one order) -> PCCOMMAND_GC_END_PRELOADER_VAR0 and the
 //     battle (GameService.Battle.cs StartBattle, detail type BDT_PVP) of the player's 1v1 squad
@@ -186,7 +187,9 @@ namespace GameServer
                 me.ManToManAttacks.RemoveAll(r => r.OpponentAid == other.Aid);
                 me.ManToManAttacks.Insert(0, new ManToManRecord { OpponentAid = other.Aid, Win = won ? 1 : 0, GainPoint = won ? gain : -loss, Time = time });
                 other.ManToManDefences.RemoveAll(r => r.OpponentAid == me.Aid);
-                other.ManToManDefences.Insert(0, new ManToManRecord { OpponentAid = me.Aid, Win = won ? 0 : 1, GainPoint = won ? -loss : gain, Time = time });
+                // A defence row's Win is the attacker's (CSG49_1 shows 1 as the lost defence, in red),
+                // its points the defender's own change.
+                other.ManToManDefences.Insert(0, new ManToManRecord { OpponentAid = me.Aid, Win = won ? 1 : 0, GainPoint = won ? -loss : gain, Time = time });
             });
             UpdateManToManVars();
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5, o =>

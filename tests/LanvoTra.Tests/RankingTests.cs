@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DralaTec;
 using GameServer;
+using LanvoTra;
 using UnityEngine;
 using Xunit;
 
@@ -65,5 +67,40 @@ public class RankingTests : ClientAgainstServer
         Assert.Equal(points, CSPlayer.Instance.GetPlayerData(0, 10156));
         Assert.Equal(9, CSPlayer.Instance.GetMyManToManOrder());
         Assert.Single(m_accounts.Read(() => m_rival.ManToManDefences));
+    }
+
+    [Fact]
+    public void ALostDefenceShowsInTheDefendersHistoryAsLostWithThePointsTaken()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+
+        // A stronger character ranked just below the client's attacks it and wins.
+        using RawPlayer attacker = new RawPlayer(m_accounts, m_server, "Attacker");
+        m_accounts.Update(() =>
+        {
+            attacker.Account.ManToManPoints = 900;
+            var cmd = new SortedDictionary<long, long> { { 175, 1 }, { 105, 99 } };
+            long uid = cmd[177] = attacker.Account.AddObject(22004, cmd);
+            attacker.Account.Objects(22010)[21] = new SortedDictionary<long, long> { { 503, 21 }, { 504, 1 }, { 509, uid } };
+        });
+        attacker.Send(PacketCommandID.PCCOMMAND_CG_REQ_MANTOMAN_BIN);
+        attacker.WaitFor(PacketCommandID.PCCOMMAND_GC_ACTIONLIST_VAR2);
+        attacker.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 0);
+        attacker.Send(PacketCommandID.PACKETNUM_BATTLE_CHANGE_BATTLE_ACT_ENDED, 1);
+        CInputBuffer result = attacker.WaitFor(PacketCommandID.PCCOMMAND_GC_MANTOMAN_BATTLE_RESULT_BIN_VAR5);
+        result.ReadVarint64();
+        result.ReadVarint64();
+        Assert.Equal(1, result.ReadVarint64());
+
+        // The client's defence history (CSRankManager's rows, CSG49_1's row) shows the loss, in red.
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_1_0_BG");
+        RunUntil(s => s.Contains("[g49_1]") && s.Contains("Attacker"), 400);
+        Click("g49_1_1_0_2_DefenseHistory");
+        string screen = RunUntil(s => s.Contains("g49_1_1_1_2_2_0_7_Point"), 100);
+        Assert.Contains("g49_1_1_1_2_2_0_1_Result: SingleCombat_1022", screen);
+        Assert.Contains("g49_1_1_1_2_2_0_7_Point: [D91C1CFF]-10[-]", screen);
     }
 }
