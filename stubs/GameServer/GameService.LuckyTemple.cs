@@ -13,10 +13,12 @@
 //     short of gold -> PACKET_COMMAND_MSG_GENERAL SYS_LACK_GOLDMIX, PCCOMMAND_GC_LUCKYTEMPLE_REWARD_FAIL_BIN_VAR1
 //   PCCOMMAND_CG_LUCKYTEMPLE_ANI_COMPLETE_BIN_VAR1: varint slot (the wheel stopped)
 //     the picked slot -> its prize added (player vars / item 22012), PCCOMMAND_GC_RESULT_RETRIEVE_COLLECT_BIN_VAR2
-//        (root LUCKYTEMPLE), PCCOMMAND_GC_LUCKYTEMPLE_REWARD_COMPLETE_BIN_VAR0
+//        (root LUCKYTEMPLE; money by its MoneyType, an item by the given item's UID),
+//        PCCOMMAND_GC_LUCKYTEMPLE_REWARD_COMPLETE_BIN_VAR0
 //     another slot -> PCCOMMAND_GC_LUCKYTEMPLE_REWARD_FAIL_BIN_VAR1
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DralaTec;
 using LanvoTra;
 
@@ -83,6 +85,7 @@ namespace GameServer
             Account account = session.Account;
             List<long> items = new List<long>();
             long[] prize = null;
+            List<long[]> rewards = new List<long[]>();
             m_accounts.Update(() =>
             {
                 List<Dictionary<string, string>> rows = ServerTables.Rows("LuckyTempleSlot");
@@ -92,6 +95,11 @@ namespace GameServer
                 long type = ServerTables.Long(rows[(int)slot], "L_SLOT_TYPE") == (long)NikeShopItemType.ITEM ? (long)RewardType.ITEM : (long)RewardType.MONEY;
                 prize = new[] { type, ServerTables.Long(rows[(int)slot], "L_SLOT_PRODUCT_ID"), ServerTables.Long(rows[(int)slot], "L_SLOT_AMOUNT") };
                 GiveReward(account, prize[0], prize[1], prize[2], items);
+                // g14_2 names an item prize by the given item's UID.
+                if (prize[0] == (long)RewardType.ITEM)
+                    rewards.AddRange(items.Select(item => new[] { prize[0], item, prize[2] }));
+                else
+                    rewards.Add(prize);
             });
             if (prize == null)
             {
@@ -101,7 +109,7 @@ namespace GameServer
             SendMoney(session);
             foreach (long item in items)
                 SendObject(session, (long)NationVar.ITEM_AID, item);
-            SendRewards(session, RewardGetRoot.LUCKYTEMPLE, 0, new List<long[]> { prize });
+            SendRewards(session, RewardGetRoot.LUCKYTEMPLE, 0, rewards);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_LUCKYTEMPLE_REWARD_COMPLETE_BIN_VAR0);
         }
 
