@@ -10,6 +10,9 @@ using UnityEngine;
 public class CSCharacterObjectInfoManager
 {
     private const string TroopPrefab = "External/SpriteCharacter/2DCharacter/CMD_M_3_FIELD";
+    // A troop object's place on the field (x, y), as the server sends it. Chosen ids: the first
+    // commit names no var for it (its troop ids are 16304 AID, 16305 CO_TPOS_ID, 16311, 16312).
+    public const long TROOP_POS_X = 16306, TROOP_POS_Y = 16307;
 
     private static CSCharacterObjectInfoManager instance = null;
     public static CSCharacterObjectInfoManager Instance
@@ -57,6 +60,13 @@ public class CSCharacterObjectInfoManager
         SGDirection direction = obj.GetMyTeamType() == DungeonTeamType.LEFT_TEAM ? SGDirection.RIGHT : SGDirection.LEFT;
         sprite.Init(obj.GetID(), keyName, CSBattleObjectMgr.PositionType.Left_1, direction);
         sprite.Par1_fin_troopobj_id = obj.GetID();
+        // The server's place of the troop (its move info), and the client's copy snapped to it.
+        long x, y;
+        if (obj.GetData(TROOP_POS_X, out x) && obj.GetData(TROOP_POS_Y, out y))
+        {
+            obj.m_MoveInfo.CurPos = obj.m_MoveInfo.DesPos = new Vector3(x, y, 0f);
+            obj.SyncPosition();
+        }
         sprite.SetPosition(obj.GetCurPos());
         sprite.Set_CharacterObjectEventHandler();
         obj.SpriteKeyName = keyName;

@@ -13,7 +13,8 @@
 //     -> kind 6 the dungeon channel (22201/22201): 16102 its Dungeon row (DG_MODE 10 of the same
 //        DG_NAT_ID), 16103 the channel id; teams 1 and 2 (22201/22202, TROOP_KEY.TEAM); troop
 //        objects (22202 team / 22203 id): the player's, and one per formation of the nation (with
-//        its TPOS_LV as 16312, the level g31_2 shows when the troop is touched)
+//        its TPOS_LV as 16312, the level g31_2 shows when the troop is touched), each with its
+//        place on the field (CSCharacterObjectInfoManager.TROOP_POS_X/Y)
 //     -> args(AID, channel id, max HP) + PCCOMMANDID_GC_DUNGEON_MAKE (the DUNGEON scene)
 //     -> args(1, choice time ms, clear time ms) + PCCOMMANDID_GC_ONEND_DUNGEON_PAR3 (g22_4)
 //   PLAYERDUN_SELECT_RETURN: varint slot 0..4
@@ -182,9 +183,12 @@ namespace GameServer
             foreach (DungeonTeamType team in new[] { DungeonTeamType.TEAM_PLAYER, DungeonTeamType.TEAM_ENEMY })
                 session.Connection.SendCategorized(dungeonId, channelKey, new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team },
                     new SortedDictionary<long, long> { { (long)TROOP_KEY.TEAM, (long)team } });
-            SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_PLAYER, account.InDungeonTroopId, account.Aid, 0, maxHp);
+            // Each troop's place (no table gives one; chosen to fit the map's camera, which sees about
+            // 5 units around the centre): the player's on the left, the enemies in a column on the
+            // right, 2 units apart.
+            SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_PLAYER, account.InDungeonTroopId, account.Aid, 0, maxHp, -3, 0);
             for (int i = 0; i < formations.Count; i++)
-                SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_ENEMY, account.InDungeonTroopId + 1 + i, 0, formations[i], 0);
+                SendTroopObject(session, dungeonId, DungeonTeamType.TEAM_ENEMY, account.InDungeonTroopId + 1 + i, 0, formations[i], 0, 3, formations.Count - 1 - 2 * i);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, dungeonId, maxHp);
             long choiceMs = long.Parse(m_settings.Get("PDunChoiceMs", "10000"));
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_ONEND_DUNGEON_PAR3, 1, choiceMs, clearMs);
@@ -197,14 +201,15 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>A troop object in two parts: the ids the first commit reads (163xx), then its state (226xx).</summary>
-        private static void SendTroopObject(Session session, long dungeonId, DungeonTeamType team, long troopId, long aid, long formation, long hp)
+        /// <summary>A troop object in two parts: the ids the first commit reads (163xx) with its place (x, y), then its state (226xx).</summary>
+        private static void SendTroopObject(Session session, long dungeonId, DungeonTeamType team, long troopId, long aid, long formation, long hp, long x, long y)
         {
             VarDataPair teamKey = new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team };
             VarDataPair objectKey = new VarDataPair { Var = (long)DungeonVar.VAR_OBJECT__SPRITEID_PAR1, Value = troopId };
             session.Connection.SendCategorized(dungeonId, teamKey, objectKey,
                 new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation },
-                    { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") } });
+                    { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") },
+                    { CSCharacterObjectInfoManager.TROOP_POS_X, x }, { CSCharacterObjectInfoManager.TROOP_POS_Y, y } });
             session.Connection.SendCategorized(dungeonId, teamKey, objectKey, new SortedDictionary<long, long>
             {
                 { (long)TROOPOBJECT_KEY.ID, troopId }, { (long)TROOPOBJECT_KEY.HP, hp }, { (long)TROOPOBJECT_KEY.HP_MAX, hp },

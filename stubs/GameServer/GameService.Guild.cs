@@ -127,8 +127,9 @@ namespace GameServer
                 new SortedDictionary<long, long> { { DUNGEON_OID_VAR, long.Parse(area.Values.First()) }, { DUNGEON_ID_VAR, areaId } });
             session.Connection.SendCategorized(areaId, channelKey, new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)DungeonTeamType.TEAM_PLAYER },
                 new SortedDictionary<long, long> { { (long)TROOP_KEY.TEAM, (long)DungeonTeamType.TEAM_PLAYER } });
+            // The members stand at the area's centre (0, 0).
             foreach (Account member in GuildMembers(account, guildId))
-                SendTroopObject(session, areaId, DungeonTeamType.TEAM_PLAYER, member.Aid, member.Aid, 0, 0);
+                SendTroopObject(session, areaId, DungeonTeamType.TEAM_PLAYER, member.Aid, member.Aid, 0, 0, 0, 0);
             session.SendCommand(PacketCommandID.PCCOMMANDID_GC_DUNGEON_MAKE, account.Aid, areaId, 0);
             SendGuildData(session, guildId);
         }
