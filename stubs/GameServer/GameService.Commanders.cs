@@ -49,6 +49,7 @@ namespace GameServer
         private const long ITEM_ENCHANT_VAR = 6;
         private const long ITEM_AMOUNT_VAR = 11;
         private const long CMD_CREATE_ORDER_VAR = 109;
+        private const long VAR_GENDER = 10047;
         // Skill vars by CSCMDBasicInfo.GetSkillTID index 1..6.
         private static readonly long[] s_skillVars = { 127, 128, 129, 130, 131, 126 };
 
@@ -77,7 +78,14 @@ namespace GameServer
                 }
             }
             if (commanders.Count > 0)
+            {
                 account.PlayerVars[VAR_NAME.VARNAME_curLeaderCmdUID] = commanders[0];
+                // The character's gender (10047, g37_1's mail) is its first leader's, by the client's
+                // own rule (CSCMDBasicInfo.GetCMD_Gender_TID): 0 for a CMD_M sprite, else 1.
+                long tid = account.Objects((long)NationVar.COMMANDER_AID)[commanders[0]].TryGetValue(VAR_CMD_TID, out long t) ? t : 0;
+                Dictionary<string, string> row = ServerTables.Row("Commander", tid);
+                account.PlayerVars[VAR_GENDER] = row != null && row.TryGetValue("CMD_SPR", out string spr) && spr.Contains("CMD_M") ? 0 : 1;
+            }
             account.PlayerVars[(long)Resource.COMMANDER_SLOT_COUNT] = long.Parse(m_settings.Get("CommanderSlots", "30"));
             account.PlayerVars[VAR_NAME.VARNAME_MAX_HAVE_EQUIP] = long.Parse(m_settings.Get("ItemSlots", "50"));
         }

@@ -4,7 +4,8 @@
 //   At load: the season's times as global info (categorised GLOBALINFO 22406: 12228 its start,
 //     today's midnight; 12229 its end, the next midnight; client time ticks) and the player's 1v1
 //     vars: 10016 orders (filled up to ManToManOrders once a day), 10156 points, 10157 rank, 10141
-//     defence power (the 1v1 squad's attack, defence and force added up). The 1v1 squad is the
+//     defence power (the 1v1 squad's attack, defence and force added up), 10142 attack power (the
+//     same sum: the 1v1 squad both attacks and defends). The 1v1 squad is the
 //     selected squad of group 20 (the one g49_1's squad button edits); while it has no commander,
 //     the selected squad of group 10 (the one a new character starts with).
 //   PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 (empty) -> every character's name
@@ -39,7 +40,7 @@ namespace GameServer
 {
     public partial class GameService
     {
-        private const long VAR_MTM_POINT = 10156, VAR_MTM_RANK = 10157, VAR_DEFENCE_POWER = 10141;
+        private const long VAR_MTM_POINT = 10156, VAR_MTM_RANK = 10157, VAR_DEFENCE_POWER = 10141, VAR_ATTACK_POWER = 10142;
         private const long GLOBAL_MTM_START = 12228, GLOBAL_MTM_END = 12229;
 
         private long Setting(string key, long value)
@@ -117,6 +118,7 @@ namespace GameServer
                     a.PlayerVars[VAR_MTM_POINT] = a.ManToManPoints;
                     a.PlayerVars[VAR_MTM_RANK] = i + 1;
                     a.PlayerVars[VAR_DEFENCE_POWER] = power[a.Aid];
+                    a.PlayerVars[VAR_ATTACK_POWER] = power[a.Aid];
                 }
             });
         }

@@ -1,6 +1,7 @@
 // Stands in for NGUI's Localization: the known languages (the header of the "Localization" text
 // asset, as NGUI reads it) and the selected one (kept in PlayerPrefs as NGUI does); selecting one
-// sends OnLocalize to every active object, as NGUI's UIRoot.Broadcast does.
+// sends OnLocalize to every active object, as NGUI's UIRoot.Broadcast does; Get and Exists read a
+// key's row in the selected language.
 using System.Linq;
 using UnityEngine;
 
@@ -22,6 +23,24 @@ public static class Localization
             return s_Known;
         }
         set { s_Known = value; }
+    }
+
+    /// <summary>The key's text in the selected language (the key itself when it has none).</summary>
+    public static string Get(string key)
+    {
+        TextAsset asset = Resources.Load<TextAsset>("Localization");
+        int column = System.Array.IndexOf(knownLanguages, language) + 1;
+        foreach (string line in asset == null ? new string[0] : asset.text.Split('\n'))
+        {
+            string[] cells = line.Trim().Split(',');
+            if (cells[0] == key && column > 0 && column < cells.Length) return cells[column];
+        }
+        return key;
+    }
+
+    public static bool Exists(string key)
+    {
+        return Get(key) != key;
     }
 
     /// <summary>The selected language; the first known one until one is selected.</summary>

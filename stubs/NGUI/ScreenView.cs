@@ -7,7 +7,7 @@ public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
     /// the UI roots, that holds active widgets), then the text of each active, enabled label, the
-    /// sprite name of each such sprite, the value of each bar and the state of each toggle that no
+    /// sprite name of each such sprite (with the text a localized art sprite draws), the value of each bar and the state of each toggle that no
     /// widget of its own draws; then the GUI buttons drawn in the last frame's OnGUI pass.</summary>
     public static string Describe()
     {
@@ -38,7 +38,9 @@ public static class ScreenView
         foreach (UIWidget w in widgets.Where(w => w.enabled))
         {
             if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
-            else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName);
+            // A localized art sprite (LOCALIZE_, from the language's atlas) draws the text of its localization row.
+            else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName
+                + (sprite.spriteName != null && sprite.spriteName.StartsWith("LOCALIZE_") && Localization.Exists(sprite.spriteName) ? " (" + Localization.Get(sprite.spriteName) + ")" : ""));
         }
         // Bars are drawn filled to their value, toggles checked or not.
         foreach (UIProgressBar bar in go.GetComponentsInChildren<UIProgressBar>())

@@ -1,4 +1,5 @@
-// Stands in for NGUI's UIPopupList: a list of choices whose selected value runs the onChange list.
+// Stands in for NGUI's UIPopupList: a list of choices whose selected value runs the onChange list
+// and shows on its textLabel, when it has one.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +10,8 @@ public class UIPopupList : MonoBehaviour
     public List<string> items = new List<string>();
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public UILabel textLabel;
 
     private string m_Selected;
 
@@ -27,6 +30,7 @@ public class UIPopupList : MonoBehaviour
     {
         if (m_Selected == value) return;
         m_Selected = value;
+        if (textLabel != null) textLabel.text = value;
         if (!notify) return;
         UIPopupList prev = current;
         current = this;
