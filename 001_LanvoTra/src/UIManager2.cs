@@ -31,6 +31,10 @@ public partial class UIManager2 : MonoBehaviour
     private long m_KeyName;
     private long m_KeyValue;
     private bool m_IsRefreshPending;
+    // Each control's last refresh, by a count: a refresh of many controls skips those that a
+    // handler's own message refreshed meanwhile (with the key it meant for them).
+    private readonly Dictionary<UIContents, long> m_RefreshedAt = new Dictionary<UIContents, long>();
+    private long m_RefreshCount;
 
     #region MonoBehaviour
     protected virtual void OnDestroy()
@@ -293,9 +297,14 @@ public partial class UIManager2 : MonoBehaviour
         {
             m_IsRefreshPending = false;
         }
+        long begun = m_RefreshCount;
         foreach (UIContents contents in a_Root.GetComponentsInChildren<UIContents>())
         {
-            UpdateContents(contents, null);
+            long at;
+            if (!m_RefreshedAt.TryGetValue(contents, out at) || at <= begun)
+            {
+                UpdateContents(contents, null);
+            }
         }
     }
 
@@ -320,6 +329,7 @@ public partial class UIManager2 : MonoBehaviour
         {
             return;
         }
+        m_RefreshedAt[a_Contents] = ++m_RefreshCount;
         GameObject go = a_Contents.gameObject;
         bool own = a_Contents.HasKey() && go != gameObject;
         long keyName = a_Key != null ? a_Key[0] : own ? a_Contents.GetKeyname() : m_KeyName;

@@ -37,7 +37,7 @@ public static class ScreenView
         text.AppendLine("[" + go.name + "]");
         foreach (UIWidget w in widgets.Where(w => w.enabled))
         {
-            if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + label.text);
+            if (w is UILabel label) text.AppendLine("  label " + w.gameObject.name + ": " + (Drawn(label.text).Length == 0 ? "" : label.text));
             // A localized art sprite (LOCALIZE_, from the language's atlas) draws the text of its localization row.
             else if (w is UISprite sprite) text.AppendLine("  sprite " + w.gameObject.name + ": " + sprite.spriteName
                 + (sprite.spriteName != null && sprite.spriteName.StartsWith("LOCALIZE_") && Localization.Exists(sprite.spriteName) ? " (" + Localization.Get(sprite.spriteName) + ")" : ""));
@@ -47,6 +47,12 @@ public static class ScreenView
             text.AppendLine("  bar " + bar.gameObject.name + ": " + bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         foreach (UIToggle toggle in go.GetComponentsInChildren<UIToggle>())
             if (toggle.GetComponent<UIWidget>() == null) text.AppendLine("  toggle " + toggle.gameObject.name + ": " + (toggle.value ? "on" : "off"));
+    }
+
+    /// <summary>What NGUI draws of a label's text: its colour and style tags draw nothing.</summary>
+    private static string Drawn(string text)
+    {
+        return System.Text.RegularExpressions.Regex.Replace(text ?? "", @"\[(?:[0-9a-fA-F]{6}(?:[0-9a-fA-F]{2})?|-|/?[bisu]|/?sub|/?sup)\]", "").Trim();
     }
 
     /// <summary>The world beside the windows: the objects a touch can hit (active, with a box
