@@ -221,7 +221,7 @@ public class CSG2_9 : UIManager2
 			{
 				result = "GM";
 			}
-			else if (mailBasicInfo.GMB_SrcAID > 0)
+			else if (mailBasicInfo.GMB_SrcAID >= 0)
 			{
 				result = CSUsersInfo.Instance.GetPlayerName(mailBasicInfo.GMB_SrcAID);
 			}

@@ -21,8 +21,7 @@
 //     10, 3 item, 4 commander) -> the attachment into the account (gold/cash in USERINFO and
 //     PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0 to redraw the HUD, the item or commander as a nation
 //     object), then PCCOMMAND_GC_ACK_REQUEST_MOVE_ATTATCHED_DATA_BIN_VAR4: varints mail id, TID (or amount), 0, 0 (the client then deletes the mail)
-// A new character gets the welcome mail of the settings: WelcomeMailText, WelcomeMailGold; it is the
-// game's own, a GM mail (type 1: g2_7 and g2_9 name its sender "GM" and allow no reply).
+// A new character gets the welcome mail of the settings: WelcomeMailText, WelcomeMailGold.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,7 +44,7 @@ namespace GameServer
                 return;
             account.Mails.Add(new Mail
             {
-                Id = NewMailId(account), Type = 1, SrcAid = 0, UnixTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                Id = NewMailId(account), Type = 0, SrcAid = 0, UnixTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                 MoneyType = gold > 0 ? MAIL_MONEY_GOLD : 0, Money = gold, Text = text,
             });
         }

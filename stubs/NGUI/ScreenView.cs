@@ -6,9 +6,10 @@ using UnityEngine;
 public static class ScreenView
 {
     /// <summary>Each open window (the topmost active object with a component of its own, beside
-    /// the UI roots, that holds active widgets), then the text of each active, enabled label, the
-    /// sprite name of each such sprite (with the text a localized art sprite draws), the value of each bar and the state of each toggle that no
-    /// widget of its own draws; then the GUI buttons drawn in the last frame's OnGUI pass.</summary>
+    /// the UI roots, that holds active widgets), then the text of each active, enabled label (none
+    /// if it draws nothing), the sprite name of each such sprite (with the text a localized art
+    /// sprite draws), the value of each bar and the state of each toggle that no widget of its own
+    /// draws; then the GUI buttons drawn in the last frame's OnGUI pass.</summary>
     public static string Describe()
     {
         var text = new StringBuilder();
