@@ -71,11 +71,7 @@ namespace GameServer
                     int held = items.Count;
                     if (!GiveReward(account, given, id, amount, items))
                         continue;
-                    // g14_2 names an item reward by the item's UID.
-                    if (given == (long)RewardType.ITEM)
-                        rewards.AddRange(items.Skip(held).Select(item => new[] { given, item, amount }));
-                    else
-                        rewards.Add(new[] { given, id, amount });
+                    ListReward(rewards, given, id, amount, items, held);
                 }
             });
             if (rewards == null)

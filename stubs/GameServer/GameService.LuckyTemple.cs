@@ -95,11 +95,7 @@ namespace GameServer
                 long type = ServerTables.Long(rows[(int)slot], "L_SLOT_TYPE") == (long)NikeShopItemType.ITEM ? (long)RewardType.ITEM : (long)RewardType.MONEY;
                 prize = new[] { type, ServerTables.Long(rows[(int)slot], "L_SLOT_PRODUCT_ID"), ServerTables.Long(rows[(int)slot], "L_SLOT_AMOUNT") };
                 GiveReward(account, prize[0], prize[1], prize[2], items);
-                // g14_2 names an item prize by the given item's UID.
-                if (prize[0] == (long)RewardType.ITEM)
-                    rewards.AddRange(items.Select(item => new[] { prize[0], item, prize[2] }));
-                else
-                    rewards.Add(prize);
+                ListReward(rewards, prize[0], prize[1], prize[2], items, 0);
             });
             if (prize == null)
             {

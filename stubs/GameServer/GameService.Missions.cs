@@ -84,8 +84,9 @@ namespace GameServer
                 for (int n = 1; n <= 4; ++n)
                 {
                     long[] reward = { RewardOfMission(ServerTables.Long(step, "SR_MISSION_ITEM_TYPE_" + n)), ServerTables.Long(step, "SR_MISSION_ITEM_" + n), ServerTables.Long(step, "SR_MISSION_ITEM_COUNT_" + n) };
+                    int held = items.Count;
                     if (reward[2] > 0 && GiveReward(account, reward[0], reward[1], reward[2], items))
-                        rewards.Add(reward);
+                        ListReward(rewards, reward[0], reward[1], reward[2], items, held);
                 }
                 gained = true;
             });

@@ -334,6 +334,15 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>A reward given, as g14_2 lists it: an item by the UIDs given since held, else the table's id.</summary>
+        private static void ListReward(List<long[]> rewards, long type, long id, long amount, List<long> items, int held)
+        {
+            if (type == (long)RewardType.ITEM)
+                rewards.AddRange(items.Skip(held).Select(item => new[] { type, item, amount }));
+            else
+                rewards.Add(new[] { type, id, amount });
+        }
+
         /// <summary>The player's vars after the money changed, then PCCOMMAND_GC_UPDATE_HUD_BIN_VAR0 (the lobby's money redrawn).</summary>
         private void SendMoney(Session session)
         {
