@@ -38,6 +38,9 @@ public static class Program
                     case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
                     case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
                     case "touch" when target != null && Camera.main != null: Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position)); break;
+                    // "drag NAME TARGET": a touch drags the named object and is lifted over the target (NGUI's drag and drop).
+                    case "drag" when target != null && words.Length > 2 && GameObject.Find(words[2]) != null:
+                        UICamera.Drag(target, GameObject.Find(words[2])); break;
                     case "type" when target != null && target.GetComponent<UIInput>() != null:
                         target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
                     case "choose" when target != null && target.GetComponent<UIPopupList>() != null:

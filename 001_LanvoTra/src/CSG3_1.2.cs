@@ -11,4 +11,10 @@ public partial class CSG3_1
         TSingleton<CSAlarmManager>.Instance.OnRegisterAlarm(gameObject.name, cgo.name, CSAlarmManager.AlarmType.Normal);
         return string.Empty;
     }
+
+    /// <summary>The squad the window edits (a toggle of g3_1_2_1_1_2 picks it).</summary>
+    public long SquadTID
+    {
+        get { return m_SquadTID; }
+    }
 }

@@ -23,7 +23,7 @@ public static class CSReadOnly
     public const long DEF_CMD_SLOT_COUNT_MAX = 200;
     public const long DEF_CMD_SLOT_EXPAND_PRICE = 50;
     public const long DEF_CMD_SLOT_EXPAND_UNIT = 5;
-    public const long DEF_CMD_SQUAD_SLOT_2_OPEN_LEVEL = 10;
+    public const long DEF_CMD_SQUAD_SLOT_2_OPEN_LEVEL = 1; // CSPlayer.GetMaxSquadCount logs a level below it as a critical error: every level has it
     public const long DEF_CMD_SQUAD_SLOT_3_OPEN_LEVEL = 20;
     public const long DEF_CMD_SQUAD_SLOT_4_OPEN_LEVEL = 30;
     public const long DEF_CMD_SQUAD_SLOT_5_OPEN_LEVEL = 40;

@@ -6,8 +6,11 @@
 //     (categorised NATION_PAR1 <nation>, var 305 the day's entries) with their beaten troops
 //     (22021, var 402 troop, 404 1 = cleared, 405 stars) and the stages' troops open to fight (404 0); a first squad (22010, squad 31 of group 30) with the
 //     first three commanders placed, made once.
-//   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint slot, cmd UID (0 = take off), squad TID
+//   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint position (1..12 as CSG10_5 sends it, 10..12
+//     the helpers; -1 takes the commander out), cmd UID (0 empties the position), squad TID
 //     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
+//   PCCOMMAND_CG_ACK_CLEAR_ALLCMDPOS_VAR1: varint squad TID -> the squad with every position
+//     emptied (categorised 22010) -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
 //   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs);
 //     a stage (NAT_TYPE 1) is fought by squad group 10's chosen squad (g10_5), the others by group 30's;
 //     the troop becomes the player's var 10037 (PLAYER_TROOP_POSID_TID, the last battle's troop)
@@ -459,7 +462,7 @@ namespace GameServer
             m_accounts.Update(() =>
             {
                 SortedDictionary<long, long> squad;
-                if (slot < 0 || slot >= 12 || !account.Objects((long)NationVar.FORMTAION_AID).TryGetValue(squadTID, out squad))
+                if ((slot != -1 && (slot < 1 || slot > 12)) || !account.Objects((long)NationVar.FORMTAION_AID).TryGetValue(squadTID, out squad))
                     return;
                 if (cmdUID > 0 && !account.Objects((long)NationVar.COMMANDER_AID).ContainsKey(cmdUID))
                     return;
@@ -469,7 +472,27 @@ namespace GameServer
                     if (cmdUID > 0 && squad.TryGetValue(VAR_SQUAD_POS_FIRST + p, out long there) && there == cmdUID)
                         squad[VAR_SQUAD_POS_FIRST + p] = 0;
                 }
-                squad[VAR_SQUAD_POS_FIRST + slot] = cmdUID;
+                if (slot > 0)
+                    squad[VAR_SQUAD_POS_FIRST + slot - 1] = cmdUID;
+                sent = new SortedDictionary<long, long>(squad);
+            });
+            if (sent != null)
+                session.SendNationObject((long)NationVar.FORMTAION_AID, squadTID, sent);
+            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0);
+        }
+
+        [Answers(PacketCommandID.PCCOMMAND_CG_ACK_CLEAR_ALLCMDPOS_VAR1)]
+        void ClearCommanderPositions(Session session, CInputBuffer request)
+        {
+            long squadTID = request.ReadVarint64();
+            SortedDictionary<long, long> sent = null;
+            m_accounts.Update(() =>
+            {
+                SortedDictionary<long, long> squad;
+                if (!session.Account.Objects((long)NationVar.FORMTAION_AID).TryGetValue(squadTID, out squad))
+                    return;
+                for (int p = 0; p < 12; ++p)
+                    squad[VAR_SQUAD_POS_FIRST + p] = 0;
                 sent = new SortedDictionary<long, long>(squad);
             });
             if (sent != null)

@@ -8,12 +8,16 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public GameObject current;
+        public GameObject pressed;
+        public GameObject dragged;
     }
 
     private static readonly List<UICamera> s_All = new List<UICamera>();
 
     /// <summary>The touch being handled, while an event is sent.</summary>
     public static MouseOrTouch currentTouch;
+    /// <summary>The object under the touch.</summary>
+    public static GameObject hoveredObject;
     /// <summary>The camera of the last event.</summary>
     public static Camera currentCamera;
     /// <summary>Where the last hit of a UI raycast was.</summary>
@@ -61,6 +65,25 @@ public class UICamera : MonoBehaviour
         label.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         currentTouch = null;
         return true;
+    }
+
+    /// <summary>A touch that presses the object, drags it and is lifted over the surface, with NGUI's
+    /// events in NGUI's order: OnPress(true), OnDragStart, OnDrag to the object; then, the surface
+    /// under the touch, OnDragEnd and OnPress(false) to the object and OnDrop(object) to the surface.</summary>
+    public static void Drag(GameObject dragged, GameObject surface)
+    {
+        currentTouch = new MouseOrTouch { current = dragged, pressed = dragged };
+        hoveredObject = dragged;
+        dragged.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        currentTouch.dragged = dragged;
+        dragged.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
+        dragged.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
+        currentTouch.current = hoveredObject = surface;
+        dragged.SendMessage("OnDragEnd", null, SendMessageOptions.DontRequireReceiver);
+        dragged.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        surface.SendMessage("OnDrop", dragged, SendMessageOptions.DontRequireReceiver);
+        currentTouch = null;
+        hoveredObject = null;
     }
 
     /// <summary>The camera of the UI camera that sees the layer.</summary>

@@ -1,0 +1,39 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Squads (issue 25): a commander placed by a drag and drop from g3_1's list onto a g3_2 slot,
+/// against the game server stand-in.
+/// </summary>
+[Collection("engine")]
+public class SquadTests : ClientAgainstServer
+{
+    public SquadTests()
+        : base(File.ReadAllLines(Shipped))
+    {
+    }
+
+    [Fact]
+    public void ACommanderDroppedOnAnEmptySquadsSlotIsPlacedThere()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[c7_1]"));
+        Click("c7_1_2_NextBtn");
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("[g24_1]"));
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"));
+        Click("g27_1_2_1_1_3_0_SetBtn");
+        RunUntil(s => s.Contains("[g3_2]"));
+        Click("g3_1_2_1_1_2_2_Toggle");
+        Assert.Contains("g3_1_2_1_2_1_2_2_1_Label: [ff0000]0/2[-]", RunUntil(s => s.Contains("0/2")));
+
+        // The list's first cell: 관우, in squad 31.
+        UICamera.Drag(GameObject.Find("g3_1_2_2_1_1_1_0_12_Col"), GameObject.Find("g3_2_2_1_2_1_1_0_BG"));
+        string screen = RunUntil(s => s.Contains("1/2"), 200);
+        Assert.Contains("g3_1_2_1_2_1_2_2_1_Label: [ff0000]1/2[-]", screen);
+        long uid = CSPlayer.Instance.GetPlayerNation().GetFormationPosBySquad_ID(32).GetVarValue(505);
+        Assert.Equal("관우", CSCMDBasicInfo.Instance.GetCMDName(uid));
+    }
+}
