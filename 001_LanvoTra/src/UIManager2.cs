@@ -203,7 +203,7 @@ public partial class UIManager2 : MonoBehaviour
     #region Messages
     /// <summary>
     /// UI_UPDATE refreshes every control with the given key; UI_UPDATE_IN_CHILDRENS the control named
-    /// a_Par and those under it; UI_UPDATE_PAR_GAMEOBJECT that control alone;
+    /// a_Par and those under it, which keep the key; UI_UPDATE_PAR_GAMEOBJECT that control alone;
     /// UI_DISABLEACTIVE_GAMEOBJECT hides that control.
     /// </summary>
     public virtual void OnMsg2(string a_Name, UIMessage a_MessageID, long a_KeyName, long a_KeyValue, string a_Par)
@@ -218,6 +218,15 @@ public partial class UIManager2 : MonoBehaviour
                 SetKey(a_KeyName, a_KeyValue);
                 foreach (Transform t in FindAll(transform, a_Par))
                 {
+                    // The subtree's controls keep the key, so a later refresh of the window shows
+                    // them as they were given it (g27_1's day tiles, each its own day).
+                    foreach (UIContents contents in t.GetComponentsInChildren<UIContents>())
+                    {
+                        if (contents.gameObject != gameObject)
+                        {
+                            contents.SetKey(a_KeyName, a_KeyValue);
+                        }
+                    }
                     RefreshChildren(t.gameObject);
                 }
                 break;

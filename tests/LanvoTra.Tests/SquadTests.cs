@@ -18,7 +18,7 @@ public class SquadTests : ClientAgainstServer
     public void ACommanderDroppedOnAnEmptySquadsSlotIsPlacedThere()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("[c7_1]"));
+        RunUntil(s => s.Contains("sprite c7_1_2_NextBtn"));
         Click("c7_1_2_NextBtn");
         Click("g2_3_3_1_BattleBtn");
         RunUntil(s => s.Contains("[g24_1]"));
