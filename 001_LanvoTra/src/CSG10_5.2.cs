@@ -45,6 +45,30 @@ public partial class CSG10_5
 		EventButtonAdder("g10_5_1_0_1_MessageBtn", "OnClickMail");
 		EventButtonAdder("g10_5_4_1_StartBtn", "OnClickStartBtn");
 		EventButtonAdder("g10_5_4_2_SweepBtn", "OnClickSweepBtn");
+		SpecialControlHandler.Add("g10_5_5_1_1_1_1_Name", Onxxx_g10_5_5_1_1_1_1_Name);
+	}
+
+	/// <summary>The champion list: a row per commander of GetCommanderList, keyed by its UID.</summary>
+	public override void UpdateGridControls(GameObject a_GO, NGUIGridBuilder a_GridBuilder, long a_KeyValue)
+	{
+		if (a_GO.name != "g10_5_5_1_1_Grid")
+		{
+			return;
+		}
+		m_ChampionGridBuilder = a_GridBuilder;
+		a_GridBuilder.ClearAndDestroy(this);
+		List<long> list = GetCommanderList();
+		for (int i = 0; i < list.Count; i++)
+		{
+			a_GridBuilder.AddData(i, new SortingData2 { VarName = i, KeyValue = list[i] });
+		}
+		a_GridBuilder.ReMakeTable(this);
+	}
+
+	private string Onxxx_g10_5_5_1_1_1_1_Name(GameObject a_GO, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
+	{
+		a_ResultType = ScriptNameType.StringName;
+		return CSCMDBasicInfo.Instance.GetCMDName(a_KeyValue);
 	}
 
 	/// <summary>

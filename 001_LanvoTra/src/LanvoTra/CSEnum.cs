@@ -113,7 +113,8 @@ namespace LanvoTra
             public enum MATERIAL_TYPE
             {
                 REINFORCE = 0,
-                CHAMPION = 1,
+                // The base commander: g10_5 lists it under this name, g3_1 under BASE.
+                CHAMPION = BASE,
                 FORMATION = 2,
                 AWAKENING = 3,
                 BASE = 4,
