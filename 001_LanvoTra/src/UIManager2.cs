@@ -218,11 +218,11 @@ public partial class UIManager2 : MonoBehaviour
                 SetKey(a_KeyName, a_KeyValue);
                 foreach (Transform t in FindAll(transform, a_Par))
                 {
-                    // The subtree's controls keep the key, so a later refresh of the window shows
-                    // them as they were given it (g27_1's day tiles, each its own day).
-                    foreach (UIContents contents in t.GetComponentsInChildren<UIContents>())
+                    // A control's subtree keeps the key (a list's rows keep their own), so a later
+                    // refresh of the window shows it as given (g27_1's day tiles, each its own day).
+                    foreach (UIContents contents in t == transform ? new UIContents[0] : t.GetComponentsInChildren<UIContents>())
                     {
-                        if (contents.gameObject != gameObject)
+                        if (!contents.HasKey() || contents.GetComponentInParent<NGUIGridBuilder>() == null)
                         {
                             contents.SetKey(a_KeyName, a_KeyValue);
                         }

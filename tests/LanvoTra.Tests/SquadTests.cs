@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,16 +9,17 @@ using Xunit;
 public class SquadTests : ClientAgainstServer
 {
     public SquadTests()
-        : base(File.ReadAllLines(Shipped))
+        : base(Settings())
     {
+        // The daily dungeon index CSVDataParser.Init builds once; an engine reset of an earlier test drops it.
+        CSDicDataManager.Instance.Init_DailyDungeonDic();
     }
 
     [Fact]
     public void ACommanderDroppedOnAnEmptySquadsSlotIsPlacedThere()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("sprite c7_1_2_NextBtn"));
-        Click("c7_1_2_NextBtn");
+        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
         Click("g2_3_3_1_BattleBtn");
         RunUntil(s => s.Contains("[g24_1]"));
         Click("g24_1_2_1_3_0_BG");
