@@ -45,6 +45,10 @@ public class CSC7_1 : UIManager2
     private void OnClick_c7_1_2_NextBtn()
     {
         TSingleton<UIPrefabManager>.Instance.UIClose(gameObject.name);
-        TSingleton<QuestDialogManager>.Instance.OnEndedDialogBox(m_QuestMsgID);
+        // The last dialog's end moves on a battle that waits for it, as g14_2's confirm does.
+        if (!TSingleton<QuestDialogManager>.Instance.OnEndedDialogBox(m_QuestMsgID))
+        {
+            CSBattleObjectMgr.Instance.OnMsg_DialogEnded();
+        }
     }
 }

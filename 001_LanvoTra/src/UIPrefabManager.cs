@@ -148,14 +148,16 @@ public class UIPrefabManager : TSingleton<UIPrefabManager>
     }
 
     /// <summary>Destroys every window, as on a scene change, but those on the assist root: the chat
-    /// (s1_1, s1_7), which CSChatManager opens and binds once and s1_1's OnDestroy would release.</summary>
+    /// (s1_1, s1_7), which CSChatManager opens and binds once and s1_1's OnDestroy would release;
+    /// and the quest dialog c7_1 while it is shown, whose end the next battle waits for.</summary>
     public void AllUICleanup()
     {
         Transform assist = TSingleton<CS2DAssetManager>.Instance.AssistRoot.transform;
+        bool isDialogShown = TSingleton<QuestDialogManager>.Instance.IsShowingDialog();
         foreach (string name in new List<string>(m_DicUI.Keys))
         {
             UIManager2 manager = GetUIManager(name);
-            if (manager == null || manager.transform.parent != assist)
+            if (manager == null || (manager.transform.parent != assist && !(isDialogShown && name == "c7_1")))
             {
                 UIDelete(name);
             }

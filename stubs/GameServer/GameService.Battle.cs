@@ -107,7 +107,7 @@ namespace GameServer
             return new Fighter { Id = id, Tid = tid, Level = level, Left = left, Position = position, Hp = hp, MaxHp = hp, Attack = 20 + str + level * 2, Defence = intel + level, OwnerAid = ownerAid };
         }
 
-        /// <summary>The player's selected squad of the main group (CSG27_1 squad 30), commanders on their positions 1..12.</summary>
+        /// <summary>The player's selected squad of the main group (CSG27_1 squad 30), commanders on their positions 1..9.</summary>
         public List<Fighter> FightersOfSquad(Account account, bool left = true)
         {
             return FightersOfSquadGroup(account, MAIN_SQUAD_GID, left);
@@ -122,7 +122,8 @@ namespace GameServer
                 SortedDictionary<long, long> squad = SelectedSquad(account, groupID);
                 if (squad == null)
                     return list;
-                for (long i = 0; i < 12; ++i)
+                // Positions 1..9 are the grid; the helpers' 10..12 are off it (CSBattleObjectMgr.IsForwardable) and don't fight.
+                for (long i = 0; i < 9; ++i)
                 {
                     long uid;
                     SortedDictionary<long, long> cmd;
