@@ -94,4 +94,28 @@ public class CityTests : ClientAgainstServer
         list.value = "english";
         Assert.Contains("label g2_1_1_1_Level: 레벨 1", ScreenView.Describe());
     }
+
+    [Fact]
+    public void ABattleStartedUnderTheQuestDialogWaitsForItsCloseThenFights()
+    {
+        CSDicDataManager.Instance.Init_DailyDungeonDic();
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil("거두어 보십시오");
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil("[g24_1]");
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil("[g27_1]");
+        Click("g27_1_2_1_1_3_1_StartBtn");
+
+        // The dialog stays over the battle, which waits for its end.
+        RunUntil(s => s.Contains("[g5_1]") && m_accounts.Characters()[0].Battle != null, 800);
+        RunUntil(s => false, 40);
+        Assert.Contains("[c7_1]", ScreenView.Describe());
+        GameService.Battle battle = m_accounts.Characters()[0].Battle;
+        Assert.False(battle.Running);
+
+        Click("c7_1_2_NextBtn");
+        RunUntil(s => battle.Running, 400);
+        Assert.True(battle.Running);
+    }
 }
