@@ -470,7 +470,7 @@ namespace GameServer
             long cmdUID = request.ReadVarint64();
             long squadTID = request.ReadVarint64();
             Account account = session.Account;
-            SortedDictionary<long, long> sent = m_accounts.Read(() => (SortedDictionary<long, long>)null);
+            SortedDictionary<long, long> sent = null;
             m_accounts.Update(() =>
             {
                 SortedDictionary<long, long> squad;
@@ -488,9 +488,7 @@ namespace GameServer
                     squad[VAR_SQUAD_POS_FIRST + slot - 1] = cmdUID;
                 sent = new SortedDictionary<long, long>(squad);
             });
-            if (sent != null)
-                session.SendNationObject((long)NationVar.FORMTAION_AID, squadTID, sent);
-            session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0);
+            SendSquadPositions(session, squadTID, sent);
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_ACK_CLEAR_ALLCMDPOS_VAR1)]
@@ -507,8 +505,14 @@ namespace GameServer
                     squad[VAR_SQUAD_POS_FIRST + p] = 0;
                 sent = new SortedDictionary<long, long>(squad);
             });
-            if (sent != null)
-                session.SendNationObject((long)NationVar.FORMTAION_AID, squadTID, sent);
+            SendSquadPositions(session, squadTID, sent);
+        }
+
+        /// <summary>The squad as it is now (when it changed), then the ack that the squad windows refresh on.</summary>
+        private static void SendSquadPositions(Session session, long squadTID, SortedDictionary<long, long> squad)
+        {
+            if (squad != null)
+                session.SendNationObject((long)NationVar.FORMTAION_AID, squadTID, squad);
             session.SendSerial(PacketCommandID.PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0);
         }
 
