@@ -8,8 +8,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public GameObject current;
-        public GameObject pressed;
-        public GameObject dragged;
     }
 
     private static readonly List<UICamera> s_All = new List<UICamera>();
@@ -72,10 +70,9 @@ public class UICamera : MonoBehaviour
     /// under the touch, OnDragEnd and OnPress(false) to the object and OnDrop(object) to the surface.</summary>
     public static void Drag(GameObject dragged, GameObject surface)
     {
-        currentTouch = new MouseOrTouch { current = dragged, pressed = dragged };
+        currentTouch = new MouseOrTouch { current = dragged };
         hoveredObject = dragged;
         dragged.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-        currentTouch.dragged = dragged;
         dragged.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
         dragged.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
         currentTouch.current = hoveredObject = surface;

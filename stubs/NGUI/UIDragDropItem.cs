@@ -25,11 +25,6 @@ public class UIDragDropItem : MonoBehaviour
         OnDragDropStart();
     }
 
-    protected virtual void OnDrag(Vector2 delta)
-    {
-        if (mDragging && enabled && mTouch == UICamera.currentTouch) OnDragDropMove(delta);
-    }
-
     protected virtual void OnDragEnd()
     {
         if (!mDragging || mTouch != UICamera.currentTouch) return;
@@ -40,9 +35,5 @@ public class UIDragDropItem : MonoBehaviour
 
     protected virtual void OnDragDropStart() { }
 
-    protected virtual void OnDragDropMove(Vector2 delta) { }
-
-    protected virtual void OnDragDropRelease(GameObject surface) { OnDragDropEnd(); }
-
-    protected virtual void OnDragDropEnd() { }
+    protected virtual void OnDragDropRelease(GameObject surface) { }
 }

@@ -39,10 +39,7 @@ public class ChanceLeaveTests : ClientAgainstServer
             Assert.Single(m_accounts.Characters());
             Assert.Equal(2, m_accounts.Read(() => m_accounts.Characters().Single().Objects((long)NationVar.CHANCE_AID).Count));
 
-            Click("g2_3_3_1_BattleBtn");
-            RunUntil(s => s.Contains("[g24_1]"), 20);
-            Click("g24_1_2_1_3_0_BG");
-            RunUntil(s => s.Contains("[g27_1]"), 20);
+            ToDailyDungeon();
             Click("g27_1_2_1_1_3_1_StartBtn");
             Assert.Contains("[g6_2]", RunUntil(s => s.Contains("[g6_2]"), 3000));
         }

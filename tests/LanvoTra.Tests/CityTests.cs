@@ -101,10 +101,7 @@ public class CityTests : ClientAgainstServer
         CSDicDataManager.Instance.Init_DailyDungeonDic();
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
         RunUntil("거두어 보십시오");
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
-        RunUntil("[g24_1]");
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil("[g27_1]");
+        ToDailyDungeon();
         Click("g27_1_2_1_1_3_1_StartBtn");
 
         // The dialog stays over the battle, which waits for its end.

@@ -51,6 +51,16 @@ public abstract class ClientAgainstServer : IDisposable
         return screen;
     }
 
+    /// <summary>From the lobby: the battle button, then g24_1's daily dungeon tile (g27_1).</summary>
+    protected static void ToDailyDungeon()
+    {
+        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("[g24_1]"));
+        Click("g24_1_2_1_3_0_BG");
+        RunUntil(s => s.Contains("[g27_1]"));
+    }
+
     /// <summary>OnClick to the named control, as NGUI sends it.</summary>
     protected static void Click(string name)
     {

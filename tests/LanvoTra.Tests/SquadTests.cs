@@ -19,11 +19,7 @@ public class SquadTests : ClientAgainstServer
     public void ACommanderDroppedOnAnEmptySquadsSlotIsPlacedThere()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
-        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
-        Click("g2_3_3_1_BattleBtn");
-        RunUntil(s => s.Contains("[g24_1]"));
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"));
+        ToDailyDungeon();
         Click("g27_1_2_1_1_3_0_SetBtn");
         RunUntil(s => s.Contains("[g3_2]"));
         Click("g3_1_2_1_1_2_2_Toggle");

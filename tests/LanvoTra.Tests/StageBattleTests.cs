@@ -85,10 +85,7 @@ public class StageBattleTests : ClientAgainstServer
     private void OpenDailyDungeon()
     {
         EnterLobby();
-        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
-        RunUntil(s => s.Contains("[g24_1]"), 20);
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"), 20);
+        ToDailyDungeon();
     }
 
     [Fact]
