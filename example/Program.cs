@@ -1,7 +1,7 @@
 // The host's part: the first scene's object, the frame loop, and the user's input.
-// Input lines: "click NAME" (OnClick to the named control, as NGUI sends it; else a tap on the GUI
-// button of that text drawn last frame), "click LABEL@TEXT" (a touch on TEXT where the named label
-// prints it, e.g. a chat line's name link), "type NAME TEXT" (the named input's text), "choose NAME
+// Input lines: "click NAME" (OnClick to the named control, as NGUI sends it, none while its collider
+// is off; else a tap on the GUI button of that text drawn last frame), "click LABEL@TEXT" (a touch
+// on TEXT where the named label prints it, e.g. a chat line's name link), "type NAME TEXT" (the named input's text), "choose NAME
 // VALUE" (the named popup list's choice), "touch NAME" (a tap where the main camera sees the named world
 // object), "screen" (what the screen shows), "quit". A NAME may end in "#N": the Nth active object of
 // that name (rows of a grid share one), e.g. "click g9_1_2_1_1_2_Price#2".
@@ -37,7 +37,7 @@ public static class Program
                     case "quit": return;
                     case "screen": Console.Write(ScreenView.Describe()); break;
                     case "click" when target == null && words.Length > 1 && words[1].Contains('@') && TapText(line.Trim().Substring(5).Trim()): break;
-                    case "click" when target != null: target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
+                    case "click" when target != null: UICamera.Click(target); break;
                     case "click" when GUI.Press(line.Trim().Substring(5).Trim()): break;
                     case "touch" when target != null && Camera.main != null: Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position)); break;
                     // "drag NAME TARGET": a touch drags the named object and is lifted over the target (NGUI's drag and drop).

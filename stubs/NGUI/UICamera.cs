@@ -53,6 +53,16 @@ public class UICamera : MonoBehaviour
         return false;
     }
 
+    /// <summary>A touch on the object: OnClick, unless its collider is off, which a touch passes through
+    /// (an object without a collider takes it); true when sent.</summary>
+    public static bool Click(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        if (collider != null && !collider.enabled) return false;
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
+
     /// <summary>A touch on the label's printed text (its first match): the touch and its hit are set, as NGUI has them while it sends OnClick, and OnClick goes to the label's object.</summary>
     public static bool Tap(UILabel label, string printed)
     {
