@@ -51,20 +51,33 @@ public abstract class ClientAgainstServer : IDisposable
         return screen;
     }
 
-    /// <summary>From the lobby: the battle button, then g24_1's daily dungeon tile (g27_1).</summary>
-    protected static void ToDailyDungeon()
+    /// <summary>From the lobby: the battle button, then g24_1's daily dungeon tile (g27_1), which
+    /// opens from level 5.</summary>
+    protected void ToDailyDungeon()
     {
         RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
+        RaiseLevel(5);
         Click("g2_3_3_1_BattleBtn");
-        RunUntil(s => s.Contains("[g24_1]"));
+        RunUntil(s => s.Contains("sprite g24_1_2_1_3_2_Title: LOCALIZE"));
         Click("g24_1_2_1_3_0_BG");
         RunUntil(s => s.Contains("[g27_1]"));
     }
 
-    /// <summary>OnClick to the named control, as NGUI sends it.</summary>
+    /// <summary>Raises the client's character to the level in the accounts, if below it; the server
+    /// sends the player's vars again, as after a level-up.</summary>
+    protected void RaiseLevel(long level)
+    {
+        Account account = m_accounts.FindCharacter(CSPlayer.Instance.GetMyAID());
+        if (m_accounts.Read(() => account.PlayerVars[AccountStore.PLAYER_LEVEL_VAR]) >= level) return;
+        m_accounts.Update(() => account.PlayerVars[AccountStore.PLAYER_LEVEL_VAR] = level);
+        m_server.Game.SendPlayerVars(m_server.Game.Online(account.Aid));
+        RunUntil(s => CSUsersInfo.Instance.GetPlayerLevel() == level, 100);
+    }
+
+    /// <summary>OnClick to the named control, as NGUI sends it (none while its collider is off).</summary>
     protected static void Click(string name)
     {
-        GameObject.Find(name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        UICamera.Click(GameObject.Find(name));
     }
 
     public virtual void Dispose()

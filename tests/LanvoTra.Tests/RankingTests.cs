@@ -21,8 +21,10 @@ public class RankingTests : ClientAgainstServer
     public RankingTests()
         : base(Settings("BattleTurnMs=50", "BattleTurnWaitMs=50"))
     {
-        // Two characters, each with a commander in its selected squad; the rival ranked above.
+        // Two characters, each with a commander in its selected squad; the rival ranked above. The
+        // client's is at level 10, which the 1v1 asks.
         m_account = MakeCharacter("device", "Tester", 1000);
+        m_accounts.Update(() => m_account.PlayerVars[AccountStore.PLAYER_LEVEL_VAR] = 10);
         m_rival = MakeCharacter("device2", "Rival", 1100);
         PlayerPrefsInfo.Instance.SetGuestId(m_account.Id);
         PlayerPrefsInfo.Instance.SetGuestPw(m_account.Password);
@@ -67,6 +69,26 @@ public class RankingTests : ClientAgainstServer
         Assert.Equal(points, CSPlayer.Instance.GetPlayerData(0, 10156));
         Assert.Equal(9, CSPlayer.Instance.GetMyManToManOrder());
         Assert.Single(m_accounts.Read(() => m_rival.ManToManDefences));
+    }
+
+    [Fact]
+    public void TheManToManTileIsRefusedBelowLevel10AndOpensAtIt()
+    {
+        m_accounts.Update(() => m_account.PlayerVars[AccountStore.PLAYER_LEVEL_VAR] = 1);
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("10 레벨 필요"), 100);
+        Click("g24_1_2_1_1_0_BG");
+        Assert.DoesNotContain("[g49_1]", RunUntil(s => s.Contains("[g49_1]"), 100));
+
+        RaiseLevel(10);
+        Click("g24_1_1_3_ExitBtn");
+        RunUntil(s => !s.Contains("[g24_1]"), 20);
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("sprite g24_1_2_1_1_2_Title: LOCALIZE"), 100);
+        Click("g24_1_2_1_1_0_BG");
+        Assert.Contains("[g49_1]", RunUntil(s => s.Contains("[g49_1]"), 400));
     }
 
     [Fact]
