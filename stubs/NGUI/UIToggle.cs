@@ -13,13 +13,18 @@ public class UIToggle : MonoBehaviour
     /// <summary>Toggles sharing a group number above 0 switch each other off.</summary>
     public int group;
 
+    /// <summary>The state it starts in (the prefab's), taken when it wakes unless set before; no onChange runs for it.</summary>
+    public bool startsActive;
+
     private bool m_Value;
+    private bool m_IsSet;
 
     public bool value
     {
         get { return m_Value; }
         set
         {
+            m_IsSet = true;
             if (m_Value == value) return;
             m_Value = value;
             if (value && group != 0)
@@ -43,6 +48,8 @@ public class UIToggle : MonoBehaviour
     {
         if (enabled && (group == 0 || !value)) value = !value;
     }
+
+    private void Awake() { if (!m_IsSet) m_Value = startsActive; }
 
     private void OnEnable() { s_List.Add(this); }
 

@@ -7,7 +7,7 @@
 //     9999_1_1/9999_1_1_4_Btn: UIButton UIContents
 // After a component, "field=path" links its reference field to the object at that path ("." the
 // root; or the object's component of the field's type), "field=value" sets a number, flag or text field (a
-// toggle's group=2); "tag=NAME" before any component tags the object, "position=X,Y,Z" places it under its parent;
+// toggle's group=2 or startsActive=true); "tag=NAME" before any component tags the object, "position=X,Y,Z" places it under its parent;
 // "inactive" leaves the object hidden.
 // Parents come before their children; '#' starts a comment line. A texture is loaded as its name; a
 // TextAsset is the file Resources/<path>.txt itself.
