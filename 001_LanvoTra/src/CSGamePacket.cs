@@ -428,11 +428,11 @@ public class CSGamePacket : TSingleton<CSGamePacket>
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_ATTACKLIST_VAR(int dataLength, byte[] DataBuf) { CSRankManager.Instance.OnArrivedManToManAttack(dataLength, DataBuf); }
 	public void OnRcv_PCCOMMAND_GC_MANTOMAN_DEFENCDLIST_VAR(int dataLength, byte[] DataBuf) { CSRankManager.Instance.OnArrivedManToManDefense(dataLength, DataBuf); }
 
-	// All duel lists are in: the duel screen opens or redraws.
+	// All duel lists are in: the shown duel screen redraws; else it opens (a closed one is kept hidden).
 	public void OnRcv_PCCOMMAND_GC_SENDCOMPLETE_MANTOMANRANK_VAR0()
 	{
 		CSG49_1 g49_1 = GetWindow<CSG49_1>("g49_1");
-		if (g49_1 != null)
+		if (g49_1 != null && TSingleton<UIPrefabManager>.Instance.IsUIActivate("g49_1"))
 		{
 			g49_1.RefreshGrid();
 			return;
