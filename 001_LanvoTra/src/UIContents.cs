@@ -39,6 +39,15 @@ public class UIContents : MonoBehaviour
         m_Param = new List<long>(a_Param);
     }
 
+    private void OnEnable()
+    {
+        UIManager2 window = GetComponentInParent<UIManager2>();
+        if (window != null)
+        {
+            window.OnControlShown(this);
+        }
+    }
+
     public void SetKey(long a_KeyName, long a_KeyValue)
     {
         m_HasKey = true;

@@ -35,6 +35,8 @@ public partial class UIManager2 : MonoBehaviour
     // handler's own message refreshed meanwhile (with the key it meant for them).
     private readonly Dictionary<UIContents, long> m_RefreshedAt = new Dictionary<UIContents, long>();
     private long m_RefreshCount;
+    // The controls a refresh of the shown window passed over while they were hidden (a tab's page).
+    private readonly HashSet<UIContents> m_Unfilled = new HashSet<UIContents>();
 
     #region MonoBehaviour
     protected virtual void OnDestroy()
@@ -295,7 +297,8 @@ public partial class UIManager2 : MonoBehaviour
         RefreshChildren(gameObject);
     }
 
-    /// <summary>Refreshes the shown controls of a subtree (its root included), each with its key.</summary>
+    /// <summary>Refreshes the shown controls of a subtree (its root included), each with its key; a hidden
+    /// one of the shown window is filled when it is shown.</summary>
     public void RefreshChildren(GameObject a_Root)
     {
         if (a_Root == null)
@@ -314,6 +317,27 @@ public partial class UIManager2 : MonoBehaviour
             {
                 UpdateContents(contents, null);
             }
+        }
+        if (gameObject.activeInHierarchy)
+        {
+            foreach (UIContents contents in a_Root.GetComponentsInChildren<UIContents>(true))
+            {
+                long at;
+                if (!contents.gameObject.activeInHierarchy && (!m_RefreshedAt.TryGetValue(contents, out at) || at <= begun))
+                {
+                    m_Unfilled.Add(contents);
+                }
+            }
+        }
+    }
+
+    /// <summary>A control is shown (UIContents.OnEnable): one that a refresh passed over while it was
+    /// hidden is filled now, but a list's rows, which their list fills.</summary>
+    internal void OnControlShown(UIContents a_Contents)
+    {
+        if (m_Unfilled.Remove(a_Contents) && a_Contents.GetComponentInParent<NGUIGridBuilder>() == null && a_Contents.GetComponentInParent<UIReuseGrid>() == null)
+        {
+            UpdateContents(a_Contents, null);
         }
     }
 
@@ -339,6 +363,7 @@ public partial class UIManager2 : MonoBehaviour
             return;
         }
         m_RefreshedAt[a_Contents] = ++m_RefreshCount;
+        m_Unfilled.Remove(a_Contents);
         GameObject go = a_Contents.gameObject;
         bool own = a_Contents.HasKey() && go != gameObject;
         long keyName = a_Key != null ? a_Key[0] : own ? a_Contents.GetKeyname() : m_KeyName;
