@@ -70,6 +70,31 @@ public class RankingTests : ClientAgainstServer
     }
 
     [Fact]
+    public void TheDuelScreenOpensAgainAfterItsBackButtonOnTheRankingTab()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("[g2_1]"));
+        TSingleton<UIPrefabManager>.Instance.UIOpen("g24_1");
+        RunUntil(s => s.Contains("[g24_1]"), 20);
+        Click("g24_1_2_1_1_0_BG");
+        RunUntil(s => s.Contains("[g49_1]") && s.Contains("Rival"), 400);
+
+        // The tab shows its header filled; the tabs are one set.
+        Click("g49_1_1_0_2_DefenseHistory");
+        string screen = RunUntil(s => s.Contains("g49_1_1_1_1_2_1_0_Result"), 20);
+        Assert.Contains("label g49_1_1_1_1_2_1_0_Result: 결과", screen);
+        Assert.Contains("toggle g49_1_1_0_0_Ranking: off", screen);
+
+        Click("g49_1_0_BackBtn");
+        RunUntil(s => !s.Contains("[g49_1]"), 20);
+        Click("g24_1_2_1_1_0_BG");
+        screen = RunUntil(s => s.Contains("[g49_1]"), 400);
+        Assert.Contains("toggle g49_1_1_0_0_Ranking: on", screen);
+        Assert.Contains("toggle g49_1_1_0_2_DefenseHistory: off", screen);
+        Assert.Contains("label g49_1_1_1_1_0_1_0_Rank: 순위", screen);
+    }
+
+    [Fact]
     public void ALostDefenceShowsInTheDefendersHistoryAsLostWithThePointsTaken()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
