@@ -2,12 +2,13 @@ namespace LanvoTra
 {
     public enum ItemType
     {
-        ITEMTYPE_WEAPON = 1,
-        ITEMTYPE_SHIELD = 2,
-        ITEMTYPE_ANIMAL = 3,
-        ITEMTYPE_CLOAK = 4,
-        ITEMTYPE_ACCESSORY = 5,
-        ITEMTYPE_HELMET = 6,
+        // The equipment types are the Item table's ITEM_TYPE (CSItemBasicInfo.IsItemType_Weapon..Accessory).
+        ITEMTYPE_WEAPON = 10,
+        ITEMTYPE_SHIELD = 20,
+        ITEMTYPE_ANIMAL = 30,
+        ITEMTYPE_CLOAK = 40,
+        ITEMTYPE_ACCESSORY = 60,
+        ITEMTYPE_HELMET = 50,
         ITEMTYPE_SPIRIT = 7,
         ITEMTYPE_MATERIAL = 8,
         ITEMTYPE_CONSUME = 9,
