@@ -25,7 +25,8 @@
 //     none chosen within PDunChoiceMs (g22_4's countdown): the same for slot 0
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
-// At load: a new day gives PDunDailyEntries again (player var 10049).
+// At load: a new day gives PDunDailyEntries again (player var 10049); global info 12207 (categorised
+// GLOBALINFO 22406) the next day's start, when they are given again (g22_1's reset countdown).
 // Settings: PDunEnterMs (default 3000), PDunDailyEntries (entries a day, default 3 as g24_1 shows), PDunChoiceMs (default 10000).
 using System;
 using System.Collections.Generic;
@@ -41,6 +42,7 @@ namespace GameServer
         private const long DUNGEON_OID_VAR = 16102;
         private const long DUNGEON_ID_VAR = 16103;
         private const long TROOP_LEVEL_VAR = 16312;
+        private const long GLOBAL_PDUN_RESET = 12207;
 
         [OnNewCharacter]
         void GivePDunEntries(Account account)
@@ -63,6 +65,9 @@ namespace GameServer
             });
             if (refilled)
                 SendPlayerVars(session);
+            VarDataPair key = new VarDataPair { Var = VarConstInt64.GLOBALINFO_CATEGORIE, Value = 0 };
+            session.Connection.SendCategorized(session.Account.Aid, key, key,
+                new SortedDictionary<long, long> { { GLOBAL_PDUN_RESET, TimeValue(DateTime.Today.AddDays(1)) } });
         }
 
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_PDUN_RANK_VAR0)]
