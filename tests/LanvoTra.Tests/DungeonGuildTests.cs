@@ -98,6 +98,20 @@ public class DungeonGuildTests : ClientAgainstServer
     }
 
     [Fact]
+    public void PrivateDungeonRankPageCountsDownToTheNextDaysReset()
+    {
+        LogIn(Character("Me"));
+        Click("g2_3_3_1_BattleBtn");
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        Click("g22_1_2_1_0_1_RankTab");
+        RunUntil(() => System.Text.RegularExpressions.Regex.IsMatch(ScreenView.Describe(), @"g22_1_2_1_2_1_2_1_1_Label: \d\d:\d\d:\d\d"), 100);
+
+        Assert.Matches(@"g22_1_2_1_2_1_2_1_1_Label: \d\d:\d\d:\d\d", ScreenView.Describe());
+        Assert.Equal(DateTime.Today.AddDays(1), CSUtils.GetConvertedDateTimeFromLong(GlobalInfo.Instance.GetVarValue(12207)));
+    }
+
+    [Fact]
     public void GuildButtonEntersTheGuildAreaWithItsMembersAndBuildingsAndItsExitLeaves()
     {
         Account me = Character("Master");
