@@ -1,5 +1,5 @@
 // Private dungeons (issue 17): the list, the dungeon channel entered on a clear, the reward
-// choice, and leaving a dungeon channel (also the guild area's exit).
+// choice, the attack on the channel's troops, and leaving a dungeon channel (also the guild area's exit).
 //   PCCOMMAND_CG_REQ_PDUN_RANK_VAR0 (g24_1's private dungeon tile), empty
 //     -> binary PCCOMMAND_GC_PDUNORDER_BIN: per dungeon the character cleared, varints dungeon
 //        TID, level, last time, best time, week best (ms)
@@ -23,6 +23,10 @@
 //     -> per slot args(type, troop object of its taker, amount or item TID, slot, count) +
 //        PCCOMMANDID_GC_DELETE_INFO_RETURN_PDUN; a second choice or a wrong slot gets nothing
 //     none chosen within PDunChoiceMs (g22_4's countdown): the same for slot 0
+//   PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2 on an enemy troop of the channel (answered in
+//   GameService.Guild.cs): the battle set (GameService.Battle.cs, detail type BDT_BFW_Dungeon) of
+//   the player's squad against the troop's formation (its CO_TPOS_ID), which becomes var 10037;
+//   its end as a stage troop's (clear, rewards, BATTLE_RESULT_BIN_VAR8)
 //   PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1: varint channel id or exit option
 //     -> PCCOMMAND_GC_CHANGE_SCENE_BIN_VAR1 1 (the lobby)
 // At load: a new day gives PDunDailyEntries again (player var 10049); global info 12207 (categorised
@@ -172,6 +176,9 @@ namespace GameServer
                 account.InDungeonTID = dungeonTID;
                 account.InDungeonId = account.Aid * 1000 + record.Clears % 1000;
                 account.InDungeonTroopId = account.InDungeonId * 100;
+                account.InDungeonEnemies.Clear();
+                for (int i = 0; i < formations.Count; i++)
+                    account.InDungeonEnemies[account.InDungeonTroopId + 1 + i] = formations[i];
                 account.PDunChoices = RewardChoices(dungeon);
                 account.PDunChosen = -1;
                 entered = true;
@@ -206,20 +213,24 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>A troop object in two parts: the ids the first commit reads (163xx) with its place (x, y), then its state (226xx).</summary>
+        /// <summary>
+        /// A troop object in two parts: its state (226xx), then the ids the first commit reads
+        /// (163xx) with its place (x, y). The state comes first: the client takes its player
+        /// (the player's own troop, DungeonManager.PlayerTOID) only from an object's first part.
+        /// </summary>
         private static void SendTroopObject(Session session, long dungeonId, DungeonTeamType team, long troopId, long aid, long formation, long hp, long x, long y)
         {
             VarDataPair teamKey = new VarDataPair { Var = (long)DungeonVar.VAR_YOURTEAM__DUNGEONTEAMID_PAR1, Value = (long)team };
             VarDataPair objectKey = new VarDataPair { Var = (long)DungeonVar.VAR_OBJECT__SPRITEID_PAR1, Value = troopId };
-            session.Connection.SendCategorized(dungeonId, teamKey, objectKey,
-                new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation },
-                    { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") },
-                    { CSCharacterObjectInfoManager.TROOP_POS_X, x }, { CSCharacterObjectInfoManager.TROOP_POS_Y, y } });
             session.Connection.SendCategorized(dungeonId, teamKey, objectKey, new SortedDictionary<long, long>
             {
                 { (long)TROOPOBJECT_KEY.ID, troopId }, { (long)TROOPOBJECT_KEY.HP, hp }, { (long)TROOPOBJECT_KEY.HP_MAX, hp },
                 { (long)DungeonVar.VAR_YOURTEAM__PLAYERID_PAR1, aid },
             });
+            session.Connection.SendCategorized(dungeonId, teamKey, objectKey,
+                new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation },
+                    { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") },
+                    { CSCharacterObjectInfoManager.TROOP_POS_X, x }, { CSCharacterObjectInfoManager.TROOP_POS_Y, y } });
         }
 
         /// <summary>Five slots from the dungeon's drops: its silver (OBJECT), then each DG_DROPITEM_n (ITEM), in turn.</summary>
@@ -282,6 +293,28 @@ namespace GameServer
                     choices[i][0], i == slot ? account.InDungeonTroopId : 0, choices[i][1], i, choices[i][2]);
         }
 
+        /// <summary>
+        /// An attack (CHAR_ATTACK, GameService.Guild.cs) on an enemy troop of the dungeon channel:
+        /// the player's squad against the troop's formation, ended as a troop's battle
+        /// (TroopBattleEnded). Nothing when the target is no enemy troop there or no commander is placed.
+        /// </summary>
+        private void FightDungeonTroop(Session session, long troopId)
+        {
+            long formation = m_accounts.Read(() => session.Account.InDungeonEnemies.TryGetValue(troopId, out long f) ? f : 0);
+            if (formation == 0)
+                return;
+            List<Fighter> left = FightersOfSquad(session.Account);
+            if (left.Count == 0)
+            {
+                Console.WriteLine("game: " + session.Account.CharacterName + " has no commander placed");
+                return;
+            }
+            m_accounts.Update(() => session.Account.PlayerVars[(long)ePlayerData.PLAYER_TROOP_POSID_TID] = formation);
+            SendPlayerVars(session);
+            Battle battle = StartBattle(session, left, FightersOfTroop(formation, 900000 + session.Account.Aid), (long)BattleDetailType.BDT_BFW_Dungeon, formation, TroopBattleEnded);
+            battle.NationTID = ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_NAT");
+        }
+
         [Answers(PacketCommandID.PCCOMMAND_CG_REQ_LEAVE_DUNGEONCHANNEL_BIN_VAR1)]
         void LeaveDungeonChannel(Session session, CInputBuffer request)
         {
@@ -290,6 +323,7 @@ namespace GameServer
             {
                 account.InDungeonTID = 0;
                 account.InDungeonId = 0;
+                account.InDungeonEnemies.Clear();
                 account.PDunChoices.Clear();
                 account.PDunChosen = -1;
                 LeaveGuildAgit(account);

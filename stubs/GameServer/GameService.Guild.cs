@@ -37,6 +37,7 @@
 //   PCCOMMAND_CG_REQ_GWAR_RESERVIST_VAR0 / _SUMMON_SUPPLY_VAR0 (g48_2): no answer (logged)
 //   PCCOMMAND_CG_REQ_CHAR_ATTACK_BIN_VAR2: varint target troop, 4 floats
 //     -> PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1: varint the player's troop object there
+//     -> in a private dungeon's channel, an enemy troop: its battle (GameService.Dungeon.cs)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -249,9 +250,11 @@ namespace GameServer
         void CharAttack(Session session, CInputBuffer request)
         {
             Account account = session.Account;
+            long target = request.ReadVarint64();
             long mine = m_accounts.Read(() => account.InDungeonTID != 0 ? account.InDungeonTroopId : account.InGuildAgit != 0 ? account.Aid : 0);
             if (mine != 0)
                 session.SendSerial(PacketCommandID.PCCOMMAND_GC_END_ATTACK_REQUEST_VAR1, output => output.WriteVariant64(mine));
+            FightDungeonTroop(session, target);
         }
 
         /// <summary>The owner guild of each castle of the Castle table (setting CastleGuilds).</summary>

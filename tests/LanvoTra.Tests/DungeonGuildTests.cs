@@ -266,6 +266,36 @@ public class DungeonGuildTests : ClientAgainstServer
     }
 
     [Fact]
+    public void PrivateDungeonEnemyTroopAttackedOnTheFieldFightsItsFormation()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
+        foreach (long tid in new long[] { 1, 2 })
+        {
+            var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+            vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
+        }
+        LogIn(me);
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+
+        DunTroopsObject enemy = DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject()[1];
+        Input.Tap(Camera.main.WorldToScreenPoint(GameObject.Find(enemy.SpriteKeyName).transform.position));
+        RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
+        Click("g31_2_2_4_AttackBtn");
+        RunUntil(() => me.Battle != null, 200);
+        // The battle of the touched troop's formation (CO_TPOS_ID), then its result.
+        Assert.Equal(enemy.GetVarValue((long)TROOPOBJECT_KEY.CO_TPOS_ID), me.Battle.TroopsTID);
+        RunUntil(() => ScreenView.Describe().Contains("[g6_2]"), 3000);
+        Assert.Equal(eGameScene.BATTLE, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.Contains("[g6_2]", ScreenView.Describe());
+        // The result's way out is the lobby's, where the dungeon is dropped.
+        Click("g6_2_4_1_WorldMap");
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
+        Assert.Null(DungeonManager.Instance.GetDefaultDungeon());
+    }
+
+    [Fact]
     public void JewelNationButtonEntersItsSceneAndTheDungeonBarsExitComesBackToTheLobby()
     {
         LogIn(Character("Me"));
