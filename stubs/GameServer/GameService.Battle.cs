@@ -3,7 +3,7 @@
 // Formation, stage battles, the daily dungeon and the sweep (CSG10_5, CSG27_1, CSBattleObjectMgr,
 // CSBattleController, CSG10_17). "->" is the answer.
 //   At load: the stages and daily dungeons of the Nation table as nations of the player
-//     (categorised NATION_PAR1 <nation>, var 305 the day's entries) with their beaten troops
+//     (categorised NATION_PAR1 <nation>, var 305 the day's entries, a stage's 303 1 = its last troop beaten) with their beaten troops
 //     (22021, var 402 troop, 404 1 = cleared, 405 stars) and the stages' troops open to fight (404 0); a first squad (22010, squad 31 of group 30) with the
 //     first three commanders placed, made once.
 //   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint position (1..12 as CSG10_5 sends it, 10..12
@@ -60,7 +60,7 @@ namespace GameServer
         // Var ids the client reads (DataVarIds, CSPlayer.eParameter, PlayerVarIds).
         private const long VAR_CMD_NATION = 104, VAR_CUR_FORCE = 123, VAR_MAX_FORCE = 166, VAR_CMD_LEVEL = 105, VAR_CMD_TID = (long)COMMAND_ID.COMMAND_ID_CMD_TID, VAR_CMD_UID = (long)COMMAND_ID.COMMAND_ID_CMD_UID;
         private const long VAR_SQUAD_TID = 503, VAR_SQUAD_SELECTED = 504, VAR_SQUAD_POS_FIRST = 505;
-        private const long VAR_TROOP_TID = 402, VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305;
+        private const long VAR_TROOP_TID = 402, VAR_TROOP_CLEAR = 404, VAR_TROOP_STARS = 405, VAR_NATION_ENTRIES = 305, VAR_NATION_CLEARED = 303;
         private const long VAR_BO_POSITION = 14202, VAR_BO_CMD_TID = 14203, VAR_BO_AP = 14207;
         private const long VAR_BATTLE_TROOP = 14003, VAR_BATTLE_DETAIL_TYPE = 14007;
         private const long VAR_PLAYER_EXP = 10024, VAR_AUTO_BATTLE = 10124;
@@ -451,9 +451,17 @@ namespace GameServer
                 long count;
                 return session.Account.DungeonEntriesDay == DateTime.Today.Ticks && session.Account.DungeonEntries.TryGetValue(nationTID, out count) ? count : 0;
             });
+            SortedDictionary<long, long> vars = new SortedDictionary<long, long> { { VAR_NATION_ENTRIES, entries } };
+            // A stage is cleared once its last troop (TPOS_IS_LAST_POS) is beaten.
+            if (ServerTables.Long(ServerTables.Row("Nation", nationTID), "NAT_TYPE") == 1)
+            {
+                HashSet<long> cleared = m_accounts.Read(() => new HashSet<long>(session.Account.ClearedTroops.Keys));
+                vars[VAR_NATION_CLEARED] = ServerTables.Rows("TroopsPosition").Any(t => ServerTables.Long(t, "TPOS_NAT") == nationTID
+                    && ServerTables.Long(t, "TPOS_IS_LAST_POS") == 1 && cleared.Contains(ServerTables.Long(t, "TPOS_TID"))) ? 1 : 0;
+            }
             // The nation's own vars come under the second key IMPERIAL_COMMANDER_TYPE.
             session.Connection.SendCategorized(session.Account.Aid, new VarDataPair { Var = (long)PlayerInfoVar.NATION_PAR1, Value = nationTID },
-                new VarDataPair { Var = (long)NationVar.IMPERIAL_COMMANDER_TYPE, Value = 0 }, new SortedDictionary<long, long> { { VAR_NATION_ENTRIES, entries } });
+                new VarDataPair { Var = (long)NationVar.IMPERIAL_COMMANDER_TYPE, Value = 0 }, vars);
         }
 
         private void SendClearedTroop(Session session, long troopTID, long stars)
@@ -575,6 +583,7 @@ namespace GameServer
                 long stars = Math.Max(1, 3 - battle.Fighters.Count(f => f.Left && f.Hp == 0));
                 m_accounts.Update(() => session.Account.ClearedTroops[battle.TroopsTID] = Math.Max(stars, session.Account.ClearedTroops.TryGetValue(battle.TroopsTID, out long had) ? had : 0));
                 SendClearedTroop(session, battle.TroopsTID, stars);
+                SendNation(session, ServerTables.Long(troop, "TPOS_NAT"));
                 foreach (long open in OpenStageTroops(session.Account))
                     SendOpenTroop(session, open);
                 KeyValuePair<long, long> drop = RollDrops(battle.TroopsTID).FirstOrDefault();

@@ -63,6 +63,17 @@ public abstract class ClientAgainstServer : IDisposable
         RunUntil(s => s.Contains("[g27_1]"));
     }
 
+    /// <summary>From the lobby: the battle button, then g24_1's private dungeons tile (g22_1), which
+    /// opens once stage 101's last troop (1012) is beaten.</summary>
+    protected void ToPrivateDungeons()
+    {
+        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
+        Click("g2_3_3_1_BattleBtn");
+        RunUntil(s => s.Contains("sprite g24_1_2_1_2_2_Title: LOCALIZE"));
+        Click("g24_1_2_1_2_0_BG");
+        RunUntil(s => s.Contains("[g22_1]"));
+    }
+
     /// <summary>Raises the client's character to the level in the accounts, if below it; the server
     /// sends the player's vars again, as after a level-up.</summary>
     protected void RaiseLevel(long level)

@@ -23,6 +23,8 @@ public class DungeonGuildTests : ClientAgainstServer
     {
         Account account = m_accounts.Register(name);
         m_accounts.MakeCharacter(account, name, false);
+        // Stage 101 beaten: the private dungeons' tile opens.
+        m_accounts.Update(() => account.ClearedTroops[1012] = 3);
         return account;
     }
 
@@ -58,9 +60,7 @@ public class DungeonGuildTests : ClientAgainstServer
         }
         LogIn(me);
 
-        Click("g2_3_3_1_BattleBtn");
-        Click("g24_1_2_1_2_0_BG");
-        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        ToPrivateDungeons();
         Assert.Equal(new[] { other.Aid }, CSRankManager.Instance.GetPDunWeekRkList(1701));
         Click("g22_1_2_2_1_EnterBtn");
         RunUntil(() => me.Battle != null);
@@ -101,9 +101,7 @@ public class DungeonGuildTests : ClientAgainstServer
     public void PrivateDungeonRankPageCountsDownToTheNextDaysReset()
     {
         LogIn(Character("Me"));
-        Click("g2_3_3_1_BattleBtn");
-        Click("g24_1_2_1_2_0_BG");
-        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        ToPrivateDungeons();
         Click("g22_1_2_1_0_1_RankTab");
         RunUntil(() => System.Text.RegularExpressions.Regex.IsMatch(ScreenView.Describe(), @"g22_1_2_1_2_1_2_1_1_Label: \d\d:\d\d:\d\d"), 100);
 
@@ -196,9 +194,7 @@ public class DungeonGuildTests : ClientAgainstServer
         me.PDunEntriesDay = DateTime.Today.Ticks;
         LogIn(me);
 
-        Click("g2_3_3_1_BattleBtn");
-        Click("g24_1_2_1_2_0_BG");
-        RunUntil(() => ScreenView.Describe().Contains("[g22_1]"));
+        ToPrivateDungeons();
         Click("g22_1_2_2_1_EnterBtn");
         // SYS_DUNGEON_COUNT_OVER's text (String 12030).
         RunUntil(() => ScreenView.Describe().Contains("오늘 입장 횟수를 모두 썼습니다."), 200);

@@ -91,18 +91,13 @@ public class StageBattleTests : ClientAgainstServer
     [Fact]
     public void TheStagePickedInG10_20IsFoughtFromG10_5WhoseSweepWaitsForItsClear()
     {
-        // Stage 101 beaten: stages 102 and 103 follow it. The stages' squad (group 10, g10_5's) holds the two commanders.
+        // Stage 101 beaten: stages 102 and 103 follow it.
         m_accounts.Update(() =>
         {
             m_account.ClearedTroops[1011] = 3;
             m_account.ClearedTroops[1012] = 3;
-            var squad = new SortedDictionary<long, long> { { 503, 11 }, { 504, 1 } };
-            for (long position = 505; position <= 516; position++)
-                squad[position] = 0;
-            squad[509] = 100001;
-            squad[510] = 100002;
-            m_account.Objects(22010)[11] = squad;
         });
+        PlaceStageSquad();
         EnterLobby();
         // g6_2's "next" after 101's last troop opens the list of the stages that follow.
         ((CSG10_20)TSingleton<UIPrefabManager>.Instance.UIOpen("g10_20", true, false)).InitUI(101, 1);
@@ -126,6 +121,49 @@ public class StageBattleTests : ClientAgainstServer
         Assert.True(CSPlayer.Instance.GetPlayerInfo().IsClearTroopsPos(102, 1021));
         // The next troop of the stage is open to fight.
         Assert.NotNull(CSPlayer.Instance.GetPlayerInfo().GetTroopsPos(102, 1022));
+    }
+
+    /// <summary>The stages' squad (group 10, g10_5's) holds the two commanders.</summary>
+    private void PlaceStageSquad()
+    {
+        m_accounts.Update(() =>
+        {
+            var squad = new SortedDictionary<long, long> { { 503, 11 }, { 504, 1 } };
+            for (long position = 505; position <= 516; position++)
+                squad[position] = 0;
+            squad[509] = 100001;
+            squad[510] = 100002;
+            m_account.Objects(22010)[11] = squad;
+        });
+    }
+
+    [Fact]
+    public void BeatingStage101sLastTroopOpensThePrivateDungeonsTile()
+    {
+        // Troop 1011 beaten, the last fought.
+        m_accounts.Update(() =>
+        {
+            m_account.ClearedTroops[1011] = 3;
+            m_account.PlayerVars[(long)ePlayerData.PLAYER_TROOP_POSID_TID] = 1011;
+        });
+        PlaceStageSquad();
+        EnterLobby();
+        Click("g2_3_3_1_BattleBtn");
+        string screen = RunUntil(s => s.Contains("sprite g24_1_2_1_2_2_Title: LOCALIZE"), 100);
+        Assert.Contains("label g24_1_2_1_2_6_Condition: [ff5050]평원 1지역 클리어 필요", screen);
+        Click("g24_1_2_1_2_0_BG");
+        Assert.DoesNotContain("[g22_1]", RunUntil(s => s.Contains("[g22_1]"), 100));
+        Click("g24_1_1_3_ExitBtn");
+
+        // g6_2's next after 1011: the formation of troop 1012, won, then back to the lobby.
+        TSingleton<CSSceneManager>.Instance.ChangeScene(eGameScene.LOBBY, GameSceneSub.GSS_Lobby_Squard_Next_Win);
+        RunUntil(s => s.Contains("label g10_5_1_1_Title: 적의 본대"), 400);
+        Click("g10_5_4_1_StartBtn");
+        RunUntil(s => s.Contains("[g6_2]"), 3000);
+        Click("g6_2_4_1_WorldMap");
+        RunUntil(s => s.Contains("[g2_3]") && !s.Contains("[g6_2]"), 800);
+        ToPrivateDungeons();
+        Assert.Contains("[g22_1]", ScreenView.Describe());
     }
 
     [Fact]
