@@ -24,8 +24,6 @@ namespace GameServer
         public long InDungeonTroopId;
         public List<long[]> PDunChoices = new List<long[]>();
         public long PDunChosen = -1;
-        // The channel's enemy troop objects and the formation (TroopsPosition) of each.
-        public SortedDictionary<long, long> InDungeonEnemies = new SortedDictionary<long, long>();
         // The day (local ticks) the day's entries (player var 10049) were given.
         public long PDunEntriesDay;
         // When the running private dungeon's first troop started (UTC ticks).

@@ -152,8 +152,7 @@ namespace GameServer
             if (channel == null)
                 return false;
             long channelTID = long.Parse(channel.Values.First());
-            List<long> formations = ServerTables.Rows("TroopsPosition").Where(row => ServerTables.Long(row, "TPOS_NAT") == nation)
-                .Select(row => long.Parse(row.Values.First())).ToList();
+            List<long> formations = Formations(dungeonTID);
 
             Account account = session.Account;
             bool entered = false;
@@ -176,9 +175,6 @@ namespace GameServer
                 account.InDungeonTID = dungeonTID;
                 account.InDungeonId = account.Aid * 1000 + record.Clears % 1000;
                 account.InDungeonTroopId = account.InDungeonId * 100;
-                account.InDungeonEnemies.Clear();
-                for (int i = 0; i < formations.Count; i++)
-                    account.InDungeonEnemies[account.InDungeonTroopId + 1 + i] = formations[i];
                 account.PDunChoices = RewardChoices(dungeon);
                 account.PDunChosen = -1;
                 entered = true;
@@ -231,6 +227,14 @@ namespace GameServer
                 new SortedDictionary<long, long> { { (long)TROOPOBJECT_KEY.AID, aid }, { (long)TROOPOBJECT_KEY.CO_TPOS_ID, formation },
                     { TROOP_LEVEL_VAR, ServerTables.Long(ServerTables.Row("TroopsPosition", formation), "TPOS_LV") },
                     { CSCharacterObjectInfoManager.TROOP_POS_X, x }, { CSCharacterObjectInfoManager.TROOP_POS_Y, y } });
+        }
+
+        /// <summary>The troops (TroopsPosition) of the dungeon's nation, the channel's enemies.</summary>
+        private static List<long> Formations(long dungeonTID)
+        {
+            long nation = ServerTables.Long(ServerTables.Row("Dungeon", dungeonTID), "DG_NAT_ID");
+            return ServerTables.Rows("TroopsPosition").Where(row => ServerTables.Long(row, "TPOS_NAT") == nation)
+                .Select(row => long.Parse(row.Values.First())).ToList();
         }
 
         /// <summary>Five slots from the dungeon's drops: its silver (OBJECT), then each DG_DROPITEM_n (ITEM), in turn.</summary>
@@ -300,7 +304,13 @@ namespace GameServer
         /// </summary>
         private void FightDungeonTroop(Session session, long troopId)
         {
-            long formation = m_accounts.Read(() => session.Account.InDungeonEnemies.TryGetValue(troopId, out long f) ? f : 0);
+            // The channel's enemy troop objects follow the player's (InDungeonTroopId), one per formation.
+            long formation = m_accounts.Read(() =>
+            {
+                List<long> formations = Formations(session.Account.InDungeonTID);
+                long index = troopId - session.Account.InDungeonTroopId - 1;
+                return session.Account.InDungeonTID != 0 && index >= 0 && index < formations.Count ? formations[(int)index] : 0;
+            });
             if (formation == 0)
                 return;
             List<Fighter> left = FightersOfSquad(session.Account);
@@ -323,7 +333,6 @@ namespace GameServer
             {
                 account.InDungeonTID = 0;
                 account.InDungeonId = 0;
-                account.InDungeonEnemies.Clear();
                 account.PDunChoices.Clear();
                 account.PDunChosen = -1;
                 LeaveGuildAgit(account);

@@ -57,21 +57,24 @@ public abstract class ClientAgainstServer : IDisposable
     {
         RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
         RaiseLevel(5);
-        Click("g2_3_3_1_BattleBtn");
-        RunUntil(s => s.Contains("sprite g24_1_2_1_3_2_Title: LOCALIZE"));
-        Click("g24_1_2_1_3_0_BG");
-        RunUntil(s => s.Contains("[g27_1]"));
+        ToBattleTile(3, "[g27_1]");
     }
 
     /// <summary>From the lobby: the battle button, then g24_1's private dungeons tile (g22_1), which
     /// opens once stage 101's last troop (1012) is beaten.</summary>
-    protected void ToPrivateDungeons()
+    protected static void ToPrivateDungeons()
+    {
+        ToBattleTile(2, "[g22_1]");
+    }
+
+    /// <summary>The battle button, then g24_1's tile once filled (its lock applied), until the window shows.</summary>
+    private static void ToBattleTile(int tile, string window)
     {
         RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
         Click("g2_3_3_1_BattleBtn");
-        RunUntil(s => s.Contains("sprite g24_1_2_1_2_2_Title: LOCALIZE"));
-        Click("g24_1_2_1_2_0_BG");
-        RunUntil(s => s.Contains("[g22_1]"));
+        RunUntil(s => s.Contains("sprite g24_1_2_1_" + tile + "_2_Title: LOCALIZE"));
+        Click("g24_1_2_1_" + tile + "_0_BG");
+        RunUntil(s => s.Contains(window));
     }
 
     /// <summary>Raises the client's character to the level in the accounts, if below it; the server
