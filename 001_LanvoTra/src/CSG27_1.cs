@@ -1789,9 +1789,7 @@ public class CSG27_1 : CSHUDController
 			long cmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", keyValue);
 			if(cmdTID > 0)
 			{
-				// Passes the troop key here, not cmdTID; cmdTID only gates whether a name is
-				// shown.
-				str = CSCMDBasicInfo.Instance.GetCMDName_BYTID(keyValue);
+				str = CSCMDBasicInfo.Instance.GetCMDName_BYTID(cmdTID);
 			}
 		}
 		

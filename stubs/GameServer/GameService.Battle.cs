@@ -8,7 +8,8 @@
 //     first three commanders placed, made once.
 //   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint position (1..12 as CSG10_5 sends it, 10..12
 //     the helpers; -1 takes the commander out), cmd UID (0 empties the position), squad TID
-//     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
+//     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0; a commander new to a
+//     squad that holds the level's most (3, 4 from level 30, 5 from 40, 6 from 50) -> the ack only
 //   PCCOMMAND_CG_ACK_CLEAR_ALLCMDPOS_VAR1: varint squad TID -> the squad with every position
 //     emptied (categorised 22010) -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
 //   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs);
@@ -486,6 +487,10 @@ namespace GameServer
                     return;
                 if (cmdUID > 0 && !account.Objects((long)NationVar.COMMANDER_AID).ContainsKey(cmdUID))
                     return;
+                // A new commander needs a free place of the level's (CSPlayer.GetMaxSquadCount).
+                List<long> placed = Enumerable.Range(0, 12).Select(p => squad.TryGetValue(VAR_SQUAD_POS_FIRST + p, out long uid) ? uid : 0).Where(uid => uid > 0).ToList();
+                if (slot > 0 && cmdUID > 0 && !placed.Contains(cmdUID) && placed.Count >= MaxSquadCount(account))
+                    return;
                 // A commander stands in one place only.
                 for (int p = 0; p < 12; ++p)
                 {
@@ -514,6 +519,13 @@ namespace GameServer
                 sent = new SortedDictionary<long, long>(squad);
             });
             SendSquadPositions(session, squadTID, sent);
+        }
+
+        private static long MaxSquadCount(Account account)
+        {
+            long level = account.PlayerVars.TryGetValue(AccountStore.PLAYER_LEVEL_VAR, out long lv) ? lv : 1;
+            return level >= CSReadOnly.DEF_CMD_SQUAD_SLOT_6_OPEN_LEVEL ? 6 : level >= CSReadOnly.DEF_CMD_SQUAD_SLOT_5_OPEN_LEVEL ? 5
+                : level >= CSReadOnly.DEF_CMD_SQUAD_SLOT_4_OPEN_LEVEL ? 4 : 3;
         }
 
         /// <summary>The squad as it is now (when it changed), then the ack that the squad windows refresh on.</summary>

@@ -5,7 +5,8 @@
 //     today's midnight; 12229 its end, the next midnight; client time ticks) and the player's 1v1
 //     vars: 10016 orders (filled up to ManToManOrders once a day), 10156 points, 10157 rank, 10141
 //     defence power (the 1v1 squad's attack, defence and force added up), 10142 attack power (the
-//     same sum: the 1v1 squad both attacks and defends). The 1v1 squad is the
+//     same sum: the 1v1 squad both attacks and defends), and the orders' next fill as the nation's
+//     user command 181 (its 708 the next midnight; g24_1's tile counts down to it at 0 orders). The 1v1 squad is the
 //     selected squad of group 20 (the one g49_1's squad button edits); while it has no commander,
 //     the selected squad of group 10 (the one a new character starts with).
 //   PCCOMMAND_CG_REQ_MANTOMAN_RANK_BIN_VAR0 (empty) -> every character's name
@@ -43,6 +44,7 @@ namespace GameServer
     {
         private const long VAR_MTM_POINT = 10156, VAR_MTM_RANK = 10157, VAR_DEFENCE_POWER = 10141, VAR_ATTACK_POWER = 10142;
         private const long GLOBAL_MTM_START = 12228, GLOBAL_MTM_END = 12229;
+        private const long USERCOMMAND_MTM_FILL = 181, VAR_USERCOMMAND_END = 708;
 
         private long Setting(string key, long value)
         {
@@ -64,6 +66,14 @@ namespace GameServer
                 { { GLOBAL_MTM_START, start }, { GLOBAL_MTM_END, start + TimeSpan.TicksPerDay } });
             UpdateManToManVars();
             SendPlayerVars(session);
+            SendManToManFill(session);
+        }
+
+        /// <summary>The 1v1 orders' next fill (UpdateManToManVars fills them on the first call of a day).</summary>
+        private static void SendManToManFill(Session session)
+        {
+            long next = DateTime.Today.AddDays(1).Ticks - new DateTime(1601, 1, 1).Ticks;
+            session.SendNationObject((long)NationVar.USERCOMMAND_AID, USERCOMMAND_MTM_FILL, new SortedDictionary<long, long> { { VAR_USERCOMMAND_END, next } });
         }
 
         /// <summary>The characters by 1v1 points, the most first.</summary>
@@ -129,6 +139,7 @@ namespace GameServer
         {
             UpdateManToManVars();
             SendPlayerVars(session);
+            SendManToManFill(session);
             List<Account> ranking = ManToManRanking();
             foreach (Account a in ranking)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using DralaTec;
 using GameServer;
@@ -89,6 +90,25 @@ public class RankingTests : ClientAgainstServer
         RunUntil(s => s.Contains("sprite g24_1_2_1_1_2_Title: LOCALIZE"), 100);
         Click("g24_1_2_1_1_0_BG");
         Assert.Contains("[g49_1]", RunUntil(s => s.Contains("[g49_1]"), 400));
+    }
+
+    [Fact]
+    public void TheManToManTileAtNoOrdersCountsDownToTheNextFill()
+    {
+        m_accounts.Update(() =>
+        {
+            m_account.ManToManOrdersDay = DateTime.Today.Ticks;
+            m_account.PlayerVars[VAR_NAME.VARNAME_curOrderManToMan] = 0;
+        });
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        RunUntil(s => s.Contains("sprite g2_3_3_1_BattleBtn"));
+        Click("g2_3_3_1_BattleBtn");
+        Match shown = Regex.Match(RunUntil(s => Regex.IsMatch(s, @"g24_1_2_1_1_9_1_Label: \d\d:\d\d"), 100), @"g24_1_2_1_1_9_1_Label: (\d\d):(\d\d)");
+
+        // The hours cut off (CSG24_1 shows what follows the first ':'): minutes and seconds to midnight.
+        TimeSpan left = DateTime.Today.AddDays(1) - DateTime.Now;
+        long seconds = long.Parse(shown.Groups[1].Value) * 60 + long.Parse(shown.Groups[2].Value);
+        Assert.InRange(seconds, left.Minutes * 60 + left.Seconds - 5, left.Minutes * 60 + left.Seconds + 1);
     }
 
     [Fact]

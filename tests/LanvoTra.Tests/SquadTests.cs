@@ -44,6 +44,20 @@ public class SquadTests : ClientAgainstServer
         Assert.Contains("g3_1_2_1_2_1_2_2_1_Label: [ffff00]3/3[-]", ScreenView.Describe());
     }
 
+    [Fact]
+    public void AFourthCommanderDroppedOnAFullSquadIsRefused()
+    {
+        new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
+        ToDailyDungeon();
+        Click("g27_1_2_1_1_3_0_SetBtn");
+        RunUntil(s => CellNames().Length == 9 && s.Contains("]3/3["));
+
+        UICamera.Drag(Shown("g3_1_2_2_1_1_1_0_12_Col", 4), Shown("g3_2_2_1_2_1_1_0_BG", 5));
+        string screen = RunUntil(s => s.Contains("]4/3["), 100);
+        Assert.Contains("g3_1_2_1_2_1_2_2_1_Label: [ffff00]3/3[-]", screen);
+        Assert.Equal("", CellNames()[4]);
+    }
+
     /// <summary>The Nth shown object of that name (a grid's rows share theirs).</summary>
     private static GameObject Shown(string name, int n)
     {
