@@ -32,7 +32,9 @@ public class CSG3_10 : CSSlideWindow
     public void SelectItemSlot(LanvoTra.ItemSlotPosition a_Slot)
     {
         m_SelectSlot = a_Slot;
-        OnMsg2(gameObject.name, UIMessage.UI_UPDATE_IN_CHILDRENS, (long)m_SelectSlot, GetUIContents(gameObject.name).GetKeyValue(), "g3_10_0_Window");
+        // A plain refresh: UI_UPDATE_IN_CHILDRENS would leave this commander on the slots' controls,
+        // and the next commander the window is opened with would not reach them.
+        Refresh();
     }
 
     private void OnClick_g3_10_0_Btn(int a_Slot, GameObject a_GO)

@@ -38,7 +38,12 @@ public class CSG3_13 : UIManager2
         long itemUID = ItemAt(slot, a_Row);
         if (itemUID > 0)
         {
-            TSingleton<UIPrefabManager>.Instance.UIValOpen("g3_35", slot, itemUID, false);
+            // Its stat list is built by its opener, as the first commit's openers call UpdateList (g46_7).
+            CSG3_35 g3_35 = TSingleton<UIPrefabManager>.Instance.UIValOpen("g3_35", slot, itemUID, false) as CSG3_35;
+            if (g3_35 != null)
+            {
+                g3_35.UpdateList();
+            }
         }
     }
 

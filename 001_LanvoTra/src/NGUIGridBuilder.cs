@@ -64,7 +64,8 @@ public class NGUIGridBuilder : MonoBehaviour
     #endregion
 
     #region Rows
-    /// <summary>Builds the rows still missing for the added data, then fills them.</summary>
+    /// <summary>Builds the rows still missing for the added data; a row kept from an earlier build
+    /// takes the data now at its place, and those past the data are hidden. Then fills them.</summary>
     public void AddMakeTable(UIManager2 a_Manager, bool a_IsReposition = true)
     {
         GameObject template = GetTemplate();
@@ -73,21 +74,32 @@ public class NGUIGridBuilder : MonoBehaviour
             return;
         }
 
-        for (int i = m_Rows.Count; i < m_KeyList.Count; i++)
+        for (int i = 0; i < m_KeyList.Count; i++)
         {
-            GameObject row = (GameObject)Object.Instantiate(template);
-            row.name = template.name;
-            row.transform.SetParent(transform, false);
+            bool isNew = i >= m_Rows.Count;
+            GameObject row = isNew ? (GameObject)Object.Instantiate(template) : m_Rows[i];
+            if (isNew)
+            {
+                row.name = template.name;
+                row.transform.SetParent(transform, false);
+                m_Rows.Add(row);
+            }
             row.SetActive(true);
-            m_Rows.Add(row);
 
             SortingData2 data = m_DicData[m_KeyList[i]];
             foreach (UIContents contents in row.GetComponentsInChildren<UIContents>(true))
             {
                 contents.SetKey(data.VarName, data.KeyValue);
             }
-            a_Manager.BindControls(row);
+            if (isNew)
+            {
+                a_Manager.BindControls(row);
+            }
             a_Manager.RefreshChildren(row);
+        }
+        for (int i = m_KeyList.Count; i < m_Rows.Count; i++)
+        {
+            m_Rows[i].SetActive(false);
         }
 
         if (a_IsReposition)
