@@ -64,13 +64,28 @@ public class NGUIGridBuilder : MonoBehaviour
     #endregion
 
     #region Rows
-    /// <summary>Builds the rows still missing for the added data, then fills them.</summary>
+    /// <summary>Builds the rows still missing for the added data, then fills them; a row built before
+    /// whose data changed (new data after InitDataWithoutDelete) takes the new key and is filled again.</summary>
     public void AddMakeTable(UIManager2 a_Manager, bool a_IsReposition = true)
     {
         GameObject template = GetTemplate();
         if (template == null)
         {
             return;
+        }
+
+        for (int i = 0; i < m_Rows.Count && i < m_KeyList.Count; i++)
+        {
+            SortingData2 data = m_DicData[m_KeyList[i]];
+            UIContents first = m_Rows[i].GetComponentInChildren<UIContents>(true);
+            if (first != null && (first.GetKeyname() != data.VarName || first.GetKeyValue() != data.KeyValue))
+            {
+                foreach (UIContents contents in m_Rows[i].GetComponentsInChildren<UIContents>(true))
+                {
+                    contents.SetKey(data.VarName, data.KeyValue);
+                }
+                a_Manager.RefreshChildren(m_Rows[i]);
+            }
         }
 
         for (int i = m_Rows.Count; i < m_KeyList.Count; i++)

@@ -404,7 +404,8 @@ public partial class UIManager2 : MonoBehaviour
                 }
                 break;
             case ScriptNameType.ImageName:
-                if (!string.IsNullOrEmpty(a_Result))
+                // An empty name is no image: the sprite is cleared.
+                if (a_Result != null)
                 {
                     TSingleton<CSUtilManager>.Instance.SetUISprite(a_GO, a_Result);
                 }
