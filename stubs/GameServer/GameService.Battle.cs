@@ -9,7 +9,8 @@
 //   PCCOMMAND_CG_REQ_CONFIRM_CMDPOS_BIN_VAR3: varint position (1..12 as CSG10_5 sends it, 10..12
 //     the helpers; -1 takes the commander out), cmd UID (0 empties the position), squad TID
 //     -> categorised 22010 squad -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0; a commander new to a
-//     squad that holds the level's most (3, 4 from level 30, 5 from 40, 6 from 50) -> the ack only
+//     squad that holds the level's most (3, 4 from level 30, 5 from 40, 6 from 50), on an empty
+//     position -> the ack only (on a taken one it takes that commander's place)
 //   PCCOMMAND_CG_ACK_CLEAR_ALLCMDPOS_VAR1: varint squad TID -> the squad with every position
 //     emptied (categorised 22010) -> PCCOMMAND_GC_ACK_CONFIRM_CMDPOS_BIN_VAR0
 //   CMD_C2GPSTART_WAR: varint nation, troop, continuous, dungeon (a private dungeon's run: GameService.Dungeon.cs);
@@ -487,9 +488,10 @@ namespace GameServer
                     return;
                 if (cmdUID > 0 && !account.Objects((long)NationVar.COMMANDER_AID).ContainsKey(cmdUID))
                     return;
-                // A new commander needs a free place of the level's (CSPlayer.GetMaxSquadCount).
+                // A new commander on an empty place needs one of the level's free (CSPlayer.GetMaxSquadCount).
                 List<long> placed = Enumerable.Range(0, 12).Select(p => squad.TryGetValue(VAR_SQUAD_POS_FIRST + p, out long uid) ? uid : 0).Where(uid => uid > 0).ToList();
-                if (slot > 0 && cmdUID > 0 && !placed.Contains(cmdUID) && placed.Count >= MaxSquadCount(account))
+                bool emptyPlace = slot > 0 && !(squad.TryGetValue(VAR_SQUAD_POS_FIRST + slot - 1, out long held) && held > 0);
+                if (emptyPlace && cmdUID > 0 && !placed.Contains(cmdUID) && placed.Count >= MaxSquadCount(account))
                     return;
                 // A commander stands in one place only.
                 for (int p = 0; p < 12; ++p)
