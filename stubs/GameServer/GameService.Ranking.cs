@@ -72,8 +72,7 @@ namespace GameServer
         /// <summary>The 1v1 orders' next fill (UpdateManToManVars fills them on the first call of a day).</summary>
         private static void SendManToManFill(Session session)
         {
-            long next = DateTime.Today.AddDays(1).Ticks - new DateTime(1601, 1, 1).Ticks;
-            session.SendNationObject((long)NationVar.USERCOMMAND_AID, USERCOMMAND_MTM_FILL, new SortedDictionary<long, long> { { VAR_USERCOMMAND_END, next } });
+            session.SendNationObject((long)NationVar.USERCOMMAND_AID, USERCOMMAND_MTM_FILL, new SortedDictionary<long, long> { { VAR_USERCOMMAND_END, TimeValue(DateTime.Today.AddDays(1)) } });
         }
 
         /// <summary>The characters by 1v1 points, the most first.</summary>
