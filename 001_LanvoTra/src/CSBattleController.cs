@@ -53,7 +53,7 @@ public class CSBattleController : CSBattleControllerBase
         float time = 0.5f;
 
         UpdateInitOldValue();
-        // Snapshots speed, score and max HP before any turn is played.
+        // Snapshots speed, score, max HP, level and EXP before any turn is played.
         SaveOldValue();
 
         CSBattleObjectMgr.Instance.IsBattleStarted = true;
@@ -89,6 +89,10 @@ public class CSBattleController : CSBattleControllerBase
                 CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], (ENUMLIST)(40000 + (int)ENUMLIST.VAR_SPEED), curspeed);
                 CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], (ENUMLIST)(40000 + (int)ENUMLIST.VAR_SCORE), curScore);
                 CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], (ENUMLIST)(40000 + (int)ENUMLIST.VAR_MAX_HP), curMaxHP);
+                // Level and EXP from before the battle, for g6_2's rows and the skills a level gain opens.
+                CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], ENUMLIST.CMD_VAR_LEVEL, cmander.GetVarValue((int)ENUMLIST.CMD_VAR_LEVEL));
+                CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], ENUMLIST.CMD_VAR_EXP, cmander.GetVarValue((int)ENUMLIST.CMD_VAR_EXP));
+                CSBattleObjectMgr.Instance.m_Battledata.SetCMDOldValue(commanderUID[i], ENUMLIST.CMD_VAR_EXP_REQ, cmander.GetVarValue((int)ENUMLIST.CMD_VAR_EXP_REQ));
             }
         }
     }

@@ -75,6 +75,27 @@ public class StageBattleTests : ClientAgainstServer
         Assert.Equal(60, CSPlayer.Instance.GetCommander(100001).GetVarValue((long)LanvoTra.ENUMLIST.CMDEXP));
     }
 
+    [Fact]
+    public void TheResultsCommanderRowsStartFromTheLevelAndExpBeforeTheBattle()
+    {
+        // The first commander 40 exp short of level 11: the day's second troop (35 after 25) levels it up.
+        m_accounts.Update(() =>
+        {
+            m_account.Objects(22004)[100001][117] = 960;
+            m_account.Objects(22004)[100001][118] = 1000;
+        });
+        OpenDailyDungeon();
+        Click("g27_1_2_1_1_3_1_StartBtn");
+
+        string screen = RunUntil(s => s.Contains("[g6_2]"), 3000);
+        Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("label g6_2_3_3_1_2_Level: Lv 10")));
+        Assert.DoesNotContain("NaN", screen);
+        // The level-up is played from there; the other commander stays at 10.
+        screen = RunUntil(s => s.Contains("label g6_2_3_3_1_2_Level: Lv.11"), 600);
+        Assert.Contains("label g6_2_3_3_1_2_Level: Lv 10", screen);
+        Assert.Equal(11, CSPlayer.Instance.GetCommander(100001).GetVarValue((long)LanvoTra.ENUMLIST.Lv));
+    }
+
     private void EnterLobby()
     {
         new GameObject("GameBeginning").AddComponent<CSGameBeginning>();
