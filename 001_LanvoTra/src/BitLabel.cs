@@ -305,7 +305,7 @@ public class BitLabel : BitControl {
     public void StartTextAni(float delay, float ptime)
     {
 
-        int myindex = 5;
+        float myindex = 5f;
 
         // Each loop of ptime seconds fires OnCompleteValue, which advances the colour. The tweened
         // 1 to 2 value itself is unused.
