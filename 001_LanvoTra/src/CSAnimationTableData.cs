@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 public class CSAnimationTableData : CSVParser
 {
@@ -9,7 +10,7 @@ public class CSAnimationTableData : CSVParser
 
     /// <summary>
     /// Column order is fixed: Index, CharacterIndex, Path, FileName, EffectIndex, EffectDelayIndex,
-    /// SoundIndex, SoundDelayTime. Numbers use float.Parse with the current culture, and a repeated
+    /// SoundIndex, SoundDelayTime. Numbers use float.Parse with the invariant culture, and a repeated
     /// Index throws on Add.
     /// </summary>
     public override void Parse(string[] inputData, int a_iCount)
@@ -26,9 +27,9 @@ public class CSAnimationTableData : CSVParser
         tempmapdata.Path = inputData[iIndex++];                     // "Path"
         tempmapdata.FileName = inputData[iIndex++]; 				// "FileName"
         tempmapdata.EffectIndex = int.Parse(inputData[iIndex++]); // "EffectIndex"
-        tempmapdata.EffectDelayIndex = float.Parse(inputData[iIndex++]); // "EffectDelayIndex"
+        tempmapdata.EffectDelayIndex = float.Parse(inputData[iIndex++], CultureInfo.InvariantCulture); // "EffectDelayIndex"
         tempmapdata.SoundIndex = int.Parse(inputData[iIndex++]); // "SoundIndex"
-        tempmapdata.SoundDelayTime = float.Parse(inputData[iIndex++]); // "SoundDelayTime"
+        tempmapdata.SoundDelayTime = float.Parse(inputData[iIndex++], CultureInfo.InvariantCulture); // "SoundDelayTime"
 
 
         _animation_Table.Add(tempmapdata.Index, tempmapdata);         
