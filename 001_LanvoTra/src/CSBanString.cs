@@ -151,6 +151,12 @@ public class CSBanString
 
         if (strList != null)
         {
+            // A slot for each word, so that no word goes unchecked.
+            if (strList.Length > m_strBList.Length)
+            {
+                m_strBList = new StringBuilder[strList.Length];
+                InitStringBuilder();
+            }
             // 채팅 문장을 똥침 목록 배열에 뿌림
             for (int i = 0; i < strList.Length; ++i)
             {
@@ -200,6 +206,12 @@ public class CSBanString
 
         if (strList != null)
         {
+            // A slot for each word, so that no word goes unchecked.
+            if (strList.Length > m_strBList.Length)
+            {
+                m_strBList = new StringBuilder[strList.Length];
+                InitStringBuilder();
+            }
             // 채팅 문장을 똥침 목록 배열에 뿌림
             for (int i = 0; i < strList.Length; ++i)
             {
