@@ -1792,8 +1792,8 @@ public class CSBattleObjectMgr : MonoBehaviour
 		}
 		if (cSBattleMap != null)
 		{
-			// The map's answer is not used, so this helper returns true whenever it is reached.
-			cSBattleMap.IsEmptyPosition(a_Position);
+			// The map's answer decides; without a map this helper returns true.
+			return cSBattleMap.IsEmptyPosition(a_Position);
 		}
 		return true;
 	}
