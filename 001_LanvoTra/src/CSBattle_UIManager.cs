@@ -626,10 +626,9 @@ public partial class CSBattle_UIManager : UIManager2
         string filePath = string.Empty;
         if ((BTLBuff.BBuffinfoType)(Int32)keyValue == BTLBuff.BBuffinfoType._CMD_ACTIVE)
         {
-            // Contains(0) tests whether the list holds the value 0, not whether index 0 exists.
-            // The commander icon is looked up only in that case, even though xxxPar[0] is used as
+            // The commander icon is looked up only when the list has an entry, with xxxPar[0] as
             // the key.
-            if (xxxPar.Contains(0))
+            if (xxxPar.Count > 0)
             {
                 filePath = "Img/" + CSVDataParser.Instance.GetCSVData("AE_Commander", "CAE_ICON", xxxPar[0]);
             }
@@ -657,9 +656,9 @@ public partial class CSBattle_UIManager : UIManager2
         if (xxxPar == null)
             return null;
 
-        // The same Contains(0) value test guards the value label. The % and x marks are stripped
+        // The value label is filled only when the list has an entry. The % and x marks are stripped
         // from the text.
-        if ((BTLBuff.BBuffinfoType)(Int32)keyValue != BTLBuff.BBuffinfoType._SPECIAL && xxxPar.Contains(0))
+        if ((BTLBuff.BBuffinfoType)(Int32)keyValue != BTLBuff.BBuffinfoType._SPECIAL && xxxPar.Count > 0)
         {
             CSBattleObject battleObject = CSBattleObjectMgr.Instance.GetBattleObject(xxxPar[0]);
 
