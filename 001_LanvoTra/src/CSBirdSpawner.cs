@@ -88,7 +88,7 @@ public class CSBirdSpawner : MonoBehaviour
             if (_bird != null)
             {
                 _bird.layer = LayerMask.NameToLayer("3DLayer");
-                _bird.transform.rotation.SetLookRotation(_TargetPos);
+                _bird.transform.rotation = Quaternion.LookRotation(_TargetPos - _StartPos);
                 _bird.transform.position = _StartPos;
                 float _time = Random.Range(28f, 33f);
                 // Each flight lasts 28–33 seconds and destroys the bird when it ends, so flocks do

@@ -81,8 +81,8 @@ namespace UnityEngine
             return new Quaternion((z.x + x.z) / s, (z.y + y.z) / s, 0.25f * s, (x.y - y.x) / s);
         }
 
-        /// <summary>This rotation becomes one looking along view, with up as up.</summary>
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view, Vector3.up); }
+        /// <summary>Looking along forward, with up as up.</summary>
+        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         /// <summary>A turn by degrees about the axis.</summary>
         internal static Quaternion AngleAxis(float angle, Vector3 axis)
