@@ -44,9 +44,10 @@ public class CSBulletToUI : MonoBehaviour {
 
 			if(_isUpdate)
 			{
-				// A second yield means the camera check runs only every other frame, while the
-				// countdown uses only one frame's delta.
+				// A second yield means the camera check runs only every other frame, so the
+				// countdown takes the delta of both frames.
 				yield return null;
+				_curTime -= Time.deltaTime;
 				
 				if(_camera3D.transform.position != _precameraPos ||
 				   _currentFOV != _camera3D.fieldOfView||
@@ -65,6 +66,7 @@ public class CSBulletToUI : MonoBehaviour {
 					{
 						// Each new tween uses the remaining time, so the icon still arrives when
 						// the countdown ends.
+						LeanTween.cancel(this.gameObject);
 						LeanTween.move(this.gameObject, _currentPos, _curTime).setEase(LeanTweenType.easeOutQuad).setOnComplete(()=>
 						{
 							GameObject.Destroy(this.gameObject);
