@@ -329,7 +329,7 @@ public class CSBundleManager : TSingleton<CSBundleManager>
 
 			yield return new WaitForSeconds(1.5f);
 
-			StartCoroutine(DownLoadSmartAPPVersion());
+			yield return StartCoroutine(DownLoadSmartAPPVersion());
 		}
 		else
 		{
