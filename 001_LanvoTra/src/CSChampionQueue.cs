@@ -99,6 +99,7 @@ public class CSChampionQueue : TSingleton<CSChampionQueue>
         // Stops every running OnUpdateQueue started by name, not just one ID, and leaves queued
         // items in place.
         StopCoroutine("OnUpdateQueue");
+        _PlayList.Clear();
     }
 
     IEnumerator OnUpdateQueue(long a_QueueID)
@@ -135,11 +136,12 @@ public class CSChampionQueue : TSingleton<CSChampionQueue>
                 // notice can start.
                 yield return new WaitForSeconds(queueItem._Time + queueItem._Interval);
 
-                // The ID leaves the play list after the first item, so a second PlayQueue call
-                // during later items is no longer blocked.
-                _PlayList.Remove(a_QueueID);
+                // The ID stays in the play list until the queue is empty, so a second PlayQueue
+                // call during later items is still blocked.
                 _DicItem[a_QueueID].Dequeue();
             }
+
+            _PlayList.Remove(a_QueueID);
         }
 
         yield return null;
