@@ -114,13 +114,17 @@ public abstract class CSCharacterObjectInfo : UnityEngine.MonoBehaviour {
     protected abstract void Release();
 
     /// <summary>
-    /// Unity stops all coroutines when the object is disabled. The last named coroutine is
-    /// restarted here. StartMove resumes because _isUpdate is still true. StartPlayAnimDelay starts
+    /// Unity stops all coroutines when the object is disabled. StartMove is restarted here while
+    /// _isUpdate is still true, and the last named coroutine is restarted too. StartPlayAnimDelay starts
     /// over with the full delay.
     /// </summary>
     void OnEnable()
     {
-        if (_lastCoroutineName != null)
+        if (_isUpdate)
+        {
+            StartCoroutine("StartMove");
+        }
+        if (_lastCoroutineName != null && _lastCoroutineName != "StartMove")
         {
             StartCoroutine(_lastCoroutineName);
         }
