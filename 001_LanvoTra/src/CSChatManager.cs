@@ -341,8 +341,9 @@ public class CSChatManager
     }
 
     /// <summary>
-    /// Text starting with "/" is handled as a command and is never checked by the ban or rate
-    /// limiter. All other text is filtered and sent on the current channel.
+    /// Text starting with "/" is handled as a command. Of the commands, only whisper aliases are
+    /// checked by the ban and rate limiter and filtered. All other text is filtered and sent on
+    /// the current channel.
     /// </summary>
     public void Request_Chat(string chat)
     {
@@ -487,7 +488,7 @@ public class CSChatManager
                     // sent is "hi there", and it goes to the Whisper channel.
                     if(cmd == "/ㄱ" || cmd == "/귓말" || cmd == "/귓속말")
                     {
-                        if (ct.Length > 2)
+                        if (ct.Length > 2 && IsSendableChatting(chat))
                         {
                             string target = ct[1];
 
@@ -504,7 +505,7 @@ public class CSChatManager
                             // The target travels only through WhisperUserName. WhisperUserAID is
                             // not changed here.
                             Instance.WhisperUserName = target;
-                            CSGameConnector.Instance.SendChattingNew(sb.Replace("\n", string.Empty).ToString(), (int)LanvoTra.ChannelNumber.Whisper);
+                            CSGameConnector.Instance.SendChattingNew(CSBanString.Instance.GetFiltedContainingBanChatField(sb.Replace("\n", string.Empty).ToString()), (int)LanvoTra.ChannelNumber.Whisper);
                         }
                     }
                 }
