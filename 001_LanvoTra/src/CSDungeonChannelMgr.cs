@@ -140,10 +140,10 @@ public class CSDungeonChannelMgr {
         DunChannelInfo newDataN = new DunChannelInfo();
         newDataN.UserList.Clear();
 
-        // On a hit, newDataN becomes the stored room, so the ids are added to that room's own
-        // list.
+        // On a hit, newDataN becomes the stored room, whose list is replaced by these ids.
         if (Instance.FindChannelInfo_Dun(firstValue, out newDataN))
         {
+            newDataN.UserList.Clear();
 
             for (int ss = 0; ss < DataList.Count; ss++)
             {
