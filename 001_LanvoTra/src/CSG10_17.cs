@@ -166,12 +166,12 @@ public class CSG10_17 : UIManager2
                             // 제련석, 승급석인경우 마지막 으로 정렬.
                             if (dic[i].type == 3 && dic[i].tid == 50)
                             {
-                                List_Lastsort.Add(-1);
+                                List_Lastsort.Add(i);
                                 continue;
                             }
                             else if (dic[i].type == 3 && dic[i].tid == 200)
                             {
-                                List_Lastsort.Add(-1);
+                                List_Lastsort.Add(i);
                                 continue;
                             }
                         }
@@ -188,8 +188,8 @@ public class CSG10_17 : UIManager2
                     {
                         SortingData2 data = new SortingData2();
                         data.VarName = a_KeyValue;
-                        // The moved entries carry -1 instead of their drop index, so the slot
-                        // handlers, which require keyValue >= 0, show them blank.
+                        // The moved entries carry their drop index, so the slot handlers show
+                        // them like any other drop.
                         data.KeyValue = (long)List_Lastsort[i];
 
                         // The moved entries fill the last slots of the row. With 6 slots and two
@@ -378,8 +378,8 @@ public class CSG10_17 : UIManager2
             {
                 List<LanvoTra.DropItemData> result = this.mSweepResult.resultDic[KeyVar];
 
-                // keyValue is the drop index inside run KeyVar; the -1 entries used for moved
-                // drops fail this check and show no icon.
+                // keyValue is the drop index inside run KeyVar; indexes past the run's drops show
+                // no icon.
                 if ((keyValue >= 0) && (keyValue < result.Count))
                 {
                     LanvoTra.DropItemData info = result[(int)keyValue];
