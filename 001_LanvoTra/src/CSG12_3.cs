@@ -241,10 +241,10 @@ public class CSG12_3 : UIManager2
                 int cCount = checkList.Count;
 
                 long dataValue = gradeList[level];
-                // This uses the raw grade rate, not the one scaled by remainSpecailRate printed
-                // above. With 2000 over 4 heroes this gives 5% each. If cCount is 0 the division
+                // This uses the grade rate scaled by remainSpecailRate, as printed above. With
+                // 2000 over 4 heroes and no special rate this gives 5% each. If cCount is 0 the division
                 // is by zero, but no row is printed in that case.
-                float eachrate = dataValue / 10000f / cCount;
+                float eachrate = dataValue / 10000f * remainSpecailRate / cCount;
 
                 foreach (long tid in checkList)
                 {
