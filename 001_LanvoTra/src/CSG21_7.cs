@@ -442,8 +442,8 @@ public class CSG21_7 : UIManager2
 			{
 				long iType = CSVDataParser.Instance.GetCSVIntData("Billing", string.Concat("BILL_ITEM_TYPE_", index), ty);
 				long iTID = CSVDataParser.Instance.GetCSVIntData("Billing", string.Concat("BILL_ITEM_", index), ty);
-				// The count is read for every slot, but it is only shown for item and currency
-				// rewards and for the branch checking iTID; anything else leaves the label empty.
+				// The count is read for every slot, but it is only shown for item, currency and
+				// unit rewards; anything else leaves the label empty.
 				long count = CSVDataParser.Instance.GetCSVIntData("Billing", string.Concat("BILL_ITEM_COUNT_", index), ty);
 				if(iType == 2)
 				{
@@ -453,7 +453,7 @@ public class CSG21_7 : UIManager2
 				{
 					ScriptString = CSUtils.Instance.GetString_Currency(count);
 				}
-				else if(iTID == 1)
+				else if(iType == 1)
 				{
 					ScriptString = CSUtils.Instance.GetString_Currency(count);
 				}
