@@ -80,8 +80,8 @@ public class CSG31_2 : UIManager2
     else if (a_GO.name == "g31_2_2_3_2_0_Grid")
     {
       DunTroopsObject dunTroopsObject = DungeonManager.Instance.GetDunTroopsObject(a_KeyValue);
-      long varValue1 = dunTroopsObject.GetVarValue(16305L);
-      long csvIntData1 = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_BATTLE_BANSKILL", varValue1);
+      long varValue1 = dunTroopsObject != null ? dunTroopsObject.GetVarValue(16305L) : 0L;
+      long csvIntData1 = dunTroopsObject != null ? CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_BATTLE_BANSKILL", varValue1) : 0L;
       // When the troop has no ban skill table, no rows are added to this grid.
       if (csvIntData1 > 0L)
       {
