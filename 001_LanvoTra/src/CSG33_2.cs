@@ -103,7 +103,7 @@ public class CSG33_2 : UIManager2
     private void OnClick_Common()
     {
         // A tap on the background either advances one line and redraws the whole screen, or, after
-        // the last line of the last group, removes this UI without reopening the selection screen.
+        // the last line of the last group, closes the replay and reopens the selection screen.
         if (IsNextQuestMessage())
         {
             SetNextQuestMessage();
@@ -113,7 +113,7 @@ public class CSG33_2 : UIManager2
         }
         else
         {
-            TSingleton<UIPrefabManager>.Instance.UIDelete(this.gameObject.name);
+            OnCloseUI(m_ReplayTID);
         }
     }
 
