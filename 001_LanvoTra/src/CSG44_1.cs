@@ -448,10 +448,9 @@ public class CSG44_1 : UIManager2
 				break;
 			}
 		}
-		// When the points pass all four steps but not the cap, the loop never breaks, so
-		// remainCount stays 0 and the bar is filled from the last step pair alone; only points
-		// above the cap force the bar to full.
-		if (currentPoint > maxReqPoint)
+		// When the points pass all four steps the loop never breaks, and the bar is shown full,
+		// as it is for points above the cap.
+		if (currentPoint > maxReqPoint || currentPoint > firstReqPoint)
 		{
 			progress.value = 1.0f;
 		}
@@ -538,8 +537,7 @@ public class CSG44_1 : UIManager2
 	}
 
 	/// <summary>
-	/// The point value stays zero here, so the highlight image shows only when the cap read from
-	/// the table is zero or less.
+	/// The highlight image shows when the player's points reach the cap read from the table.
 	/// </summary>
 	private string Onxxx_Group_ProgressHighlight(GameObject a_GO, long a_Index, long a_KeyName, long a_KeyValue, out ScriptNameType a_ResultType, List<long> a_Par)
 	{
@@ -552,12 +550,15 @@ public class CSG44_1 : UIManager2
 		switch(a_Index)
 		{
 			case 1:
+				point = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0L, (long)PlayerAttributes.ADVLANDPOINT);
 				maxReqPoint = CSVDataParser.Instance.GetCSVIntData("ActivityIndividualReward", "ACTIVITY_INDIVIDUALREWARD_VAL", (long)CSActivityManager.RewardStep.PHASE5);
 				break;
 			case 2:
+				point = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0L, (long)PlayerAttributes.PKLANDPOINT);
 				maxReqPoint = CSVDataParser.Instance.GetCSVIntData("ActivityIndividualReward", "ACTIVITY_INDIVIDUALREWARD_VAL", (long)CSActivityManager.RewardStep.PKPHASE5);
 				break;
 			case 3:
+				point = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0L, (long)PlayerAttributes.GROWTHLANDPOINT);
 				maxReqPoint = CSVDataParser.Instance.GetCSVIntData("ActivityIndividualReward", "ACTIVITY_INDIVIDUALREWARD_VAL", (long)CSActivityManager.RewardStep.GROWTHPHASE5);
 				break;
 		}
