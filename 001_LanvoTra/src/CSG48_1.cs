@@ -803,7 +803,7 @@ public class CSG48_1 : UIManager2
                             // The member's current role is used directly as the item index. For
                             // example, role value 2 selects the third item added above.
                             int idx = (int)role;
-                            popupComp.Set(popupComp.items[idx], true);
+                            popupComp.Set(popupComp.items[idx], false);
                         }
                     }
                 }
