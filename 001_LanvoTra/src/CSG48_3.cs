@@ -304,6 +304,7 @@ public class CSG48_3 : UIManager2 {
 		label.text = string.Empty;
 		// Clears any fade still running on the label from an earlier countdown.
 		LeanTween.cancel(timeLabelObj);
+		label.alpha = 1f;
 
 		float remainSec = 0f;
 		while (remainSec >= 0f) {
@@ -320,8 +321,8 @@ public class CSG48_3 : UIManager2 {
 			yield return null;
 		}
 
-		// Fades the label from fully opaque to clear over fadeTime. The alpha is not set back to 1
-		// here.
+		// Fades the label from fully opaque to clear over fadeTime. The next countdown sets the
+		// alpha back to 1 when it starts.
 		LeanTween.value(timeLabelObj, (float value) => {
 			if (label != null) {
 				label.alpha = value;
