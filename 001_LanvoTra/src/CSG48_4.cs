@@ -448,7 +448,7 @@ public class CSG48_4 : UIManager2
 				{
 					retStr = CSUtils.Instance.GetString_Currency(itemAmount);
 				}
-				else if(itemTID == 1)
+				else if(type == 1)
 				{
 					retStr = CSUtils.Instance.GetString_Currency(itemAmount);
 				}
