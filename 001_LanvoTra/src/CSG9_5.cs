@@ -23,6 +23,8 @@ public class CSG9_5 : UIManager2
 		SpecialControlHandler.Add("g9_5_1_2_1_1_2_Discount", Onxxx_g9_5_1_2_1_1_2_Discount);
 		SpecialControlHandler.Add("g9_5_1_2_1_2_Label", Onxxx_g9_5_1_2_1_2_Label);
 		SpecialControlHandler.Add("g9_5_1_2_1_2_1_Label", Onxxx_g9_5_1_2_1_2_1_Label);
+		SpecialControlHandler.Add("g9_5_1_2_3_1_Label", Onxxx_g9_5_1_2_3_1_Label);
+		SpecialControlHandler.Add("g9_5_1_2_3_1_1_Icon", Onxxx_g9_5_1_2_3_1_1_Icon);
 		SpecialControlHandler.Add("g9_5_1_2_3_2_Label", Onxxx_g9_5_1_2_3_2_Label);
 		SpecialControlHandler.Add("g9_5_1_2_4_2_Label", Onxxx_g9_5_1_2_4_2_Label);
 		InitButtonHandler();
