@@ -387,6 +387,8 @@ public class CSInputCamera : MonoBehaviour{
                 return;
 
             CSCharacterObjectInfo _myCharObj = CSCharacterObjectInfoManager.Instance.FindObjectInfo(_troops.SpriteKeyName);
+            if (_myCharObj == null)
+                return;
 
             Vector3 end = _SelectBuildObj.transform.position;
             if (_myCharObj != null)
