@@ -37,7 +37,7 @@ public class CSIntroUIManager : MonoBehaviour
         // D2 pads to two digits, e.g. 7 becomes "07".
         string nextResourcePath = string.Format("{0:D2}", maxIndex);
         Texture tex = Resources.Load<Texture>(_bgNamePrefix + nextResourcePath);
-        while (null == tex)
+        while (null == tex && maxIndex > 1)
         {
             maxIndex--;
             nextResourcePath = string.Format("{0:D2}", maxIndex);
