@@ -264,8 +264,8 @@ public class CSLoginConnector : CSConnector2
     }
 
 	/// <summary>
-	/// IsLogining blocks repeated requests and is cleared only by Disconnect; an empty myID sends
-	/// nothing.
+	/// IsLogining blocks repeated requests and is cleared by Disconnect; an empty myID sends
+	/// nothing and clears it.
 	/// </summary>
 	public void RequestLogin()
 	{
@@ -277,6 +277,7 @@ public class CSLoginConnector : CSConnector2
 				if (CSUtils.IsDebug()) {
 					Debug.LogError("Connect Fail : SYS_CONNECTFAIL_RELOGIN");
 				}
+				IsLogining = false;
 				return;
 			}
 			string reg = "ID: " + CSPlayer.Instance.myID;
@@ -411,6 +412,7 @@ public class CSLoginConnector : CSConnector2
 
             if (string.IsNullOrEmpty(guestId) && string.IsNullOrEmpty(guestPw))
             {
+                IsLogining = false;
                 return;
             }
 
@@ -443,6 +445,7 @@ public class CSLoginConnector : CSConnector2
 
             if (string.IsNullOrEmpty(account) && string.IsNullOrEmpty(password))
             {
+                IsLogining = false;
                 return;
             }
 
