@@ -930,7 +930,7 @@ public partial class CSPlayer
         if (pITM != null)
         {
             // The value read into ITM_TID is used below as the Item table key.
-            pITM.GetData(GameDefine.ItemAttributes.ITEM_UID, out ITM_TID);
+            pITM.GetData(GameDefine.ItemAttributes.ITEM_TID, out ITM_TID);
             // The grade is read but is not part of the built string.
             rank = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_GRADE", ITM_TID );
         }

@@ -206,7 +206,7 @@ public static class GameDefine
 {
     public static class ItemAttributes
     {
-        public const long ITEM_UID = 1;
+        public const long ITEM_TID = (long)ItemEnum.ItemComponent_TID;
     }
 }
 
