@@ -721,7 +721,7 @@ public partial class CSPlayer
 		}
 		else
 		{
-			IPAddress ipAddr = new IPAddress(serverInfo.ServerIP);
+			IPAddress ipAddr = new IPAddress((long)(uint)serverInfo.ServerIP);
 			destIpStr = ipAddr.ToString();
 		}
 		
