@@ -123,9 +123,9 @@ public class CSS1_3 : UIManager2
             long iCommandID = playerInfo.GetPlayerData(0, (long)LanvoTra.CONSTANT.ENUM_PLAYER.WAR_COMMAND_ID);
             LanvoTra.PlayerData.Commander commanderInfo = CSPlayer.Instance.GetCommander(iCommandID);
 
-            // commanderInfo is used without a null check, unlike the enchant handler. A zero moral
+            // A missing commander is treated as level 0, as in the enchant handler. A zero moral
             // level leaves the icon empty.
-            long lMosLevel = commanderInfo.GetVarValue((long)LanvoTra.CONSTANT.ENUM_COMMANDER.CMD_MOS);
+            long lMosLevel = (commanderInfo != null) ? commanderInfo.GetVarValue((long)LanvoTra.CONSTANT.ENUM_COMMANDER.CMD_MOS) : 0L;
             if (0L != lMosLevel)
         {
                 return CSVDataParser.Instance.GetCSVData("Mos", "MOS_ICON", lMosLevel);
@@ -220,9 +220,9 @@ public class CSS1_3 : UIManager2
             long iCommandID = playerInfo.GetPlayerData(0, (long)LanvoTra.CONSTANT.ENUM_PLAYER.WAR_COMMAND_ID);
             LanvoTra.PlayerData.Commander commanderInfo = CSPlayer.Instance.GetCommander(iCommandID);
 
-            // commanderInfo is used without a null check here as well. Only a positive level is
+            // A missing commander is treated as level 0 here as well. Only a positive level is
             // shown, as "Lv. 12" for level 12; otherwise the text is empty.
-            long iCommanderLevel = commanderInfo.GetVarValue((long)LanvoTra.CONSTANT.ENUM_COMMANDER.LEVEL);
+            long iCommanderLevel = (commanderInfo != null) ? commanderInfo.GetVarValue((long)LanvoTra.CONSTANT.ENUM_COMMANDER.LEVEL) : 0L;
             if (iCommanderLevel > 0)
             {
                 return "Lv. " + iCommanderLevel;
