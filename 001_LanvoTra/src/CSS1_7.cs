@@ -34,6 +34,18 @@ public class CSS1_7 : UIManager2
         SetActiveWindow(false);
     }
 
+    /// <summary>
+    /// Coroutines stop when the object is disabled, so a pending close-button block starts its
+    /// five seconds again here.
+    /// </summary>
+    public void OnEnable()
+    {
+        if (isAvailable == false)
+        {
+            StartCoroutine(AutoAvailable());
+        }
+    }
+
     protected override void OnDestroy()
     {
         Release();
