@@ -18,7 +18,7 @@ public class CSSingleton<T> : MonoBehaviour where T : UnityEngine.MonoBehaviour 
 	/// </summary>
 	public static T Instance {
 		get {
-			// OnDestroy of any instance sets this, so Instance returns null from then on.
+			// OnApplicationQuit sets this, so Instance returns null from then on.
 			if (_IsQuit) {
 				
 				Debug.LogWarning("[Singleton] Instance '" + typeof(T) +
@@ -60,6 +60,13 @@ public class CSSingleton<T> : MonoBehaviour where T : UnityEngine.MonoBehaviour 
 	}
 	
 	public void OnDestroy()
+	{
+		if (_instance == this) {
+			_instance = null;
+		}
+	}
+
+	public void OnApplicationQuit()
 	{
 		_IsQuit = true;
 	}
