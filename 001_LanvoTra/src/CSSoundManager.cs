@@ -115,21 +115,21 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 	public void OnUpdateMuteAll(bool a_IsMute)
 	{
 		OnUpdateMuteBG(a_IsMute);
+		OnUpdateMuteVoice(a_IsMute);
 		OnUpdateMuteUI(a_IsMute);
 		OnUpdateMuteEffect(a_IsMute);
 
 		OnUpdateMuteUIGroup(a_IsMute);
-		OnUpdateMuteVoice(a_IsMute);
 	}
 
 	public void OnUpdateVolumeAll(float a_Volume)
 	{
 		OnUpdateVolumeBG(a_Volume);
+		OnUpdateVolumeVoice(a_Volume);
 		OnUpdateVolumeUI(a_Volume);
 		OnUpdateVolumeEffect(a_Volume);
 
 		OnUpdateVolumeUIGroup(a_Volume);
-		OnUpdateVolumeVoice(a_Volume);
 	}
 
 	public void OnUpdateSave()
@@ -145,12 +145,28 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 	}
 
 	/// <summary>
-	/// Discards unsaved changes by reloading the persisted values into the fields, but sources
-	/// already playing keep whatever mute and volume they were last given.
+	/// Discards unsaved changes by reloading the persisted values into the fields and applying
+	/// them again to the cached sources.
 	/// </summary>
 	public void OnUpdateCancel()
 	{
 		OnInitialize();
+
+		foreach (var data in m_DicSoundBGM)
+		{
+			OnSetDataSoundBG(data.Key);
+		}
+		foreach (var data in m_DicSoundUI)
+		{
+			OnSetDataSoundUI(data.Key);
+		}
+		foreach (var data in m_DicSoundVoice)
+		{
+			OnSetDataSoundVoice(data.Key);
+		}
+
+		CSSoundController.Instance.OnUpdateMuteEffect(m_IsMuteEffect);
+		CSSoundController.Instance.OnUpdateEffectVolume(m_VolumeEffect);
 	}
 
 	#endregion METHOD_SOUNDCONTROL
@@ -233,6 +249,17 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 			if (m_DicSoundBGM.ContainsKey(a_Name))
 			{
 				OnSetDataSoundBG(a_Name);
+
+				if (!string.IsNullOrEmpty(m_CurrBGM) && m_CurrBGM != a_Name)
+				{
+					ISound l_CurrSound = m_DicSoundBGM[m_CurrBGM];
+					if (l_CurrSound != null)
+					{
+						l_CurrSound.Stop();
+					}
+
+					m_CurrBGM = string.Empty;
+				}
 
 				bool l_IsIdenticalSound = false;
 				// This path tracks the playing track in m_PrevBGM rather than m_CurrBGM, so mixing
@@ -349,6 +376,10 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 				// Clearing the previous name means the next OnPlaySoundBG call stops nothing and
 				// always starts its track from the top.
 				m_PrevBGM = string.Empty;
+				if (m_CurrBGM == a_Name)
+				{
+					m_CurrBGM = string.Empty;
+				}
 				l_Sound.Stop();
 			}
 		}
@@ -358,11 +389,22 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 	{
 		if (m_DicSoundBGM.ContainsKey(a_Name))
 		{
-			// The source is destroyed but its key stays in the dictionary, so later plays of this
-			// name reuse the destroyed source instead of creating a new one.
+			// The source is destroyed and its key removed, so later plays of this name create a
+			// new source.
 			if (m_DicSoundBGM[a_Name] != null)
 			{
 				m_DicSoundBGM[a_Name].DestroySound();
+			}
+
+			m_DicSoundBGM.Remove(a_Name);
+
+			if (m_CurrBGM == a_Name)
+			{
+				m_CurrBGM = string.Empty;
+			}
+			if (m_PrevBGM == a_Name)
+			{
+				m_PrevBGM = string.Empty;
 			}
 		}
 	}
@@ -406,6 +448,8 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 
 	public void OnUpdateStopBG()
 	{
+		m_CurrBGM = string.Empty;
+
 		foreach (var data in m_DicSoundBGM)
 		{
 			ISound l_Sound = data.Value;
@@ -567,6 +611,8 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 			{
 				m_DicSoundUI[a_Name].DestroySound();
 			}
+
+			m_DicSoundUI.Remove(a_Name);
 		}
 	}
 
@@ -714,8 +760,8 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 				m_DicSoundVoice[a_Name].DestroySound();
 			}
 
-			// Unlike BGM and UI, voice entries are removed on destroy, so the next play of the
-			// name creates a fresh source.
+			// As for BGM and UI, the entry is removed on destroy, so the next play of the name
+			// creates a fresh source.
 			m_DicSoundVoice.Remove (a_Name);
 		}
 	}
@@ -774,8 +820,8 @@ public class CSSoundManager : TSingleton<CSSoundManager>
 	
 	public void OnUpdateMuteVoice(bool a_IsMute)
 	{
-		// The comparison is with the UI flag, which OnUpdateMuteAll has already set to a_IsMute,
-		// so calling it through that method changes no voice source.
+		// The comparison is with the UI flag, so OnUpdateMuteAll calls this before the UI flag
+		// is set to a_IsMute.
 		if (m_IsMuteUI != a_IsMute)
 		{
 			foreach (var data in m_DicSoundVoice)
