@@ -359,19 +359,18 @@ public class CSTimeManager : TSingleton<CSTimeManager>
         switch (type)
         {
             case MissionRepeatType.Type_Month:
-                // The targets are built from sync time but compared with the raw local
-                // DateTime.Now.
-                TimeSpan monthSpan = _time_Quest_Month.Subtract(DateTime.Now);
+                // The targets are built from sync time and compared with sync time.
+                TimeSpan monthSpan = _time_Quest_Month.Subtract(GetCurSyncTime());
                 if (monthSpan.CompareTo(TimeSpan.Zero) <= 0)
                     SetTime_Quest_Month();
                 return monthSpan;
             case MissionRepeatType.Type_Week:
-                TimeSpan weekSpan = _time_Quest_Week.Subtract(DateTime.Now);
+                TimeSpan weekSpan = _time_Quest_Week.Subtract(GetCurSyncTime());
                 if (weekSpan.CompareTo(TimeSpan.Zero) <= 0)
                     SetTime_Quest_Week();
                 return weekSpan;
             case MissionRepeatType.Type_Day:
-                TimeSpan daySpan = _time_Quest_Day.Subtract(DateTime.Now);
+                TimeSpan daySpan = _time_Quest_Day.Subtract(GetCurSyncTime());
                 if (daySpan.CompareTo(TimeSpan.Zero) <= 0)
                     SetTime_Quest_Day();
                 return daySpan;
@@ -601,6 +600,10 @@ public class CSTimeManager : TSingleton<CSTimeManager>
 
         TimeSpan addTimeSpan = GetCurSyncTime() - ConvertedDateTime;
 
+        if (addTimeSpan.Days > 0)
+        {
+            return addTimeSpan.Days.ToString() + CSUtils.GetLocalString("CSTimeManager__2") + GetArrTimeSTR(addTimeSpan, 1);
+        }
         return GetArrTimeSTR(addTimeSpan, 0);
     }
 
