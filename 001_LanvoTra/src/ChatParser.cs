@@ -357,6 +357,8 @@ public static class ChatParser
 
 		if (channel == CSEnum.CHAT.OUTPUT_TYPE.GUILD)
 		{
+			parse_aID = a_AID;
+			parse_strAID = a_Name;
 			userInfo.Append(m_color_04);
 		}
 		else if (parse_aID == CSPlayer.Instance.GetMyAID())
