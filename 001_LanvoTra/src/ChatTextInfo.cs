@@ -9,7 +9,7 @@ public class ChatTextInfo
 	public ChatTextInfo()
 	{
 		m_line = 0;
-		m_StrB = new StringBuilder(1024, 8192);
+		m_StrB = new StringBuilder(1024);
 	}
 
 	private static int MaxLine = 30;
