@@ -276,6 +276,7 @@ namespace LanvoTra
                         if (data.ServerType != ServerRoleType.GameServerType) continue; // 不是游戏服
 
                         serverID = data.ServerID;
+                        break;
                     }
                 }
             }
