@@ -1825,7 +1825,7 @@ namespace LanvoTra.PlayerData
 			long result = 0;
 			
 			Dictionary<long, long> a_DicSquadTID = GetDicFormation(a_SquadTID);
-			Dictionary<long, long> a_DicTroopTID = GetDicHelperNPC(a_TroopTID);
+			Dictionary<long, long> a_DicTroopTID = GetDicHelperAll(a_TroopTID);
 			
 			if (a_TroopTID > 0)
 			{
