@@ -517,7 +517,7 @@ namespace LanvoTra
 				// 문자열이 들어옵니다.
 				string strKeyValue = CSVDataParser.Instance.GetCSVData( realKey, fieldKey, scriptKey );
                 
-			    if(!GetInt(strKeyValue, out KeyValue))
+			    if(strKeyValue == null || !GetInt(strKeyValue, out KeyValue))
 					return ScriptNameType.StringName;
 
 				nKeyValue = KeyValue;
