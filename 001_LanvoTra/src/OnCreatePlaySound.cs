@@ -17,6 +17,7 @@ public class OnCreatePlaySound : MonoBehaviour
             AudioSource source = CSSoundController.Instance.AddAudioSource(gameObject);
 
             source.clip = clip;
+            source.Play();
 
             if(source.loop == false)
             {
