@@ -153,7 +153,7 @@ public class Placement : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 ray = Camera3D.ScreenPointToRay(Input.mousePosition);
-                if (Physics.Raycast(ray, out hit, LayerMask_Object))
+                if (Physics.Raycast(ray, out hit, Mathf.Infinity, LayerMask_Object))
                 {
                     if (hit.transform.tag.Equals("Tile"))
                     {
