@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class CSBuildingTableData : CSVParser
 {
@@ -8,7 +9,7 @@ public class CSBuildingTableData : CSVParser
 
     /// <summary>
     /// Reads twenty columns in fixed order; all are integers except the two path strings and
-    /// BLD_TIME, which uses float.Parse with the current culture. Reordering the sheet without
+    /// BLD_TIME, which uses float.Parse with the invariant culture. Reordering the sheet without
     /// changing this code shifts every later field. A repeated BLD_UID throws on Add.
     /// </summary>
     public override void Parse(string[] inputData, int a_iCount)
@@ -27,7 +28,7 @@ public class CSBuildingTableData : CSVParser
         tempmapdata.BLD_PREF = inputData[iIndex++]; 				            // "BLD_PREF"
         tempmapdata.BLD_STATE_INDEX = int.Parse(inputData[iIndex++]); 	        // "BLD_STATE_INDEX"
         tempmapdata.BLD_DSTR_CHCK = int.Parse(inputData[iIndex++]); 			// "BLD_DSTR_CHCK"
-        tempmapdata.BLD_TIME = float.Parse(inputData[iIndex++]); 				// "BLD_TIME"
+        tempmapdata.BLD_TIME = float.Parse(inputData[iIndex++], CultureInfo.InvariantCulture); 				// "BLD_TIME"
         tempmapdata.BLD_COST = int.Parse(inputData[iIndex++]); 					// "BLD_COST"
         tempmapdata.BLD_ADD_PSSB = int.Parse(inputData[iIndex++]); 				// "BLD_ADD_PSSB"
         tempmapdata.BLD_BTN_SLOT_1 = int.Parse(inputData[iIndex++]); 			// "BLD_BTN_SLOT_1"

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Debug = UnityEngine.Debug;
 using Stopwatch = System.Diagnostics.Stopwatch;
@@ -369,7 +370,7 @@ public class CSBundleManager : TSingleton<CSBundleManager>
 						string strSize		= (xmlRoot.ChildNodes[i] as XmlElement).GetAttribute("Size");
 
 						int iVerNum				= int.Parse(strVersion);
-						float fSize				= float.Parse(strSize);
+						float fSize				= float.Parse(strSize, CultureInfo.InvariantCulture);
 						string fullBundlePath	= smartbundleUrl + strFileName;
 
 						if (CSUtils.IsDebug())

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
@@ -162,14 +163,14 @@ namespace LanvoTra
         }
 
         /// <summary>
-        /// Parses with the current culture as a double, then narrows to float.
+        /// Parses with the invariant culture as a double, then narrows to float.
         /// </summary>
         public static float GetFloat(string str)
         {
             float result;
             try
             {
-                result = (float)Convert.ToDouble(str);
+                result = (float)Convert.ToDouble(str, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -184,7 +185,7 @@ namespace LanvoTra
             double result;
             try
             {
-                result = Convert.ToDouble( str );
+                result = Convert.ToDouble( str, CultureInfo.InvariantCulture );
             }
             catch
             {
