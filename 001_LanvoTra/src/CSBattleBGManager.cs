@@ -23,7 +23,7 @@ public class CSBattleBGManager : TSingleton<CSBattleBGManager>
 
     public void OnCreateBattleMap()
     {
-        long nPID = 0;
+        long nPID = -1;
         long nCityPosition = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 14003L);
 
         if (nCityPosition > 0)
@@ -33,9 +33,9 @@ public class CSBattleBGManager : TSingleton<CSBattleBGManager>
         }
 
         //如果读取不到城市战斗区域数据，默认地图：人界为显示
-        if (nPID <= 0)
+        if (nPID < 0)
         {
-            // With no position data, or a lookup that returns zero or less, the map falls back to
+            // With no position data, or a lookup that returns less than zero, the map falls back to
             // background 3.
             nPID = 3;
         }
