@@ -50,6 +50,17 @@ public class ChatServerTests : ClientAgainstServer
         Assert.DoesNotContain("darn", chat);
         // The welcome line and this one: the empty one never came back.
         Assert.Equal(2, CSChatManager.Instance.GetChatOutputString(CSEnum.CHAT.OUTPUT_TYPE.ALL).Split('\n').Length);
+        // A line of more words than the filter has slots for is filtered to its last word.
+        Say("a b c d e f g h i j k l m n o p q darn");
+        Assert.Contains("o p q ???", RunUntil(s => s.Contains("q ???")));
+
+        // A player who has set no war commander has a card too.
+        using RawPlayer ann = new RawPlayer(m_accounts, m_server, "Ann");
+        ann.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("hello"); });
+        RunUntil(s => s.Contains("hello"));
+        Assert.True(UICamera.Tap(GameObject.Find("s1_1_1_1_0_0_Label").GetComponent<UILabel>(), "Ann"));
+        Assert.Contains("label s1_3_1_6_UserName: Ann", RunUntil(s => s.Contains("label s1_3_1_6_UserName: Ann")));
+        Click("s1_3_5_ExitBtn");
 
         // Another player's line shows; its name is a link to that player's card.
         bob.Send(PacketCommandID.PCCOMMAND_CG_CHANNELWHISPER_BIN_VAR0, o => { o.WriteVariant64(1); o.WriteUnicodeString("hi all"); });

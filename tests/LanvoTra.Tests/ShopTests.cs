@@ -111,6 +111,11 @@ public class ShopTests : ClientAgainstServer
         LobbyClick("g2_3_2_1_Btn");
         Assert.True(RunUntil(() => UI.IsUIActivate("g9_1") && Slot(0) != null));
         Assert.Equal(4, Enumerable.Range(0, 10).Count(slot => Slot(slot) != null));
+        // A product's detail, opened as a row's toggle opens it, shows its price and the money it is paid in.
+        UI.UIValOpen("g9_5", 0, Slot(0).GetProductID(), false);
+        Assert.True(RunUntil(() => ScreenView.Describe().Contains("label g9_5_1_2_3_1_Label: " + CSUtils.Instance.GetString_Currency(Slot(0).GetProductPrice()))));
+        Assert.Contains("sprite g9_5_1_2_3_1_1_Icon: " + TSingleton<CSUIManagerUtils>.Instance.GetMoneyIconString(Slot(0).GetProductPayMentType()), ScreenView.Describe());
+        Click("g9_5", "g9_5_1_1_2_ExitBtn");
         long[] before = Enumerable.Range(0, 4).Select(slot => Slot(slot).GetProductID() * 100 + Slot(slot).GetProductAmount()).ToArray();
 
         // "물품 변경": 50 of the start's 100 gold, and every slot shows another product.
@@ -264,5 +269,7 @@ public class ShopTests : ClientAgainstServer
         Assert.Contains("1등급 57%", screen);
         Assert.Contains("3등급 9.5%", screen);
         Assert.Contains(CSCMDBasicInfo.Instance.GetCMDName_BYTID(1001) + " 2.5%", screen);
+        // A grade's commanders share its rate after the special list's share: 9.5% over two.
+        Assert.Contains(CSCMDBasicInfo.Instance.GetCMDName_BYTID(1001) + " 4.75%", screen);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using LanvoTra;
@@ -88,6 +89,11 @@ public class TableTests
 
         Assert.Equal(900, tables.GetCSVIntData("BldBreadbasket", "BLD_BRED_MAX_FOOD", 2));
         Assert.Equal(1.5f, tables.GetfloatData("BldBreadbasket", "BLD_BRED_TIME", 1));
+        // A device whose culture writes decimals with a comma reads the tables' dots the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(1.5f, tables.GetfloatData("BldBreadbasket", "BLD_BRED_TIME", 1)); }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal(3, tables.GetCSVTable("BldBreadbasket").GetCount());
     }
 
