@@ -64,8 +64,8 @@ public class BitGroup : BitContainerControl
         // stable while this loop runs.
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform claren = transform.GetChild(i);
-            BitControl childControl = (BitControl)claren.GetComponent(typeof(BitControl));
+            Transform child = transform.GetChild(i);
+            BitControl childControl = (BitControl)child.GetComponent(typeof(BitControl));
 
             if (childControl != null)
             {
@@ -73,7 +73,7 @@ public class BitGroup : BitContainerControl
                 try
                 {
                     ParentWindow.DeleteDictionaryControl(childControl);
-                    Destroy(claren.gameObject);
+                    Destroy(child.gameObject);
                 }
                 catch { }
             }

@@ -84,19 +84,19 @@ public class CSG1_15 : MonoBehaviour
 
         long varType = _dunTroopsObj.GetVarValue((int)VAR_NAME_CODE.DUN_AGGRO_ACCOUNT_TYPE);
 
-        long tavbleNo = 0;
+        long tableNo = 0;
         long power = 0;
         // Account type 0 reads power from the player's recorded max power for a table number, type
         // 1 from the troop position table; other types leave power at zero and hide the flag.
         if (varType == 0)
         {
-            tavbleNo = _dunTroopsObj.GetVarValue((int)VAR_NAME_CODE.DUN_AGGRO_TABLE_NO);
-            power = CSPlayer.Instance.GetLastMaxPower(tavbleNo);
+            tableNo = _dunTroopsObj.GetVarValue((int)VAR_NAME_CODE.DUN_AGGRO_TABLE_NO);
+            power = CSPlayer.Instance.GetLastMaxPower(tableNo);
         }
         else if (varType == 1)
         {
-            tavbleNo = _dunTroopsObj.GetVarValue((int)VAR_NAME_CODE.DUN_AGGRO_TPOSID);
-            power = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_POWER", tavbleNo);
+            tableNo = _dunTroopsObj.GetVarValue((int)VAR_NAME_CODE.DUN_AGGRO_TPOSID);
+            power = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_POWER", tableNo);
         }
 
         // Zero or negative power hides the flag instead of showing a rank.

@@ -316,7 +316,7 @@ public partial class CSPlayer
     }
 
     //추천인 리스트 삭제(삭제되면 true를 리턴)
-    public bool Deletem_RecommenderList(long aID)
+    public bool DeleteRecommenderList(long aID)
     {
         if (m_RecommenderList.Contains(aID))
         {
@@ -327,7 +327,7 @@ public partial class CSPlayer
         //목록에 없는 aID
         return false;
     }
-    public bool IsHavingm_RecommenderAID(long aID)
+    public bool IsHavingRecommenderAID(long aID)
     {
         if (m_RecommenderList.Contains(aID))
         {

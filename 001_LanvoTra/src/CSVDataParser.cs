@@ -652,9 +652,9 @@ public class CSVDataParser
 	}
 	
 	//숫자인지 아닌지로 검증하는 함수
-	private bool GetInt(string str, out long xxint)
+	private bool GetInt(string str, out long value)
 	{
-		xxint=0;
+		value=0;
 		// Strings longer than one character that start with "0" are rejected. For example, "012"
 		// fails while "0" parses to 0. A failed parse leaves the result at 0.
 		if(str.Length>1)
@@ -665,7 +665,7 @@ public class CSVDataParser
 		
 		try
 		{
-			xxint = Convert.ToInt64(str);
+			value = Convert.ToInt64(str);
 			return true;
 		}
 		catch

@@ -199,9 +199,9 @@ namespace LanvoTra
 			return	GetStringFromUITable(controlName, xxxpar, KeyVarName, KeyValue, out resultType , window, true);
 		}
 
-		public string MakeString(string stringdataa, List<long> xxxpar, long KeyVarName, long KeyValue, out ScriptNameType resultType)
+		public string MakeString(string stringData, List<long> xxxpar, long KeyVarName, long KeyValue, out ScriptNameType resultType)
 		{
-			if(stringdataa == null)
+			if(stringData == null)
 			{
 				resultType = ScriptNameType.StringName;
 				return null;
@@ -211,7 +211,7 @@ namespace LanvoTra
 			// gives "Lv 5 up". An unpaired last '@' and everything after it are copied verbatim.
 			Reset_StringB_StrData();
 
-			_strdataB.Append(stringdataa);
+			_strdataB.Append(stringData);
 
 			int prevIndex = 0, firstIndex = 0, secIndex = 0, dataLength = 0;
 			int xxxCheck = 0;
@@ -629,9 +629,9 @@ namespace LanvoTra
 			return result;
 		}
 
-		bool GetInt(string str, out long xxint)
+		bool GetInt(string str, out long value)
 		{
-			xxint = 0;
+			value = 0;
 
 			// 0으로 시작하는 스트링은 일단 체크해준다.
 			if (str.Length > 1 && str.StartsWith ("0"))
@@ -642,7 +642,7 @@ namespace LanvoTra
 			bool result;
 			try
 			{
-				xxint = System.Convert.ToInt64(str);
+				value = System.Convert.ToInt64(str);
 				result = true;
 			}catch{
 				result = false;

@@ -2244,7 +2244,7 @@ namespace LanvoTra.PlayerData
 
         public ItemComponent GetItemComponent(long a_ItemUID)
         {
-            ItemComponent rturn = null;
+            ItemComponent result = null;
 
 
             // UIDs of 0 or less return null without searching.
@@ -2254,15 +2254,15 @@ namespace LanvoTra.PlayerData
                 // places is returned from the commander.
                 if (IsStorageItemChampion(a_ItemUID))
                 {
-                    rturn = GetChampionItem(a_ItemUID);
+                    result = GetChampionItem(a_ItemUID);
                 }
                 else if (IsStorageItemInventory(a_ItemUID))
                 {
-                    rturn = GetItemByUID(a_ItemUID);
+                    result = GetItemByUID(a_ItemUID);
                 }
             }
 
-            return rturn;
+            return result;
         }
 
         public long GetEquipItemIDToChampion(long a_ItemUID)
