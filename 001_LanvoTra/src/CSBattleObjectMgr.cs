@@ -856,9 +856,9 @@ public class CSBattleObjectMgr : MonoBehaviour
 			}
 		}
 		CSBattleUIUpdator.Instance.UpdateASPE();
-		long Attacker_Cur_Force = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(lmsg.AttackerCMDID, 123L);
+		long Attacker_Cur_Force = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(lmsg.AttackerCMDID, CSPlayer.eParameter.CUR_FORCE);
 		CSBattleUIUpdator.Instance.UpdateHP(0f, lmsg.AttackerCMDID, Attacker_Cur_Force);
-		long Target_Cur_Force = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(lmsg.RealTargetCMDID, 123L);
+		long Target_Cur_Force = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(lmsg.RealTargetCMDID, CSPlayer.eParameter.CUR_FORCE);
 		if (lmsg.AttackerCMDID != lmsg.RealTargetCMDID)
 		{
 			if (IsDamage)
@@ -1366,7 +1366,7 @@ public class CSBattleObjectMgr : MonoBehaviour
 
 	public long GetCurForceOrHp(long cmdid)
 	{
-		long value = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(cmdid, 123L);
+		long value = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(cmdid, CSPlayer.eParameter.CUR_FORCE);
 		return value;
 	}
 

@@ -1100,7 +1100,7 @@ public class CSCMDBasicInfo
 			if(commander != null)
 			{
 				long currLv;
-				commander.GetData(105, out currLv);
+				commander.GetData((long)LanvoTra.ENUMLIST.Lv, out currLv);
 				long preLv = (long)CSBattleObjectMgr.Instance.m_Battledata.GetOldValue(a_CMDUID, (LanvoTra.ENUMLIST.Lv));
 				// Only a level gain can open a slot. Battle data supplies the level the commander
 				// had before.

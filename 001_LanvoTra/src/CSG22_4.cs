@@ -145,7 +145,7 @@ public class CSG22_4 : UIManager2
         {
             // Player data slot 10049 is used as a stock count; the dungeon restarts only while it
             // is above zero, otherwise a shortage message is shown.
-            long pDunStock = CSPlayer.Instance.myPlayerInfoManager.GetPlayerData(0, 10049);
+            long pDunStock = CSPlayer.Instance.myPlayerInfoManager.GetPlayerData(0, (long)ePlayerState.PRIVATEDUNGEON_CHANCE);
             if (pDunStock > 0)
             {
                 GuildManager.Instance.RequestPrivateDunStart(pDunOid);

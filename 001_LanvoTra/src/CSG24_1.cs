@@ -441,7 +441,7 @@ public class CSG24_1 : UIManager2
 			case 1:
 			{
 				long reqLevel = 10;
-				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 10030);
+				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_level);
 				if (myLevel < reqLevel)
 				{
 					builder.Append("[");
@@ -485,7 +485,7 @@ public class CSG24_1 : UIManager2
 			case 3:
 			{
 				long reqLevel = 5;
-				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 10030);
+				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_level);
 				if (myLevel < reqLevel)
 				{
 					builder.Append("[");
@@ -666,7 +666,7 @@ public class CSG24_1 : UIManager2
 			break;
 			case 2:
 			{
-				long myCount = CSPlayer.Instance.myPlayerInfoManager.GetPlayerData(0, 10049);
+				long myCount = CSPlayer.Instance.myPlayerInfoManager.GetPlayerData(0, (long)ePlayerState.PRIVATEDUNGEON_CHANCE);
 				// The maximum is fixed at 3 on the client, so the label reads like "2/3". When no
 				// uses remain, the countdown to midnight is shown instead.
 				long maxCount = 3;
@@ -744,7 +744,7 @@ public class CSG24_1 : UIManager2
 			case 1:
 			{
 				long reqLevel = 10;
-				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 10030);
+				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_level);
 
 				if(myLevel >= reqLevel)
 				{
@@ -762,7 +762,7 @@ public class CSG24_1 : UIManager2
 			case 3:
 			{
 				long reqLevel = 5;
-				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, 10030);
+				long myLevel = CSPlayer.Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_level);
 
 				if(myLevel >= reqLevel)
 				{

@@ -143,7 +143,7 @@ public class CSG25_2 : UIManager2
                     long nTID = 0;
                     // Field 3 of the item is read as its template ID, and both the frame here and
                     // the icon below are looked up by it.
-                    pItem.GetData(3, out nTID);
+                    pItem.GetData((long)ItemEnum.ItemComponent_TID, out nTID);
                     strRes = CSItemBasicInfo.Instance.GetItemGradeBGNameTID(nTID);
                 }
             }
@@ -166,7 +166,7 @@ public class CSG25_2 : UIManager2
                 if (pItem != null)
                 {
                     long nTID = 0;
-                    pItem.GetData(3, out nTID);
+                    pItem.GetData((long)ItemEnum.ItemComponent_TID, out nTID);
                     strRes = CSVDataParser.Instance.GetCSVData("Item", "ITEM_ICON", nTID);
                 }
             }

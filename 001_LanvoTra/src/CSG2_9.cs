@@ -286,7 +286,7 @@ public class CSG2_9 : UIManager2
 
 		if (mail_info.GMB_itemTID > 0)
 		{
-			long max = CSPlayer.Instance.GetPlayerData(0, 10005);
+			long max = CSPlayer.Instance.GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_MAX_HAVE_EQUIP);
 			// The check allows a take only while the count is below the maximum. For example, 50
 			// of 50 blocks the item while 49 allows it.
 			if (CSPlayer.Instance.GetPlayerNation().GetEquipItemCount() >= max)
@@ -302,7 +302,7 @@ public class CSG2_9 : UIManager2
 		// bag space too.
 		if (mail_info.GMB_commanderTID > 0)
 		{
-			long max = CSPlayer.Instance.GetPlayerData(0, 10006);
+			long max = CSPlayer.Instance.GetPlayerData(0, (long)LanvoTra.Resource.COMMANDER_SLOT_COUNT);
 			if (CSPlayer.Instance.GetPlayerNation().GetCommanderCount() >= max)
 			{
 				if (CSUtils.IsDebug() == true)

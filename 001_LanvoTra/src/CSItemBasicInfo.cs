@@ -533,7 +533,7 @@ public class CSItemBasicInfo
         long a_EnchantLV = 0;
         // Data slot 3 holds the item TID and slot 6 holds the enchant level. The same slots are
         // read in GetItemMaxPlusEffect, GetItemPlusEffect and GetItemCurEnchantLV.
-        a_Item.GetData(3, out a_ItemTID);
+        a_Item.GetData((long)ItemEnum.ItemComponent_TID, out a_ItemTID);
         a_Item.GetData(6, out a_EnchantLV);
 
         FirstValue = string.Empty;
@@ -1780,7 +1780,7 @@ public class CSItemBasicInfo
             return null;
 
         long srcTID;
-        item.GetData(3, out srcTID);
+        item.GetData((long)ItemEnum.ItemComponent_TID, out srcTID);
         ItemType itemType = (ItemType)CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", srcTID);
         long itemGrade = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_GRADE", srcTID);
         if (IsOne)

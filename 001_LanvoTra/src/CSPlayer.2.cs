@@ -382,7 +382,7 @@ public partial class CSPlayer
     public long GetMaxSquadCount()
     {
         long _t_return = 0;
-        long _t_userLevel = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(0L, 10030L);
+        long _t_userLevel = CSPlayer.Instance.GetPlayerInfo(0L).GetPlayerData(0L, VAR_NAME.VARNAME_level);
         // Thresholds are checked from the highest slot down, so the first level reached gives the
         // slot count.
         if(_t_userLevel >= CSReadOnly.DEF_CMD_SQUAD_SLOT_6_OPEN_LEVEL) _t_return = 6L;              //6부대

@@ -682,12 +682,12 @@ public partial class CSPlayer
 	}
 	public int GetMaxItemListCount()
 	{
-		int maxCount = (int)Instance.GetPlayerInfo(0).GetPlayerData(0, 10005);
+		int maxCount = (int)Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_MAX_HAVE_EQUIP);
 		return maxCount;
 	}
 	public int GetMaxJewelListCount()
 	{
-		int maxCount = (int)Instance.GetPlayerInfo(0).GetPlayerData(0, 10005);
+		int maxCount = (int)Instance.GetPlayerInfo(0).GetPlayerData(0, VAR_NAME.VARNAME_MAX_HAVE_EQUIP);
 		return maxCount;
 	}	
 	/// <summary>
@@ -1166,7 +1166,7 @@ public partial class CSPlayer
 		if(command != null)
 		{
 			int race = (int) command.GetVarValue(LanvoTra.VAR_NAME.VARNAME_tribe1_tid);
-			int cmd_tid = (int) command.GetVarValue(132);
+			int cmd_tid = (int) command.GetVarValue(LanvoTra.VAR_NAME.VARNAME_cmd_tid);
 			return CSCMDBasicInfo.Instance.GetReqGoldOfInitCMDMOS_Kor(race, cmd_tid);
 		}
 		
@@ -1232,7 +1232,7 @@ public partial class CSPlayer
 			LanvoTra.PlayerData.PlayerInfoManager playerInfo = GetPlayerInfo(userAID);
 			if(playerInfo != null)
 			{
-				return playerInfo.GetPlayerData(0, 10018);
+				return playerInfo.GetPlayerData(0, ePlayer.Guild);
 			}
 		}
 		return 0;
@@ -1240,7 +1240,7 @@ public partial class CSPlayer
 	
 	public long Get_GuildID_Me()
 	{
-		return myPlayerInfoManager.GetPlayerData(0, 10018);
+		return myPlayerInfoManager.GetPlayerData(0, ePlayer.Guild);
 	}
 	
 	

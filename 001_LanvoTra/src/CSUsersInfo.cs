@@ -168,7 +168,7 @@ public partial class CSUsersInfo
         LanvoTra.PlayerData.PlayerInfoManager playerManager = CSPlayer.Instance.GetPlayerInfo(AID);
         if (playerManager != null)
         {
-            long level = playerManager.GetPlayerData(0, 10030);
+            long level = playerManager.GetPlayerData(0, LanvoTra.VAR_NAME.VARNAME_level);
             if(level < 0)
                 level = 0;
             return level;

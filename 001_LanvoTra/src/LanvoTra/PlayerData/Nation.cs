@@ -1989,7 +1989,7 @@ namespace LanvoTra.PlayerData
                 ItemComponent item = (ItemComponent)iter.Value;
 
                 long itemTID;
-                item.GetData(3, out itemTID);
+                item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
                 if (itemTID != 0)
                 {
                     long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2015,7 +2015,7 @@ namespace LanvoTra.PlayerData
                 ItemComponent item = (ItemComponent)iter.Value;
 
                 long itemTID;
-                item.GetData(3, out itemTID);
+                item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
                 if (itemTID != 0)
                 {
                     long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2041,7 +2041,7 @@ namespace LanvoTra.PlayerData
 				ItemComponent item = (ItemComponent)iter.Value;
 				
 				long itemTID;
-				item.GetData(3, out itemTID);
+				item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
 				if (itemTID != 0)
 				{
 					long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2067,7 +2067,7 @@ namespace LanvoTra.PlayerData
 				ItemComponent item = (ItemComponent)iter.Value;
 				
 				long itemTID;
-				item.GetData(3, out itemTID);
+				item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
 				if (itemTID != 0)
 				{
 					long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2093,7 +2093,7 @@ namespace LanvoTra.PlayerData
 				ItemComponent item = (ItemComponent)iter.Value;
 				
 				long itemTID;
-				item.GetData(3, out itemTID);
+				item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
 				if (itemTID != 0)
 				{
 					long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2119,7 +2119,7 @@ namespace LanvoTra.PlayerData
                 ItemComponent item = (ItemComponent)iter.Value;
 
                 long itemTID;
-                item.GetData(3, out itemTID);
+                item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
                 if (itemTID != 0)
                 {
                     long itemType = CSVDataParser.Instance.GetCSVIntData("Item", "ITEM_TYPE", itemTID);
@@ -2528,7 +2528,7 @@ namespace LanvoTra.PlayerData
 				item = (ItemComponent)iter.Value;
 				if (item != null)
 				{
-					item.GetData(3, out itemTID);
+					item.GetData((long)ItemEnum.ItemComponent_TID, out itemTID);
 					
 					if (itemTID == a_ItemTID)
 					{
@@ -2590,7 +2590,7 @@ namespace LanvoTra.PlayerData
 			{
 				ItemComponent item = (ItemComponent)iter.Value;
 				long itmTID;
-				item.GetData(3, out itmTID);
+				item.GetData((long)ItemEnum.ItemComponent_TID, out itmTID);
 				
 				if (itmTID == itemTID)
 				{
