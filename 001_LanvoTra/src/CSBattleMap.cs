@@ -75,7 +75,7 @@ public class CSBattleMap
 	public bool SetMapInfoInit(int position)
 	{
 		int xIndex, yIndex;
-		CSBattleData.GetMapIndex((int)position, out xIndex, out yIndex);
+		CSBattleData.GetMapIndex(position, out xIndex, out yIndex);
 
 		return SetMapInfoInit(xIndex, yIndex);
 	}

@@ -1026,7 +1026,7 @@ public partial class CSBattle_UIManager : UIManager2
                 for (int i = 0, imax = buff_List.Count; i < imax; i++)
                 {
                     LanvoTra.SortingData2 data = new LanvoTra.SortingData2();
-                    data.KeyValue = (long)10;
+                    data.KeyValue = 10;
                     data.par1 = buff_List[i];
                     gridBuilder.AddData(cnt, data);
                     cnt++;

@@ -531,9 +531,9 @@ public class CSG22_1 : CSHUDController
 
         if (keyValue > 0)
         {
-            long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", (long)keyValue);
+            long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", keyValue);
 
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)nReqFormation);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", nReqFormation);
             if (nCmdTID > 0)
             {
                 result = CSVDataParser.Instance.GetCSVData("CommanderTID", "CMD_PORTRAIT_FR", nCmdTID);
@@ -590,9 +590,9 @@ public class CSG22_1 : CSHUDController
             bool bUnlock = LanvoTra.PlayerData.DungeonManager.Instance.CheckUnlockDungeon(keyValue);
             if (bUnlock == true)
             {
-                long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", (long)keyValue);
+                long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", keyValue);
 
-                long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)nReqFormation);
+                long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", nReqFormation);
                 if (nCmdTID > 0)
                 {
                     result = CSCMDBasicInfo.Instance.GetCMDName_BYTID(nCmdTID);
@@ -614,8 +614,8 @@ public class CSG22_1 : CSHUDController
             bool bUnlock = LanvoTra.PlayerData.DungeonManager.Instance.CheckUnlockDungeon(keyValue);
             if (bUnlock == true)
             {
-                long minReq = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_MINREQ_LEVEL", (long)keyValue);
-                long maxReq = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_MAXREQ_LEVEL", (long)keyValue);
+                long minReq = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_MINREQ_LEVEL", keyValue);
+                long maxReq = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_MAXREQ_LEVEL", keyValue);
                 result = "Lv. " + minReq + "~" + maxReq;
             }
         }
@@ -636,9 +636,9 @@ public class CSG22_1 : CSHUDController
             {
                 // For a locked dungeon, the tip names the nation and mode that own the required
                 // formation, in that order, as the two format arguments.
-                long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", (long)keyValue);
-                long nReqNation = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_NAT", (long)nReqFormation);
-                string strNation = CSVDataParser.Instance.GetKoreanName("Nation", "NAT_PARTS_STRING", (long)nReqNation);
+                long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", keyValue);
+                long nReqNation = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_NAT", nReqFormation);
+                string strNation = CSVDataParser.Instance.GetKoreanName("Nation", "NAT_PARTS_STRING", nReqNation);
                 string strMode = TSingleton<CSUtilManager>.Instance.GetNationMode(nReqNation);
 
                 result = CSUtils.GetLocalString("CSG22_1__7");
@@ -685,7 +685,7 @@ public class CSG22_1 : CSHUDController
         {
             long nReqFormation = mSubList[count - 1];
 
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)nReqFormation);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", nReqFormation);
             if (nCmdTID > 0)
             {
                 result = CSVDataParser.Instance.GetCSVData("CommanderTID", "CMD_PORTRAIT_FR", nCmdTID);
@@ -723,7 +723,7 @@ public class CSG22_1 : CSHUDController
         {
             long nReqFormation = mSubList[count-1];
 
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)nReqFormation);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", nReqFormation);
             if (nCmdTID > 0)
             {
                 result = CSCMDBasicInfo.Instance.GetCMDName_BYTID(nCmdTID);
@@ -759,14 +759,14 @@ public class CSG22_1 : CSHUDController
 
         if (KeyVar > 0)
         {
-            long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", (long)KeyVar);
+            long nReqFormation = CSVDataParser.Instance.GetCSVIntData("Dungeon", "DG_REQ_TPOS_ID", KeyVar);
 
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)nReqFormation);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", nReqFormation);
             if (nCmdTID > 0)
             {
-                long nIntro = CSVDataParser.Instance.GetCSVIntData("CommanderTID", "CMD_INTRO", (long)nCmdTID);
+                long nIntro = CSVDataParser.Instance.GetCSVIntData("CommanderTID", "CMD_INTRO", nCmdTID);
 
-                result = CSVDataParser.Instance.GetKoreanName("CommanderIntro", "CMD_INTRO_DIALOGUE_TXT", (long)nIntro);
+                result = CSVDataParser.Instance.GetKoreanName("CommanderIntro", "CMD_INTRO_DIALOGUE_TXT", nIntro);
             }
         }
 
@@ -1597,7 +1597,7 @@ public class CSG22_1 : CSHUDController
 
         if (keyValue > 0)
         {
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)keyValue);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", keyValue);
             if (nCmdTID > 0)
             {
                 result = CSVDataParser.Instance.GetCSVData("CommanderTID", "CMD_PORTRAIT_FR", nCmdTID);
@@ -1615,7 +1615,7 @@ public class CSG22_1 : CSHUDController
 
         if (keyValue > 0)
         {
-            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", (long)keyValue);
+            long nCmdTID = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_GENERAL_CMD", keyValue);
             if (nCmdTID > 0)
             {
                 result = CSCMDBasicInfo.Instance.GetCMDName_BYTID(nCmdTID);

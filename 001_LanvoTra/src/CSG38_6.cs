@@ -159,8 +159,8 @@ public class CSG38_6 : UIManager2
             byte[] aBuffer = new byte[VarParser.PACKETSIZE_64];
             var COutBuffer = new COutputBuffer(aBuffer);
             
-            COutBuffer.WriteVariant64((long)CurrCastleTID);
-            COutBuffer.WriteVariant64((long)0);
+            COutBuffer.WriteVariant64(CurrCastleTID);
+            COutBuffer.WriteVariant64(0);
 
             CSGameConnector.Instance.SendSerialPacket(PacketCommandID.PCID_CLI_GUILDBATTLE_ADD_BT_TIME, COutBuffer.Length(), aBuffer);
         }

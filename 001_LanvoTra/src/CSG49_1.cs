@@ -17,7 +17,7 @@ public class CSG49_1 : UIManager2
 	/// </summary>
 	public enum TableType : int
 	{
-		Rank = (int)0,
+		Rank = 0,
 		AttackHistory,
 		DefenseHistory
 	}

@@ -967,6 +967,6 @@ public partial class CSPlayer
             tUI.InitUI(0);
         }
         if (tUI != null)
-            tUI.SetWarningLabel((long)2);
+            tUI.SetWarningLabel(2);
     }
 }	

@@ -607,7 +607,7 @@ public partial class CSPlayer
 			// rather than inside the packet callback.
 			float fDely = 0.0f;
 			
-			fDely = Mathf.Max(0.0f, (float)fDely);
+			fDely = Mathf.Max(0.0f, fDely);
 			LeanTween.delayedCall(fDely,delegate()
 			{
 				CSBattleObjectMgr.Instance.GetBattleController().OnArrivedAttackResult_NEW(strLength, strContents);

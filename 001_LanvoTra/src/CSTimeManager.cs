@@ -574,7 +574,7 @@ public class CSTimeManager : TSingleton<CSTimeManager>
     {
         StringBuilder sb = new StringBuilder();
 
-        if (time > (long)0)
+        if (time > 0)
         {
             DateTime convertedTime = CSUtils.GetConvertedDateTimeFromLong(time);
             sb.Append(convertedTime.ToString(CSUtils.GetLocalString("CSTimeManager__7")));
