@@ -447,8 +447,7 @@ public class CSAlarmManager : TSingleton<CSAlarmManager> {
 	// 군사 이동하기
 	public bool g1_16_2_4_MissionBtn(string a_PrefabName, string a_ControlName)
 	{		
-		bool bIsCondition = CSPlayer.Instance.GetPlayerNation().IsHavingFinishedQuest;
-		return bIsCondition;
+		return CSPlayer.Instance.GetPlayerNation().IsHavingFinishedQuest;
 	}
 
 	// 길드 마스터
@@ -617,8 +616,7 @@ public class CSAlarmManager : TSingleton<CSAlarmManager> {
 	// 군사 이동하기
 	public bool g2_3_3_7_MissionBtn(string a_PrefabName, string a_ControlName)
 	{		
-		bool bIsCondition = CSPlayer.Instance.GetPlayerNation().IsHavingFinishedQuest;
-		return bIsCondition;
+		return CSPlayer.Instance.GetPlayerNation().IsHavingFinishedQuest;
 	}
 
 	// 이벤트

@@ -23,8 +23,7 @@ public partial class CSBattle_UIManager : UIManager2
     {
         resultType = ScriptNameType.StringName;
 
-        string str = "Lv." + CSCMDBasicInfo.Instance.GetCMDLevel(keyValue).ToString();
-        return str;
+        return "Lv." + CSCMDBasicInfo.Instance.GetCMDLevel(keyValue).ToString();
     }
 
     private string Onxxx_8201_2_3_1_3_Name(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar)

@@ -784,8 +784,7 @@ public partial class CSBattle_UIManager : UIManager2
     string Onxxx_8201_2_2_1_2_Level(UnityEngine.GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<Int64> xxxPar)
     {
         resultType = ScriptNameType.StringName;
-        string LV = "Lv." + CSCMDBasicInfo.Instance.GetCMDLevel(keyValue).ToString();
-        return LV;
+        return "Lv." + CSCMDBasicInfo.Instance.GetCMDLevel(keyValue).ToString();
     }
 
     string Onxxx_8201_2_2_1_3_Name(UnityEngine.GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<Int64> xxxPar)

@@ -175,8 +175,7 @@ public class CSG10_20 : UIManager2
     string Onxxx_g10_20_1_1_Title(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar)
 	{
 		resultType = ScriptNameType.StringName;
-        string result = CSUtils.GetLocalString("CSG10_20__5");
-		return result;
+		return CSUtils.GetLocalString("CSG10_20__5");
 	}
     /// <summary>
     /// The map image name is the NAT_MAP_BG value with "_A" appended. A non-positive key returns an

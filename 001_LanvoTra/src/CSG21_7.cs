@@ -120,15 +120,13 @@ public class CSG21_7 : UIManager2
 	string Onxxx_g46_10_1_1_0_Label(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar = null)
 	{
 		resultType = ScriptNameType.StringName;
-		string ScriptString = CSUtils.GetLocalString("CSG21_7__1");
-		return ScriptString;
+		return CSUtils.GetLocalString("CSG21_7__1");
 	}
 
 	string Onxxx_g46_10_1_2_1_2_Label(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar = null)
 	{
 		resultType = ScriptNameType.StringName;
-		string ScriptString = CSUtils.GetLocalString("CSG21_7__3");
-		return ScriptString;
+		return CSUtils.GetLocalString("CSG21_7__3");
 	}
 
 	/// <summary>

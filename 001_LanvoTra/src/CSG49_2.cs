@@ -127,15 +127,13 @@ public class CSG49_2 : UIManager2
 	string Onxxx_g46_10_1_1_0_Label(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar)
 	{
 		resultType = ScriptNameType.StringName;
-		String text = CSUtils.GetLocalString("CSG49_2__1");
-		return text;
+		return CSUtils.GetLocalString("CSG49_2__1");
 	}
 
 	string Onxxx_g46_10_1_2_1_2_Label(GameObject cgo, long KeyVar, long keyValue, out ScriptNameType resultType, List<long> xxxPar)
 	{
 		resultType = ScriptNameType.StringName;
-		String text = CSUtils.GetLocalString("CSG49_2__4");
-		return text;
+		return CSUtils.GetLocalString("CSG49_2__4");
 	}
 
 	/// <summary>

@@ -29,8 +29,7 @@ public class CSUtils
 
     public static string GetLocalString(string key_str)
     {
-        string strReturn = CSVDataParser.Instance.GetCSVData("LocalString", "LOCAL_STRING_VALUE", key_str);
-        return strReturn;
+        return CSVDataParser.Instance.GetCSVData("LocalString", "LOCAL_STRING_VALUE", key_str);
     }
 
     // ------------------------------------------------------

@@ -105,8 +105,7 @@ public class CSVDataParser
 
 	private string GetTextAssetPath(string a_Name)
 	{
-		string path = m_TextAssetPath + a_Name;
-		return path;
+		return m_TextAssetPath + a_Name;
 	}
 	public void SetTextAssetBundle(AssetBundle a_Asset){
 		if (a_Asset != null) {

@@ -219,8 +219,7 @@ public class QuestDialogManager : TSingleton<QuestDialogManager>
 	{
 		if (m_TriggerList.ContainsKey(a_eventID))
 		{
-			List<long> curTriggerList = m_TriggerList[a_eventID];
-			return curTriggerList;
+			return m_TriggerList[a_eventID];
 		}
 		return null;
 	}//List<long> GetRelativeQuestIngList(long a_eventID)
@@ -230,8 +229,7 @@ public class QuestDialogManager : TSingleton<QuestDialogManager>
 	{
 		if (m_FinishTriggerList.ContainsKey(a_eventID))
 		{
-			List<long> curTriggerList = m_FinishTriggerList[a_eventID];
-			return curTriggerList;
+			return m_FinishTriggerList[a_eventID];
 		}
 		return null;
 	}//List<long> GetRelativeQuestFinishedList(long a_eventID)

@@ -235,13 +235,11 @@ namespace LanvoTra
             // 다른나라면 다른나라 스트링 파일에서 읽어와서 매치해주기 
             if (varName == "STR_STRING_KR")
             {
-                string kr = MultiLangManager.Instance.GetString(datalist[index]);
-                return kr;
+                return MultiLangManager.Instance.GetString(datalist[index]);
             }
             if (varName == "LOCAL_STRING_VALUE")
             {
-                string kr = MultiLangManager.Instance.GetLocalString(datalist[index]);
-                return kr;
+                return MultiLangManager.Instance.GetLocalString(datalist[index]);
             }
 
             return datalist[index];

@@ -27,8 +27,7 @@ namespace LanvoTra.PlayerData
         //GroupID를 얻어온다
         private long GetMyGID()
         {
-            long nCurrentMissionGID = GetVarValue(10703);
-            return nCurrentMissionGID;
+            return GetVarValue(10703);
         }
         //내가 완료했고 보상은 획득한 finishedTID
         public long GetFinishedTID()
