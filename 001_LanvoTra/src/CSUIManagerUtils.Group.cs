@@ -1,8 +1,7 @@
 using LanvoTra;
 using UnityEngine;
 
-/// <summary>The helpers that read the tables and the player's data, which come in with the
-/// interlocked group.</summary>
+/// <summary>The helpers that read the tables and the player's data.</summary>
 public partial class CSUIManagerUtils
 {
     /// <summary>The commander's grade stars, awakened ones first.</summary>

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using LanvoTra;
 using UnityEngine;
 
-/// <summary>The helpers that read the tables and the player's progress, or NGUI's layout, which come
-/// in with the interlocked group.</summary>
+/// <summary>The helpers that read the tables and the player's progress, or NGUI's layout.</summary>
 public partial class CSUtilManager
 {
     // A tooltip keeps this far from the touch.

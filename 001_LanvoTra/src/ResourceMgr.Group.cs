@@ -1,4 +1,4 @@
-/// <summary>The atlas lookup through the AtlasInfo table, which comes in with the interlocked group.</summary>
+/// <summary>The atlas lookup through the AtlasInfo table.</summary>
 public partial class ResourceMgr
 {
     /// <summary>The atlas holding the sprite (AtlasInfo's ATLAS_NAME for it), or null.</summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>The members that use NGUI's progress bar, which comes in with the interlocked group.</summary>
+/// <summary>The members that use NGUI's progress bar.</summary>
 public partial class UIManager2
 {
     /// <summary>Moves the progress bar from a_From to a_To (0..1) over a_Duration seconds, after a_Delay.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the game's login and game server
 //
-// Commanders, items and squads (issue 15). A new character gets the settings' StartCommanders and
+// Commanders, items and squads. A new character gets the settings' StartCommanders and
 // StartItems (comma-separated TIDs; "TID*N" gives N), the squads of groups 10, 20 and 30 with the first
 // of each chosen, the first commanders placed in each group's first squad, the first commander as leader, and
 // CommanderSlots / ItemSlots places for commanders and items. At

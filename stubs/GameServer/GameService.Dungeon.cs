@@ -1,4 +1,4 @@
-// Private dungeons (issue 17): the list, the dungeon channel entered on a clear, the reward
+// Private dungeons: the list, the dungeon channel entered on a clear, the reward
 // choice, the attack on the channel's troops, and leaving a dungeon channel (also the guild area's exit).
 //   PCCOMMAND_CG_REQ_PDUN_RANK_VAR0 (g24_1's private dungeon tile), empty
 //     -> binary PCCOMMAND_GC_PDUNORDER_BIN: per dungeon the character cleared, varints dungeon

@@ -1,4 +1,4 @@
-// Guild (issue 18): the guild's data pushed at load, the guild area.
+// Guild: the guild's data pushed at load, the guild area.
 // The client has no request to list, make or join a guild: a character is put in a guild in the
 // accounts file (Account.Guild.cs: GuildId, GuildName, GuildNotice, GuildDuty); the guild's
 // members are the characters of the file with the same GuildId.

@@ -8,7 +8,7 @@ using Xunit;
 using LanvoTra;
 
 /// <summary>
-/// Commanders and inventory (issue 15): a new user's starting commanders and items, the commander
+/// Commanders and inventory: a new user's starting commanders and items, the commander
 /// list g3_1 and what it opens, against the game server stand-in.
 /// </summary>
 [Collection("engine")]

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Private dungeons (issue 17) and the guild (issue 18), from the lobby, against the game server
+/// Private dungeons and the guild, from the lobby, against the game server
 /// stand-in, as StartTests runs the program.
 /// </summary>
 [Collection("engine")]
@@ -185,7 +185,7 @@ public class DungeonGuildTests : ClientAgainstServer
         RunUntil(() => TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid) != null);
         Assert.Equal(77, TSingleton<CSGuildBattleCastleManager>.Instance.GetGuildBattleMember(102, me.Aid).GetVarValue((long)GuildBattleVar.GUILDBATTLECASTLEGUILD_ID));
     }
-    #region Private dungeons and the jewel nation (issue 17)
+    #region Private dungeons and the jewel nation
     [Fact]
     public void PrivateDungeonWithNoEntryLeftTodayShowsTheMessageAndStartsNoBattle()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The guild (issue 18) against the game server stand-in: the guild area's buildings and members,
+/// The guild against the game server stand-in: the guild area's buildings and members,
 /// and the guild skill used there.
 /// The guild's entry, castles and war are in DungeonGuildTests.
 /// </summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Squads (issues 25, 31): commanders placed by a drag and drop from g3_1's list onto the cells of
+/// Squads: commanders placed by a drag and drop from g3_1's list onto the cells of
 /// g3_2's grid, against the game server stand-in.
 /// </summary>
 [Collection("engine")]
