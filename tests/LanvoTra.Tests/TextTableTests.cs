@@ -17,7 +17,7 @@ public class TextTableTests
     {
         GameTables.Load();
         string root = SourceRoot();
-        string code = string.Join("\n", new[] { "001_LanvoTra/src", "002_LanvoTra/src" }
+        string code = string.Join("\n", new[] { "LanvoTra/src" }
             .SelectMany(dir => Directory.GetFiles(Path.Combine(root, dir), "*.cs", SearchOption.AllDirectories))
             .Select(File.ReadAllText));
 
