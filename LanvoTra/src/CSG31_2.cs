@@ -81,7 +81,7 @@ public class CSG31_2 : UIManager2
     {
       DunTroopsObject dunTroopsObject = DungeonManager.Instance.GetDunTroopsObject(a_KeyValue);
       long varValue1 = dunTroopsObject != null ? dunTroopsObject.GetVarValue(16305L) : 0L;
-      long csvIntData1 = dunTroopsObject != null ? CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_BATTLE_BANSKILL", varValue1) : 0L;
+      long csvIntData1 = CSVDataParser.Instance.GetCSVIntData("TroopsPosition", "TPOS_BATTLE_BANSKILL", varValue1);
       // When the troop has no ban skill table, no rows are added to this grid.
       if (csvIntData1 > 0L)
       {
