@@ -12,9 +12,10 @@ public class CSChildManagement : MonoBehaviour
 
     public virtual void InitSettings(Transform a_transRoot, string a_PrefabName, List<long> a_listID)
     {
-        m_PrefabName = a_PrefabName;
-        // Earlier children are removed first, so the list reflects only a_listID.
+        // Earlier children are removed first, by the name they were made with, so the list
+        // reflects only a_listID.
         RemoveAll();
+        m_PrefabName = a_PrefabName;
 
         for (int i = 0; i < a_listID.Count; ++i)
         {

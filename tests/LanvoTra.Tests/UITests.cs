@@ -75,7 +75,7 @@ public class UITests : System.IDisposable
     {
         var prefab = new GameObject("Row");
         prefab.AddComponent<CSChildItem>();
-        Resources.Loader = (path, type) => path == "Internal/UI/2D/g_row" ? prefab : null;
+        Resources.Loader = (path, type) => path.StartsWith("Internal/UI/2D/g_row") ? prefab : null;
         var root = new GameObject("Grid").transform;
         var list = new GameObject("List").AddComponent<CSChildManagement>();
 
@@ -86,7 +86,8 @@ public class UITests : System.IDisposable
         Assert.Null(root.Find("7"));
         Assert.NotNull(root.Find("9"));
 
-        list.InitSettings(root, "g_row", new List<long> { 3 });
+        // Set up again with another prefab: the earlier rows still go.
+        list.InitSettings(root, "g_row2", new List<long> { 3 });
         EngineLoop.Step(0.1f);
         Assert.Equal(1, root.childCount);
         Assert.NotNull(root.Find("3"));
