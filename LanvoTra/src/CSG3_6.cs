@@ -143,12 +143,12 @@ public class CSG3_6 : UIManager2
                 if (m_DescList.Count > 1)
                 {
                     // The first line gets a closing "[-]" tag. Every later line is then prefixed
-                    // with the text of the first line up to and including its first ']'. If the
+                    // with the first line's own text up to and including its first ']'. If the
                     // first line begins with a colour tag such as "[C0504D]", every row takes that
                     // colour. If the first line has no ']', IndexOf returns -1 and the prefix is
                     // empty.
-                    m_DescList[0] += "[-]";
                     string firsData = m_DescList[0];
+                    m_DescList[0] += "[-]";
                     int index = firsData.IndexOf(']');
                     string color = firsData.Substring(0, index + 1);
 

@@ -115,6 +115,8 @@ public class CommanderTests : ClientAgainstServer
 
         screen = Click("g3_8_0_4_Btn", s => s.Contains("[g3_6]"));
         Assert.Contains("일기당천", screen.Substring(screen.IndexOf("[g3_6]")));
+        // The description's second line is a row of its own, without the first line's text.
+        Assert.Contains("label g3_6_1_3_0_0_1_Label: 재사용 대기 10초.\n", screen);
     }
 
     [Fact]
