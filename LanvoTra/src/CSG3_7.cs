@@ -440,10 +440,11 @@ public class CSG3_7 : UIManager2
 	public void OnOpenUI(CSEnum.COMMANDER.INFO_TYPE a_InfoType = CSEnum.COMMANDER.INFO_TYPE.NONE)
 	{
 		// INFO_TYPE.NONE means reopen on the tab that is already stored. Because m_InfoType then
-		// equals the requested tab, the sub-panels only replay their slide-in.
+		// equals the requested tab, the sub-panels only replay their slide-in. As in the tab
+		// buttons' handler, the new tab is stored only after the open has compared it.
 		if(a_InfoType == CSEnum.COMMANDER.INFO_TYPE.NONE)	a_InfoType = m_InfoType;
-		OnUpdateSelectUI(a_InfoType);
 		OnOpenUI(a_InfoType, m_SelectUID);
+		OnUpdateSelectUI(a_InfoType);
 	}
 
 	public void OnCloseUI()
