@@ -378,9 +378,9 @@ public class CSG6_2 : CSBattleEndedManager
 			
 		});
 
-		// After the result animations, the repeat flow is checked to decide whether another battle
-		// starts automatically.
-		mCallNextBattle = LeanTween.delayedCall(totalTime, ()=>{
+		// After the result animations (the stars, then the center and bottom panels), the repeat
+		// flow is checked to decide whether another battle starts automatically.
+		mCallNextBattle = LeanTween.delayedCall(starTime + centerTime + bottomTime, ()=>{
 			bool isRepeat = CSBattleObjectMgr.Instance.IsRepeat;
 			OnUpdateRepeatUI(isRepeat);
 		});

@@ -292,6 +292,35 @@ public class DungeonGuildTests : ClientAgainstServer
     }
 
     [Fact]
+    public void PrivateDungeonRepeatLeavesTheResultFourSecondsAfterItsAnimations()
+    {
+        Account me = Character("Me");
+        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
+        foreach (long tid in new long[] { 1, 2 })
+        {
+            var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
+            vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
+        }
+        // Three entry items (71025): RaidSummon asks one a fight, so the repeat button repeats.
+        me.AddObject((long)NationVar.ITEM_AID, new System.Collections.Generic.SortedDictionary<long, long> { { (long)ItemEnum.ItemComponent_TID, 71025 }, { 11, 3 } });
+        LogIn(me);
+        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
+        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
+
+        DunTroopsObject enemy = DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject()[1];
+        Input.Tap(Camera.main.WorldToScreenPoint(GameObject.Find(enemy.SpriteKeyName).transform.position));
+        RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
+        Click("g31_2_2_6_RepeatBtn");
+        RunUntil(() => ScreenView.Describe().Contains("[g6_2]"), 3000);
+        Assert.True(CSBattleObjectMgr.Instance.IsRepeat);
+        float shown = Time.time;
+        // The stars, then the centre and bottom panels (0.3 s each), then the 4 s wait.
+        RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene != eGameScene.BATTLE, 400);
+        Assert.Equal(eGameScene.TEMP, TSingleton<CSSceneManager>.Instance.eCurrentScene);
+        Assert.True(Time.time - shown > 4.6f, "left the result after " + (Time.time - shown) + " s");
+    }
+
+    [Fact]
     public void JewelNationButtonEntersItsSceneAndTheDungeonBarsExitComesBackToTheLobby()
     {
         LogIn(Character("Me"));
