@@ -198,8 +198,7 @@ public class CSObjectSprite : CSCharacterObjectInfo
 		BoxCollider boxCollider = (BoxCollider) gameObject.GetComponent(typeof (BoxCollider));
 		if (boxCollider != null)
 		{
-			float resizeScale = TSingleton<CSUtilManager>.Instance.GetResolutionRatioCurrent();
-			_sprite.ReSizeForResolution(resizeScale, resizeScale, false);
+			_sprite.ReSizeForResolution(scale.x, scale.y, false);
 		}
 	}
 
