@@ -550,8 +550,7 @@ public class CSG29_4 : UIManager2
 			{
 				var lIndex = CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2;
 				long lRewardTID = CSPlayer.Instance.GetPlayerNation().GetRewardTID(lTID, lIndex);
-				// Same as the column 1 icon, but it reads column 2. The press handler still
-				// resolves the type from column 1.
+				// Same as the column 1 icon, but it reads column 2.
 				if (lRewardTID > CSReadOnly.DEF_INIT_VALUE)
 				{
 					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lTID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2);
@@ -707,10 +706,9 @@ public class CSG29_4 : UIManager2
 				long lRewardTID = a_TID;
 				if (lRewardTID > CSReadOnly.DEF_INIT_VALUE)
 				{
-					// The type is always read from reward column 1, even when the press comes from
-					// the column 2 icon, so a column 2 reward whose type differs from column 1
-					// opens the popup for column 1's type with column 2's TID.
-					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lRewardGID, CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1);
+					// The type is read from the column of the pressed icon.
+					var lColumn = a_GO.name == "g29_4_2_1_1_1_1_0_3_1_Icon" ? CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_2 : CSEnum.SPECIAL_MISSION.COLUMN_NUMBER.NUMBER_1;
+					var lType = CSPlayer.Instance.GetPlayerNation().GetRewardType(lRewardGID, lColumn);
 					switch (lType)
 					{
 						case CSEnum.SPECIAL_MISSION.REWARD_TYPE.COMMANDER:
