@@ -50,4 +50,12 @@ public class StartTests : ClientAgainstServer
         Assert.NotEqual(eGameScene.LOBBY, TSingleton<CSSceneManager>.Instance.eCurrentScene);
         Assert.DoesNotContain("[g2_1]", screen);
     }
+
+    [Fact]
+    public void GameServerConnectThatCantStartReturnsFalseWithItsError()
+    {
+        Exception error;
+        Assert.False(CSGameConnector.Instance.Connect("127.0.0.1", 70000, out error));
+        Assert.IsType<ArgumentOutOfRangeException>(error);
+    }
 }

@@ -178,8 +178,12 @@ namespace DralaTec
                 try
                 {
                     m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    // A signal left by an earlier attempt's late callback doesn't answer this one.
+                    m_connectEvent.Reset();
                     m_socket.BeginConnect(ip, port, new AsyncCallback(ConnectCallback), this);
-                    m_connectEvent.WaitOne(5000);
+                    // No answer in time: the pending connect is cancelled, so it can't connect later.
+                    if (!m_connectEvent.WaitOne(5000))
+                        m_socket.Close();
                     m_connectEvent.Reset();
 
                     if (IsConnected())
@@ -196,7 +200,9 @@ namespace DralaTec
 
                     if (m_socket != null)
                     {
-                        m_socket.Shutdown(SocketShutdown.Both);
+                        // A socket that never connected can't be shut down (that throws); it is only closed.
+                        if (m_socket.Connected)
+                            m_socket.Shutdown(SocketShutdown.Both);
                         m_socket.Close();
                     }
                     return false;
