@@ -1042,9 +1042,9 @@ namespace LanvoTra.PlayerData
             if (a_SquadFormation != null)
             {
                 long beginCount = 0;
-                // The range runs to twice DEF_SQUAD_FORMATION_COUNT_MAX. Unlike the count method,
-                // it does not use DEF_SQUAD_REINFORCE_COUNT_MAX.
-                long endedCount = CSReadOnly.DEF_SQUAD_FORMATION_COUNT_MAX + CSReadOnly.DEF_SQUAD_FORMATION_COUNT_MAX;
+                // The formation positions alone, as in the count method; the reinforce positions
+                // after them are GetResultReinforceList's.
+                long endedCount = CSReadOnly.DEF_SQUAD_FORMATION_COUNT_MAX;
 
                 long ValidPositonID = 0;
                 if (a_TroopsTID > 0)
