@@ -261,8 +261,8 @@ public class DungeonGuildTests : ClientAgainstServer
         RunUntil(() => TSingleton<CSSceneManager>.Instance.eCurrentScene == eGameScene.LOBBY);
     }
 
-    [Fact]
-    public void PrivateDungeonEnemyTroopAttackedOnTheFieldFightsItsFormation()
+    /// <summary>A character with a dungeon entry left today and two level-10 commanders.</summary>
+    private Account SquadCharacter()
     {
         Account me = Character("Me");
         me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
@@ -271,6 +271,12 @@ public class DungeonGuildTests : ClientAgainstServer
             var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
             vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
         }
+        return me;
+    }
+
+    /// <summary>Logs in, enters the private dungeon and taps its second enemy troop: its info [g31_2].</summary>
+    private DunTroopsObject EnemyTroopInfo(Account me)
+    {
         LogIn(me);
         Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
         RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
@@ -278,6 +284,14 @@ public class DungeonGuildTests : ClientAgainstServer
         DunTroopsObject enemy = DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject()[1];
         Input.Tap(Camera.main.WorldToScreenPoint(GameObject.Find(enemy.SpriteKeyName).transform.position));
         RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
+        return enemy;
+    }
+
+    [Fact]
+    public void PrivateDungeonEnemyTroopAttackedOnTheFieldFightsItsFormation()
+    {
+        Account me = SquadCharacter();
+        DunTroopsObject enemy = EnemyTroopInfo(me);
         Click("g31_2_2_4_AttackBtn");
         RunUntil(() => me.Battle != null, 200);
         // The battle of the touched troop's formation (CO_TPOS_ID), then its result.
@@ -294,22 +308,10 @@ public class DungeonGuildTests : ClientAgainstServer
     [Fact]
     public void PrivateDungeonRepeatLeavesTheResultFourSecondsAfterItsAnimations()
     {
-        Account me = Character("Me");
-        me.PlayerVars[(long)LanvoTra.PlayerData.EPlayerData.TODAY_ENTER_DUNGEON_CNT] = 1;
-        foreach (long tid in new long[] { 1, 2 })
-        {
-            var vars = new System.Collections.Generic.SortedDictionary<long, long> { { 175, tid }, { 105, 10 } };
-            vars[177] = me.AddObject((long)NationVar.COMMANDER_AID, vars);
-        }
+        Account me = SquadCharacter();
         // Three entry items (71025): RaidSummon asks one a fight, so the repeat button repeats.
         me.AddObject((long)NationVar.ITEM_AID, new System.Collections.Generic.SortedDictionary<long, long> { { (long)ItemEnum.ItemComponent_TID, 71025 }, { 11, 3 } });
-        LogIn(me);
-        Assert.True(m_server.Game.ClearPrivateDungeon(m_server.Game.Online(me.Aid), 1701, 40000));
-        RunUntil(() => ScreenView.Describe().Contains("[g22_4]"));
-
-        DunTroopsObject enemy = DungeonManager.Instance.GetDefaultDungeon().GetDunTeam(DungeonTeamType.TEAM_ENEMY).GetListDunTroopObject()[1];
-        Input.Tap(Camera.main.WorldToScreenPoint(GameObject.Find(enemy.SpriteKeyName).transform.position));
-        RunUntil(() => ScreenView.Describe().Contains("[g31_2]"), 100);
+        EnemyTroopInfo(me);
         Click("g31_2_2_6_RepeatBtn");
         RunUntil(() => ScreenView.Describe().Contains("[g6_2]"), 3000);
         Assert.True(CSBattleObjectMgr.Instance.IsRepeat);
